@@ -1,0 +1,18 @@
+using TeltaLix;
+using Android.Locations;
+
+using GartaTec;
+
+namespace Cybebex
+{
+	public partial class MMedicalData: IMedicalData
+	{
+		public MMedicalData()
+		{
+
+		}
+	}
+
+
+
+}
