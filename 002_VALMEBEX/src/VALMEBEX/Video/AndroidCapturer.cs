@@ -162,6 +162,8 @@ namespace VALMEBEX.Video
 				} finally {
 				}
 			}
+			[Register ("setDesiredDeviceNumber", "(I)V", "GetSetDesiredDeviceNumber_IHandler")]
+			set { CallSetter (ref id_setDesiredDeviceNumber_I, "setDesiredDeviceNumber", "(I)V", new JValue (value)); }
 		}
 
 	
@@ -218,6 +220,8 @@ namespace VALMEBEX.Video
 				} finally {
 				}
 			}
+			[Register ("setDesiredFrameRate", "(I)V", "GetSetDesiredFrameRate_IHandler")]
+			set { CallSetter (ref id_setDesiredFrameRate_I, "setDesiredFrameRate", "(I)V", new JValue (value)); }
 		}
 
 	
@@ -273,6 +277,8 @@ namespace VALMEBEX.Video
 				} finally {
 				}
 			}
+			[Register ("setDesiredHeight", "(I)V", "GetSetDesiredHeight_IHandler")]
+			set { CallSetter (ref id_setDesiredHeight_I, "setDesiredHeight", "(I)V", new JValue (value)); }
 		}
 
 	
@@ -328,6 +334,8 @@ namespace VALMEBEX.Video
 				} finally {
 				}
 			}
+			[Register ("setDesiredWidth", "(I)V", "GetSetDesiredWidth_IHandler")]
+			set { CallSetter (ref id_setDesiredWidth_I, "setDesiredWidth", "(I)V", new JValue (value)); }
 		}
 
 	
@@ -453,6 +461,8 @@ namespace VALMEBEX.Video
 				} finally {
 				}
 			}
+			[Register ("setIsMuted", "(Z)V", "GetSetIsMuted_ZHandler")]
+			set { CallSetter (ref id_setIsMuted_Z, "setIsMuted", "(Z)V", new JValue (value)); }
 		}
 
 	
@@ -505,6 +515,8 @@ namespace VALMEBEX.Video
 				} finally {
 				}
 			}
+			[Register ("setIsPreviewMuted", "(Z)V", "GetSetIsPreviewMuted_ZHandler")]
+			set { CallSetter (ref id_setIsPreviewMuted_Z, "setIsPreviewMuted", "(Z)V", new JValue (value)); }
 		}
 
 	

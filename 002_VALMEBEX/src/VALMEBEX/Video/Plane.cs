@@ -196,6 +196,8 @@ namespace VALMEBEX.Video {
 				} finally {
 				}
 			}
+			[Register ("setIndex", "(I)V", "GetSetIndex_IHandler")]
+			set { CallSetter (ref id_setIndex_I, "setIndex", "(I)V", new JValue (value)); }
 		}
 
 		/// <java-name>
@@ -214,6 +216,8 @@ namespace VALMEBEX.Video {
 				} finally {
 				}
 			}
+			[Register ("setLength", "(I)V", "GetSetLength_IHandler")]
+			set { CallSetter (ref id_setLength_I, "setLength", "(I)V", new JValue (value)); }
 		}
 
 		/// <java-name>
@@ -232,6 +236,8 @@ namespace VALMEBEX.Video {
 				} finally {
 				}
 			}
+			[Register ("setStride", "(I)V", "GetSetStride_IHandler")]
+			set { CallSetter (ref id_setStride_I, "setStride", "(I)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getData;
