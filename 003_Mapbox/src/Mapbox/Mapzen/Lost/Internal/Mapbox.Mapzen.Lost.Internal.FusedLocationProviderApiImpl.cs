@@ -5,7 +5,7 @@ namespace Mapbox.Mapzen.Lost.Internal
 {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.mapzen.android.lost.internal']/class[@name='FusedLocationProviderApiImpl']"
 	[global::Android.Runtime.Register ("com/mapzen/android/lost/internal/FusedLocationProviderApiImpl", DoNotGenerateAcw=true)]
-	public partial class FusedLocationProviderApiImpl : global::Java.Lang.Object, global::Mapbox.Mapzen.Lost.Api.IFusedLocationProviderApi, global::LocationEngine.ICallback {
+	public partial class FusedLocationProviderApiImpl : global::Java.Lang.Object, global::Mapbox.Mapzen.Lost.Api.IFusedLocationProviderApi, LocationEngine.ICallback {
 		/// <summary>
 		/// This holds the class reference that FindClass fills in on first use. The new modifier
 		/// hides the same-named members inherited from Java.Lang.Object, so lookups in this class
@@ -154,7 +154,7 @@ namespace Mapbox.Mapzen.Lost.Internal
 		static void n_ReportLocation_Lcom_mapzen_android_lost_internal_LocationEngine_Landroid_location_Location_ (IntPtr jnienv, IntPtr native__this, IntPtr native__engine, IntPtr native__location)
 		{
 			global::Mapbox.Mapzen.Lost.Internal.FusedLocationProviderApiImpl __this = global::Java.Lang.Object.GetObject<global::Mapbox.Mapzen.Lost.Internal.FusedLocationProviderApiImpl> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::LocationEngine p_engine = global::Java.Lang.Object.GetObject<global::LocationEngine> (native__engine, JniHandleOwnership.DoNotTransfer);
+			LocationEngine p_engine = global::Java.Lang.Object.GetObject<LocationEngine> (native__engine, JniHandleOwnership.DoNotTransfer);
 			global::Android.Locations.Location p_location = global::Java.Lang.Object.GetObject<global::Android.Locations.Location> (native__location, JniHandleOwnership.DoNotTransfer);
 			__this.ReportLocation (p_engine, p_location);
 		}

@@ -1,0 +1,48 @@
+// Stand-in for the Mapbox SDK's com.mapbox.mapboxsdk.maps.MapView: a map renderer that draws nothing; it hands over the MapboxMap that keeps what the app asks of it.
+using System;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+
+namespace Mapbox.Maps
+{
+	[Register ("com/mapbox/mapboxsdk/maps/MapView", DoNotGenerateAcw = true)]
+	public class MapView : View
+	{
+		/// <summary>For the views the map makes (info windows).</summary>
+		internal readonly Context context;
+		readonly MapboxMap map;
+
+		public MapView (Context context) : base (context)
+		{
+			this.context = context;
+			map = new MapboxMap (this);
+		}
+
+		protected MapView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+			map = new MapboxMap (this);
+		}
+
+		public string StyleUrl {
+			get => map.StyleUrl;
+			set => map.StyleUrl = value;
+		}
+
+		/// <summary>Nothing has to load, so the map is ready at once.</summary>
+		public void GetMapAsync (IOnMapReadyCallback callback) => callback.OnMapReady (map);
+
+		public void OnCreate (Bundle savedInstanceState) { }
+		public void OnResume () { }
+		public void OnPause () { }
+		public void OnLowMemory () { }
+		public void OnSaveInstanceState (Bundle outState) { }
+		public void OnDestroy () { }
+	}
+
+	public interface IOnMapReadyCallback : IJavaObject
+	{
+		void OnMapReady (MapboxMap mapboxMap);
+	}
+}
