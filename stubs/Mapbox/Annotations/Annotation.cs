@@ -1,5 +1,6 @@
 // Stand-in for the Mapbox SDK's com.mapbox.mapboxsdk.annotations Annotation, MultiPoint, Polygon and Polyline: shapes a map keeps.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using Android.Runtime;
 using Mapbox.Geometry;
@@ -31,6 +32,13 @@ namespace Mapbox.Annotations
 	{
 		public IList<LatLng> Points { get; } = new List<LatLng> ();
 		public float Alpha { get; internal set; }
+
+		/// <summary>points holds LatLng items (the app passes a Java.Util.ArrayList).</summary>
+		internal void AddAll (IEnumerable points)
+		{
+			foreach (LatLng point in points)
+				Points.Add (point);
+		}
 	}
 
 	[Register ("com/mapbox/mapboxsdk/annotations/Polygon", DoNotGenerateAcw = true)]

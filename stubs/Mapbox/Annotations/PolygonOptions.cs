@@ -1,7 +1,6 @@
 // Stand-in for the Mapbox SDK's PolygonOptions and PolylineOptions: each builds the one shape it holds.
 using System.Collections;
 using Android.Runtime;
-using Mapbox.Geometry;
 
 namespace Mapbox.Annotations
 {
@@ -10,12 +9,7 @@ namespace Mapbox.Annotations
 	{
 		public Polygon Polygon { get; } = new Polygon ();
 
-		/// <summary>points holds LatLng items (the app passes a Java.Util.ArrayList).</summary>
-		public void AddAll (IEnumerable points)
-		{
-			foreach (LatLng point in points)
-				Polygon.Points.Add (point);
-		}
+		public void AddAll (IEnumerable points) => Polygon.AddAll (points);
 
 		public void SetAlpha (float alpha) => Polygon.Alpha = alpha;
 		public void SetFillColor (int color) => Polygon.FillColor = color;
@@ -27,12 +21,7 @@ namespace Mapbox.Annotations
 	{
 		public Polyline Polyline { get; } = new Polyline ();
 
-		/// <summary>points holds LatLng items (the app passes a Java.Util.ArrayList).</summary>
-		public void AddAll (IEnumerable points)
-		{
-			foreach (LatLng point in points)
-				Polyline.Points.Add (point);
-		}
+		public void AddAll (IEnumerable points) => Polyline.AddAll (points);
 
 		public void SetColor (int color) => Polyline.Color = color;
 		public void SetWidth (float width) => Polyline.Width = width;
