@@ -1,0 +1,221 @@
+// Stand-in for Android's android.view.View: a view tree node with id, visibility, state, tag and events; draws nothing.
+using System;
+using System.Text;
+using Android.Content;
+using Android.Content.Res;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Runtime;
+
+namespace Android.Views
+{
+	[Register ("android/view/View", DoNotGenerateAcw = true)]
+	public partial class View : Java.Lang.Object
+	{
+		internal ViewGroup parent;
+		IOnClickListener clickListener;
+		int left, top, right, bottom;
+
+		public View (Context context) { Context = context; }
+
+		protected View (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+
+		public Context Context { get; }
+		public int Id { get; set; }
+		public virtual ViewStates Visibility { get; set; }
+		public virtual bool Enabled { get; set; } = true;
+		public virtual bool Clickable { get; set; }
+		public bool LongClickable { get; set; }
+		public bool Focusable { get; set; }
+		public bool FocusableInTouchMode { get; set; }
+		public bool Activated { get; set; }
+		public bool Pressed { get; set; }
+		public virtual bool Selected { get; set; }
+		public float Alpha { get; set; } = 1;
+		public float Rotation { get; set; }
+		public bool IsInEditMode => false;
+		public bool IsAttachedToWindow => RootView.WindowAttached;
+		/// <summary>Set on the root of a window: an activity's content view or a view added through the window manager.</summary>
+		internal bool WindowAttached { get; set; }
+		public Java.Lang.Object Tag { get; set; }
+		public ViewGroup.LayoutParams LayoutParameters { get; set; }
+		public Drawable Background { get; set; }
+		public IViewParent Parent => parent;
+		public Android.OS.IBinder WindowToken => null;
+		public int Left => left;
+		public int Top => top;
+		public int Width => right - left;
+		public int Height => bottom - top;
+
+		public View RootView {
+			get {
+				View v = this;
+				while (v.parent != null)
+					v = v.parent;
+				return v;
+			}
+		}
+
+		// events and actions
+
+		public event EventHandler Click;
+		public event EventHandler<LongClickEventArgs> LongClick;
+		public event EventHandler<TouchEventArgs> Touch;
+		public event EventHandler<KeyEventArgs> KeyPress;
+
+		public void SetOnClickListener (IOnClickListener l)
+		{
+			clickListener = l;
+			Click = null;
+		}
+
+		public virtual bool PerformClick ()
+		{
+			bool handled = clickListener != null || Click != null;
+			clickListener?.OnClick (this);
+			Click?.Invoke (this, EventArgs.Empty);
+			return handled;
+		}
+
+		public virtual bool PerformLongClick ()
+		{
+			if (LongClick == null)
+				return false;
+			var e = new LongClickEventArgs (true);
+			LongClick (this, e);
+			return e.Handled;
+		}
+
+		public virtual bool DispatchTouchEvent (MotionEvent e)
+		{
+			if (Touch != null) {
+				var args = new TouchEventArgs (true, e);
+				Touch (this, args);
+				if (args.Handled)
+					return true;
+			}
+			return OnTouchEvent (e);
+		}
+
+		public virtual bool OnTouchEvent (MotionEvent e) => false;
+
+		internal bool DispatchKey (KeyEvent e)
+		{
+			if (KeyPress == null)
+				return false;
+			var args = new KeyEventArgs (true, e.KeyCode, e);
+			KeyPress (this, args);
+			return args.Handled;
+		}
+
+		public bool Post (Action action)
+		{
+			Android.OS.Looper.PostToMain (action);
+			return true;
+		}
+
+		public bool PostDelayed (Action action, long delayMillis)
+		{
+			Android.OS.Looper.PostToMain (action, delayMillis);
+			return true;
+		}
+
+		// lookup
+
+		public virtual View FindViewById (int id) => id != 0 && id != -1 && id == Id ? this : null;
+
+		public T FindViewById<T> (int id) where T : View => (T) FindViewById (id);
+
+		public virtual View FindViewWithTag (Java.Lang.Object tag) => tag != null && tag.Equals (Tag) ? this : null;
+
+		// layout and drawing (nothing is drawn)
+
+		public void Layout (int l, int t, int r, int b)
+		{
+			left = l; top = t; right = r; bottom = b;
+		}
+
+		public void GetLocationOnScreen (int[] location)
+		{
+			location [0] = left;
+			location [1] = top;
+		}
+
+		protected virtual void OnDraw (Canvas canvas) { }
+		public void Invalidate () { }
+		public virtual void RequestLayout () { }
+		public void ForceLayout () { }
+		public void RefreshDrawableState () { }
+		public void ScrollTo (int x, int y) { }
+		public bool RequestFocus () => true;
+		public void SetPadding (int left, int top, int right, int bottom) { }
+		public virtual void SetBackgroundColor (Color color) => Background = new ColorDrawable (color);
+		public void SetBackgroundResource (int resid) => BackgroundResource = resid;
+		public void SetBackgroundDrawable (Drawable d) => Background = d;
+		internal int BackgroundResource { get; private set; }
+
+		// screen text for the host (contract point 6)
+
+		/// <summary>One line per visible view: class, id name, state; then its children (list rows from the adapter).</summary>
+		internal static void Describe (View root, StringBuilder into, int indent)
+		{
+			if (root == null || root.Visibility != ViewStates.Visible)
+				return;
+			into.Append (' ', indent * 2).Append (root.GetType ().Name);
+			string name = root.Id > 0 ? ResourceTable.NameOf (root.Id) : null;
+			if (name != null)
+				into.Append (" #").Append (name);
+			root.DescribeState (into);
+			if (!root.Enabled)
+				into.Append (" (disabled)");
+			into.AppendLine ();
+			root.DescribeChildren (into, indent + 1);
+		}
+
+		internal virtual void DescribeState (StringBuilder into) { }
+
+		internal virtual void DescribeChildren (StringBuilder into, int indent) { }
+
+		/// <summary>The first visible view, depth first, whose id has that resource name.</summary>
+		internal static View FindByIdName (View root, string idName)
+		{
+			if (root == null || root.Visibility != ViewStates.Visible)
+				return null;
+			if (root.Id > 0 && ResourceTable.NameOf (root.Id) == idName)
+				return root;
+			if (root is ViewGroup g) {
+				g.BeforeLookup ();
+				for (int i = 0; i < g.ChildCount; i++)
+					if (FindByIdName (g.GetChildAt (i), idName) is View found)
+						return found;
+			}
+			return null;
+		}
+
+		public partial interface IOnClickListener : IJavaObject
+		{
+			void OnClick (View v);
+		}
+
+		public partial class LongClickEventArgs : EventArgs
+		{
+			public LongClickEventArgs (bool handled) { Handled = handled; }
+			public bool Handled { get; set; }
+		}
+
+		public partial class TouchEventArgs : EventArgs
+		{
+			public TouchEventArgs (bool handled, MotionEvent e) { Handled = handled; Event = e; }
+			public bool Handled { get; set; }
+			public MotionEvent Event { get; }
+		}
+
+		public partial class KeyEventArgs : EventArgs
+		{
+			public KeyEventArgs (bool handled, Keycode keyCode, KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; }
+			public bool Handled { get; set; }
+			public Keycode KeyCode { get; }
+			public KeyEvent Event { get; }
+		}
+	}
+}

@@ -1,0 +1,117 @@
+// Stand-in for Android's android.widget.CompoundButton, CheckBox, Switch, ToggleButton, RadioButton and RadioGroup: checked state with its event; a click toggles.
+using System;
+using System.Text;
+using Android.Content;
+using Android.Runtime;
+
+namespace Android.Widget
+{
+	[Register ("android/widget/CompoundButton", DoNotGenerateAcw = true)]
+	public abstract partial class CompoundButton : Button
+	{
+		bool isChecked;
+
+		public CompoundButton (Context context) : base (context) { }
+
+		protected CompoundButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+
+		public virtual bool Checked {
+			get => isChecked;
+			set {
+				if (isChecked == value)
+					return;
+				isChecked = value;
+				CheckedChange?.Invoke (this, new CheckedChangeEventArgs (value));
+				(Parent as RadioGroup)?.ChildChecked (this);
+			}
+		}
+
+		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+
+		public virtual void Toggle () => Checked = !Checked;
+
+		public override bool PerformClick ()
+		{
+			Toggle ();
+			return base.PerformClick ();
+		}
+
+		internal override void DescribeState (StringBuilder into)
+		{
+			base.DescribeState (into);
+			into.Append (Checked ? " [x]" : " [ ]");
+		}
+
+		public partial class CheckedChangeEventArgs : EventArgs
+		{
+			public CheckedChangeEventArgs (bool isChecked) { IsChecked = isChecked; }
+			public bool IsChecked { get; }
+		}
+	}
+
+	[Register ("android/widget/CheckBox", DoNotGenerateAcw = true)]
+	public partial class CheckBox : CompoundButton
+	{
+		public CheckBox (Context context) : base (context) { }
+		protected CheckBox (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+	}
+
+	[Register ("android/widget/Switch", DoNotGenerateAcw = true)]
+	public partial class Switch : CompoundButton
+	{
+		public Switch (Context context) : base (context) { }
+		protected Switch (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+	}
+
+	[Register ("android/widget/ToggleButton", DoNotGenerateAcw = true)]
+	public partial class ToggleButton : CompoundButton
+	{
+		public ToggleButton (Context context) : base (context) { }
+		protected ToggleButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+	}
+
+	[Register ("android/widget/RadioButton", DoNotGenerateAcw = true)]
+	public partial class RadioButton : CompoundButton
+	{
+		public RadioButton (Context context) : base (context) { }
+		protected RadioButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+
+		/// <summary>A click checks a radio button but never unchecks it.</summary>
+		public override void Toggle ()
+		{
+			if (!Checked)
+				Checked = true;
+		}
+	}
+
+	/// <summary>Keeps one of its radio buttons checked.</summary>
+	[Register ("android/widget/RadioGroup", DoNotGenerateAcw = true)]
+	public partial class RadioGroup : LinearLayout
+	{
+		public RadioGroup (Context context) : base (context) { }
+		protected RadioGroup (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+
+		public int CheckedRadioButtonId { get; private set; } = -1;
+
+		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
+
+		public void Check (int id) => (FindViewById (id) as CompoundButton).Checked = true;
+
+		internal void ChildChecked (CompoundButton button)
+		{
+			if (!button.Checked)
+				return;
+			for (int i = 0; i < ChildCount; i++)
+				if (GetChildAt (i) is RadioButton other && other != button)
+					other.Checked = false;
+			CheckedRadioButtonId = button.Id;
+			CheckedChange?.Invoke (this, new CheckedChangeEventArgs (button.Id));
+		}
+
+		public partial class CheckedChangeEventArgs : EventArgs
+		{
+			public CheckedChangeEventArgs (int checkedId) { CheckedId = checkedId; }
+			public int CheckedId { get; }
+		}
+	}
+}
