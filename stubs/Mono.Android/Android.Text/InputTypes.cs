@@ -11,7 +11,7 @@ namespace Android.Text
 	{
 	}
 
-	/// <summary>The length limit is kept but not enforced: text set by the app or typed by the host is taken whole.</summary>
+	/// <summary>A TextView with this filter cuts any text set or typed to the limit.</summary>
 	[Register ("android/text/InputFilter$LengthFilter", DoNotGenerateAcw = true)]
 	public partial class InputFilterLengthFilter : Java.Lang.Object, IInputFilter
 	{

@@ -14,7 +14,6 @@ namespace Android.Views
 	{
 		internal ViewGroup parent;
 		IOnClickListener clickListener;
-		int left, top, right, bottom;
 
 		public View (Context context) { Context = context; }
 
@@ -33,6 +32,7 @@ namespace Android.Views
 		public virtual bool Selected { get; set; }
 		public float Alpha { get; set; } = 1;
 		public float Rotation { get; set; }
+		public TextAlignment TextAlignment { get; set; }
 		public bool IsInEditMode => false;
 		public bool IsAttachedToWindow => RootView.WindowAttached;
 		/// <summary>Set on the root of a window: an activity's content view or a view added through the window manager.</summary>
@@ -42,10 +42,12 @@ namespace Android.Views
 		public Drawable Background { get; set; }
 		public IViewParent Parent => parent;
 		public Android.OS.IBinder WindowToken => null;
-		public int Left => left;
-		public int Top => top;
-		public int Width => right - left;
-		public int Height => bottom - top;
+		public int Left { get; set; }
+		public int Top { get; set; }
+		public int Right { get; set; }
+		public int Bottom { get; set; }
+		public int Width => Right - Left;
+		public int Height => Bottom - Top;
 
 		public View RootView {
 			get {
@@ -132,13 +134,13 @@ namespace Android.Views
 
 		public void Layout (int l, int t, int r, int b)
 		{
-			left = l; top = t; right = r; bottom = b;
+			Left = l; Top = t; Right = r; Bottom = b;
 		}
 
 		public void GetLocationOnScreen (int[] location)
 		{
-			location [0] = left;
-			location [1] = top;
+			location [0] = Left;
+			location [1] = Top;
 		}
 
 		protected virtual void OnDraw (Canvas canvas) { }
@@ -148,6 +150,7 @@ namespace Android.Views
 		public void RefreshDrawableState () { }
 		public void ScrollTo (int x, int y) { }
 		public bool RequestFocus () => true;
+		public void ClearFocus () { }
 		public void SetPadding (int left, int top, int right, int bottom) { }
 		public virtual void SetBackgroundColor (Color color) => Background = new ColorDrawable (color);
 		public void SetBackgroundResource (int resid) => BackgroundResource = resid;

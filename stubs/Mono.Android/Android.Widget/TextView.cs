@@ -17,6 +17,7 @@ namespace Android.Widget
 		string text = "";
 		Java.Lang.ICharSequence formatted;
 		readonly Drawable[] compoundDrawables = new Drawable [4];
+		int maxLength = int.MaxValue;
 
 		public TextView (Context context) : base (context) { }
 
@@ -35,6 +36,10 @@ namespace Android.Widget
 		void SetText (string value, Java.Lang.ICharSequence f)
 		{
 			text = value ?? "";
+			if (text.Length > maxLength) {
+				text = text.Substring (0, maxLength);
+				f = null;
+			}
 			formatted = f;
 			AfterTextChanged?.Invoke (this, new AfterTextChangedEventArgs ());
 		}
@@ -61,7 +66,13 @@ namespace Android.Widget
 		public void SetLines (int lines) { }
 		public void SetWidth (int pixels) { }
 		public void SetCursorVisible (bool visible) { }
-		public void SetFilters (IInputFilter[] filters) { }
+		public void SetFilters (IInputFilter[] filters)
+		{
+			maxLength = int.MaxValue;
+			foreach (var filter in filters)
+				if (filter is InputFilterLengthFilter length)
+					maxLength = Math.Min (maxLength, length.Max);
+		}
 		public Drawable[] GetCompoundDrawables () => (Drawable[]) compoundDrawables.Clone ();
 
 		public void SetCompoundDrawablesRelativeWithIntrinsicBounds (Drawable start, Drawable top, Drawable end, Drawable bottom)
