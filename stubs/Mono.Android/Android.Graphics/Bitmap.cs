@@ -11,7 +11,7 @@ namespace Android.Graphics
 	{
 		internal Bitmap (int width, int height) { Width = width; Height = height; }
 
-		public Bitmap (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+		internal Bitmap (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
 		public int Width { get; }
 		public int Height { get; }

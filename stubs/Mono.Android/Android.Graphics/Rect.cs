@@ -26,7 +26,7 @@ namespace Android.Graphics
 		public RectF () { }
 		public RectF (float left, float top, float right, float bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
 
-		public RectF (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+		protected RectF (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
 		public float Left { get; set; }
 		public float Top { get; set; }
@@ -40,7 +40,7 @@ namespace Android.Graphics
 		public PointF () { }
 		public PointF (float x, float y) { X = x; Y = y; }
 
-		public PointF (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+		protected PointF (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
 		public float X { get; set; }
 		public float Y { get; set; }

@@ -221,6 +221,9 @@ namespace Android.Widget
 
 		public event EventHandler<ScrollEventArgs> Scroll;
 
+		/// <summary>Each new set of rows is a layout, after which Android reports the scroll position.</summary>
+		internal override void RowsRefreshed () => Scroll?.Invoke (this, new ScrollEventArgs (this, 0, ChildCount, Count));
+
 		public override bool PerformItemClick (View view, int position, long id)
 		{
 			if (ChoiceMode == ChoiceMode.Single)
