@@ -19,9 +19,6 @@ namespace Android.Graphics
 
 		public int ToArgb () => argb;
 
-		public static Color Argb (int alpha, int red, int green, int blue) => new Color (red, green, blue, alpha);
-		public static Color Rgb (int red, int green, int blue) => new Color (red, green, blue);
-
 		/// <summary>#RRGGBB, #AARRGGBB or a colour name, as android.graphics.Color.parseColor.</summary>
 		public static Color ParseColor (string colorString)
 		{
@@ -39,7 +36,6 @@ namespace Android.Graphics
 			case "blue": return Blue;
 			case "yellow": return Yellow;
 			case "cyan": return Cyan;
-			case "magenta": return Magenta;
 			case "transparent": return Transparent;
 			}
 			throw new ArgumentException ("Unknown color");
@@ -56,7 +52,6 @@ namespace Android.Graphics
 		public static Color Blue => new Color (unchecked ((int) 0xFF0000FF));
 		public static Color Yellow => new Color (unchecked ((int) 0xFFFFFF00));
 		public static Color Cyan => new Color (unchecked ((int) 0xFF00FFFF));
-		public static Color Magenta => new Color (unchecked ((int) 0xFFFF00FF));
 		public static Color AliceBlue => new Color (unchecked ((int) 0xFFF0F8FF));
 
 		public static implicit operator int (Color color) => color.argb;

@@ -20,14 +20,11 @@ namespace Android.Views
 		public float Y { get; }
 	}
 
-	public enum KeyEventActions { Down = 0, Up = 1 }
-
 	[Register ("android/view/KeyEvent", DoNotGenerateAcw = true)]
 	public partial class KeyEvent : InputEvent
 	{
-		public KeyEvent (KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
+		internal KeyEvent (Keycode code) { KeyCode = code; }
 
-		public KeyEventActions Action { get; }
 		public Keycode KeyCode { get; }
 	}
 }

@@ -24,7 +24,6 @@ namespace Android.Views
 		public virtual ViewStates Visibility { get; set; }
 		public virtual bool Enabled { get; set; } = true;
 		public virtual bool Clickable { get; set; }
-		public bool LongClickable { get; set; }
 		public bool Focusable { get; set; }
 		public bool FocusableInTouchMode { get; set; }
 		public bool Activated { get; set; }
@@ -88,19 +87,17 @@ namespace Android.Views
 			return e.Handled;
 		}
 
-		public virtual bool DispatchTouchEvent (MotionEvent e)
+		/// <summary>A touch on this view (the host's touch and swipe): raises Touch.</summary>
+		internal bool DispatchTouch (MotionEvent e)
 		{
-			if (Touch != null) {
-				var args = new TouchEventArgs (true, e);
-				Touch (this, args);
-				if (args.Handled)
-					return true;
-			}
-			return OnTouchEvent (e);
+			if (Touch == null)
+				return false;
+			var args = new TouchEventArgs (true, e);
+			Touch (this, args);
+			return args.Handled;
 		}
 
-		public virtual bool OnTouchEvent (MotionEvent e) => false;
-
+		/// <summary>A key pressed while this view has focus (the host's back key on an overlay): raises KeyPress.</summary>
 		internal bool DispatchKey (KeyEvent e)
 		{
 			if (KeyPress == null)

@@ -40,8 +40,6 @@ namespace Android.Views
 			return index >= 0 && index < children.Count ? children [index] : null;
 		}
 
-		public int IndexOfChild (View child) => children.IndexOf (child);
-
 		public void AddView (View child) => AddView (child, -1, null);
 		public void AddView (View child, int index) => AddView (child, index, null);
 		public virtual void AddView (View child, LayoutParams @params) => AddView (child, -1, @params);
@@ -63,8 +61,6 @@ namespace Android.Views
 			if (children.Remove (view))
 				view.parent = null;
 		}
-
-		public void RemoveViewAt (int index) => RemoveView (children [index]);
 
 		public void RemoveAllViews ()
 		{
@@ -127,15 +123,7 @@ namespace Android.Views
 			public MarginLayoutParams (int width, int height) : base (width, height) { }
 			public MarginLayoutParams (LayoutParams source) : base (source) { }
 
-			public int LeftMargin { get; set; }
-			public int TopMargin { get; set; }
-			public int RightMargin { get; set; }
-			public int BottomMargin { get; set; }
-
-			public void SetMargins (int left, int top, int right, int bottom)
-			{
-				LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom;
-			}
+			public void SetMargins (int left, int top, int right, int bottom) { }
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Android's android.widget.AdapterView, AbsListView, ListView, GridView, AbsSpinner and Spinner: the rows are the adapter's views (asked again when its data changes); item clicks and selections raise the events.
+// Stand-in for Android's android.widget.AdapterView, AbsListView, ListView, AbsSpinner and Spinner: the rows are the adapter's views (asked again when its data changes); item clicks and selections raise the events.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -37,9 +37,7 @@ namespace Android.Widget
 			set => RawAdapter = value;
 		}
 
-		public int Count => adapter?.Count ?? 0;
-
-		public Java.Lang.Object GetItemAtPosition (int position) => adapter?.GetItem (position);
+		internal int Count => adapter?.Count ?? 0;
 
 		/// <summary>The adapter's data changed: the rows are asked for again on the UI loop (or at the next lookup).</summary>
 		void RowsChanged ()
@@ -89,11 +87,7 @@ namespace Android.Widget
 		// item events
 
 		public event EventHandler<ItemClickEventArgs> ItemClick;
-		public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
 		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-		public event EventHandler<NothingSelectedEventArgs> NothingSelected;
-
-		public IOnItemSelectedListener OnItemSelectedListener { get; set; }
 
 		public virtual bool PerformItemClick (View view, int position, long id)
 		{
@@ -103,27 +97,10 @@ namespace Android.Widget
 			return true;
 		}
 
-		/// <summary>A long press on a row (the host's longtap on a list row).</summary>
-		internal bool PerformItemLongClick (View view, int position, long id)
-		{
-			if (ItemLongClick == null)
-				return false;
-			var e = new ItemLongClickEventArgs (true, this, view, position, id);
-			ItemLongClick (this, e);
-			return e.Handled;
-		}
-
 		internal void RaiseItemSelected (int position)
 		{
-			if (position < 0) {
-				NothingSelected?.Invoke (this, new NothingSelectedEventArgs (this));
-				OnItemSelectedListener?.OnNothingSelected (this);
-				return;
-			}
-			View view = GetChildAt (position);
-			long id = adapter.GetItemId (position);
-			ItemSelected?.Invoke (this, new ItemSelectedEventArgs (this, view, position, id));
-			OnItemSelectedListener?.OnItemSelected (this, view, position, id);
+			if (position >= 0)
+				ItemSelected?.Invoke (this, new ItemSelectedEventArgs (this, GetChildAt (position), position, adapter.GetItemId (position)));
 		}
 
 		public partial interface IOnItemSelectedListener : IJavaObject
@@ -141,16 +118,6 @@ namespace Android.Widget
 			public long Id { get; }
 		}
 
-		public partial class ItemLongClickEventArgs : EventArgs
-		{
-			public ItemLongClickEventArgs (bool handled, AdapterView parent, View view, int position, long id) { Handled = handled; Parent = parent; View = view; Position = position; Id = id; }
-			public bool Handled { get; set; }
-			public AdapterView Parent { get; }
-			public View View { get; }
-			public int Position { get; }
-			public long Id { get; }
-		}
-
 		public partial class ItemSelectedEventArgs : EventArgs
 		{
 			public ItemSelectedEventArgs (AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
@@ -158,12 +125,6 @@ namespace Android.Widget
 			public View View { get; }
 			public int Position { get; }
 			public long Id { get; }
-		}
-
-		public partial class NothingSelectedEventArgs : EventArgs
-		{
-			public NothingSelectedEventArgs (AdapterView parent) { Parent = parent; }
-			public AdapterView Parent { get; }
 		}
 	}
 
@@ -191,15 +152,7 @@ namespace Android.Widget
 
 		public ChoiceMode ChoiceMode { get; set; }
 
-		public int CheckedItemPosition {
-			get {
-				foreach (var p in checkedPositions)
-					return p;
-				return -1;
-			}
-		}
-
-		public bool IsItemChecked (int position) => checkedPositions.Contains (position);
+		internal bool IsItemChecked (int position) => checkedPositions.Contains (position);
 
 		public void SetItemChecked (int position, bool value)
 		{
@@ -222,7 +175,7 @@ namespace Android.Widget
 		public event EventHandler<ScrollEventArgs> Scroll;
 
 		/// <summary>Each new set of rows is a layout, after which Android reports the scroll position.</summary>
-		internal override void RowsRefreshed () => Scroll?.Invoke (this, new ScrollEventArgs (this, 0, ChildCount, Count));
+		internal override void RowsRefreshed () => Scroll?.Invoke (this, new ScrollEventArgs ());
 
 		public override bool PerformItemClick (View view, int position, long id)
 		{
@@ -239,14 +192,6 @@ namespace Android.Widget
 
 		public partial class ScrollEventArgs : EventArgs
 		{
-			public ScrollEventArgs (AbsListView view, int firstVisibleItem, int visibleItemCount, int totalItemCount)
-			{
-				View = view; FirstVisibleItem = firstVisibleItem; VisibleItemCount = visibleItemCount; TotalItemCount = totalItemCount;
-			}
-			public AbsListView View { get; }
-			public int FirstVisibleItem { get; }
-			public int VisibleItemCount { get; }
-			public int TotalItemCount { get; }
 		}
 
 		[Register ("android/widget/AbsListView$LayoutParams", DoNotGenerateAcw = true)]
@@ -269,14 +214,6 @@ namespace Android.Widget
 		public int DividerHeight { get; set; }
 	}
 
-	[Register ("android/widget/GridView", DoNotGenerateAcw = true)]
-	public partial class GridView : AbsListView
-	{
-		public GridView (Context context) : base (context) { }
-
-		protected GridView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-	}
-
 	/// <summary>Spinners select one row; a selection change raises ItemSelected on the UI loop, as after a layout.</summary>
 	[Register ("android/widget/AbsSpinner", DoNotGenerateAcw = true)]
 	public abstract partial class AbsSpinner : AdapterView<ISpinnerAdapter>
@@ -286,8 +223,6 @@ namespace Android.Widget
 		protected AbsSpinner (Context context) : base (context) { }
 
 		protected AbsSpinner (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-
-		public int SelectedItemPosition => selected;
 
 		public void SetSelection (int position)
 		{

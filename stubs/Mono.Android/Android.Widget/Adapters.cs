@@ -11,8 +11,6 @@ namespace Android.Widget
 	public partial interface IAdapter : IJavaObject
 	{
 		int Count { get; }
-		bool HasStableIds { get; }
-		bool IsEmpty { get; }
 		int ViewTypeCount { get; }
 		Java.Lang.Object GetItem (int position);
 		long GetItemId (int position);
@@ -22,8 +20,6 @@ namespace Android.Widget
 
 	public partial interface IListAdapter : IAdapter
 	{
-		bool AreAllItemsEnabled ();
-		bool IsEnabled (int position);
 	}
 
 	public partial interface ISpinnerAdapter : IAdapter
@@ -49,13 +45,8 @@ namespace Android.Widget
 		public virtual View GetDropDownView (int position, View convertView, ViewGroup parent) => GetView (position, convertView, parent);
 		public virtual int GetItemViewType (int position) => 0;
 		public virtual int ViewTypeCount => 1;
-		public virtual bool HasStableIds => false;
-		public virtual bool IsEmpty => Count == 0;
-		public virtual bool AreAllItemsEnabled () => true;
-		public virtual bool IsEnabled (int position) => true;
 
 		public virtual void NotifyDataSetChanged () => Changed?.Invoke ();
-		public virtual void NotifyDataSetInvalidated () => Changed?.Invoke ();
 	}
 
 	public abstract partial class BaseAdapter<T> : BaseAdapter
@@ -129,16 +120,5 @@ namespace Android.Widget
 
 		public override Java.Lang.Object GetItem (int position) => items [position] as Java.Lang.Object;
 
-		public void Add (T item)
-		{
-			items.Add (item);
-			NotifyDataSetChanged ();
-		}
-
-		public void Clear ()
-		{
-			items.Clear ();
-			NotifyDataSetChanged ();
-		}
 	}
 }

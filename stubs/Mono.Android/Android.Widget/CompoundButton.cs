@@ -1,4 +1,4 @@
-// Stand-in for Android's android.widget.CompoundButton, CheckBox, Switch, ToggleButton, RadioButton and RadioGroup: checked state with its event; a click toggles.
+// Stand-in for Android's android.widget.CompoundButton, CheckBox, Switch and ToggleButton: checked state with its event; a click toggles.
 using System;
 using System.Text;
 using Android.Content;
@@ -22,7 +22,6 @@ namespace Android.Widget
 					return;
 				isChecked = value;
 				CheckedChange?.Invoke (this, new CheckedChangeEventArgs (value));
-				(Parent as RadioGroup)?.ChildChecked (this);
 			}
 		}
 
@@ -68,50 +67,5 @@ namespace Android.Widget
 	{
 		public ToggleButton (Context context) : base (context) { }
 		protected ToggleButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-	}
-
-	[Register ("android/widget/RadioButton", DoNotGenerateAcw = true)]
-	public partial class RadioButton : CompoundButton
-	{
-		public RadioButton (Context context) : base (context) { }
-		protected RadioButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-
-		/// <summary>A click checks a radio button but never unchecks it.</summary>
-		public override void Toggle ()
-		{
-			if (!Checked)
-				Checked = true;
-		}
-	}
-
-	/// <summary>Keeps one of its radio buttons checked.</summary>
-	[Register ("android/widget/RadioGroup", DoNotGenerateAcw = true)]
-	public partial class RadioGroup : LinearLayout
-	{
-		public RadioGroup (Context context) : base (context) { }
-		protected RadioGroup (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
-
-		public int CheckedRadioButtonId { get; private set; } = -1;
-
-		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-
-		public void Check (int id) => (FindViewById (id) as CompoundButton).Checked = true;
-
-		internal void ChildChecked (CompoundButton button)
-		{
-			if (!button.Checked)
-				return;
-			for (int i = 0; i < ChildCount; i++)
-				if (GetChildAt (i) is RadioButton other && other != button)
-					other.Checked = false;
-			CheckedRadioButtonId = button.Id;
-			CheckedChange?.Invoke (this, new CheckedChangeEventArgs (button.Id));
-		}
-
-		public partial class CheckedChangeEventArgs : EventArgs
-		{
-			public CheckedChangeEventArgs (int checkedId) { CheckedId = checkedId; }
-			public int CheckedId { get; }
-		}
 	}
 }

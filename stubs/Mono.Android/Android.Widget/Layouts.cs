@@ -25,10 +25,9 @@ namespace Android.Widget
 		public new partial class LayoutParams : MarginLayoutParams
 		{
 			public LayoutParams (int width, int height) : base (width, height) { }
-			public LayoutParams (int width, int height, float weight) : base (width, height) { Weight = weight; }
+			public LayoutParams (int width, int height, float weight) : base (width, height) { }
 			public LayoutParams (ViewGroup.LayoutParams source) : base (source) { }
 
-			public float Weight { get; set; }
 			public GravityFlags Gravity { get; set; } = (GravityFlags) (-1);
 		}
 	}

@@ -16,7 +16,7 @@ namespace Android.Widget
 
 		protected SearchView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
-		public string Query { get; private set; } = "";
+		internal string Query { get; private set; } = "";
 		public bool SubmitButtonEnabled { get; set; }
 
 		public void SetOnQueryTextListener (IOnQueryTextListener listener) => this.listener = listener;

@@ -15,7 +15,7 @@ namespace Android.Widget
 		protected VideoView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
 		internal string Source { get; private set; }
-		public bool IsPlaying { get; private set; }
+		internal bool IsPlaying { get; private set; }
 
 		public event EventHandler Completion;
 

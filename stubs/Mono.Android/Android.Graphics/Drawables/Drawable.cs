@@ -44,9 +44,8 @@ namespace Android.Graphics.Drawables
 	[Register ("android/graphics/drawable/ShapeDrawable", DoNotGenerateAcw = true)]
 	public partial class ShapeDrawable : Drawable
 	{
-		public ShapeDrawable (Shape s) { Shape = s; }
+		public ShapeDrawable (Shape s) { }
 
-		public Shape Shape { get; }
 		public Paint Paint { get; } = new Paint ();
 	}
 }
