@@ -1,7 +1,5 @@
 // Stand-in for Android's android.view.Menu, MenuItem and MenuInflater: menus keep their items for the host to show and pick.
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
@@ -16,7 +14,6 @@ namespace Android.Views
 		IMenuItem GetItem (int index);
 		int Size ();
 		void RemoveItem (int id);
-		void Clear ();
 	}
 
 	public partial interface IMenuItem : IJavaObject
@@ -59,7 +56,6 @@ namespace Android.Views
 		public IMenuItem GetItem (int index) => items [index];
 		public int Size () => items.Count;
 		public void RemoveItem (int id) => items.RemoveAll (i => i.ItemId == id);
-		public void Clear () => items.Clear ();
 	}
 
 	internal sealed partial class MenuItemImpl : Java.Lang.Object, IMenuItem
@@ -77,14 +73,11 @@ namespace Android.Views
 		internal string Title => title;
 		public Java.Lang.ICharSequence TitleFormatted => title == null ? null : new Android.Text.SpannableString (title);
 		internal bool IsVisible { get; private set; } = true;
-		internal Drawable Icon { get; private set; }
-		internal int IconResource { get; private set; }
-		internal ShowAsAction ShowAsAction { get; private set; }
 
 		public IMenuItem SetTitle (string title) { this.title = title; return this; }
-		public IMenuItem SetIcon (Drawable icon) { Icon = icon; return this; }
-		public IMenuItem SetIcon (int iconRes) { IconResource = iconRes; return this; }
+		public IMenuItem SetIcon (Drawable icon) => this;
+		public IMenuItem SetIcon (int iconRes) => this;
 		public IMenuItem SetVisible (bool visible) { IsVisible = visible; return this; }
-		public void SetShowAsAction (ShowAsAction actionEnum) => ShowAsAction = actionEnum;
+		public void SetShowAsAction (ShowAsAction actionEnum) { }
 	}
 }

@@ -21,14 +21,14 @@ namespace Android.Views
 
 		public Context Context { get; }
 		public int Id { get; set; }
-		public virtual ViewStates Visibility { get; set; }
-		public virtual bool Enabled { get; set; } = true;
-		public virtual bool Clickable { get; set; }
+		public ViewStates Visibility { get; set; }
+		public bool Enabled { get; set; } = true;
+		public bool Clickable { get; set; }
 		public bool Focusable { get; set; }
 		public bool FocusableInTouchMode { get; set; }
 		public bool Activated { get; set; }
 		public bool Pressed { get; set; }
-		public virtual bool Selected { get; set; }
+		public bool Selected { get; set; }
 		public float Alpha { get; set; } = 1;
 		public float Rotation { get; set; }
 		public TextAlignment TextAlignment { get; set; }
@@ -150,9 +150,8 @@ namespace Android.Views
 		public void ClearFocus () { }
 		public void SetPadding (int left, int top, int right, int bottom) { }
 		public virtual void SetBackgroundColor (Color color) => Background = new ColorDrawable (color);
-		public void SetBackgroundResource (int resid) => BackgroundResource = resid;
+		public void SetBackgroundResource (int resid) { }
 		public void SetBackgroundDrawable (Drawable d) => Background = d;
-		internal int BackgroundResource { get; private set; }
 
 		// screen text for the host (contract point 6)
 

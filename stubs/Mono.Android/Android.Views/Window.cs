@@ -15,11 +15,10 @@ namespace Android.Views
 
 		public Context Context { get; }
 		public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams ();
-		internal Drawable Background { get; private set; }
 
 		public void SetFlags (WindowManagerFlags flags, WindowManagerFlags mask) => Attributes.Flags = (Attributes.Flags & ~mask) | (flags & mask);
 
-		public void SetBackgroundDrawable (Drawable drawable) => Background = drawable;
+		public void SetBackgroundDrawable (Drawable drawable) { }
 	}
 
 	[Register ("android/view/WindowManager$LayoutParams", DoNotGenerateAcw = true)]

@@ -58,9 +58,8 @@ namespace Android.Widget
 		public float TextSize { get; set; } = 14;
 		public int CompoundDrawablePadding { get; set; }
 		public int LineCount => text.Length == 0 ? 0 : text.Split ('\n').Length;
-		internal Color TextColor { get; private set; } = Color.Black;
 
-		public void SetTextColor (Color color) => TextColor = color;
+		public void SetTextColor (Color color) { }
 		public void SetTextAppearance (Context context, int resId) { }
 		public void SetTypeface (Typeface tf) { }
 		public void SetLines (int lines) { }
