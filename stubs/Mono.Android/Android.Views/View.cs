@@ -20,7 +20,7 @@ namespace Android.Views
 		protected View (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
 		public Context Context { get; }
-		public int Id { get; set; }
+		public int Id { get; set; } = -1;
 		public ViewStates Visibility { get; set; }
 		public bool Enabled { get; set; } = true;
 		public bool Clickable { get; set; }
@@ -121,7 +121,7 @@ namespace Android.Views
 
 		// lookup
 
-		public virtual View FindViewById (int id) => id != 0 && id != -1 && id == Id ? this : null;
+		public virtual View FindViewById (int id) => id != -1 && id == Id ? this : null;
 
 		public T FindViewById<T> (int id) where T : View => (T) FindViewById (id);
 
@@ -161,8 +161,7 @@ namespace Android.Views
 			if (root == null || root.Visibility != ViewStates.Visible)
 				return;
 			into.Append (' ', indent * 2).Append (root.GetType ().Name);
-			string name = root.Id > 0 ? ResourceTable.NameOf (root.Id) : null;
-			if (name != null)
+			if (IdName (root) is string name)
 				into.Append (" #").Append (name);
 			root.DescribeState (into);
 			if (!root.Enabled)
@@ -170,6 +169,9 @@ namespace Android.Views
 			into.AppendLine ();
 			root.DescribeChildren (into, indent + 1);
 		}
+
+		/// <summary>The id's resource name; for an id set in code without a resource name, the number.</summary>
+		static string IdName (View v) => v.Id <= 0 ? null : ResourceTable.NameOf (v.Id) ?? v.Id.ToString ();
 
 		internal virtual void DescribeState (StringBuilder into) { }
 
@@ -180,7 +182,7 @@ namespace Android.Views
 		{
 			if (root == null || root.Visibility != ViewStates.Visible)
 				return null;
-			if (root.Id > 0 && ResourceTable.NameOf (root.Id) == idName)
+			if (IdName (root) == idName)
 				return root;
 			if (root is ViewGroup g) {
 				g.BeforeLookup ();
