@@ -1,4 +1,4 @@
-// Stand-in for Android's android.view.SurfaceView: a view with its own drawing surface.
+// Stand-in for Android's android.view.SurfaceView and TextureView: views with no surface behind them.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -11,5 +11,13 @@ namespace Android.Views
 		public SurfaceView (Context context) : base (context) { }
 
 		protected SurfaceView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+	}
+
+	[Register ("android/view/TextureView", DoNotGenerateAcw = true)]
+	public partial class TextureView : View
+	{
+		public TextureView (Context context) : base (context) { }
+
+		protected TextureView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 	}
 }
