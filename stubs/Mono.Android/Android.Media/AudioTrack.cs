@@ -1,0 +1,26 @@
+// Stand-in for Android's android.media.AudioTrack: a PCM output that takes the samples written and plays nothing.
+using Android.Runtime;
+
+namespace Android.Media
+{
+	public enum ChannelOut { Mono = 4, Stereo = 12 }
+
+	public enum Encoding { Default = 1, Pcm16bit = 2, Pcm8bit = 3, PcmFloat = 4 }
+
+	public enum AudioTrackMode { Static = 0, Stream = 1 }
+
+	[Register ("android/media/AudioTrack", DoNotGenerateAcw = true)]
+	public partial class AudioTrack : Java.Lang.Object
+	{
+		public AudioTrack (Stream streamType, int sampleRateInHz, ChannelOut channelConfig, Encoding audioFormat, int bufferSizeInBytes,
+			AudioTrackMode mode) { }
+
+		public int Write (byte[] audioData, int offsetInBytes, int sizeInBytes) => sizeInBytes;
+
+		public void Play () { }
+
+		public void Pause () { }
+
+		public int SetVolume (float gain) => 0;
+	}
+}
