@@ -65,11 +65,15 @@ namespace Android.Locations
 				Altitude = DeviceSettings.GetDouble ("position.altitude"), Time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds () };
 		}
 
+		/// <summary>Registers the listener; as a phone with a fix does, it soon gets the current position.</summary>
 		public void RequestLocationUpdates (string provider, long minTime, float minDistance, ILocationListener listener)
 		{
 			lock (listeners)
 				if (!listeners.Contains (listener))
 					listeners.Add (listener);
+			var fix = GetLastKnownLocation (provider);
+			if (fix != null)
+				Looper.PostToMain (() => listener.OnLocationChanged (fix));
 		}
 
 		public void RemoveUpdates (ILocationListener listener)
@@ -86,11 +90,9 @@ namespace Android.Locations
 			ILocationListener[] all;
 			lock (Instance.listeners)
 				all = Instance.listeners.ToArray ();
-			foreach (var l in all) {
-				var fix = Current ("gps");
-				if (fix != null)
+			foreach (var l in all)
+				if (Current ("gps") is Location fix)
 					Looper.PostToMain (() => l.OnLocationChanged (fix));
-			}
 		}
 	}
 }

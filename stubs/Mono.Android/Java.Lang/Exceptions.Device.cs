@@ -1,5 +1,5 @@
 // MINIMAL-DECL: owned by app
-// Stand-in for java.lang exceptions (declarations needed by the cursor until merge).
+// Stand-in for java.lang exceptions (declarations needed by the device stand-ins until merge).
 namespace Java.Lang
 {
 	public partial class Throwable : System.Exception
@@ -20,5 +20,9 @@ namespace Java.Lang
 	public partial class IllegalArgumentException : RuntimeException
 	{
 		public IllegalArgumentException (string message) : base (message) { }
+	}
+	public partial class IllegalStateException : RuntimeException
+	{
+		public IllegalStateException (string message) : base (message) { }
 	}
 }
