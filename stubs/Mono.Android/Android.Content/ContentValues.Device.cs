@@ -6,6 +6,7 @@ namespace Android.Content
 {
 	public partial class ContentValues : Java.Lang.Object, Android.OS.IParcelable
 	{
+		public void Put (string key, long value) { }
 		public ICollection<string> KeySet () => new List<string> ();
 		public string GetAsString (string key) => null;
 		public byte[] GetAsByteArray (string key) => null;

@@ -63,5 +63,33 @@ namespace Android.Provider
 		internal abstract int Update (Android.Net.Uri uri, ContentValues values, string selection, string[] selectionArgs);
 
 		internal abstract int Delete (Android.Net.Uri uri, string selection, string[] selectionArgs);
+
+		/// <summary>One operation of ContentResolver.ApplyBatch ('i'nsert, 'u'pdate, 'd'elete). A back reference puts the id
+		/// of an earlier operation's result (the last segment of its uri) into a column.</summary>
+		internal sealed class Operation
+		{
+			internal char Kind;
+			internal Android.Net.Uri Uri;
+			internal ContentValues Values;
+			internal string Selection;
+			internal string[] SelectionArgs;
+			internal Dictionary<string, int> BackReferences = new Dictionary<string, int> ();
+		}
+
+		/// <summary>Runs the operations in order as one transaction; each result is the inserted row's uri or a row count.</summary>
+		internal (Android.Net.Uri Uri, int Count)[] ApplyBatch (IList<Operation> operations)
+		{
+			lock (this) {
+				var results = new (Android.Net.Uri Uri, int Count)[operations.Count];
+				for (int i = 0; i < operations.Count; i++) {
+					var op = operations [i];
+					foreach (var r in op.BackReferences)
+						op.Values.Put (r.Key, long.Parse (results [r.Value].Uri.LastPathSegment));
+					results [i] = op.Kind == 'i' ? (Insert (op.Uri, op.Values), 1)
+						: (null, op.Kind == 'u' ? Update (op.Uri, op.Values, op.Selection, op.SelectionArgs) : Delete (op.Uri, op.Selection, op.SelectionArgs));
+				}
+				return results;
+			}
+		}
 	}
 }
