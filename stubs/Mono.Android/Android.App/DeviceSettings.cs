@@ -47,7 +47,11 @@ namespace Android.App
 			}
 		}
 
-		internal static string Get (string key) => Values.TryGetValue (key, out var s) ? s : null;
+		internal static string Get (string key)
+		{
+			lock (defaults)
+				return Values.TryGetValue (key, out var s) ? s : null;
+		}
 
 		internal static int GetInt (string key) => int.TryParse (Get (key), out var i) ? i : 0;
 
@@ -62,11 +66,13 @@ namespace Android.App
 		internal static void Set (string key, string value)
 		{
 			string old = Get (key);
-			Values [key] = value;
+			lock (defaults)
+				Values [key] = value;
 			if (key.StartsWith ("battery."))
 				Broadcast (StickyIntent (Intent.ActionBatteryChanged));
 			else if (key == "net.connected" || key == "net.type" || key.StartsWith ("wifi.") || key == "roaming")
-				Broadcast (new Intent ("android.net.conn.CONNECTIVITY_CHANGE"));
+				Broadcast (new Intent ("android.net.conn.CONNECTIVITY_CHANGE").PutExtra ("networkInfo", new Android.Net.NetworkInfo ())
+					.PutExtra ("noConnectivity", !GetBool ("net.connected")));
 			else if (key == "airplane")
 				Broadcast (new Intent (Intent.ActionAirplaneModeChanged).PutExtra ("state", value == "1"));
 			else if (key == "ringer.mode")
