@@ -1,0 +1,676 @@
+// Stand-in for the app's back-end (the MCB/CT server and the PBX behind it): its state, seeded from data/*.json,
+// and the commands that read and change it. The replies are the XML that the app's XmlSerializer classes read
+// (TeltaLix.MobComm.ArrayOfUserStatus / UserStatus / ServerClientCommand / Message, TeltaLix.CallLogItem ...).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace StandIn
+{
+    /// <summary>A user of the stand-in PBX: the UserStatus elements it shows and what only the server keeps.</summary>
+    public sealed class User
+    {
+        public string Id, Password;
+        public readonly Dictionary<string, string> Status = new Dictionary<string, string>();
+        public readonly HashSet<string> Favourites = new HashSet<string>();
+        public readonly SortedSet<int> Pinned = new SortedSet<int>();
+        public Call Call;
+        public string S(string key) { string v; return Status.TryGetValue(key, out v) ? v : ""; }
+    }
+
+    /// <summary>A call in progress on a user's phone, from the dial states the app reports.</summary>
+    public sealed class Call
+    {
+        public string Number, Name, Peer;
+        public int Direction;
+        public DateTime Start;
+    }
+
+    /// <summary>An open status connection: frames pushed to it reach the app's StatusDataHandler.</summary>
+    public sealed class StatusLink
+    {
+        public string Userid;
+        public Action<string> Send;
+    }
+
+    public sealed class Pbx
+    {
+        // TeltaLix.MobComm.ServerClientCmds
+        const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37;
+        static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance", Xsd = "http://www.w3.org/2001/XMLSchema";
+
+        readonly object sync = new object();
+        readonly List<User> users = new List<User>();
+        readonly List<JObject> calllog, voicemail, messages, chatgroups, huntgroups, sessions;
+        readonly Dictionary<int, Tuple<string, int, byte[]>> attachments = new Dictionary<int, Tuple<string, int, byte[]>>();
+        readonly List<StatusLink> links = new List<StatusLink>();
+        int nextid = 100;
+
+        public Pbx(string datadir)
+        {
+            foreach (JObject o in Load(datadir, "users.json"))
+            {
+                User u = new User { Id = (string)o["userid"], Password = (string)o["password"] };
+                foreach (JProperty p in o.Properties())
+                    if (p.Name == "favourites")
+                        u.Favourites.UnionWith(p.Value.Values<string>());
+                    else if (p.Name != "password")
+                        u.Status[p.Name] = Str(p.Value);
+                u.Status["Online"] = "0";
+                u.Status["dialing"] = "1";
+                users.Add(u);
+            }
+            calllog = Load(datadir, "calllog.json");
+            voicemail = Load(datadir, "voicemail.json");
+            huntgroups = Load(datadir, "huntgroups.json");
+            sessions = Load(datadir, "sessions.json");
+            JObject chat = (JObject)Parse(File.ReadAllText(Path.Combine(datadir, "messages.json")));
+            chatgroups = chat["groups"].Cast<JObject>().ToList();
+            messages = chat["messages"].Cast<JObject>().ToList();
+            foreach (JObject m in messages)
+            {
+                m["chText"] = ToHex((string)m["text"]);
+                m.Remove("text");
+                NameMessage(m);
+            }
+            nextid += messages.Count + chatgroups.Count + sessions.Count;
+        }
+
+        static JToken Parse(string json)
+        {
+            return JsonConvert.DeserializeObject<JToken>(json, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
+        }
+
+        static List<JObject> Load(string dir, string file)
+        {
+            return Parse(File.ReadAllText(Path.Combine(dir, file))).Cast<JObject>().ToList();
+        }
+
+        /// <summary>The user a line's licence id names, or null.</summary>
+        public User Find(string userid)
+        {
+            return users.FirstOrDefault(u => u.Id == userid);
+        }
+
+        User ByNumber(string number)
+        {
+            number = (number ?? "").Trim();
+            return number == "" ? null : users.FirstOrDefault(u => u.S("Extension") == number || u.S("MobileNumber") == number || u.S("ExtensionDDI") == number);
+        }
+
+        // ---------------------------------------------------------------- status connection
+
+        /// <summary>LOGIN,&lt;userid&gt;,&lt;password&gt;,&lt;imei&gt;,&lt;osid&gt;,... : null when accepted (the complete list is pushed), else the refusal text.</summary>
+        public string Login(string[] f, StatusLink link)
+        {
+            lock (sync)
+            {
+                User u = f.Length > 2 ? Find(f[1]) : null;
+                if (u == null || u.Password != f[2])
+                    return "*Login refused: unknown licence id or wrong password";
+                link.Userid = u.Id;
+                links.Add(link);
+                u.Status["Online"] = "1";
+                if (f.Length > 12)
+                {
+                    u.Status["DeviceManufacturer"] = f[10];
+                    u.Status["DeviceModel"] = f[11];
+                    u.Status["DeviceOSVersion"] = f[12];
+                    u.Status["device"] = (f[10] + " " + f[11]).Trim();
+                }
+                link.Send(Doc(users.Select(x => StatusOf(x, u)), 1));
+                link.Send(Groups(u).ToString(SaveOptions.DisableFormatting));
+                PushPresence(u);
+                return null;
+            }
+        }
+
+        public void Logout(StatusLink link)
+        {
+            lock (sync)
+            {
+                if (!links.Remove(link))
+                    return;
+                User u = Find(link.Userid);
+                if (!links.Any(l => l.Userid == u.Id))
+                {
+                    u.Status["Online"] = "0";
+                    PushPresence(u);
+                }
+            }
+        }
+
+        void Send(StatusLink l, string xml)
+        {
+            try { l.Send(xml); }
+            catch (Exception) { }
+        }
+
+        /// <summary>A user's status as one recipient sees it: favourite is the recipient's, sessions only in the own status.</summary>
+        XElement StatusOf(User x, User to)
+        {
+            XElement e = new XElement("UserStatus", x.Status.Select(kv => new XElement(kv.Key, kv.Value)),
+                new XElement("favourite", to.Favourites.Contains(x.Id) ? "true" : "false"));
+            if (x == to)
+            {
+                e.Add(new XElement("pinnedmessages", x.Pinned.Select(i => new XElement("int", i))));
+                e.Add(new XElement("Sessions", sessions.Where(s => s["users"][x.Id] != null).Select(s => SessionXml(s, x))));
+            }
+            return e;
+        }
+
+        void PushPresence(User x)
+        {
+            foreach (StatusLink l in links.ToList())
+                Send(l, Doc(new[] { StatusOf(x, Find(l.Userid)) }, 0));
+        }
+
+        void Push(string userid, XElement servercommand)
+        {
+            foreach (StatusLink l in links.Where(l => l.Userid == userid).ToList())
+                Send(l, servercommand.ToString(SaveOptions.DisableFormatting));
+        }
+
+        static XElement Sc(int code, string from, params object[] content)
+        {
+            return new XElement("ServerClientCommand", new XElement("sccommand", code), new XElement("scuserid", from), content);
+        }
+
+        // ---------------------------------------------------------------- command port
+
+        /// <summary>Runs one CMD line's query for the user its licence id names; returns the reply document.</summary>
+        public string Command(string userid, string query)
+        {
+            Dictionary<string, string> q = new Dictionary<string, string>();
+            foreach (string pair in query.Split('&'))
+            {
+                int i = pair.IndexOf('=');
+                if (i > 0)
+                    q[pair.Substring(0, i)] = pair.Substring(i + 1).TrimEnd('=');
+            }
+            string cmd = q.ContainsKey("cmd") ? q["cmd"] : "";
+            lock (sync)
+            {
+                User u = Find(userid);
+                if (u == null)
+                    return Doc(new[] { Reply(cmd, "*Unknown licence id " + userid) }, 0);
+                if (q.ContainsKey("password") && q["password"] != u.Password)
+                    return Doc(new[] { Reply(cmd, "*Wrong password") }, 0);
+                return Doc(Run(u, cmd, q), 0);
+            }
+        }
+
+        static XElement Reply(string cmd, string response, params object[] payload)
+        {
+            return new XElement("UserStatus", new XElement("userid", ""), new XElement("response", response), new XElement("commandstring", cmd), payload);
+        }
+
+        static string P(Dictionary<string, string> q, int n)
+        {
+            string v;
+            return q.TryGetValue("postvar" + n, out v) ? v : "";
+        }
+
+        IEnumerable<XElement> Run(User u, string cmd, Dictionary<string, string> q)
+        {
+            string p1 = P(q, 1), p2 = P(q, 2), p3 = P(q, 3);
+            XElement ok = Reply(cmd, "OK");
+            switch (cmd)
+            {
+                case "mob.internal.presence":
+                    Set(u, "presence", p1, "presencepara", p2, "Available", "0", "statustype", "1");
+                    break;
+                case "mob.internal.removepresence":
+                    Set(u, "presence", "", "presencepara", "", "Available", "1", "statustype", "0");
+                    break;
+                case "setmoodtext":
+                    Set(u, "Moodtext", FromHex(p1));
+                    break;
+                case "setinoffice":
+                    Set(u, "InOffice", p1);
+                    break;
+                case "deleteuserpic":
+                    u.Status.Remove("phonebookpic");
+                    Set(u, "picdate", Now());
+                    break;
+                case "location":
+                    Set(u, "gpslat", p2, "gpslong", p3, "MapTimeStamp", p1);
+                    break;
+                case "networkinfo":
+                    Set(u, "Wifi", p1, "NetworkCoverage", p2, "currentnetworkname", p3);
+                    break;
+                case "reportstatusserver":
+                    Set(u, "PhoneSoundProfile", Q(q, "spstat"), "hiddennumber", Q(q, "hidnrstat"), "MobileTwinning", Q(q, "twinstat"));
+                    break;
+                case "emergency":
+                    Set(u, "Available", p1 == "1" ? "6" : "1", "AvailableReason", p1 == "1" ? p2 : "0");
+                    break;
+                case "addfavourite":
+                case "removefavourite":
+                    User fav = Find(p1);
+                    if (fav == null)
+                        return new[] { Reply(cmd, "*User not found") };
+                    if (cmd == "addfavourite") u.Favourites.Add(p1); else u.Favourites.Remove(p1);
+                    foreach (StatusLink l in links.Where(l => l.Userid == u.Id).ToList())
+                        Send(l, Doc(new[] { StatusOf(fav, u) }, 0));
+                    break;
+                case "getuserstatus":
+                case "getcaller":
+                    User who = cmd == "getcaller" ? ByNumber(p1) : Find(p1);
+                    if (who == null)
+                        return new[] { cmd == "getcaller" ? ok : Reply(cmd, "*User not found") };
+                    XElement found = StatusOf(who, u);
+                    found.Add(new XElement("response", "OK"), new XElement("commandstring", cmd));
+                    return new[] { found };
+                case "getpeople":
+                    return People(u, cmd, FromHex(p1), p2);
+                case "getcalllog":
+                    ok.Add(new XElement("callogitems", calllog.Where(c => (string)c["owner"] == u.Id)
+                        .OrderByDescending(c => (long)c["datemsepoch"]).Select(c => Flat("CallLogItem", c, "owner"))));
+                    break;
+                case "getvoicemail":
+                case "deletevoicemail":
+                    if (cmd == "deletevoicemail")
+                        voicemail.RemoveAll(v => (string)v["owner"] == u.Id && (string)v["AttachmentId"] == p1);
+                    ok.Add(new XElement("VoiceMailMessages", voicemail.Where(v => (string)v["owner"] == u.Id).Select(v => Flat("ActiveVoiceMail", v, "owner"))));
+                    break;
+                case "voicemailread":
+                case "voicemaildownloaded":
+                    JObject vm = voicemail.FirstOrDefault(v => (string)v["owner"] == u.Id && (string)v["id"] == p1);
+                    if (vm == null)
+                        return new[] { Reply(cmd, "*Voicemail not found") };
+                    vm[cmd == "voicemailread" ? "Read" : "downloaded"] = p2 == "1";
+                    break;
+                case "getchatmessages":
+                    ok.Add(new XElement("messages", Chats(u, ToInt(p1), ToInt(p2), p3).Select(m => Flat("Message", m))));
+                    break;
+                case "chatmessage":
+                    JObject sent = NewMessage(u, p1, p2);
+                    ok.Add(new XElement("chdbid", (int)sent["chdbid"]));
+                    break;
+                case "removechat":
+                    messages.RemoveAll(m => (string)m["chdbid"] == p1 && ((string)m["chuseridfrom"] == u.Id || (string)m["chuserid"] == u.Id));
+                    break;
+                case "pinmessage":
+                    if (p2 == "1") u.Pinned.Add(ToInt(p1)); else u.Pinned.Remove(ToInt(p1));
+                    PushPresence(u);
+                    break;
+                case "createmessagegroup":
+                case "updatemessagegroup":
+                    JObject g = cmd == "createmessagegroup" ? new JObject { ["groupid"] = ++nextid } : Group(ToInt(p3));
+                    if (g == null)
+                        return new[] { Reply(cmd, "*Group not found") };
+                    List<string> before = Members(g);
+                    g["GroupName"] = FromHex(p2);
+                    g["userides"] = new JArray(p1.Split('/').Where(id => Find(id) != null).Union(new[] { u.Id }).ToArray());
+                    if (cmd == "createmessagegroup")
+                        chatgroups.Add(g);
+                    PushGroups(before.Union(Members(g)));
+                    ok.Add(new XElement("chdbid", (int)g["groupid"]));
+                    break;
+                case "deletemessagegroup":
+                    JObject gone = Group(ToInt(p1));
+                    if (gone != null)
+                    {
+                        chatgroups.Remove(gone);
+                        PushGroups(Members(gone));
+                    }
+                    break;
+                case "getacdgroups":
+                    ok.Add(new XElement("Groups", huntgroups.Select(h => AcdGroup(h, u))));
+                    break;
+                case "acdgroupinfo":
+                    JObject hg = huntgroups.FirstOrDefault(h => (string)h["floatingextnumber"] == p1);
+                    if (hg == null)
+                        return new[] { Reply(cmd, "*Hunt group not found") };
+                    ok.Add(new XElement("AcdGroupinfo", new XElement("extensionmembers", Members(hg, "members").Select(id => StatusOf(Find(id), u))),
+                        new XElement("AcdGroupName", (string)hg["AcdGroupName"]), new XElement("floatingextnumber", p1)));
+                    break;
+                case "mob.internal.groups.all.login":
+                case "mob.internal.groups.all.logout":
+                case "mob.internal.groups.specific.login":
+                case "mob.internal.groups.specific.logout":
+                    bool login = cmd.EndsWith(".login");
+                    foreach (JObject hunt in huntgroups.Where(h => Members(h, "members").Contains(u.Id) && (cmd.Contains(".all.") || (string)h["floatingextnumber"] == p1)))
+                        hunt["loggedin"] = new JArray(login ? Members(hunt, "loggedin").Union(new[] { u.Id }) : Members(hunt, "loggedin").Where(id => id != u.Id));
+                    Set(u, "groupsall", huntgroups.Any(h => Members(h, "loggedin").Contains(u.Id)) ? "1" : "0");
+                    break;
+                case "startdialing":
+                case "ringing":
+                case "enddialing":
+                    DialState(u, cmd, p1);
+                    break;
+                case "callthrough":
+                    ok.Add(new XElement("Extension", p3.Split(';')[0]));
+                    break;
+                case "dialfrommobile":
+                    Push(u.Id, Sc(DIAL, u.Id, new XElement("scpara1", p1), new XElement("scpara2", p2), new XElement("scpara3", p3 == "1" ? "true" : "false")));
+                    break;
+                case "pbx.utilities.dialfromdeskphone":
+                    DialState(u, "startdialing", p1);
+                    break;
+                case "createloneworker":
+                    sessions.RemoveAll(s => (int)s["SessionType"] == 1 && s["users"][u.Id] != null);
+                    sessions.Add(new JObject { ["SessionId"] = ++nextid, ["SessionType"] = 1, ["SessionName"] = "Lone worker " + u.S("Name"),
+                        ["SessionDesc"] = p1 + " check-in every " + p2 + " min", ["SessionState"] = 1, ["users"] = new JObject { [u.Id] = 1 }, ["geoitems"] = new JArray() });
+                    PushPresence(u);
+                    break;
+                case "endloneworker":
+                    sessions.RemoveAll(s => (int)s["SessionType"] == 1 && s["users"][u.Id] != null);
+                    PushPresence(u);
+                    break;
+                case "setsessionstate":
+                case "setsessionuserstate":
+                    JObject se = sessions.FirstOrDefault(s => (string)s["SessionId"] == p1 && s["users"][u.Id] != null);
+                    if (se == null)
+                        return new[] { Reply(cmd, "*Session not found") };
+                    if (cmd == "setsessionstate") se["SessionState"] = ToInt(p2); else se["users"][u.Id] = ToInt(p2);
+                    foreach (JProperty m in ((JObject)se["users"]).Properties().ToList())
+                        PushPresence(Find(m.Name));
+                    break;
+                case "getgeoitems":
+                case "mob.internal.getgeoitems":
+                    JObject gs = sessions.FirstOrDefault(s => (string)s["SessionId"] == p1);
+                    ok.Add(new XElement("geoitems", gs == null ? null : gs["geoitems"].Select(i => GeoItem((JObject)i))));
+                    break;
+                case "getgeofences":
+                case "mob.internal.getgeofences":
+                    ok.Add(new XElement("geofences"));
+                    break;
+                case "markplace":
+                case "mob.internal.markplace":
+                    JObject ms = sessions.FirstOrDefault(s => (string)s["SessionId"] == P(q, 5));
+                    if (ms == null)
+                        return new[] { Reply(cmd, "*Session not found") };
+                    JArray items = (JArray)ms["geoitems"];
+                    foreach (JToken old in items.Where(i => (string)i["Id"] == P(q, 7)).ToList())
+                        old.Remove();
+                    if (P(q, 6) != "1")
+                        items.Add(new JObject { ["Id"] = ++nextid, ["Name"] = FromHex(p3), ["Type"] = ToInt(P(q, 4)), ["lat"] = ToDouble(p1), ["lon"] = ToDouble(p2) });
+                    break;
+                case "tile":
+                case "bluetoothinfo":
+                case "stopmonitoringsearch":
+                case "missedcallsread":
+                case "callback":
+                case "pbxdtmf":
+                case "endmeeting":
+                case "postponemeeting":
+                case "extendloneworker":
+                case "loneworkercheckin":
+                case "loneworkercheckout":
+                case "setactivesession":
+                case "mob.internal.storesetting":
+                case "CloneAdminQikRule":
+                    break;
+                default:
+                    if (!cmd.StartsWith("mob.internal.callforward."))
+                        return new[] { Reply(cmd, "*Unknown command " + cmd) };
+                    Set(u, "forward", cmd.EndsWith(".remove") ? "" : cmd.Substring(25) + " " + p1);
+                    break;
+            }
+            return new[] { ok };
+        }
+
+        static string Q(Dictionary<string, string> q, string key)
+        {
+            string v;
+            return q.TryGetValue(key, out v) ? v : "";
+        }
+
+        /// <summary>Sets pairs of UserStatus elements and pushes the user's presence to every status connection.</summary>
+        void Set(User u, params string[] kv)
+        {
+            for (int i = 0; i < kv.Length; i += 2)
+                u.Status[kv[i]] = kv[i + 1];
+            PushPresence(u);
+        }
+
+        IEnumerable<XElement> People(User u, string cmd, string search, string group)
+        {
+            search = search.ToLowerInvariant();
+            List<XElement> hits = users.Where(x => (group == "x" || group == "" || x.S("Mobgroup") == group
+                    || huntgroups.Any(h => (string)h["AcdGroupName"] == group && Members(h, "members").Contains(x.Id)))
+                && new[] { "Name", "Extension", "MobileNumber", "email", "Title" }.Any(k => x.S(k).ToLowerInvariant().Contains(search)))
+                .Select(x => StatusOf(x, u)).ToList();
+            if (hits.Count > 0)
+                hits[0].Add(new XElement("response", "OK"), new XElement("commandstring", cmd));
+            return hits;
+        }
+
+        /// <summary>Dial states the app reports (CTDIALING, CTRINGING, CTHANGUP): presence, the callee's incoming popup, the call log.</summary>
+        void DialState(User u, string cmd, string numbertext)
+        {
+            string[] nt = numbertext.Split(new[] { '/' }, 2);
+            if (cmd == "enddialing")
+            {
+                Hangup(u);
+                return;
+            }
+            User peer = ByNumber(nt[0]);
+            string name = peer != null ? peer.S("Name") : nt.Length > 1 && nt[1] != "" ? nt[1] : nt[0];
+            u.Call = new Call { Number = nt[0], Name = name, Peer = peer != null ? peer.Id : null, Direction = cmd == "ringing" ? 1 : 2, Start = DateTime.UtcNow };
+            Set(u, "dialing", cmd == "ringing" ? "3" : "2", "dialingnumber", nt[0], "dialingname", name, "dialingdirection", u.Call.Direction.ToString());
+            if (peer != null && cmd == "startdialing" && peer != u)
+            {
+                peer.Call = new Call { Number = u.S("Extension"), Name = u.S("Name"), Peer = u.Id, Direction = 3, Start = DateTime.UtcNow };
+                Set(peer, "dialing", "3", "dialingnumber", u.S("Extension"), "dialingname", u.S("Name"), "dialingdirection", "1");
+                Push(peer.Id, Sc(SHOWCOLLEGUEINCOMING, u.Id, new XElement("scpara1", u.S("Name")), new XElement("scpara2", u.Id),
+                    new XElement("scpara3", "1"), new XElement("scpara4", "")));
+            }
+        }
+
+        void Hangup(User u)
+        {
+            Call c = u.Call;
+            u.Call = null;
+            if (c != null)
+            {
+                long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                calllog.Add(new JObject { ["owner"] = u.Id, ["DisplayName"] = c.Name, ["Number"] = c.Number, ["userid"] = c.Peer ?? "", ["Direction"] = c.Direction,
+                    ["DurationSeconds"] = (long)(DateTime.UtcNow - c.Start).TotalSeconds, ["datemsepoch"] = now });
+                User peer = c.Peer != null ? Find(c.Peer) : null;
+                if (peer != null && peer.Call != null && peer.Call.Peer == u.Id)
+                    Hangup(peer);
+            }
+            Set(u, "dialing", "1", "dialingnumber", "", "dialingname", "");
+        }
+
+        // ---------------------------------------------------------------- chat
+
+        void NameMessage(JObject m)
+        {
+            User from = Find((string)m["chuseridfrom"]), to = Find((string)m["chuserid"] ?? "");
+            m["chnamefrom"] = from != null ? from.S("Name") : "";
+            JObject g = Group((int)m["groupid"]);
+            m["chnameto"] = to != null ? to.S("Name") : g != null ? (string)g["GroupName"] : "";
+        }
+
+        JObject Group(int id)
+        {
+            return chatgroups.FirstOrDefault(g => (int)g["groupid"] == id);
+        }
+
+        static List<string> Members(JObject o, string key = "userides")
+        {
+            return o[key] == null ? new List<string>() : o[key].Values<string>().ToList();
+        }
+
+        bool Sees(User u, JObject m)
+        {
+            int gid = (int)m["groupid"];
+            return gid > 0 ? Members(Group(gid) ?? new JObject()).Contains(u.Id) : (string)m["chuseridfrom"] == u.Id || (string)m["chuserid"] == u.Id;
+        }
+
+        /// <summary>CTGETCHATS: "a" = the user's messages after startid; "g&lt;id&gt;" or a userid = that chat, before startid when it is set.</summary>
+        IEnumerable<JObject> Chats(User u, int startid, int count, string which)
+        {
+            IEnumerable<JObject> mine = messages.Where(m => Sees(u, m));
+            if (which == "a")
+                mine = mine.Where(m => (int)m["chdbid"] > startid);
+            else
+            {
+                mine = which.StartsWith("g") ? mine.Where(m => (int)m["groupid"] == ToInt(which.Substring(1)))
+                    : mine.Where(m => (int)m["groupid"] == 0 && ((string)m["chuseridfrom"] == which || (string)m["chuserid"] == which));
+                if (startid > 0)
+                    mine = mine.Where(m => (int)m["chdbid"] < startid);
+            }
+            List<JObject> list = mine.OrderBy(m => (int)m["chdbid"]).ToList();
+            return count > 0 ? list.Skip(Math.Max(0, list.Count - count)) : list;
+        }
+
+        /// <summary>Stores a chat message to a user or "g&lt;groupid&gt;" and pushes it (sync + notice) to the recipients' status connections.</summary>
+        JObject NewMessage(User u, string to, string hextext, JObject extra = null)
+        {
+            int gid = to.StartsWith("g") ? ToInt(to.Substring(1)) : 0;
+            JObject m = new JObject { ["chdbid"] = ++nextid, ["chuseridfrom"] = u.Id, ["chuserid"] = gid > 0 ? "" : to, ["groupid"] = gid,
+                ["chText"] = hextext, ["chTimestamp"] = Now(), ["diststatus"] = 1 };
+            if (extra != null)
+                m.Merge(extra);
+            NameMessage(m);
+            messages.Add(m);
+            IEnumerable<string> recipients = gid > 0 ? Members(Group(gid) ?? new JObject()) : new List<string> { to };
+            foreach (string r in recipients.Where(r => r != u.Id))
+            {
+                Push(r, Sc(SYNCCHATMESSAGES, u.Id, new XElement("messages", Flat("Message", m))));
+                Push(r, Sc(SHOWCHATMESS, u.Id, new XElement("scpara1", u.Id), new XElement("scpara2", FromHex(hextext)), new XElement("scpara3", gid)));
+            }
+            return m;
+        }
+
+        XElement Groups(User u)
+        {
+            return Sc(SETMESSAGEGROUPS, "", new XElement("messagegroups", chatgroups.Where(g => Members(g).Contains(u.Id)).Select(g =>
+                new XElement("MessageGroup", new XElement("GroupName", (string)g["GroupName"]), new XElement("groupid", (int)g["groupid"]),
+                    new XElement("userides", Members(g).Select(id => new XElement("string", id)))))));
+        }
+
+        void PushGroups(IEnumerable<string> ids)
+        {
+            foreach (string id in ids.Distinct().ToList())
+                Push(id, Groups(Find(id)));
+        }
+
+        // ---------------------------------------------------------------- attachments
+
+        /// <summary>ATTACHMENT,&lt;userid&gt;,&lt;password&gt;,&lt;type&gt;,&lt;size&gt;,&lt;filename&gt;,&lt;groupid&gt;,&lt;chatuserid&gt;,&lt;chat&gt;,&lt;latestmessageid&gt;,&lt;orientation&gt;,&lt;hextext&gt;
+        /// plus the bytes: the &lt;UserStatus&gt; reply document.</summary>
+        public string Attachment(string[] f, byte[] data)
+        {
+            lock (sync)
+            {
+                User u = f.Length > 11 ? Find(f[1]) : null;
+                if (u == null || u.Password != f[2])
+                    return Root(new XElement("UserStatus", new XElement("response", "*Attachment refused")));
+                int type = ToInt(f[3]), id = ++nextid;
+                attachments[id] = Tuple.Create(Path.GetExtension(f[5]), type, data);
+                XElement reply = new XElement("UserStatus", new XElement("response", "OK"), new XElement("messages"));
+                if (type == 5)
+                    Set(u, "phonebookpic", Convert.ToBase64String(data), "picdate", Now());
+                else
+                {
+                    string to = ToInt(f[6]) > 0 ? "g" + f[6] : f[7];
+                    JObject m = NewMessage(u, to, f[11], new JObject { ["attachmentid"] = id, ["attachmenttype"] = type, ["attachmentsize"] = data.Length,
+                        ["attachmentext"] = Path.GetExtension(f[5]), ["RemoteUrl"] = "/attachment/" + id, ["orientation"] = ToInt(f[10]) });
+                    reply.Element("messages").Add(Flat("Message", new JObject(m) { ["localid"] = ToInt(f[9]), ["diststatus"] = 2 }));
+                }
+                return Root(reply);
+            }
+        }
+
+        /// <summary>An attachment's extension, file type and bytes (voicemail audio is made up for the seeded voicemails), or null.</summary>
+        public Tuple<string, int, byte[]> GetAttachment(int id)
+        {
+            lock (sync)
+            {
+                Tuple<string, int, byte[]> a;
+                if (attachments.TryGetValue(id, out a))
+                    return a;
+                if (voicemail.Any(v => (string)v["AttachmentId"] == id.ToString()))
+                    return Tuple.Create(".mp3", 3, Encoding.ASCII.GetBytes("ID3 stand-in voicemail " + id));
+                return null;
+            }
+        }
+
+        // ---------------------------------------------------------------- XML
+
+        static string Root(XElement e)
+        {
+            e.Add(new XAttribute(XNamespace.Xmlns + "xsi", Xsi), new XAttribute(XNamespace.Xmlns + "xsd", Xsd));
+            return "<?xml version=\"1.0\"?>" + e.ToString(SaveOptions.DisableFormatting);
+        }
+
+        /// <summary>The reply shape the app reads: &lt;?xml version="1.0"?&gt;&lt;ArrayOfUserStatus complete=".."&gt;&lt;UserStatus&gt;...</summary>
+        public static string Doc(IEnumerable<XElement> entries, int complete)
+        {
+            return Root(new XElement("ArrayOfUserStatus", new XAttribute("complete", complete), entries));
+        }
+
+        /// <summary>A flat JSON object as an XmlSerializer element: one child element per property.</summary>
+        static XElement Flat(string name, JObject o, params string[] skip)
+        {
+            return new XElement(name, o.Properties().Where(p => !skip.Contains(p.Name)).Select(p => new XElement(p.Name, Str(p.Value))));
+        }
+
+        XElement AcdGroup(JObject h, User u)
+        {
+            return new XElement("AcdGroup", new XElement("id", (int)h["id"]), new XElement("AcdGroupName", (string)h["AcdGroupName"]),
+                new XElement("loggedin", Members(h, "loggedin").Contains(u.Id) ? "true" : "false"), new XElement("floatingextnumber", (string)h["floatingextnumber"]));
+        }
+
+        static XElement SessionXml(JObject s, User u)
+        {
+            JObject su = (JObject)s["users"];
+            return new XElement("MSession", Flat("x", s, "users", "geoitems").Elements(), new XElement("SessionRole", 0),
+                new XElement("SessionUserState", (int)su[u.Id]),
+                new XElement("SessionUsers", su.Properties().Select(p => new XElement("MSessionUser", new XElement("SessionUserState", (int)p.Value),
+                    new XElement("SessionRole", 0), new XElement("MainUserid", p.Name)))),
+                new XElement("geoitems", s["geoitems"].Select(i => GeoItem((JObject)i))));
+        }
+
+        static XElement GeoItem(JObject i)
+        {
+            return new XElement("GeoItem", new XElement("coordinate", new XElement("Longitude", Str(i["lon"])), new XElement("Latitude", Str(i["lat"]))),
+                new XElement("Name", (string)i["Name"]), new XElement("Type", (int)i["Type"]), new XElement("Id", (int)i["Id"]));
+        }
+
+        static string Str(JToken t)
+        {
+            switch (t.Type)
+            {
+                case JTokenType.Boolean: return (bool)t ? "true" : "false";
+                case JTokenType.Float: return ((double)t).ToString(CultureInfo.InvariantCulture);
+                case JTokenType.Null: return "";
+                default: return t.ToString();
+            }
+        }
+
+        static string Now() { return DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"); }
+
+        static int ToInt(string s) { int i; return int.TryParse(s, out i) ? i : 0; }
+
+        static double ToDouble(string s) { double d; return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0; }
+
+        /// <summary>The app's text encoding on the wire: 4 hex digits per UTF-16 unit.</summary>
+        public static string ToHex(string s) { return string.Concat((s ?? "").Select(c => ((int)c).ToString("x4"))); }
+
+        public static string FromHex(string h)
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i + 4 <= h.Length; i += 4)
+            {
+                int c;
+                if (!int.TryParse(h.Substring(i, 4), NumberStyles.HexNumber, null, out c))
+                    return h;
+                sb.Append((char)c);
+            }
+            return sb.ToString();
+        }
+    }
+}
