@@ -137,7 +137,7 @@ namespace StandIn
             string refused = Pbx.Login(login, link);
             if (refused != null)
             {
-                link.Send("<UserStatus><response>" + refused + "</response></UserStatus>");
+                link.Send("<UserStatus><response>" + refused + "</response><statusthreadpause>-1</statusthreadpause></UserStatus>");
                 return;
             }
             try
@@ -216,9 +216,11 @@ namespace StandIn
                     host = h.Substring(5).Trim();
             }
             string body = length > 0 ? Encoding.UTF8.GetString(ReadExactly(s, length)) : "";
-            Uri url = new Uri(r[1].StartsWith("/") ? "http://" + host + r[1] : r[1]);
+            Uri url;
             string type = "text/plain";
-            byte[] answer = Answer(r[0], url, body, ref type);
+            // a CONNECT (https through the proxy) has no absolute URL and gets a 404: no TLS here
+            byte[] answer = r.Length > 1 && Uri.TryCreate(r[1].StartsWith("/") ? "http://" + host + r[1] : r[1], UriKind.Absolute, out url) && url.Scheme == "http"
+                ? Answer(r[0], url, body, ref type) : null;
             byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + (answer == null ? "404 Not Found" : "200 OK") + "\r\nContent-Type: " + type
                 + "\r\nContent-Length: " + (answer ?? new byte[0]).Length + "\r\nConnection: close\r\n\r\n");
             s.Write(head, 0, head.Length);

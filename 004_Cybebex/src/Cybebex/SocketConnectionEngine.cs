@@ -8,9 +8,9 @@
 //       (the first line, sent by Server.ConnectionEstablished; fields by position like ATTACHMENT and AUDIOSTREAM)
 //     CMD,<CTUSERNAME>,<k=v&...>   (IpEvvorio while logged in)   PING   exit
 //   server -> client  frames: 4-byte little-endian length + UTF-8 XML fragment (as on the command port), each one
-//     handed to StatusDataHandler.DeserializeStatusData. The first frame after the login (the presence list,
-//     complete="1") marks the user logged in; a refused login gets <UserStatus><response>text</response></UserStatus>
-//     and the server closes.
+//     handed to StatusDataHandler.DeserializeStatusData. The first presence list after the login (ArrayOfUserStatus
+//     complete="1") marks the user logged in; a refused login gets <UserStatus><response>*text</response>
+//     <statusthreadpause>-1</statusthreadpause></UserStatus> (StatusDataHandler shows the text and stops the engine).
 using System;
 using System.Net;
 using System.Net.Security;
@@ -248,7 +248,7 @@ namespace Cybebex
                     string frame = ReadFrame(l);
                     if (frame == null)
                         break;
-                    if (!loggedin)
+                    if (!loggedin && frame.Contains("<ArrayOfUserStatus"))
                     {
                         loggedin = true;
                         SetState(UserStates.Connected);
