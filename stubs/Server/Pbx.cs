@@ -353,7 +353,8 @@ namespace StandIn
                     Push(u.Id, Sc(DIAL, u.Id, new XElement("scpara1", p1), new XElement("scpara2", p2), new XElement("scpara3", p3 == "1" ? "true" : "false")));
                     break;
                 case "pbx.utilities.dialfromdeskphone":
-                    DialState(u, "startdialing", p1);
+                    DialState(u, "startdialing", p1);   // the desk phone reports no states: the call is logged as placed and ended
+                    Hangup(u);
                     break;
                 case "createloneworker":
                     sessions.RemoveAll(s => (int)s["SessionType"] == 1 && s["users"][u.Id] != null);

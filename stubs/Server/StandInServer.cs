@@ -134,15 +134,14 @@ namespace StandIn
         {
             object writing = new object();
             StatusLink link = new StatusLink { Send = xml => { lock (writing) WriteFrame(s, Encoding.UTF8.GetBytes(xml)); } };
-            string refused = Pbx.Login(login, link);
-            if (refused != null)
-            {
-                link.Send("<UserStatus><response>" + refused + "</response><statusthreadpause>-1</statusthreadpause></UserStatus>");
-                return;
-            }
             try
             {
-                string line;
+                string refused = Pbx.Login(login, link), line;
+                if (refused != null)
+                {
+                    link.Send("<UserStatus><response>" + refused + "</response><statusthreadpause>-1</statusthreadpause></UserStatus>");
+                    return;
+                }
                 while ((line = ReadLine(s)) != null && line != "exit")
                     if (line.StartsWith("CMD,"))
                         link.Send(Cmd(line));
