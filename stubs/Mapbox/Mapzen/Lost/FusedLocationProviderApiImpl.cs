@@ -5,6 +5,7 @@ using Android.OS;
 using Android.Runtime;
 using Java.IO;
 using Mapbox.Mapzen.Lost.Api;
+using ILocationListener = Mapbox.Mapzen.Lost.Api.ILocationListener;
 
 namespace Mapbox.Mapzen.Lost.Api
 {
