@@ -40,6 +40,8 @@ namespace AlleDor
      [Activity(Label = "Collegues", Theme = "@style/Theme.AppCompat.Light", WindowSoftInputMode = SoftInput.AdjustPan)]
     public class Collegues : Fragment, SearchView.IOnQueryTextListener, AdapterView.IOnItemSelectedListener, Mapbox.Maps.IOnMapReadyCallback
     {
+        public enum Menu { ActionMenus = 200, GroupSearch, MapWhoView, FavouriteManager, SortCollegueList, NewChat, ToggleMex, MessagesHideUnhide }
+        public enum collegueresultcodes { share = 1010 }
         private int focuscount;
         private int onstartstopcount;
         private int oncreatedestroycount;

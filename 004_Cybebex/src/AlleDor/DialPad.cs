@@ -23,6 +23,7 @@ namespace AlleDor
     [Activity(Label = "DialPad")]
     public class DialPad : Android.App.Fragment
     {
+        public enum Menu { backtophonebook = LayoutHelper.GUIRequestCodes.DialAndroid, backtophonebookfrac = LayoutHelper.GUIRequestCodes.DialBlackberry }
         bool active = false;
         Button nr0;
         Button nr1;

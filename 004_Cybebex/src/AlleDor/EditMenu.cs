@@ -28,6 +28,7 @@ namespace AlleDor
     [Activity(Label = "EditMenu", Theme = "@style/AppThemeDay")]
     public class EditMenu : Activity
     {
+        public enum Menu { updateconfigfinish = 1020 }
         public static ObservableCollection<GartaTec.ClientMenu.menu> editmenus = null;
         public static int menulevel = 0;
         public static int menuindex = 0;

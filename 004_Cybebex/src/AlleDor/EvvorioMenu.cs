@@ -25,6 +25,7 @@ namespace AlleDor
     [Activity (Label="EvvorioMenu")]			
 public class EvvorioMenu : Fragment 
 {
+	public enum Menu { PersistantMenuActions = 300, ShowPinnedMessage, ShowContactPickerCreatConversations }
 		
 		public static SwipeListView listView;
 		public static MenuAdapter hanvmenuadapter;

@@ -24,6 +24,7 @@ namespace AlleDor
 	[Activity(Label = "Sessions")]
 	public class Sessions : Fragment
 	{
+		public enum Menu { ToggleSessionListen = 303 }
 		public static int leftoffsetdp = 250;
 
 		/// <summary>
