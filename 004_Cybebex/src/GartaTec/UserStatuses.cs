@@ -33,7 +33,11 @@ namespace GartaTec
         private string searchedfor;
         private int searchrun;
 
-        public UserStatuses(bool remote = false)
+        public UserStatuses()
+        {
+        }
+
+        public UserStatuses(bool remote)
         {
             Remote = remote;
         }
