@@ -7,7 +7,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Util;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Cybebex;
 using Android.Content.Res;
 using GartaTec;

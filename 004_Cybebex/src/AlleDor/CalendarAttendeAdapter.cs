@@ -3,7 +3,7 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using Android.App; 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Cybebex;
 using GartaTec;
 

@@ -8,7 +8,7 @@ using Android.Views;
 using Android.Widget;
 using Android.Util;
 using Android.Database;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using TeltaLix;
 using Cybebex;
 using System.Collections.Generic;
@@ -68,10 +68,10 @@ namespace AlleDor
 
       listViewCallog = FindViewById<ListView>(CybebexRes.getResId("listViewCallog", this, CybebexRes.ResourceTypes.id));
       LayoutHelper.SetListViewDivider(this, listViewCallog);
-      OrderedDictionary<long, CallLogItem>  cllist = null;
+      TeltaLix.OrderedDictionary<long, CallLogItem>  cllist = null;
 
       // Starts empty; rows appear only after CallLogReceived delivers server items.
-      cllist = new OrderedDictionary<long, CallLogItem>();
+      cllist = new TeltaLix.OrderedDictionary<long, CallLogItem>();
       callogadapter = new CallLogAdapter(this, cllist);
       listViewCallog.Adapter = callogadapter;
 
@@ -130,7 +130,7 @@ namespace AlleDor
     /// Calls the log received.
     /// </summary>
     /// <param name="citems">Citems.</param>
-    public void CallLogReceived(OrderedDictionary<long, CallLogItem> citems)
+    public void CallLogReceived(TeltaLix.OrderedDictionary<long, CallLogItem> citems)
     {
       Logging.WriteLogEntry("CallLog CallLogReceived");
       // The event can fire off the UI thread, so the list update and closing the progress dialog

@@ -5,7 +5,7 @@ using Android.Widget;
 using Android.App; 
 using System.Linq;
 using Cybebex;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using TeltaLix;
 
 namespace AlleDor
@@ -44,7 +44,7 @@ namespace AlleDor
     /// </summary>
     /// <param name="context">Context.</param>
     /// <param name="items">Items.</param>
-    public CallLogAdapter(Activity context, OrderedDictionary<long, CallLogItem> items)
+    public CallLogAdapter(Activity context, TeltaLix.OrderedDictionary<long, CallLogItem> items)
     {
       this.context = context;
       // Both fields point to one list instance here.
@@ -140,7 +140,7 @@ namespace AlleDor
     /// Updates all calllogitems.
     /// </summary>
     /// <param name="citems">Citems.</param>
-    public void UpdateCallLogItems(OrderedDictionary<long, CallLogItem> citems)
+    public void UpdateCallLogItems(TeltaLix.OrderedDictionary<long, CallLogItem> citems)
     {
       Logging.WriteLogEntry("CallLogAdapter UpdateCallLogItems RemoveRemoteItems");
       // Type 2 and 3 items are removed before the server set is appended, so repeated fetches do

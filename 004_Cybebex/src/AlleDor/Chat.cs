@@ -20,9 +20,10 @@ using Android.Provider;
 
 using Cybebex;
 using TeltaLix;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using GartaTec;
 using System.Diagnostics;
+using Activity = Android.App.Activity;
 using PullToRefresharp.Android.Views;
 using PullToRefresharp.Android.Widget;
 using Android.Graphics.Drawables;
@@ -552,7 +553,7 @@ namespace AlleDor
 		/// <summary>
 		/// UpdateMessageGroup assumes the current group exists; mg is used without a null check.
 		/// </summary>
-		public void UpdateMessageGroup(OrderedDictionary<string, UserStatus> chatusers)
+		public void UpdateMessageGroup(TeltaLix.OrderedDictionary<string, UserStatus> chatusers)
 		{
 			string errmsg="";
 			MessageGroup mg = ConfClass.GetMessageGroupById(chatgroup);
@@ -567,7 +568,7 @@ namespace AlleDor
 		}
 
 
-		public void AddPeople(OrderedDictionary<string, UserStatus> chatusers)
+		public void AddPeople(TeltaLix.OrderedDictionary<string, UserStatus> chatusers)
 		{
 			int groupid=0;
 			string errmsg="";

@@ -11,7 +11,7 @@ using Android.Widget;
 using Android.Support.Design;
 using Android.Webkit;
 using Android.Support.V4.Widget;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using System.Threading;
 using Android.Views.InputMethods;
 using Android.Views;

@@ -18,7 +18,7 @@ using Android.Runtime;
 using Cybebex;
 using GartaTec;
 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 using Android.Util;
 using Android.Graphics;

@@ -10,7 +10,7 @@ using Android.Views;
 using Android.Widget;
 using Android.Media;
 using TeltaLix;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using GartaTec;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -199,7 +199,7 @@ namespace AlleDor
         // Contact Search Buttons
         public static Button allsearchbut = null;
 
-        public static OrderedDictionary<string, UserStatus> usersselected;
+        public static TeltaLix.OrderedDictionary<string, UserStatus> usersselected;
 
 
         public static AlertDialog alertdialog;

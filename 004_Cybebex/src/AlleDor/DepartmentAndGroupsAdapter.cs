@@ -11,7 +11,8 @@ using Android.Views;
 using Android.Widget;
 using Cybebex;
 using TeltaLix;
-using TeltaLix.MobComm;
+using GartaTec;
+using static TeltaLix.MobComm;
 
 namespace AlleDor
 {

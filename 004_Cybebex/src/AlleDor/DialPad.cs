@@ -16,7 +16,7 @@ using Android.Widget;
 
 using Cybebex;
 using TeltaLix;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 namespace AlleDor
 {
@@ -584,7 +584,7 @@ namespace AlleDor
         /// only when the plus button set redialing, and the flag is reset before the UI work so
         /// that one request fills the display at most once.
         /// </summary>
-        void CallLogReceived(OrderedDictionary<long, CallLogItem> citems)
+        void CallLogReceived(TeltaLix.OrderedDictionary<long, CallLogItem> citems)
         {
             // The handler may run off the UI thread, so the display is touched only inside
             // RunOnUiThread.

@@ -7,7 +7,7 @@ using Android.Views;
 using Android.Widget;
 
 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 using Android.OS;
 using System.Linq;

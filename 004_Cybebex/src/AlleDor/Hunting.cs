@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Activity = Android.App.Activity;
 using System.Text;
 using System.Threading;
 using Android.App;
@@ -17,7 +18,7 @@ using Mapbox.Annotations;
 using Mapbox.Android;
 using TeltaLix;
 using Cybebex;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using GartaTec;
 using GartaTec.Compression;
 using PopupMenu = Android.Widget.PopupMenu;

@@ -22,7 +22,7 @@ using Android.Text;
 using Android.Util;
 
 using Cybebex;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using GartaTec;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;

@@ -11,7 +11,7 @@ using Android.Provider;
 using Android.Database;
 using Stream = System.IO.Stream;
 using TeltaLix;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Cybebex;
 
 namespace AlleDor

@@ -109,7 +109,7 @@ namespace AlleDor
 
 					RequestedOrientation = ScreenOrientation.SensorPortrait;
 
-					SetContentView(Cybebex.Android.Resource.Layout.Main);
+					SetContentView(CybebexRes.getResId("Main", this, CybebexRes.ResourceTypes.layout));
 
 					Init();
 

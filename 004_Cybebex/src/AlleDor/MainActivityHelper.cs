@@ -614,12 +614,12 @@ namespace AlleDor
 
 			public static void StartChat(TeltaLix.MobComm.UserStatus chatuser, Activity activity)
 		{
-			StartChat(new OrderedDictionary<string, UserStatus> { { chatuser.userid, chatuser } }, activity);
+			StartChat(new TeltaLix.OrderedDictionary<string, UserStatus> { { chatuser.userid, chatuser } }, activity);
 			chatuser = null;
 
 		}
 
-		public static void StartChat(OrderedDictionary<string, UserStatus> chatusers, Activity activity)
+		public static void StartChat(TeltaLix.OrderedDictionary<string, UserStatus> chatusers, Activity activity)
 		{
 
 			if (chatusers.Count == 1)

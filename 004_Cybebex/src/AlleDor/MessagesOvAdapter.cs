@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Android.Widget;
 using Android.Views;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using TeltaLix;
 using Cybebex;
 using Android.Graphics;

@@ -12,7 +12,8 @@ using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
 using FortySevenDeg.SwipeListView;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
+using FormItems = Cybebex.FormItems;
 using Cybebex;
 using GartaTec;
 using TeltaLix;
@@ -412,7 +413,7 @@ namespace AlleDor
       Intent i = new Intent(context, typeof(Chat));
       context.StartActivity(i);
     }
-    protected void OnListItemDownloadDemoClick(object sender, ItemClickEventArgs e)
+    protected void OnListItemDownloadDemoClick(object sender, AdapterView.ItemClickEventArgs e)
     {
       HandleListClick(e.Position);
     }

@@ -10,7 +10,7 @@ using Cybebex;
 using Android.App;
 
 using GartaTec;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Newtonsoft.Json;
 
 using Android.Graphics;

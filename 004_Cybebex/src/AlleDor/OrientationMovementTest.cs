@@ -10,7 +10,7 @@ using Android.Widget;
 using Android.Support.V4;
 using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using GartaTec;
 using Java.Util;
 using Android.Text.Util;

@@ -6,7 +6,7 @@ using Android.Widget;
 
 
 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 using Android.OS;
 

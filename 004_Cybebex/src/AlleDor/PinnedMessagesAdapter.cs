@@ -6,7 +6,7 @@ using Android.Widget;
 
 using Android.Graphics.Drawables;
 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Java.Lang;
 using Newtonsoft.Json;
 

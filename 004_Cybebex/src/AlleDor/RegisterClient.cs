@@ -6,7 +6,7 @@ using Cybebex;
 using Android.Widget;
 using TeltaLix;
 using System.IO;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Android.Content.PM;
 using System.Net;
 using Android.Content;

@@ -9,7 +9,7 @@ using Android.Graphics.Drawables;
 using System;
 using Cybebex;
 using TeltaLix;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using GartaTec;
 using Android.Runtime;
 using Android.Content.PM;
@@ -298,7 +298,7 @@ namespace AlleDor
         {
             if (ConfClass.ShouldLeaveQikRuleWebView(url))
             {
-                TeltaLix.MRunOnUiThread.Run(this, new Action(Finish), "Server MWebViewClient LoadUrl abort");
+                MRunOnUiThread.Run(this, new Action(Finish), "Server MWebViewClient LoadUrl abort");
                 return false;
             }
 

@@ -2,7 +2,6 @@ using System;
 using Android.Content;
 using Android.OS;
 using Android.Views;
-using ListItem = Cybebex.ListItem;
 using Android.App;
 using System.Linq;
 using Newtonsoft.Json;
@@ -13,7 +12,7 @@ using TeltaLix;
 using Cybebex;
 using FortySevenDeg.SwipeListView;
 using Android.Widget;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 namespace AlleDor
 {

@@ -6,7 +6,7 @@ using Android.Content;
 using Android.Util; 
 using Android.Views; 
 using Android.Widget; 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 using TeltaLix;
 

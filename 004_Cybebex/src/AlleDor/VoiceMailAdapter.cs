@@ -11,7 +11,7 @@ using Android.Views;
 using Android.Widget;
 using Java.Util;
 using Cybebex;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using TeltaLix;
 using FortySevenDeg.SwipeListView;
 

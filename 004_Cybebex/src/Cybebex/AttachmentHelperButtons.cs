@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 namespace Cybebex
 {

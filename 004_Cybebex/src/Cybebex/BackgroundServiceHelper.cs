@@ -11,7 +11,7 @@ using Android.Widget;
 using Android.OS;
 using Cybebex.Services;
 using Android.Telephony;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Android.Graphics;
 using System.Linq;
 using Android.Media;
@@ -19,7 +19,7 @@ using Android.Views;
 using Android.Net.Wifi;
 using Android.Bluetooth;
 using Cybebex.Helpers;
-using Cybebex.SyvoniaHelper;
+using static Cybebex.SyvoniaHelper;
 
 namespace Cybebex
 {
@@ -1731,8 +1731,8 @@ namespace Cybebex
                                 phonestatechanged(2, ConfClass.currentdialingdirection, number, state);
                             }
                             ConfClass.currentdialingstate = 2;
-                            if (Cybebex.SyvoniaHelper.SyvoniaHelper.AlarmStatus.Activated == TeltaLix.MobComm.MPropStates.Started ||
-                                Cybebex.SyvoniaHelper.SyvoniaHelper.AlarmStatus.Activated == TeltaLix.MobComm.MPropStates.Confirmed)
+                            if (Cybebex.SyvoniaHelper.AlarmStatus.Activated == Cybebex.MPropStates.Started ||
+                                Cybebex.SyvoniaHelper.AlarmStatus.Activated == Cybebex.MPropStates.Confirmed)
                             {
                                 DeviceData.SetAudioToSpeaker();
                             }

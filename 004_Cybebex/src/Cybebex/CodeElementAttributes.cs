@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PCLStorage;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using TeltaLix;
 using GartaTec;
 using GartaTec.Storage;
@@ -19,7 +19,7 @@ namespace Cybebex
 
 	public delegate bool AirPlaneModeDelegate();
 
-    public delegate void CallLogitemsCallBack(OrderedDictionary<long,CallLogItem> citems);
+    public delegate void CallLogitemsCallBack(TeltaLix.OrderedDictionary<long,CallLogItem> citems);
 
     public delegate void ConnectectionEstablished(IAsyncResult ar);
 

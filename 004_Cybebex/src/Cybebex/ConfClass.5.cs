@@ -18,7 +18,7 @@ using GartaTec;
 using TeltaLix.MobStatusPresence;
 using TeltaLix.MobHttpClient;
 using TeltaLix.MobSoftPhone;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using TeltaLix.MobLocation;
 using TeltaLix.MobFile;
 
@@ -194,7 +194,7 @@ namespace Cybebex
         /// and "Bob" become ",Ann,Bob" and then "Ann,Bob". A name of 50 or more characters becomes
         /// its first 47 characters plus "...", which is exactly 50. An empty dictionary gives "".
         /// </summary>
-        public static string GetGroupNameFromUsers(OrderedDictionary<string, UserStatus> chatusers)
+        public static string GetGroupNameFromUsers(TeltaLix.OrderedDictionary<string, UserStatus> chatusers)
         {
             int maxlength = 50;
             string groupname = "";
@@ -224,7 +224,7 @@ namespace Cybebex
         /// Joins the user ids with slashes. For example, keys "12" and "34" give "12/34". An empty
         /// collection gives "".
         /// </summary>
-        public static string ChatUsersToSlashString(OrderedDictionary<string, UserStatus> chatusers)
+        public static string ChatUsersToSlashString(TeltaLix.OrderedDictionary<string, UserStatus> chatusers)
         {
             string users = "";
             int count = 0;
@@ -266,7 +266,7 @@ namespace Cybebex
         /// The name is hex encoded so characters such as '*' or '#' cannot break the
         /// "*postvarN:value#" framing. The new group id comes back in o.
         /// </summary>
-        public static bool CreateMessageGroup(OrderedDictionary<string, UserStatus> chatusers, string name, ref int groupid, ref string errmsg)
+        public static bool CreateMessageGroup(TeltaLix.OrderedDictionary<string, UserStatus> chatusers, string name, ref int groupid, ref string errmsg)
         {
             string users = ChatUsersToSlashString(chatusers);
             string ctpara = ctcreateemessagegroup + "*postvar1:" + users + "#*postvar2:" + name.ToHex() + "#";
@@ -288,7 +288,7 @@ namespace Cybebex
             }
         }
 
-        public static bool UpdateMessageGroup(OrderedDictionary<string, UserStatus> chatusers, int groupid, string name, ref string errmsg)
+        public static bool UpdateMessageGroup(TeltaLix.OrderedDictionary<string, UserStatus> chatusers, int groupid, string name, ref string errmsg)
         {
             string users = ChatUsersToSlashString(chatusers);
             // Uses the same framing as create, with the group id sent as postvar3.
@@ -308,7 +308,7 @@ namespace Cybebex
             }
         }
 
-        public static bool DeleteMessageGroup(OrderedDictionary<string, UserStatus> chatusers, int groupid, ref string errmsg)
+        public static bool DeleteMessageGroup(TeltaLix.OrderedDictionary<string, UserStatus> chatusers, int groupid, ref string errmsg)
         {
             string ctpara = ctdeleteemessagegroup + "*postvar1:" + groupid + "#";
 

@@ -7,12 +7,12 @@ using Android.Telephony;
 using Android.Webkit;
 using GeoJSON.Net.Geometry;
 using TeltaLix.Common;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using TeltaLix;
 using GartaTec;
 using AlleDor.Common;
 using System.Security.Cryptography.X509Certificates;
-using GartaTec.ClientMenu;
+using static GartaTec.ClientMenu;
 using Android.OS;
 using Android.Util;
 
@@ -789,8 +789,6 @@ namespace Cybebex
 		public const string NOTIFYSETTINGS = "NOTIFYSETTINGS";
 		public const string GROUPSETTINGS = "GROUPSETTINGS";
 
-		private static List<int> _LoneWorkerHours;
-		private static List<int> _LoneWorkerMinutes;
 
 		
 		public const String CURRENTACCOUNTINDEX = "CURRENTACCOUNTINDEX";

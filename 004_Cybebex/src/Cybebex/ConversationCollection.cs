@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 
 using TeltaLix;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 namespace Cybebex
 {
     /// <summary>
     /// Conversations keyed by string, in insertion order.
     /// </summary>
-    public class ConversationCollection : OrderedDictionary<String, Conversation>
+    public class ConversationCollection : TeltaLix.OrderedDictionary<String, Conversation>
     {
         public ConversationCollection()
             : base()
@@ -53,7 +53,7 @@ namespace Cybebex
             }
         }
 
-        public ConversationCollection(OrderedDictionary<string, Conversation> convsin)
+        public ConversationCollection(TeltaLix.OrderedDictionary<string, Conversation> convsin)
             : base()
         {
             if (convsin != null)

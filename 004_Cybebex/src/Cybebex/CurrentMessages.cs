@@ -1,4 +1,4 @@
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using System.IO;
 using Android.Provider;
 using TeltaLix;

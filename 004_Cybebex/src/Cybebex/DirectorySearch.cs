@@ -33,8 +33,8 @@ namespace Cybebex
         public static MAddressBook book;
         static public List<string> fastdialddinrs;
 
-        public static OrderedDictionary<string, string> phonebookkeys;
-        public static OrderedDictionary<string, byte[]> phonebookpics;
+        public static TeltaLix.OrderedDictionary<string, string> phonebookkeys;
+        public static TeltaLix.OrderedDictionary<string, byte[]> phonebookpics;
         public static GartaTec.UserStatuses phonebooklist;
 
         /// <summary>
@@ -679,14 +679,14 @@ namespace Cybebex
         /// default. Any other error stops the read, stores the message in errmsg, and returns the
         /// rows read so far.
         /// </summary>
-        public static OrderedDictionary<long, CallLogItem> GetLocalCallLog(Context context, ref string errmsg)
+        public static TeltaLix.OrderedDictionary<long, CallLogItem> GetLocalCallLog(Context context, ref string errmsg)
         {
 
 
             ICursor cursor = null;
             CallLogItem itm;
-            OrderedDictionary<long, CallLogItem> callogitems = new OrderedDictionary<long, CallLogItem>();
-            callogitems = new OrderedDictionary<long, CallLogItem>();
+            TeltaLix.OrderedDictionary<long, CallLogItem> callogitems = new TeltaLix.OrderedDictionary<long, CallLogItem>();
+            callogitems = new TeltaLix.OrderedDictionary<long, CallLogItem>();
             // The LIMIT is appended to the sort order, which is the usual way to cap rows through
             // a ContentResolver query.
             cursor = context.ContentResolver.Query(CallLog.Calls.ContentUri, null, null, null, "date DESC LIMIT " + (GartaTec.LocalCallLog.MAXCALLOG).ToString());
@@ -840,14 +840,14 @@ namespace Cybebex
         /// Same read as GetLocalCallLog, but it fills a ref map and reports success as a bool. It
         /// returns true even when the cursor had no rows.
         /// </summary>
-        public static bool GetLocalCallLogOld(Context context, ref OrderedDictionary<long, CallLogItem> callogitems, ref string errmsg)
+        public static bool GetLocalCallLogOld(Context context, ref TeltaLix.OrderedDictionary<long, CallLogItem> callogitems, ref string errmsg)
         {
             
 
             ICursor cursor = null;
             bool validretval = false;
             CallLogItem itm;
-            callogitems = new OrderedDictionary<long, CallLogItem>();
+            callogitems = new TeltaLix.OrderedDictionary<long, CallLogItem>();
             cursor = context.ContentResolver.Query(CallLog.Calls.ContentUri, null, null, null, "date DESC LIMIT " + (GartaTec.LocalCallLog.MAXCALLOG).ToString());
             try
             {

@@ -8,7 +8,7 @@ using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
 using Android.OS;
 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Android.Widget;
 using Android.Views;
 using System.Globalization;

@@ -16,7 +16,7 @@ using Android.Provider;
 using Android.Net;
 using System.Net.Http;
 using Android.Graphics.Drawables;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Android.Net.Wifi;
 using TeltaLix;
 using AlleDor;

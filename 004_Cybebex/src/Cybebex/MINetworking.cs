@@ -1,4 +1,4 @@
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using TeltaLix;
 using GartaTec;
 

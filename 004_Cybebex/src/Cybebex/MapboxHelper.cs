@@ -23,7 +23,7 @@ using System;
 using GartaTec;
 using Android.Views.Animations;
 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 using System.Threading;
 

@@ -6,7 +6,7 @@ using Android.Content;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Android.Content.PM;
 using GartaTec;
 using Android.Graphics;
@@ -286,7 +286,7 @@ namespace Cybebex
                         var data = message.chText;
                         // The message text is hex-encoded before it is put on the clipboard, since
                         // the resend path decodes chText with FromHex.
-                        var hextext = TeltaLix.MobComm.StringExtensions.ToHex(data);
+                        var hextext = StringExtensions.ToHex(data);
 
                         var clipboard = (ClipboardManager)context.GetSystemService(Context.ClipboardService);
                         var clip = ClipData.NewPlainText("label", hextext);
@@ -312,7 +312,7 @@ namespace Cybebex
                                 string errmsg = string.Empty;
                                 // Plain messages are resent by decoding the stored hex text back
                                 // to the original string.
-                                ConfClass.SendMessage(TeltaLix.MobComm.StringExtensions.FromHex(message.chText), message.chuserid, message.groupid, message, ref errmsg);
+                                ConfClass.SendMessage(StringExtensions.FromHex(message.chText), message.chuserid, message.groupid, message, ref errmsg);
                             }
                             else
                             {

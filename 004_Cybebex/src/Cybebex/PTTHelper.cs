@@ -184,7 +184,7 @@ namespace Cybebex
         /// </summary>
         static public void SendRecording()
         {
-            TeltaLix.MThreadPool.QueueUserWorkItem(() =>
+            MThreadPool.QueueUserWorkItem(() =>
             {
                 Thread.Sleep(1000);
                 SendRecording2();

@@ -1,5 +1,5 @@
 using System;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 using System.Net.Sockets;
 using System.Threading;

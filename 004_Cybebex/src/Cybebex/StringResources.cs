@@ -7,7 +7,7 @@ using System.IO;
 using System.Text;
 using System.Xml.Serialization;
 using AlleDor.Tracing;
-using IsolatedStorageFileStream = MIsolatedStorageFileStream;
+using IsolatedStorageFileStream = Cybebex.MIsolatedStorageFileStream;
 
 namespace Cybebex {
 	public static class StringResources {

@@ -12,7 +12,7 @@ using System.Xml.Schema;
 using System.Xml;
 using System.Net.Security;
 using TeltaLix;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using GartaTec;
 using System.Threading.Tasks;
 using System.Collections.Concurrent;
@@ -86,7 +86,7 @@ namespace Cybebex
         public delegate void MessageCallBack(bool earlier);
         public static MessageCallBack onMessageReceived;
 
-        public delegate void CallLogitemsCallBack(OrderedDictionary<long, CallLogItem> citems);
+        public delegate void CallLogitemsCallBack(TeltaLix.OrderedDictionary<long, CallLogItem> citems);
         public static CallLogitemsCallBack onCallogItemsReceived;
 
         public delegate void VoiceMailitemsCallBack(List<ActiveVoiceMail> voicemailitems);
@@ -1162,7 +1162,7 @@ namespace Cybebex
             {
                 Logging.WriteLogEntry(logprefix + "**** Calllog items **** ", 0, true);
                 Logging.WriteLogEntry(logprefix + "**** Received " + response.callogitems.Count + " callog items **** ", 0, true);
-                OrderedDictionary<long, CallLogItem> citems = new OrderedDictionary<long, CallLogItem>();
+                TeltaLix.OrderedDictionary<long, CallLogItem> citems = new TeltaLix.OrderedDictionary<long, CallLogItem>();
                 foreach (CallLogItem item in response.callogitems)
                 {
                     // Call log items are keyed by their epoch time in ms. For duplicate times the

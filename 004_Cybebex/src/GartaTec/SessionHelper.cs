@@ -1,6 +1,6 @@
 using System.Linq;
 using Cybebex;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 namespace GartaTec
 {

@@ -13,7 +13,7 @@ using Android.Widget;
 using System.Linq.Expressions;
 using Cybebex;
 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 namespace GartaTec
 {

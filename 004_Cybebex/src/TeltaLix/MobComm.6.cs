@@ -10,7 +10,7 @@ using System.Xml.Serialization;
 using Android.Content;
 using Android.Util;
 namespace TeltaLix{
-public class MobComm
+public partial class MobComm
 {
 	public static class UserServerSettingsVariables
 	{
