@@ -1285,25 +1285,25 @@ namespace Cybebex
         public delegate void RefreshAdapter(int row);
         public static event RefreshAdapter refreshadaptercallback;
 
-        public delegate void SendMessageCallBack();
+        public delegate void SendMessageCallBack(Message mess);
         public static event SendMessageCallBack sendmessagecallback;
 
-        public delegate void MyPhotoSentCallBack();
+        public delegate void MyPhotoSentCallBack(string message);
         public static event MyPhotoSentCallBack sendmyphotocallback;
 
-        public delegate void SendingAttachment(string ref1, string ref2, string ref3, string ref4, string ref5, string ref6);
+        public delegate void SendingAttachment(int attachmenttype, string filename, string chatuserid, int bytes, bool done);
         public static event SendingAttachment sendattachmentcallback;
 
-        public delegate void AttachmentErrorCallBack(string ref1, int errorcode);
+        public delegate void AttachmentErrorCallBack(string message);
         public static event AttachmentErrorCallBack attachmenterrorcallback;
 
-        public delegate void ProgressBarCallBack(string ref1, string ref2);
+        public delegate void ProgressBarCallBack(float progress);
         public static event ProgressBarCallBack progresscallback;
 
-        public delegate void AttachmentDownloaded(string ref1, string ref2, string ref3, int ref4, int ref5, int ref6, int ref7, int ref8, int ref9);
+        public delegate void AttachmentDownloaded(Message mess);
         public static event AttachmentDownloaded atachmentdownloadedcallback;
 
-        public delegate void MyPictureResizeCallBack(object ref1, bool ref2, bool ref3, int ref4, int ref5);
+        public delegate byte[] MyPictureResizeCallBack(byte[] attachment, string filename);
         public static event MyPictureResizeCallBack mypictureresizecallback;
 
         #endregion

@@ -64,12 +64,11 @@ namespace Cybebex
 
 
 		/// <summary>
-		/// Opens through the single-argument stream constructor, not through the wrapped store in
-		/// f.
+		/// Opens inside the wrapped store in f, the store the other members use.
 		/// </summary>
 		public MIsolatedStorageFileStream CreateFile(string path)
 		{
-            MIsolatedStorageFileStream ifs = new MIsolatedStorageFileStream(path, FileMode.Create);
+            MIsolatedStorageFileStream ifs = new MIsolatedStorageFileStream(path, FileMode.Create, this);
 
 
 			return ifs;
@@ -77,7 +76,7 @@ namespace Cybebex
 
 		public MIsolatedStorageFileStream OpenFile(string path, FileMode fm = FileMode.Open)
 		{
-            MIsolatedStorageFileStream ifs = new MIsolatedStorageFileStream(path, fm);
+            MIsolatedStorageFileStream ifs = new MIsolatedStorageFileStream(path, fm, this);
 
 
 			return ifs;

@@ -55,6 +55,7 @@ namespace TeltaLix
         None = 0,
         MCB = 1,
         Valbevo = 2,
+        Aitis = 3,
     }
 
     /// <summary>

@@ -1144,7 +1144,7 @@ namespace TeltaLix
             public System.String MGroupName;
         }
 
-        public class Message
+        public partial class Message
         {
             [System.Xml.Serialization.XmlIgnoreAttribute]
             public bool visible;

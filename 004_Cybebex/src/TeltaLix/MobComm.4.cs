@@ -440,7 +440,7 @@ namespace TeltaLix
         /// </summary>
         [Serializable]
         [XmlRoot("UserStatus")]
-        public class UserStatus : System.ComponentModel.INotifyPropertyChanged
+        public partial class UserStatus : System.ComponentModel.INotifyPropertyChanged
         {
 
             

@@ -859,7 +859,7 @@ namespace TeltaLix
 
         }
 
-        public static class CybebexUserTypes
+        public static partial class CybebexUserTypes
         {
             public const int UNKNOWN = 0;
             public const int CYBEBEX = 1;

@@ -17,7 +17,7 @@ namespace TeltaLix
 {
     public partial class MobComm
     {
-        public class CybebexGroup
+        public partial class CybebexGroup
         {
             public string _desc;
             public int _groupType;
@@ -158,7 +158,7 @@ namespace TeltaLix
             }
         }
 
-        public static class CybebexPhoneNumberTypes
+        public static partial class CybebexPhoneNumberTypes
         {
             public const int Extension = 1;
             public const int Extension2 = 2;
@@ -221,7 +221,7 @@ namespace TeltaLix
             public static string GIF = "gif";
             public static string BMP = "bmp";
         }
-        public static class StatusRowTypes
+        public static partial class StatusRowTypes
         {
             public const int Presence = 1;
             public const int Forward = 2;
