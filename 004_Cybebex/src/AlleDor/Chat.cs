@@ -557,7 +557,7 @@ namespace AlleDor
 		{
 			string errmsg="";
 			MessageGroup mg = ConfClass.GetMessageGroupById(chatgroup);
-			if (!ConfClass.UpdateMessageGroup(chatusers, mg.groupid, mg.GroupName, out errmsg))
+			if (!ConfClass.UpdateMessageGroup(chatusers, mg.groupid, mg.GroupName, ref errmsg))
 			{
 				((Activity)this.context).RunOnUiThread(() =>
 				                                       {
@@ -592,7 +592,7 @@ namespace AlleDor
 						mg.userides.Add(us.MainUserId);
 				}
 				
-				if (!ConfClass.UpdateMessageGroup(chatusers, mg.groupid, mg.GroupName, out errmsg))
+				if (!ConfClass.UpdateMessageGroup(chatusers, mg.groupid, mg.GroupName, ref errmsg))
 				{
 					RunOnUiThread(()=>
 					              {
@@ -623,7 +623,7 @@ namespace AlleDor
 				if (mg==null)
 				{
 					string groupname = ConfClass.GetGroupNameFromUsers(chatusers);
-					if (!ConfClass.CreateMessageGroup(chatusers, groupname, out groupid, out errmsg))
+					if (!ConfClass.CreateMessageGroup(chatusers, groupname, ref groupid, ref errmsg))
 					{
 						RunOnUiThread(()=>
 						              {
@@ -719,7 +719,7 @@ namespace AlleDor
 			// The checks run in this order: an error state opens the error popup, a message still
 			// being sent or received is ignored, type 6 opens the map, and anything else opens the
 			// details view.
-			if (ConfClass.MessageStateError(m, out errmsg))
+			if (ConfClass.MessageStateError(m, ref errmsg))
 			{
 				MessagePopup.ShowMessagePopup(this, m, currentindex);
 				return;

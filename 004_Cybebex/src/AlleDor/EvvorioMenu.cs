@@ -637,7 +637,7 @@ public class EvvorioMenu : Fragment
 					motherstatus =  motherstatustostart.ToInt();
 					lock(currentmenydatasync)
 					{
-					currentmenudata  =  LoadMenu.GetMenuListByMotherStat(motherstatus,out menulevel);
+					currentmenudata  =  LoadMenu.GetMenuListByMotherStat(motherstatus,ref menulevel);
 					}
 				}
 			}

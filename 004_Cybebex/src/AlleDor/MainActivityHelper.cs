@@ -24,7 +24,7 @@ using Android.Database;
 
 namespace AlleDor
 {
-	public class MainActivityHelper
+	public partial class MainActivityHelper
 	{
 
 

@@ -130,7 +130,7 @@ public UserStatus us;
 		// for null.
 		if(tvdescription !=null)
 		{
-			if(StatusRowTypes.MessageIndicator(item,us,out mess))
+			if(StatusRowTypes.MessageIndicator(item,us,ref mess))
 			{
 				tvdescription.Visibility = ViewStates.Visible;
 				tvdescription.Text = mess;

@@ -26,7 +26,7 @@ using Android.Webkit;
 
 namespace Cybebex
 {
-	public static class AndroidHelpers
+	public static partial class AndroidHelpers
 	{
 		public static bool isBound = false;
 		public static bool GUIIsRunning  = false;

@@ -21,7 +21,7 @@ using UserStatus = TeltaLix.MobComm.UserStatus;
 
 namespace Cybebex
 {
-    public static class AttachmentHelper
+    public static partial class AttachmentHelper
     {
         /// <summary>
         /// Request codes passed to StartActivityForResult and matched again in

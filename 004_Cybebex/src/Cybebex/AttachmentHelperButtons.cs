@@ -24,7 +24,7 @@ namespace Cybebex
     /// <summary>
     /// Builds the action buttons shown for one message. Button ids are the constants below.
     /// </summary>
-    public static class AttachmentHelperButtons
+    public static partial class AttachmentHelperButtons
     {
         public const int sendbymail = 1;
         public const int pin = 2;

@@ -846,7 +846,7 @@ namespace Cybebex
 
             Logging.WriteLogEntry("LoadMessages group ctpara: " + ctpara, 0);
 
-            IpEvvorio.DoIpEvvorio(ctpara, txtRemoteHost, false, (int)IpEvvorio.IPOperation.GetMessages, "Get Messages for Group", true);
+            IpEvvorio.DoIpEvvorio(ctpara, txtRemoteHost, false, (int)IpEvvorio.IPOperation.GetMessages, "Get Messages for Group", backgroundMode: true);
         }
 
         public static void LoadMessages(string userid, int startid, int antal, string namn)

@@ -178,7 +178,6 @@ namespace Cybebex
 				if (closesocket != null)
 					closesocket();
 				AppSettings.oldSettings = OVERWRITESETTINGS || AppSettings.Settings == null ? null : new Dictionary<string, string>(AppSettings.Settings);
-				SaveAppData();
 				SetInstalled(false, osversion);
 				OVERWRITESETTINGS = false;
 				mainfunctions = null;
@@ -531,6 +530,14 @@ namespace Cybebex
 				ManDown.HitTreshold = (float)GetConfDouble(MDHT);
 			if (GetConfDouble(MDFT) > 0)
 				ManDown.FallTreshold = -(float)GetConfDouble(MDFT);
+		}
+
+		/// <summary>
+		/// Sends an attachment the user picked; NORMAL_UP is the picture's orientation.
+		/// </summary>
+		public static void SendAttachment(byte[] attachment, int attachmenttype, string filename, string chatuserid, string mainchatuserid, string messtext, string attachmentDescription, int NORMAL_UP)
+		{
+			SendAttachment(attachment, attachmenttype, filename, chatuserid, mainchatuserid, messtext, null, NORMAL_UP);
 		}
 
 		public static string GetSubtitle(UserStatus us)

@@ -166,7 +166,7 @@ namespace Cybebex
 		Change = 9
 	}
 
-	public enum OnlineStatus { Offline = MobComm.OnlineTypes.Offline, Online = MobComm.OnlineTypes.Online }
+	public enum OnlineStatus { Offline = MobComm.OnlineTypes.Offline }
 
 	public enum PersonType { DIGITALEXTENSION = MobComm.CybebexUserTypes.DEVICE }
 

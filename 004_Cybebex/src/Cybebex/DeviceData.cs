@@ -16,6 +16,8 @@ using Android.Media;
 using Android.Provider;
 using Android.Accounts;
 using TeltaLix;
+using DialingTypes = TeltaLix.MobComm.DialingTypes;
+using MobDefKeyNames = Cybebex.ConfClass;
 
 namespace Cybebex
 {

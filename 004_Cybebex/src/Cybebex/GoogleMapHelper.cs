@@ -20,7 +20,7 @@ namespace Cybebex
     /// so only one map screen can use it at a time; the last SetupMap call decides which context
     /// and marker list the click handlers see.
     /// </summary>
-    public class GoogleMapHelper
+    public partial class GoogleMapHelper
     {
         /// <summary>
         /// Set by SetupMap and later cast to Activity by the click handlers, so it must be an

@@ -17,7 +17,7 @@ using Org.Mapbox.Android.Core.Telemetry;
 using Org.Apache.Http.Params;
 namespace Cybebex
 {
-	public class HandleRequest
+	public partial class HandleRequest
 	{
 		//********
 		//Callbacks

@@ -20,7 +20,7 @@ using AlleDor;
 
 namespace Cybebex
 {
-	public static class LayoutHelper
+	public static partial class LayoutHelper
 	{
 		#region LayoutHelpers
 

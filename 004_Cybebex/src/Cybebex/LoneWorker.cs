@@ -23,7 +23,7 @@ using AlleDor;
 
 namespace Cybebex
 {
-    public static class StorageHelper
+    public static partial class StorageHelper
     {
     }
 

@@ -1,6 +1,7 @@
 using static TeltaLix.MobComm;
 using TeltaLix;
 using GartaTec;
+using IpEvvorioObject = Cybebex.IpEvvorio.IpEvvorioObject;
 
 namespace Cybebex
 {

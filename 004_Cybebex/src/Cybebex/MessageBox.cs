@@ -17,7 +17,7 @@ namespace Cybebex
     /// from resource names looked up at call time, so a renamed layout, id or drawable fails at run
     /// time rather than at build time.
     /// </summary>
-    public static class MessageBox
+    public static partial class MessageBox
     {
 
         /// <summary>

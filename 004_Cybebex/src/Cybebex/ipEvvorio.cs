@@ -20,7 +20,7 @@ using System.Collections.Concurrent;
 
 namespace Cybebex
 {
-    public static class IpEvvorio
+    public static partial class IpEvvorio
     {
         public class IpEvvorioType
         {

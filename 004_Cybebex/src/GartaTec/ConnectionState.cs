@@ -24,7 +24,7 @@ namespace GartaTec
 
        
     }
-    public static class ConnectionUserState
+    public static partial class ConnectionUserState
     {
         public const int LOGGEDOUT = 0;
         public const int LOGGINGIN = 1;

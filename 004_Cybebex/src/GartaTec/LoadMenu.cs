@@ -12,7 +12,7 @@ using Cybebex;
 
 namespace GartaTec
 {
-    public static class LoadMenu
+    public static partial class LoadMenu
     {
         public static ClientMenu.application totmenu;
 

@@ -17,7 +17,7 @@ using static TeltaLix.MobComm;
 
 namespace GartaTec
 {
-    public class StatusDataHandler
+    public partial class StatusDataHandler
     {
 
         static UserStatus _myuserstatus = null;

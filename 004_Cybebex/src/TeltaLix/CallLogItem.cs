@@ -6,7 +6,7 @@ namespace TeltaLix
     /// One call log entry; datemsepoch holds milliseconds since the epoch and DurationSeconds holds
     /// seconds.
     /// </summary>
-    public class CallLogItem : ICybebexData
+    public partial class CallLogItem : ICybebexData
     {
         public string DisplayName;
         public int Type;

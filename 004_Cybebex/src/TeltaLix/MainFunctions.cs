@@ -6,7 +6,7 @@ namespace TeltaLix
     /// <summary>
     /// List of main functions, plus static tab-order tables keyed by tab root.
     /// </summary>
-    public class MainFunctions : List<MainFunction>
+    public partial class MainFunctions : List<MainFunction>
     {
         public static IDictionary<int, String> tabordernames = new Dictionary<int, String>()
         {
@@ -139,7 +139,7 @@ namespace TeltaLix
     }
 
 
-    public class MainFunction
+    public partial class MainFunction
     {
         public int id;
         public int functiontype;

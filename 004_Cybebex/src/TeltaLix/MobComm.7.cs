@@ -48,7 +48,7 @@ namespace TeltaLix
 		/// <summary>
 		/// Device status box numbers (the same numbers as CybebexStatus).
 		/// </summary>
-		public enum TabButtonEnum { MCB1 = 1, MCB2, MCB3, MCB4, MCB5, MCB6, MCB7, MCB8, MCB9, MCB10 }
+		public enum TabButtonEnum { MCB1 = 1, MCB2 = 2, MCB3 = 3, MCB4 = 4, MCB10 = 10 }
 
 		public static class TabOrderFunctionRootEnum
 		{
@@ -74,7 +74,7 @@ namespace TeltaLix
 			public const int ActiveSessions = MainFunctionConstants.PBXFUNCTIONS;
 		}
 
-		public enum ProcessState { Stopped, Running }
+		public enum ProcessState { Running = 1 }
 
 		public enum AvailableValues { OFFLINE = AvailableTypes.NotAvailable }
 
@@ -83,7 +83,7 @@ namespace TeltaLix
 		/// </summary>
 		public enum OnlineValues { PHONEBOOK = 2 }
 
-		public enum PBXValues { NOPBX = 0, PBXAVAILABLE = 1 }
+		public enum PBXValues { PBXAVAILABLE = 1 }
 
 		public enum AttachmentValues {
 			IMAGE = AttachmentTypes.PICTURE, VIDEO = AttachmentTypes.VIDEO, AUDIO = AttachmentTypes.AUDIO,
@@ -99,13 +99,13 @@ namespace TeltaLix
 			InternalForwarding = MotherStatuses.Call_Forward_Internal_Calls
 		}
 
-		public enum MapTypes { google = CybebexMapProvider.DEFAULT, mapbox = CybebexMapProvider.MAPBOX }
+		public enum MapTypes { mapbox = CybebexMapProvider.MAPBOX }
 
 		public enum ClientOSid { Android = Osversion.Android }
 
 		public enum AvailableTypeEnums { Emergency = AvailableTypes.AvailableEmergency }
 
-		public enum EmerState { Cleared = 0, Active = 1 }
+		public enum EmerState { Cleared = 0 }
 
 		public enum InCallButtons { Info = 1, Mute = 2, shownextG = 3 }
 
@@ -167,8 +167,8 @@ namespace TeltaLix
 
 		public partial class UserStatus
 		{
-			public enum USERSTATUS { OFFLINE = OnlineTypes.Offline, ONLINE = OnlineTypes.Online }
-			public enum USERAVAILABLESTATUS { NOTAVAILABLE = AvailableTypes.NotAvailable, AVAILABLE = AvailableTypes.FullyAvailable }
+			public enum USERSTATUS { ONLINE = OnlineTypes.Online }
+			public enum USERAVAILABLESTATUS { AVAILABLE = AvailableTypes.FullyAvailable }
 			public enum USERTYPE { MOBIUSER = CybebexUserTypes.CYBEBEX }
 			public enum UType { _PHONEBOOK_DEFAULT = CybebexUserTypes.PHONEBOOK, _OTHER = CybebexUserTypes.EXTERNAL, _CHILD = 20, _LOSTORSTOLEN = 21 }
 			public enum OType { PHONEBOOKUSER = AvailableTypes.NotAvailable }

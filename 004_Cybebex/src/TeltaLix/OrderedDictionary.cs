@@ -56,12 +56,6 @@ namespace TeltaLix
 			return true;
 		}
 
-		public void Clear ()
-		{
-			keys.Clear ();
-			values.Clear ();
-		}
-
 		public TKey KeyAt (int index)
 		{
 			return keys [index];
