@@ -84,4 +84,17 @@ namespace Cybebex
 			SetUserStatusPic(context, us, statuspic, row, dp, dp);
 		}
 	}
+
+	public static class BlackBerryHelpers
+	{
+		/// <summary>
+		/// BlackBerry 10 shows its own toolbar below Android apps; the view keeps that much room
+		/// free at its bottom. Other devices are left as they are.
+		/// </summary>
+		public static void SetBlackBerryToolbarHeight(ref Android.Views.View view)
+		{
+			if (view != null && DeviceData.IsBlackberry)
+				view.SetPadding(0, 0, 0, LayoutHelper.rowheight);
+		}
+	}
 }
