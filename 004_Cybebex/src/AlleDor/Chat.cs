@@ -20,9 +20,10 @@ using Android.Provider;
 
 using Cybebex;
 using TeltaLix;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using GartaTec;
 using System.Diagnostics;
+using Activity = Android.App.Activity;
 using PullToRefresharp.Android.Views;
 using PullToRefresharp.Android.Widget;
 using Android.Graphics.Drawables;
@@ -552,11 +553,11 @@ namespace AlleDor
 		/// <summary>
 		/// UpdateMessageGroup assumes the current group exists; mg is used without a null check.
 		/// </summary>
-		public void UpdateMessageGroup(OrderedDictionary<string, UserStatus> chatusers)
+		public void UpdateMessageGroup(TeltaLix.OrderedDictionary<string, UserStatus> chatusers)
 		{
 			string errmsg="";
 			MessageGroup mg = ConfClass.GetMessageGroupById(chatgroup);
-			if (!ConfClass.UpdateMessageGroup(chatusers, mg.groupid, mg.GroupName, out errmsg))
+			if (!ConfClass.UpdateMessageGroup(chatusers, mg.groupid, mg.GroupName, ref errmsg))
 			{
 				((Activity)this.context).RunOnUiThread(() =>
 				                                       {
@@ -567,7 +568,7 @@ namespace AlleDor
 		}
 
 
-		public void AddPeople(OrderedDictionary<string, UserStatus> chatusers)
+		public void AddPeople(TeltaLix.OrderedDictionary<string, UserStatus> chatusers)
 		{
 			int groupid=0;
 			string errmsg="";
@@ -591,7 +592,7 @@ namespace AlleDor
 						mg.userides.Add(us.MainUserId);
 				}
 				
-				if (!ConfClass.UpdateMessageGroup(chatusers, mg.groupid, mg.GroupName, out errmsg))
+				if (!ConfClass.UpdateMessageGroup(chatusers, mg.groupid, mg.GroupName, ref errmsg))
 				{
 					RunOnUiThread(()=>
 					              {
@@ -622,7 +623,7 @@ namespace AlleDor
 				if (mg==null)
 				{
 					string groupname = ConfClass.GetGroupNameFromUsers(chatusers);
-					if (!ConfClass.CreateMessageGroup(chatusers, groupname, out groupid, out errmsg))
+					if (!ConfClass.CreateMessageGroup(chatusers, groupname, ref groupid, ref errmsg))
 					{
 						RunOnUiThread(()=>
 						              {
@@ -718,7 +719,7 @@ namespace AlleDor
 			// The checks run in this order: an error state opens the error popup, a message still
 			// being sent or received is ignored, type 6 opens the map, and anything else opens the
 			// details view.
-			if (ConfClass.MessageStateError(m, out errmsg))
+			if (ConfClass.MessageStateError(m, ref errmsg))
 			{
 				MessagePopup.ShowMessagePopup(this, m, currentindex);
 				return;

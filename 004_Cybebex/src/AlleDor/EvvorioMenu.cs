@@ -11,9 +11,10 @@ using Android.Views;
 using Android.Widget;
 using FortySevenDeg.SwipeListView;
 using TeltaLix;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using GartaTec;
-using GartaTec.ClientMenu;
+using static GartaTec.ClientMenu;
+using menu = GartaTec.ClientMenu.menu;
 using Cybebex;
 using System;
 using System.Collections.ObjectModel;
@@ -637,7 +638,7 @@ public class EvvorioMenu : Fragment
 					motherstatus =  motherstatustostart.ToInt();
 					lock(currentmenydatasync)
 					{
-					currentmenudata  =  LoadMenu.GetMenuListByMotherStat(motherstatus,out menulevel);
+					currentmenudata  =  LoadMenu.GetMenuListByMotherStat(motherstatus,ref menulevel);
 					}
 				}
 			}

@@ -18,7 +18,7 @@ using GartaTec;
 using TeltaLix.MobStatusPresence;
 using TeltaLix.MobHttpClient;
 using TeltaLix.MobSoftPhone;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using TeltaLix.MobLocation;
 using TeltaLix.MobFile;
 
@@ -194,7 +194,7 @@ namespace Cybebex
         /// and "Bob" become ",Ann,Bob" and then "Ann,Bob". A name of 50 or more characters becomes
         /// its first 47 characters plus "...", which is exactly 50. An empty dictionary gives "".
         /// </summary>
-        public static string GetGroupNameFromUsers(OrderedDictionary<string, UserStatus> chatusers)
+        public static string GetGroupNameFromUsers(TeltaLix.OrderedDictionary<string, UserStatus> chatusers)
         {
             int maxlength = 50;
             string groupname = "";
@@ -224,7 +224,7 @@ namespace Cybebex
         /// Joins the user ids with slashes. For example, keys "12" and "34" give "12/34". An empty
         /// collection gives "".
         /// </summary>
-        public static string ChatUsersToSlashString(OrderedDictionary<string, UserStatus> chatusers)
+        public static string ChatUsersToSlashString(TeltaLix.OrderedDictionary<string, UserStatus> chatusers)
         {
             string users = "";
             int count = 0;
@@ -266,7 +266,7 @@ namespace Cybebex
         /// The name is hex encoded so characters such as '*' or '#' cannot break the
         /// "*postvarN:value#" framing. The new group id comes back in o.
         /// </summary>
-        public static bool CreateMessageGroup(OrderedDictionary<string, UserStatus> chatusers, string name, ref int groupid, ref string errmsg)
+        public static bool CreateMessageGroup(TeltaLix.OrderedDictionary<string, UserStatus> chatusers, string name, ref int groupid, ref string errmsg)
         {
             string users = ChatUsersToSlashString(chatusers);
             string ctpara = ctcreateemessagegroup + "*postvar1:" + users + "#*postvar2:" + name.ToHex() + "#";
@@ -288,7 +288,7 @@ namespace Cybebex
             }
         }
 
-        public static bool UpdateMessageGroup(OrderedDictionary<string, UserStatus> chatusers, int groupid, string name, ref string errmsg)
+        public static bool UpdateMessageGroup(TeltaLix.OrderedDictionary<string, UserStatus> chatusers, int groupid, string name, ref string errmsg)
         {
             string users = ChatUsersToSlashString(chatusers);
             // Uses the same framing as create, with the group id sent as postvar3.
@@ -308,7 +308,7 @@ namespace Cybebex
             }
         }
 
-        public static bool DeleteMessageGroup(OrderedDictionary<string, UserStatus> chatusers, int groupid, ref string errmsg)
+        public static bool DeleteMessageGroup(TeltaLix.OrderedDictionary<string, UserStatus> chatusers, int groupid, ref string errmsg)
         {
             string ctpara = ctdeleteemessagegroup + "*postvar1:" + groupid + "#";
 
@@ -1285,25 +1285,25 @@ namespace Cybebex
         public delegate void RefreshAdapter(int row);
         public static event RefreshAdapter refreshadaptercallback;
 
-        public delegate void SendMessageCallBack();
+        public delegate void SendMessageCallBack(Message mess);
         public static event SendMessageCallBack sendmessagecallback;
 
-        public delegate void MyPhotoSentCallBack();
+        public delegate void MyPhotoSentCallBack(string message);
         public static event MyPhotoSentCallBack sendmyphotocallback;
 
-        public delegate void SendingAttachment(string ref1, string ref2, string ref3, string ref4, string ref5, string ref6);
+        public delegate void SendingAttachment(int attachmenttype, string filename, string chatuserid, int bytes, bool done);
         public static event SendingAttachment sendattachmentcallback;
 
-        public delegate void AttachmentErrorCallBack(string ref1, int errorcode);
+        public delegate void AttachmentErrorCallBack(string message);
         public static event AttachmentErrorCallBack attachmenterrorcallback;
 
-        public delegate void ProgressBarCallBack(string ref1, string ref2);
+        public delegate void ProgressBarCallBack(float progress);
         public static event ProgressBarCallBack progresscallback;
 
-        public delegate void AttachmentDownloaded(string ref1, string ref2, string ref3, int ref4, int ref5, int ref6, int ref7, int ref8, int ref9);
+        public delegate void AttachmentDownloaded(Message mess);
         public static event AttachmentDownloaded atachmentdownloadedcallback;
 
-        public delegate void MyPictureResizeCallBack(object ref1, bool ref2, bool ref3, int ref4, int ref5);
+        public delegate byte[] MyPictureResizeCallBack(byte[] attachment, string filename);
         public static event MyPictureResizeCallBack mypictureresizecallback;
 
         #endregion

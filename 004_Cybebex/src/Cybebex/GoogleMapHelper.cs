@@ -8,7 +8,7 @@ using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
 using Android.OS;
 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Android.Widget;
 using Android.Views;
 using System.Globalization;
@@ -20,7 +20,7 @@ namespace Cybebex
     /// so only one map screen can use it at a time; the last SetupMap call decides which context
     /// and marker list the click handlers see.
     /// </summary>
-    public class GoogleMapHelper
+    public partial class GoogleMapHelper
     {
         /// <summary>
         /// Set by SetupMap and later cast to Activity by the click handlers, so it must be an

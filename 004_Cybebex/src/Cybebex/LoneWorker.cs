@@ -16,14 +16,14 @@ using Android.Provider;
 using Android.Net;
 using System.Net.Http;
 using Android.Graphics.Drawables;
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 using Android.Net.Wifi;
 using TeltaLix;
 using AlleDor;
 
 namespace Cybebex
 {
-    public static class StorageHelper
+    public static partial class StorageHelper
     {
     }
 

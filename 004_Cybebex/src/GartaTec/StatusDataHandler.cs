@@ -13,11 +13,11 @@ using Android.Widget;
 using System.Linq.Expressions;
 using Cybebex;
 
-using TeltaLix.MobComm;
+using static TeltaLix.MobComm;
 
 namespace GartaTec
 {
-    public class StatusDataHandler
+    public partial class StatusDataHandler
     {
 
         static UserStatus _myuserstatus = null;
