@@ -5,7 +5,7 @@ using Android.Runtime;
 namespace Java.Lang
 {
 	[Register ("java/lang/Object", DoNotGenerateAcw = true)]
-	public class Object : IJavaObject, IDisposable
+	public partial class Object : IJavaObject, IDisposable
 	{
 		IntPtr handle;
 

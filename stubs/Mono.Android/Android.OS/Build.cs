@@ -1,0 +1,31 @@
+// Stand-in for Android's android.os.Build: the device's make, model and Android version (device settings).
+using Android.Runtime;
+
+namespace Android.OS
+{
+	[Register ("android/os/Build", DoNotGenerateAcw = true)]
+	public partial class Build : Java.Lang.Object
+	{
+		public const string Unknown = "unknown";
+
+		public static string Manufacturer { get; internal set; } = "Standin";
+
+		public static string Model { get; internal set; } = "Device";
+
+		public static string Serial { get; internal set; } = "0123456789ABCDEF";
+
+		public static string Fingerprint { get; internal set; } = "standin/device/device:6.0/MRA58K/1:user/release-keys";
+
+		public partial class VERSION
+		{
+			public static BuildVersionCodes SdkInt { get; internal set; } = BuildVersionCodes.M;
+		}
+	}
+
+	public enum BuildVersionCodes
+	{
+		Kitkat = 19,
+		Lollipop = 21,
+		M = 23,
+	}
+}

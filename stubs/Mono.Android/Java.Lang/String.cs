@@ -1,0 +1,19 @@
+// Stand-in for java.lang.String as a Java object (Java.Lang.Object made from a string).
+using Android.Runtime;
+
+namespace Java.Lang
+{
+	[Register ("java/lang/String", DoNotGenerateAcw = true)]
+	public sealed partial class String : Object, ICharSequence
+	{
+		readonly string value;
+
+		public String (string value) { this.value = value; }
+
+		public override string ToString () => value;
+
+		public override bool Equals (object obj) => obj is String s && s.value == value;
+
+		public override int GetHashCode () => value.GetHashCode ();
+	}
+}
