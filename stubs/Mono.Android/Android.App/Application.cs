@@ -31,8 +31,8 @@ namespace Android.App
 		public static Context Context => Instance;
 
 		/// <summary>
-		/// The device's storage folder (set by the host): files/ (FilesDir, and the user's Personal folder: HOME),
-		/// shared_prefs/, sdcard/ and the isolated storage (XDG_DATA_HOME points here; its cached root is reset).
+		/// The device's storage folder (set by the host): files/ (FilesDir and the Personal folder, through
+		/// XDG_DOCUMENTS_DIR), shared_prefs/, sdcard/ and IsolatedStorage/ (XDG_DATA_HOME; its cached root is reset).
 		/// </summary>
 		internal static string StorageDir {
 			get {
@@ -44,7 +44,7 @@ namespace Android.App
 				storageDir = Path.GetFullPath (value);
 				string files = Path.Combine (storageDir, "files");
 				Directory.CreateDirectory (files);
-				System.Environment.SetEnvironmentVariable ("HOME", files);
+				System.Environment.SetEnvironmentVariable ("XDG_DOCUMENTS_DIR", files);
 				System.Environment.SetEnvironmentVariable ("XDG_DATA_HOME", storageDir);
 				var helper = typeof (IsolatedStorageFile).Assembly.GetType ("System.IO.IsolatedStorage.Helper");
 				foreach (var name in new [] { "s_userRootDirectory", "s_roamingUserRootDirectory", "s_machineRootDirectory" })

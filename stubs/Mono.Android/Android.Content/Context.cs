@@ -57,6 +57,8 @@ namespace Android.Content
 
 		public virtual Resources Resources => Resources.Instance;
 
+		public virtual AssetManager Assets => AssetManager.Instance;
+
 		public virtual ContentResolver ContentResolver => ContentResolver.Instance;
 
 		public virtual Java.IO.File FilesDir => Dir (Path.Combine (Application.StorageDir, "files"));
