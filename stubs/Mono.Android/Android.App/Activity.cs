@@ -92,8 +92,6 @@ namespace Android.App
 				Looper.PostToMain (action);
 		}
 
-		public override void StartActivity (Intent intent) => ActivityThread.StartActivity (this, intent, -1, null);
-
 		public void StartActivityForResult (Intent intent, int requestCode) => ActivityThread.StartActivity (this, intent, requestCode, null);
 
 		public void SetResult (Result resultCode) => SetResult (resultCode, null);

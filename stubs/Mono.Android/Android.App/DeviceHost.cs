@@ -73,8 +73,11 @@ namespace Android.App
 			return result;
 		}
 
-		/// <summary>Waits until the UI thread has nothing due; false when it is still busy after the timeout.</summary>
-		internal static bool WaitIdle (int timeoutMillis = 10000) => Looper.WaitIdle (timeoutMillis);
+		/// <summary>
+		/// Waits until the UI thread has nothing to run now or within the settle time (short delays such as "start the next
+		/// screen in 100 ms" count as work); false when it is still busy after the timeout.
+		/// </summary>
+		internal static bool WaitIdle (int timeoutMillis = 10000, int settleMillis = 250) => Looper.WaitIdle (timeoutMillis, settleMillis);
 
 		/// <summary>The back stack, bottom first, without finishing activities.</summary>
 		internal static List<Activity> BackStack => Run (() => ActivityThread.Stack.Where (a => !a.IsFinishing).ToList ());

@@ -66,8 +66,14 @@ namespace Android.App
 		public static PendingIntent GetActivity (Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
 			new PendingIntent { Intent = intent };
 
-		/// <summary>Performs the intent as the app would (the device taps the notification).</summary>
-		internal void Send () => ActivityThread.StartActivity (Application.Context, Intent, -1, null);
+		/// <summary>Performs the intent as the system does for the app (an intent nothing takes is dropped).</summary>
+		internal void Send ()
+		{
+			try {
+				ActivityThread.StartActivity (Application.Context, Intent, -1, null);
+			} catch (ActivityNotFoundException) {
+			}
+		}
 	}
 
 	[Flags]

@@ -72,12 +72,14 @@ namespace Android.OS
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture (error).Throw ();
 		}
 
-		/// <summary>Waits until no action is due and none runs, or the timeout passes; false on timeout.</summary>
-		internal static bool WaitIdle (int timeoutMillis)
+		/// <summary>
+		/// Waits until no action runs and none is due within the settle time, or the timeout passes; false on timeout.
+		/// </summary>
+		internal static bool WaitIdle (int timeoutMillis, int settleMillis)
 		{
 			long end = Now + timeoutMillis;
 			lock (gate) {
-				while (busy || queue.Exists (q => q.Due <= Now)) {
+				while (busy || queue.Exists (q => q.Due <= Now + settleMillis)) {
 					long left = end - Now;
 					if (left <= 0)
 						return false;
