@@ -24,7 +24,7 @@ namespace Android.App
 		internal int RequestCode = -1;
 		internal readonly List<(int RequestCode, Result ResultCode, Intent Data, Fragment Target)> PendingResults =
 			new List<(int, Result, Intent, Fragment)> ();
-		internal OptionsMenu Menu;
+		internal MenuBuilder Menu;
 		Result resultCode = Result.Canceled;
 		Intent resultData;
 		View contentView;
@@ -218,10 +218,10 @@ namespace Android.App
 		}
 
 		/// <summary>The options menu as the action bar and the overflow show it: made once, prepared each time.</summary>
-		internal OptionsMenu PrepareOptionsMenu ()
+		internal MenuBuilder PrepareOptionsMenu ()
 		{
 			if (Menu == null) {
-				var menu = new OptionsMenu (this);
+				var menu = new MenuBuilder ();
 				if (!OnCreateOptionsMenu (menu))
 					return null;
 				Menu = menu;

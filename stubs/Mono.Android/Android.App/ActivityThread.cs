@@ -218,18 +218,12 @@ namespace Android.App
 
 		static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter)> receivers = new List<(BroadcastReceiver, IntentFilter)> ();
 
-		/// <summary>The last broadcast of each sticky action (the battery state), as RegisterReceiver returns it.</summary>
-		internal static readonly Dictionary<string, Intent> Sticky = new Dictionary<string, Intent> {
-			[Intent.ActionBatteryChanged] = new Intent (Intent.ActionBatteryChanged)
-				.PutExtra (BatteryManager.ExtraLevel, 100).PutExtra (BatteryManager.ExtraScale, 100).PutExtra (BatteryManager.ExtraPlugged, 1),
-		};
-
 		internal static Intent RegisterReceiver (BroadcastReceiver receiver, IntentFilter filter)
 		{
 			lock (receivers) {
 				if (receiver != null)
 					receivers.Add ((receiver, filter));
-				return filter.Actions.Select (a => Sticky.TryGetValue (a, out var i) ? i : null).FirstOrDefault (i => i != null);
+				return filter.Actions.Select (DeviceSettings.StickyIntent).FirstOrDefault (i => i != null);
 			}
 		}
 
@@ -240,8 +234,11 @@ namespace Android.App
 					throw new Java.Lang.IllegalArgumentException ("Receiver not registered: " + receiver);
 		}
 
-		/// <summary>Delivers the intent on the UI thread to the registered receivers and the app's declared ones that take it.</summary>
-		internal static void SendBroadcast (Intent intent)
+		/// <summary>
+		/// Delivers the intent on the UI thread to the registered receivers and the app's declared ones that take it, one
+		/// after the other; each sees the result code and data the one before left, and the result receiver gets the last.
+		/// </summary>
+		internal static void SendBroadcast (Intent intent, BroadcastReceiver resultReceiver = null, Result code = Result.Ok, string data = null)
 		{
 			Looper.PostToMain (() => {
 				List<BroadcastReceiver> targets;
@@ -251,8 +248,14 @@ namespace Android.App
 					.Where (t => typeof (BroadcastReceiver).IsAssignableFrom (t) && !t.IsAbstract && (intent.Component?.Type == t
 						|| t.GetCustomAttributes<IntentFilterAttribute> ().Any (f => f.Actions.Contains (intent.Action))))
 					.Select (t => (BroadcastReceiver) Activator.CreateInstance (t)));
-				foreach (var r in targets)
+				if (resultReceiver != null)
+					targets.Add (resultReceiver);
+				foreach (var r in targets) {
+					r.SetResult (code, data, null);
 					r.OnReceive (Application.Context, intent);
+					code = r.ResultCode;
+					data = r.ResultData;
+				}
 			});
 		}
 

@@ -1,5 +1,5 @@
 // The host API of the Android stand-in (no Android counterpart): what the stand-in phone (stubs/Device) and the tests
-// use to start the app, drive it on its UI thread and read what it shows (activities, tabs, menu, dialogs, toasts,
+// use to start the app, drive it on its UI thread and read what it shows (activities, tabs, menu, dialogs,
 // notifications, intents that left the app, crashes).
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,6 @@ namespace Android.App
 	{
 		static readonly object gate = new object ();
 		static readonly List<Dialog> dialogs = new List<Dialog> ();
-		static readonly List<string> toasts = new List<string> ();
 		static readonly SortedDictionary<int, Notification> notifications = new SortedDictionary<int, Notification> ();
 		static readonly List<LeftIntent> left = new List<LeftIntent> ();
 		static readonly List<Exception> crashes = new List<Exception> ();
@@ -110,10 +109,9 @@ namespace Android.App
 		// menu and tabs
 
 		/// <summary>The visible items of the front activity's options menu (prepared as the overflow button does), as title and item.</summary>
-		internal static List<(string Title, IMenuItem Item, bool InActionBar)> MenuItems () => Run (() =>
-			Current?.PrepareOptionsMenu ()?.Items.Where (i => i.Visible)
-				.Select (i => (i.Title, (IMenuItem) i, i.ShowAsAction != ShowAsAction.Never)).ToList ()
-			?? new List<(string, IMenuItem, bool)> ());
+		internal static List<(string Title, IMenuItem Item)> MenuItems () => Run (() =>
+			Current?.PrepareOptionsMenu ()?.Items.Cast<MenuItemImpl> ().Where (i => i.IsVisible).Select (i => (i.Title, (IMenuItem) i)).ToList ()
+			?? new List<(string, IMenuItem)> ());
 
 		internal static void SelectMenuItem (IMenuItem item) => Looper.PostToMain (() => Current?.PerformOptionsItemSelected (item));
 
@@ -156,24 +154,6 @@ namespace Android.App
 
 		internal static void PickDialogItem (AlertDialog d, int index) => Looper.PostToMain (() => d.Pick (index));
 
-		// toasts (Android.Widget.Toast.Show puts them here)
-
-		internal static void ShowToast (string text)
-		{
-			lock (gate)
-				toasts.Add (text);
-		}
-
-		/// <summary>The toasts shown since the last call.</summary>
-		internal static List<string> TakeToasts ()
-		{
-			lock (gate) {
-				var all = toasts.ToList ();
-				toasts.Clear ();
-				return all;
-			}
-		}
-
 		// notifications
 
 		internal static void Notify (int id, Notification n)
@@ -209,10 +189,15 @@ namespace Android.App
 
 		// intents that left the app
 
+		/// <summary>Keeps the intent; the phone's dialer takes a call and its camera app a picture (answering the caller).</summary>
 		internal static void LeaveApp (Intent intent, Activity caller, int requestCode, Fragment fragment)
 		{
+			var l = new LeftIntent { Intent = intent, Caller = caller, RequestCode = requestCode, Fragment = fragment };
 			lock (gate)
-				left.Add (new LeftIntent { Intent = intent, Caller = caller, RequestCode = requestCode, Fragment = fragment });
+				left.Add (l);
+			if (!Android.Telephony.Dialer.Handle (intent) && intent.Action == Android.Provider.MediaStore.ActionImageCapture
+				&& Android.Provider.MediaStore.TakePicture (intent.GetParcelableExtra (Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri))
+				Answer (l, Result.Ok, null);
 		}
 
 		internal static List<LeftIntent> ExternalIntents {
@@ -236,14 +221,6 @@ namespace Android.App
 
 		internal static void SendBroadcast (Intent intent) => ActivityThread.SendBroadcast (intent);
 
-		/// <summary>Sets the sticky broadcast of its action (the battery state) and sends it.</summary>
-		internal static void SetSticky (Intent intent)
-		{
-			lock (ActivityThread.Sticky)
-				ActivityThread.Sticky [intent.Action] = intent;
-			SendBroadcast (intent);
-		}
-
 		// crashes
 
 		/// <summary>An exception the app left unhandled on the UI thread (the app would have crashed).</summary>
@@ -263,13 +240,18 @@ namespace Android.App
 
 		// platform objects the other areas define
 
-		/// <summary>Makes an instance of a platform type through its (Context), () or (IntPtr, JniHandleOwnership) constructor; an interface through a class that implements it.</summary>
+		/// <summary>
+		/// An instance of a platform type: its static Instance, else one made through its (Context), () or (IntPtr,
+		/// JniHandleOwnership) constructor; for an interface, of a class that implements it.
+		/// </summary>
 		internal static Java.Lang.Object Make (Type type, Context context)
 		{
 			if (type == null)
 				return null;
 			if (type.IsInterface)
 				type = type.Assembly.GetTypes ().FirstOrDefault (t => type.IsAssignableFrom (t) && t.IsClass && !t.IsAbstract) ?? type;
+			if (type.GetField ("Instance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue (null) is Java.Lang.Object single)
+				return single;
 			const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			if (!type.IsAbstract) {
 				if (context != null && type.GetConstructor (any, null, new [] { typeof (Context) }, null) is ConstructorInfo withContext)

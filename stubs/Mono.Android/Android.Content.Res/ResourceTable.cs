@@ -8,7 +8,7 @@ using System.Xml.Linq;
 
 namespace Android.Content.Res
 {
-	internal static class ResourceTable
+	internal static partial class ResourceTable
 	{
 		static readonly object gate = new object ();
 		static readonly Dictionary<string, int> ids = new Dictionary<string, int> (StringComparer.OrdinalIgnoreCase);

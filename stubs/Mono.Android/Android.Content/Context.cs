@@ -21,22 +21,22 @@ namespace Android.Content
 		public const string LocationService = "location";
 		public const string NotificationService = "notification";
 		public const string PowerService = "power";
+		public const string SensorService = "sensor";
 		public const string TelephonyService = "phone";
 		public const string WifiService = "wifi";
 		public const string WindowService = "window";
 
-		/// <summary>System services by name: the managed type that stands in for each (created once, on first use).</summary>
+		/// <summary>
+		/// The system services that are not the device's (DeviceSettings.SystemService): the managed type that stands in for
+		/// each, made once on first use.
+		/// </summary>
 		internal static readonly Dictionary<string, string> ServiceTypes = new Dictionary<string, string> {
 			[ActivityService] = "Android.App.ActivityManager",
-			[AudioService] = "Android.Media.AudioManager",
 			[ClipboardService] = "Android.Content.ClipboardManager",
-			[ConnectivityService] = "Android.Net.ConnectivityManager",
 			[InputMethodService] = "Android.Views.InputMethods.InputMethodManager",
-			[LocationService] = "Android.Locations.LocationManager",
 			[NotificationService] = "Android.App.NotificationManager",
 			[PowerService] = "Android.OS.PowerManager",
-			[TelephonyService] = "Android.Telephony.TelephonyManager",
-			[WifiService] = "Android.Net.Wifi.WifiManager",
+			[SensorService] = "Android.Hardware.SensorManager",
 			[WindowService] = "Android.Views.IWindowManager",
 		};
 
@@ -74,6 +74,8 @@ namespace Android.Content
 
 		public virtual Java.Lang.Object GetSystemService (string name)
 		{
+			if (DeviceSettings.SystemService (name) is Java.Lang.Object device)
+				return device;
 			lock (Services) {
 				if (!Services.TryGetValue (name, out var service) && ServiceTypes.TryGetValue (name, out var typeName))
 					Services [name] = service = DeviceHost.Make (typeof (Context).Assembly.GetType (typeName), this);
@@ -107,6 +109,10 @@ namespace Android.Content
 		public virtual void SendBroadcast (Intent intent) => ActivityThread.SendBroadcast (intent);
 
 		public virtual void SendOrderedBroadcast (Intent intent, string receiverPermission) => ActivityThread.SendBroadcast (intent);
+
+		public virtual void SendOrderedBroadcast (Intent intent, string receiverPermission, BroadcastReceiver resultReceiver,
+			Android.OS.Handler scheduler, Result initialCode, string initialData, Android.OS.Bundle initialExtras) =>
+			ActivityThread.SendBroadcast (intent, resultReceiver, initialCode, initialData);
 	}
 
 	/// <summary>The context behind the application, services and activities (android.app.ContextImpl).</summary>

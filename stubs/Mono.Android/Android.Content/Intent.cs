@@ -24,6 +24,7 @@ namespace Android.Content
 		public const string CategoryOpenable = "android.intent.category.OPENABLE";
 		public const string ExtraEmail = "android.intent.extra.EMAIL";
 		public const string ExtraIntent = "android.intent.extra.INTENT";
+		public const string ExtraPhoneNumber = "android.intent.extra.PHONE_NUMBER";
 		public const string ExtraSizeLimit = "android.intent.extra.sizeLimit";
 		public const string ExtraStream = "android.intent.extra.STREAM";
 		public const string ExtraSubject = "android.intent.extra.SUBJECT";

@@ -1,4 +1,6 @@
 // Stand-in for java.lang.String as a Java object (Java.Lang.Object made from a string).
+using System.Collections;
+using System.Collections.Generic;
 using Android.Runtime;
 
 namespace Java.Lang
@@ -9,6 +11,16 @@ namespace Java.Lang
 		readonly string value;
 
 		public String (string value) { this.value = value; }
+
+		public char CharAt (int index) => value [index];
+
+		public int Length () => value.Length;
+
+		public ICharSequence SubSequenceFormatted (int start, int end) => new String (value.Substring (start, end - start));
+
+		public IEnumerator<char> GetEnumerator () => value.GetEnumerator ();
+
+		IEnumerator IEnumerable.GetEnumerator () => GetEnumerator ();
 
 		public override string ToString () => value;
 
