@@ -1,6 +1,7 @@
 // Stand-in for Android's android.content.res.Resources and Configuration: the app's resources by id (ResourceTable);
 // drawables are blank placeholders.
 using System;
+using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Runtime;
@@ -23,13 +24,12 @@ namespace Android.Content.Res
 
 		public string GetString (int id) => id == Android.Resource.String.SearchGo ? "Go" : ResourceTable.StringValue (id) ?? throw new NotFoundException ("String resource ID #0x" + id.ToString ("x"));
 
-		/// <summary>A blank drawable (the views area's BitmapDrawable when it exists) for any known drawable id.</summary>
+		/// <summary>A blank bitmap drawable for any known drawable id.</summary>
 		public Drawable GetDrawable (int id)
 		{
 			if (ResourceTable.TypeOf (id) == null)
 				throw new NotFoundException ("Resource ID #0x" + id.ToString ("x"));
-			var type = typeof (Drawable).Assembly.GetType ("Android.Graphics.Drawables.BitmapDrawable") ?? typeof (Drawable);
-			return Android.App.DeviceHost.Make (type, null) as Drawable;
+			return new BitmapDrawable (this, BitmapFactory.DecodeResource (this, id));
 		}
 
 		[Register ("android/content/res/Resources$NotFoundException", DoNotGenerateAcw = true)]

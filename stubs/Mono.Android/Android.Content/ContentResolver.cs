@@ -47,6 +47,7 @@ namespace Android.Content
 		public void Put (string key, int value) => values [key] = value;
 		public void Put (string key, long value) => values [key] = value;
 		public void Put (string key, double value) => values [key] = value;
+		public void Put (string key, byte[] value) => values [key] = value;
 
 		public ICollection<string> KeySet () => values.Keys.ToList ();
 

@@ -33,15 +33,4 @@ namespace Android.Runtime
 	public sealed partial class GeneratedEnumAttribute : Attribute
 	{
 	}
-
-	public static partial class Extensions
-	{
-		/// <summary>The object as the wanted Java type: itself when it is one, otherwise a wrapper for its handle.</summary>
-		public static TResult JavaCast<TResult> (this IJavaObject instance) where TResult : class, IJavaObject
-		{
-			if (instance == null || instance is TResult result)
-				return (TResult) instance;
-			return Java.Lang.Object.GetObject<TResult> (instance.Handle, JniHandleOwnership.DoNotTransfer);
-		}
-	}
 }
