@@ -24,7 +24,7 @@ namespace Android.App
 
 		public int TabCount => tabs.Count;
 
-		public Tab SelectedTab { get; private set; }
+		Tab selected;
 
 		public Tab NewTab () => new Tab (this);
 
@@ -43,17 +43,17 @@ namespace Android.App
 		public void RemoveAllTabs ()
 		{
 			tabs.Clear ();
-			SelectedTab = null;
+			selected = null;
 		}
 
 		public void SelectTab (Tab tab)
 		{
 			var ft = activity.FragmentManager.BeginTransaction ();
-			if (SelectedTab == tab) {
+			if (selected == tab) {
 				tab?.Listener?.OnTabReselected (tab, ft);
 			} else {
-				var old = SelectedTab;
-				SelectedTab = tab;
+				var old = selected;
+				selected = tab;
 				old?.Listener?.OnTabUnselected (old, ft);
 				tab?.Listener?.OnTabSelected (tab, ft);
 			}
@@ -112,7 +112,6 @@ namespace Android.App
 	public enum ActionBarNavigationMode
 	{
 		Standard = 0,
-		List = 1,
 		Tabs = 2,
 	}
 }

@@ -54,7 +54,7 @@ namespace Android.App
 
 		public Window Window => window ??= (Window) DeviceHost.Make (typeof (Window), this);
 
-		public ScreenOrientation RequestedOrientation { get; set; }
+		public ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
 
 		public string Title {
 			get => title ?? GetType ().GetCustomAttribute<ActivityAttribute> ()?.Label;
@@ -93,8 +93,6 @@ namespace Android.App
 		}
 
 		public void StartActivityForResult (Intent intent, int requestCode) => ActivityThread.StartActivity (this, intent, requestCode, null);
-
-		public void SetResult (Result resultCode) => SetResult (resultCode, null);
 
 		public void SetResult (Result resultCode, Intent data)
 		{
@@ -236,6 +234,5 @@ namespace Android.App
 	{
 		Canceled = 0,
 		Ok = -1,
-		FirstUser = 1,
 	}
 }

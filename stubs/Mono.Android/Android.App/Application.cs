@@ -31,7 +31,7 @@ namespace Android.App
 		public static Context Context => Instance;
 
 		/// <summary>
-		/// The device's storage folder (set by the host): files/ (FilesDir and the Personal folder, through
+		/// The device's storage folder (set by the host): files/ (the app's files dir, which is the Personal folder through
 		/// XDG_DOCUMENTS_DIR), shared_prefs/, sdcard/ and IsolatedStorage/ (XDG_DATA_HOME; its cached root is reset).
 		/// </summary>
 		internal static string StorageDir {

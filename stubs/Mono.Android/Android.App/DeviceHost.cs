@@ -152,8 +152,6 @@ namespace Android.App
 
 		internal static void PressDialogButton (AlertDialog d, DialogButtonType which) => Looper.PostToMain (() => d.Press (which));
 
-		internal static void PickDialogItem (AlertDialog d, int index) => Looper.PostToMain (() => d.Pick (index));
-
 		// notifications
 
 		internal static void Notify (int id, Notification n)

@@ -1,5 +1,5 @@
 // Stand-in for Android's android.app.Dialog, AlertDialog (+Builder) and ProgressDialog: a shown dialog is kept by the
-// device (DeviceHost.Dialogs), which shows its title, message, items, view and buttons and can press them.
+// device (DeviceHost.Dialogs), which shows its title, message, view and buttons and can press them.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -75,10 +75,6 @@ namespace Android.App
 	public partial class AlertDialog : Dialog
 	{
 		internal string Message;
-		internal string[] Items;
-		internal bool SingleChoice;
-		internal int CheckedItem = -1;
-		internal EventHandler<DialogClickEventArgs> ItemsHandler;
 		internal readonly Dictionary<DialogButtonType, (string Text, EventHandler<DialogClickEventArgs> Handler)> Buttons =
 			new Dictionary<DialogButtonType, (string, EventHandler<DialogClickEventArgs>)> ();
 
@@ -94,16 +90,6 @@ namespace Android.App
 			Dismiss ();
 		}
 
-		/// <summary>Picks a list row: a plain list runs its handler and goes; a single-choice list checks the row.</summary>
-		internal void Pick (int index)
-		{
-			if (SingleChoice)
-				CheckedItem = index;
-			ItemsHandler?.Invoke (this, new DialogClickEventArgs (index));
-			if (!SingleChoice)
-				Dismiss ();
-		}
-
 		[Register ("android/app/AlertDialog$Builder", DoNotGenerateAcw = true)]
 		public partial class Builder : Java.Lang.Object
 		{
@@ -117,27 +103,9 @@ namespace Android.App
 
 			public Builder SetView (View view) { dialog.ContentView = view; return this; }
 
-			public Builder SetItems (string[] items, EventHandler<DialogClickEventArgs> handler)
-			{
-				dialog.Items = items;
-				dialog.ItemsHandler = handler;
-				return this;
-			}
-
-			public Builder SetSingleChoiceItems (string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler)
-			{
-				dialog.Items = items;
-				dialog.SingleChoice = true;
-				dialog.CheckedItem = checkedItem;
-				dialog.ItemsHandler = handler;
-				return this;
-			}
-
 			public Builder SetPositiveButton (string text, EventHandler<DialogClickEventArgs> handler) => Button (DialogButtonType.Positive, text, handler);
 
 			public Builder SetNegativeButton (string text, EventHandler<DialogClickEventArgs> handler) => Button (DialogButtonType.Negative, text, handler);
-
-			public Builder SetNeutralButton (string text, EventHandler<DialogClickEventArgs> handler) => Button (DialogButtonType.Neutral, text, handler);
 
 			Builder Button (DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler)
 			{

@@ -32,8 +32,6 @@ namespace Android.App
 
 		public View View { get; internal set; }
 
-		public bool IsAdded => Activity != null && !Detached;
-
 		public FragmentManager FragmentManager => Activity?.FragmentManager;
 
 		public void StartActivity (Intent intent) => ActivityThread.StartActivity (Activity, intent, -1, null);

@@ -21,8 +21,6 @@ namespace Android.App
 
 		internal FragmentManager (Activity activity) { this.activity = activity; }
 
-		public int BackStackEntryCount => backStack.Count;
-
 		public FragmentTransaction BeginTransaction () => new FragmentTransaction (this);
 
 		public Fragment FindFragmentByTag (string tag) => added.Concat (detached).LastOrDefault (f => tag != null && f.Tag == tag);

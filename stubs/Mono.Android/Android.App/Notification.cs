@@ -79,14 +79,11 @@ namespace Android.App
 	[Flags]
 	public enum NotificationFlags
 	{
-		OngoingEvent = 2,
 		AutoCancel = 16,
 	}
 
 	public enum NotificationPriority
 	{
-		Min = -2,
-		Low = -1,
 		Default = 0,
 		High = 1,
 		Max = 2,

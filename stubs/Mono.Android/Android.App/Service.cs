@@ -53,7 +53,6 @@ namespace Android.App
 	{
 		NotSticky = 2,
 		Sticky = 1,
-		RedeliverIntent = 3,
 	}
 
 	[Flags]

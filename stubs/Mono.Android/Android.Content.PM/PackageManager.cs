@@ -122,14 +122,11 @@ namespace Android.Content.PM
 		Multiple = 0,
 		SingleTop = 1,
 		SingleTask = 2,
-		SingleInstance = 3,
 	}
 
 	public enum ScreenOrientation
 	{
 		Unspecified = -1,
-		Landscape = 0,
-		Portrait = 1,
 		SensorPortrait = 7,
 	}
 }

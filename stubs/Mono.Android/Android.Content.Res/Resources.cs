@@ -18,8 +18,6 @@ namespace Android.Content.Res
 
 		public DisplayMetrics DisplayMetrics => DisplayMetrics.Screen;
 
-		public Configuration Configuration => new Configuration ();
-
 		public int GetIdentifier (string name, string defType, string defPackage) => ResourceTable.Id (defType, name);
 
 		public string GetString (int id) => id == Android.Resource.String.SearchGo ? "Go" : ResourceTable.StringValue (id) ?? throw new NotFoundException ("String resource ID #0x" + id.ToString ("x"));

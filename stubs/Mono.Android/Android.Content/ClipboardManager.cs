@@ -15,10 +15,10 @@ namespace Android.Content
 	[Register ("android/content/ClipData", DoNotGenerateAcw = true)]
 	public partial class ClipData : Java.Lang.Object, IParcelable
 	{
-		internal string Label, Text;
+		internal string Text;
 
 		ClipData () { }
 
-		public static ClipData NewPlainText (string label, string text) => new ClipData { Label = label, Text = text };
+		public static ClipData NewPlainText (string label, string text) => new ClipData { Text = text };
 	}
 }

@@ -61,8 +61,6 @@ namespace Android.Content
 
 		public virtual ContentResolver ContentResolver => ContentResolver.Instance;
 
-		public virtual Java.IO.File FilesDir => Dir (Path.Combine (Application.StorageDir, "files"));
-
 		public virtual Java.IO.File GetExternalFilesDir (string type) =>
 			Dir (Path.Combine (Application.StorageDir, "sdcard", "Android", "data", PackageName, "files", type ?? ""));
 
@@ -86,9 +84,6 @@ namespace Android.Content
 		public virtual string GetString (int resId) => Resources.GetString (resId);
 
 		public virtual void SetTheme (int resid) { }
-
-		public virtual Permission CheckSelfPermission (string permission) =>
-			AppManifest.Permissions == null || AppManifest.Permissions.Contains (permission) ? Permission.Granted : Permission.Denied;
 
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode) => SharedPreferences.Get (name);
 

@@ -18,8 +18,6 @@ namespace Android.Content
 		public const string ActionNewOutgoingCall = "android.intent.action.NEW_OUTGOING_CALL";
 		public const string ActionSendto = "android.intent.action.SENDTO";
 		public const string ActionView = "android.intent.action.VIEW";
-		public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
-		public const string CategoryDefault = "android.intent.category.DEFAULT";
 		public const string CategoryLauncher = "android.intent.category.LAUNCHER";
 		public const string CategoryOpenable = "android.intent.category.OPENABLE";
 		public const string ExtraEmail = "android.intent.extra.EMAIL";
@@ -83,7 +81,6 @@ namespace Android.Content
 		object Extra (string name) => extras?.Get (name);
 
 		public string GetStringExtra (string name) => Extra (name) as string;
-		public string[] GetStringArrayExtra (string name) => Extra (name) as string[];
 		public int GetIntExtra (string name, int defaultValue) => Extra (name) is int i ? i : defaultValue;
 		public bool GetBooleanExtra (string name, bool defaultValue) => Extra (name) is bool b ? b : defaultValue;
 		public Java.Lang.Object GetParcelableExtra (string name) => Extra (name) as Java.Lang.Object;

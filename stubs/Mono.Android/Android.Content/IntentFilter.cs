@@ -10,11 +10,7 @@ namespace Android.Content
 	{
 		internal readonly List<string> Actions = new List<string> ();
 
-		public IntentFilter () { }
-
 		public IntentFilter (string action) { Actions.Add (action); }
-
-		public void AddAction (string action) => Actions.Add (action);
 
 		internal bool Matches (Intent intent) => intent.Action != null && Actions.Contains (intent.Action);
 	}

@@ -25,7 +25,6 @@ namespace Android.OS
 	public enum BuildVersionCodes
 	{
 		Kitkat = 19,
-		Lollipop = 21,
 		M = 23,
 	}
 }

@@ -30,8 +30,6 @@ namespace Android.OS
 
 		public void PutInt (string key, int value) => Set (key, value);
 
-		public void PutBundle (string key, Bundle value) => Set (key, value);
-
 		public string GetString (string key) => Get (key) as string;
 
 		public int GetInt (string key) => Get (key) is int i ? i : 0;

@@ -16,13 +16,5 @@ namespace Android.OS
 			Looper.PostToMain (action);
 			return true;
 		}
-
-		public bool PostDelayed (Action action, long delayMillis)
-		{
-			Looper.PostToMain (action, delayMillis);
-			return true;
-		}
-
-		public void RemoveCallbacks (Action action) => Looper.RemoveFromMain (action);
 	}
 }

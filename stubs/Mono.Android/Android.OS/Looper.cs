@@ -47,13 +47,6 @@ namespace Android.OS
 			}
 		}
 
-		/// <summary>Removes queued actions that have not run yet.</summary>
-		internal static void RemoveFromMain (Action action)
-		{
-			lock (gate)
-				queue.RemoveAll (q => q.Action == action);
-		}
-
 		/// <summary>Runs the action on the UI thread and waits for it (directly when already there).</summary>
 		internal static void RunOnMain (Action action)
 		{

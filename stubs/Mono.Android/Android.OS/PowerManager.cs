@@ -1,4 +1,4 @@
-// Stand-in for Android's android.os.PowerManager and its WakeLock: a lock that only records being held.
+// Stand-in for Android's android.os.PowerManager and its WakeLock: the device does not sleep.
 using System;
 using Android.Runtime;
 
@@ -16,13 +16,7 @@ namespace Android.OS
 		{
 			internal WakeLock () { }
 
-			public bool IsHeld { get; private set; }
-
-			public void Acquire () => IsHeld = true;
-
-			public void Acquire (long timeout) => IsHeld = true;
-
-			public void Release () => IsHeld = false;
+			public void Acquire (long timeout) { }
 		}
 	}
 

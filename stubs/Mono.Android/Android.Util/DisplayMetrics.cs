@@ -20,15 +20,6 @@ namespace Android.Util
 		public float ScaledDensity { get; set; }
 
 		public DisplayMetricsDensity DensityDpi { get; set; }
-
-		internal void SetTo (DisplayMetrics o)
-		{
-			WidthPixels = o.WidthPixels;
-			HeightPixels = o.HeightPixels;
-			Density = o.Density;
-			ScaledDensity = o.ScaledDensity;
-			DensityDpi = o.DensityDpi;
-		}
 	}
 
 	public enum DisplayMetricsDensity

@@ -15,12 +15,8 @@ namespace Java.Lang
 
 		internal Class (Type type) { Type = type; }
 
-		public string Name => Type.FullName;
-
 		public Reflect.Field GetDeclaredField (string name) => new Reflect.Field (Type.GetField (name, All));
 
 		public Reflect.Method GetDeclaredMethod (string name, params Class[] parameterTypes) => new Reflect.Method (Type.GetMethod (name, All));
-
-		public override string ToString () => "class " + Name;
 	}
 }

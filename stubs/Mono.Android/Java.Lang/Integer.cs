@@ -34,8 +34,6 @@ namespace Java.Lang
 		/// <summary>The class of the primitive boolean (Boolean.TYPE).</summary>
 		public static Class Type => new Class (typeof (bool));
 
-		public bool BooleanValue () => value;
-
 		public override string ToString () => value ? "true" : "false";
 
 		public override bool Equals (object obj) => obj is Boolean b && b.value == value;

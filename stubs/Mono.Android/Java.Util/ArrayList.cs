@@ -16,8 +16,6 @@ namespace Java.Util
 				items.Add (item);
 		}
 
-		public int Size () => items.Count;
-
 		public IEnumerator GetEnumerator () => items.GetEnumerator ();
 	}
 }
