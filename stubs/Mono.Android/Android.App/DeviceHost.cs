@@ -3,8 +3,11 @@
 // notifications, intents that left the app, crashes).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Metadata;
+using System.Reflection.PortableExecutable;
 using Android.Content;
 using Android.Content.PM;
 using Android.Content.Res;
@@ -41,13 +44,26 @@ namespace Android.App
 
 		// the app
 
-		/// <summary>The types of the loaded app assemblies (those that use this stand-in).</summary>
+		static bool appLoaded;
+
+		/// <summary>The types of the app assemblies: those beside the host that use this stand-in (loaded on first call).</summary>
 		internal static IEnumerable<Type> AppTypes ()
 		{
 			var self = typeof (DeviceHost).Assembly;
 			string name = self.GetName ().Name;
+			if (!appLoaded) {
+				appLoaded = true;
+				foreach (var path in Directory.EnumerateFiles (AppContext.BaseDirectory, "*.dll"))
+					try {
+						using var pe = new PEReader (File.OpenRead (path));
+						var md = pe.GetMetadataReader ();
+						if (md.AssemblyReferences.Any (r => md.GetString (md.GetAssemblyReference (r).Name) == name))
+							Assembly.Load (AssemblyName.GetAssemblyName (path));
+					} catch (Exception) {
+					}
+			}
 			return AppDomain.CurrentDomain.GetAssemblies ()
-				.Where (a => a != self && !a.IsDynamic && a.GetReferencedAssemblies ().Any (r => r.Name == name))
+				.Where (a => !a.IsDynamic && a != self && a.GetReferencedAssemblies ().Any (r => r.Name == name))
 				.SelectMany (a => { try { return a.GetTypes (); } catch (ReflectionTypeLoadException e) { return e.Types.Where (t => t != null); } });
 		}
 
