@@ -56,23 +56,14 @@ using Android.Views.InputMethods;
 
 using Android.Widget;
 
-using LanmevioApp.Adapters;
 
-using CybebexDroid.Dialogs;
 
-using CybebexDroid.Services;
 
-using CybebexDroid.Tools;
 
-using CybebexDroid.Views;
 
-using CybebexDroid.Views.Pickers;
 
-using CybebexDroid2015;
 
-using CybebexDroid2015.Menus;
 
-using CybebexDroid2015.Popups;
 
 
 namespace AlleDor

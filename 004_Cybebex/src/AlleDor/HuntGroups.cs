@@ -6,13 +6,10 @@ using System;
 using Android.Widget;
 using Android.Views;
 using Cybebex;
-using TeltaLix.ClientConfigNameSpace;
-using CybebexAcd;
 using GartaTec;
 using GeoJSON.Net.Geometry;
 using GeoJSON.Net.Feature;
 using GeoJSON.Net.Geometry;
-using Mapbox.Location;
 using Mapbox;
 using static TeltaLix.MobComm;
 

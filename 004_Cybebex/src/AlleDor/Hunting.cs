@@ -15,12 +15,10 @@ using Android.Runtime;
 using Android.Media;
 using Android.Provider;
 using Mapbox.Annotations;
-using Mapbox.Android;
 using TeltaLix;
 using Cybebex;
 using static TeltaLix.MobComm;
 using GartaTec;
-using GartaTec.Compression;
 using PopupMenu = Android.Widget.PopupMenu;
 
 namespace AlleDor

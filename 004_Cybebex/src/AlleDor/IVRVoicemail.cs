@@ -28,8 +28,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Net.Sockets;
 
-using TeltaLix.Session;
-using TeltaLix.User;
 
 
 

@@ -2,7 +2,6 @@ using System.Linq;
 using Android.App;
 using Android.OS;
 using Android.Webkit;
-using TeltaLix.Locators;
 using TeltaLix;
 using Cybebex;
 

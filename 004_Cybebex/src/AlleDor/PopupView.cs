@@ -19,7 +19,6 @@ using GartaTec;
 using Android.Provider;
 using Android.Net;
 using Android.Webkit;
-using TeltaLix.ClientConfigNameSpace;
 using static TeltaLix.MobComm;
 using static Cybebex.ConfClass;
 using Message = TeltaLix.MobComm.Message;

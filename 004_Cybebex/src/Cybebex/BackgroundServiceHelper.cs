@@ -9,7 +9,6 @@ using Android.Net;
 using Android.Content.Res;
 using Android.Widget;
 using Android.OS;
-using Cybebex.Services;
 using Android.Telephony;
 using static TeltaLix.MobComm;
 using Android.Graphics;
@@ -18,7 +17,6 @@ using Android.Media;
 using Android.Views;
 using Android.Net.Wifi;
 using Android.Bluetooth;
-using Cybebex.Helpers;
 using static Cybebex.SyvoniaHelper;
 
 namespace Cybebex

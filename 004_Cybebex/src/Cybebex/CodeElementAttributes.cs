@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using PCLStorage;
 using static TeltaLix.MobComm;
 using TeltaLix;
 using GartaTec;
-using GartaTec.Storage;
 using Newtonsoft.Json;
 using MightyLittleGeodesy.Positions;
 using Android.Media;

@@ -1,12 +1,9 @@
 using System;
 using System.Xml.Serialization;
-using Cybebex.PColl;
-using Cybebex.cybebexheader;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Net;
-using GAuthorization;
 using Xamarin.Contacts;
 
 

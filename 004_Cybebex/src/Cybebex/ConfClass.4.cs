@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using TeltaLix;
 using static TeltaLix.MobComm;
 using GartaTec;
-using CybebexIntentsHelper;
 
 namespace Cybebex
 {

@@ -15,12 +15,7 @@ using Android.Views;
 using Android.Views.Animations;
 using TeltaLix;
 using GartaTec;
-using TeltaLix.MobStatusPresence;
-using TeltaLix.MobHttpClient;
-using TeltaLix.MobSoftPhone;
 using static TeltaLix.MobComm;
-using TeltaLix.MobLocation;
-using TeltaLix.MobFile;
 
 namespace Cybebex
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using TeltaLix;
-using Org.Json;
 using GartaTec;
 
 namespace Cybebex

@@ -16,7 +16,6 @@ using Android.Net;
 
 using Java.Util.Concurrent;
 
-using TeltaLix.Resources;
 
 #endif
 

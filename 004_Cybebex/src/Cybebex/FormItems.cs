@@ -12,9 +12,7 @@ using TeltaLix;
 using Android.App;
 using Android.Text;
 using Android.Views;
-using TeltaLix.XmlClasses;
 using Java.Lang;
-using CybebexAndroid.SwipeListView;
 using Color = Android.Graphics.Color;
 
 

@@ -11,10 +11,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
 using Cybebex;
-using Mobile;
 using TeltaLix;
-using Org.Mapbox.Android.Core.Telemetry;
-using Org.Apache.Http.Params;
 namespace Cybebex
 {
 	public partial class HandleRequest

@@ -2,7 +2,6 @@ using System;
 using Android.Runtime;
 using Android.Webkit;
 using Android.Media;
-using GartaTec.Cybebex.SipEngine;
 using System.Net;
 using System.IO;
 

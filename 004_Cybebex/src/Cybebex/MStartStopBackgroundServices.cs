@@ -14,11 +14,7 @@ using FortySevenDeg.SwipeListViewNamespace;
 using Java.Lang;
 using GeoJSON.Net;
 using GeoJSON.Net.Geometry;
-using Com.Mapbox.Mapboxsdk.Overlay;
-using Com.Mapbox.Mapboxsdk.Views;
 using Android.Support.Design.Widget;
-using Com.Mapbox.Mapboxsdk.Annotations;
-using Com.Mapbox.Mapboxsdk.Geometry;
 using Android.Graphics.Drawables;
 
 using GartaTec;

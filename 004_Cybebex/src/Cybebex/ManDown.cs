@@ -19,7 +19,6 @@ using Android.Hardware;
 
 using TeltaLix;
 using System.Timers;
-using Java.Nio.Channels.Spi;
 
 namespace Cybebex
 {

@@ -73,28 +73,4 @@ namespace Cybebex
 			return SetupMap(context, ref mMap, true);
 		}
 	}
-
-	public static partial class AndroidHelpers
-	{
-		/// <summary>
-		/// The user's picture in statuspic with the availability line in row, dp pixels wide.
-		/// </summary>
-		public static void SetUserStatusPic(Context context, TeltaLix.MobComm.UserStatus us, ImageView statuspic, LinearLayout row, int dp, int i, bool vertical, bool status, bool isWalking)
-		{
-			SetUserStatusPic(context, us, statuspic, row, dp, dp);
-		}
-	}
-
-	public static class BlackBerryHelpers
-	{
-		/// <summary>
-		/// BlackBerry 10 shows its own toolbar below Android apps; the view keeps that much room
-		/// free at its bottom. Other devices are left as they are.
-		/// </summary>
-		public static void SetBlackBerryToolbarHeight(ref Android.Views.View view)
-		{
-			if (view != null && DeviceData.IsBlackberry)
-				view.SetPadding(0, 0, 0, LayoutHelper.rowheight);
-		}
-	}
 }

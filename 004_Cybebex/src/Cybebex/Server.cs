@@ -8,7 +8,6 @@ using TeltaLix;
 using Android.Util;
 using Android.Runtime;
 using GartaTec;
-using TeltaLix.Localization;
 
 namespace Cybebex
 {

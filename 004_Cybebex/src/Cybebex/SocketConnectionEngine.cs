@@ -1,5 +1,5 @@
 // Stand-in for the app's missing Cybebex.SocketConnectionEngine (client side of the status connection) and its
-// UserStates and MCBConnectionFactory, written from their callers (Server.cs, ipEvvorio.cs, RealTimeStatus.cs,
+// MCBConnectionFactory, written from their callers (Server.cs, ipEvvorio.cs, RealTimeStatus.cs,
 // StatusDataHandler.cs, MainActivityHelper.cs, BackgroundServiceHelper.cs, Status.cs, AndroidHelpers.cs ...).
 //
 // Wire, as stubs/Server speaks it (one TCP connection to txtRemoteHost : GetCTPort()):
@@ -22,15 +22,6 @@ using TeltaLix;
 
 namespace Cybebex
 {
-    /// <summary>Values of SocketConnectionEngine.userstate; the same numbers as ConnectionUserState.</summary>
-    public static class UserStates
-    {
-        public const int Offline = ConnectionUserState.LOGGEDOUT;
-        public const int Connecting = ConnectionUserState.LOGGINGIN;
-        public const int Connected = ConnectionUserState.LOGGEDIN;
-        public const int Reconnecting = ConnectionUserState.RECONNECTING;
-    }
-
     /// <summary>No IMCBConnection implementation is in the code; Server only asks for one when useimcb is set, which no caller does.</summary>
     public static class MCBConnectionFactory
     {

@@ -23,7 +23,6 @@ using Android.Provider;
 
 using GartaTec;
 using TeltaLix;
-using Mono.Interop;
 using AlleDor;
 using Android.OS.Storage;
 using Android.Media.Session;

@@ -6,7 +6,6 @@ using System.Xml;
 using System.IO;
 using System.Text;
 using System.Xml.Serialization;
-using AlleDor.Tracing;
 using IsolatedStorageFileStream = Cybebex.MIsolatedStorageFileStream;
 
 namespace Cybebex {

@@ -1,4 +1,3 @@
-using Cybebex.Resources;
 
 namespace TeltaLix
 {

@@ -4,7 +4,6 @@ using Android.Net;
 using Android.App;
 using Android.OS;
 using Android.Telephony;
-using Xamarin.Insights;
 using System.Net.Http;
 using System.Xml.Serialization;
 using Android.Content;

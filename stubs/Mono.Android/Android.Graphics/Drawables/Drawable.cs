@@ -20,6 +20,9 @@ namespace Android.Graphics.Drawables
 		public Rect CopyBounds () => new Rect (Bounds.Left, Bounds.Top, Bounds.Right, Bounds.Bottom);
 		public void SetBounds (int left, int top, int right, int bottom) => Bounds = new Rect (left, top, right, bottom);
 		public virtual void Draw (Canvas canvas) { }
+		public virtual int Opacity => (int) Format.Translucent;
+		public virtual void SetAlpha (int alpha) { }
+		public virtual void SetColorFilter (ColorFilter colorFilter) { }
 	}
 
 	[Register ("android/graphics/drawable/BitmapDrawable", DoNotGenerateAcw = true)]

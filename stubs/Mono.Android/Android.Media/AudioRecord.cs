@@ -1,0 +1,47 @@
+// Stand-in for Android's android.media.AudioRecord: a microphone with no hardware behind it that records silence at the real pace.
+using System;
+using System.Threading;
+using Android.Runtime;
+
+namespace Android.Media
+{
+	public enum AudioSource { Mic = 1 }
+
+	public enum ChannelIn { Mono = 16, Stereo = 12 }
+
+	public enum State { Uninitialized = 0, Initialized = 1 }
+
+	[Register ("android/media/AudioRecord", DoNotGenerateAcw = true)]
+	public partial class AudioRecord : Java.Lang.Object
+	{
+		readonly int sampleRate, channels;
+		bool recording;
+
+		public AudioRecord (AudioSource audioSource, int sampleRateInHz, ChannelIn channelConfig, Encoding audioFormat, int bufferSizeInBytes)
+		{
+			sampleRate = sampleRateInHz;
+			channels = channelConfig == ChannelIn.Stereo ? 2 : 1;
+			State = sampleRateInHz > 0 && bufferSizeInBytes > 0 ? State.Initialized : State.Uninitialized;
+		}
+
+		public State State { get; private set; }
+
+		public static int GetMinBufferSize (int sampleRateInHz, ChannelIn channelConfig, Encoding audioFormat) => sampleRateInHz / 10 * 2;
+
+		public void StartRecording () => recording = true;
+
+		/// <summary>Fills the buffer with silence after the time that many samples take; 0 once stopped.</summary>
+		public int Read (byte[] audioData, int offsetInBytes, int sizeInBytes)
+		{
+			if (!recording)
+				return 0;
+			Thread.Sleep (sizeInBytes * 1000 / (2 * channels * sampleRate));
+			Array.Clear (audioData, offsetInBytes, sizeInBytes);
+			return recording ? sizeInBytes : 0;
+		}
+
+		public void Stop () => recording = false;
+
+		public void Release () => recording = false;
+	}
+}
