@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Xml.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -262,7 +263,7 @@ namespace StandIn
 
         // ---------------------------------------------------------------- the sample configuration
 
-        /// <summary>The sample configuration as the zip the splash unpacks (settings.txt, conf/menu.xml, conf/values/strings.xml),
+        /// <summary>The sample configuration as the zip the splash unpacks (conf/settings.xml made from settings.txt, conf/menu.xml, conf/values/strings.xml),
         /// with the server's address and ports and the given user's licence id, password and identity filled in.</summary>
         public byte[] ConfigZip(string userid)
         {
@@ -275,15 +276,24 @@ namespace StandIn
             };
             MemoryStream ms = new MemoryStream();
             using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create))
+            {
+                foreach (string dir in Directory.GetDirectories(sampleconfig, "*", SearchOption.AllDirectories))
+                    zip.CreateEntry(Path.GetRelativePath(sampleconfig, dir).Replace('\\', '/') + "/");
                 foreach (string file in Directory.GetFiles(sampleconfig, "*", SearchOption.AllDirectories))
                 {
                     string name = Path.GetRelativePath(sampleconfig, file).Replace('\\', '/');
-                    string[] lines = File.ReadAllLines(file);
+                    string text = File.ReadAllText(file);
                     if (name == "settings.txt")
-                        lines = lines.Select(l => set.ContainsKey(l.Split('=')[0]) ? l.Split('=')[0] + "=" + set[l.Split('=')[0]] : l).ToArray();
+                    {
+                        // The app reads its settings as conf/settings.xml: <config><confvalue name="" value=""/>...</config>.
+                        name = "conf/settings.xml";
+                        text = new XElement("config", File.ReadAllLines(file).Where(l => l.Contains('=')).Select(l => l.Split('=', 2))
+                            .Select(kv => new XElement("confvalue", new XAttribute("name", kv[0]), new XAttribute("value", set.TryGetValue(kv[0], out string v) ? v : kv[1])))).ToString();
+                    }
                     using (StreamWriter w = new StreamWriter(zip.CreateEntry(name).Open()))
-                        w.Write(string.Join("\n", lines) + "\n");
+                        w.Write(text);
                 }
+            }
             return ms.ToArray();
         }
 

@@ -24,6 +24,8 @@ namespace Android.App
 
 		public int TabCount => tabs.Count;
 
+		public Tab SelectedTab => selected;
+
 		Tab selected;
 
 		public Tab NewTab () => new Tab (this);

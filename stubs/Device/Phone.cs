@@ -1,0 +1,265 @@
+// The stand-in phone (no Android counterpart): the host's part only. It starts the app from its launcher activity on
+// the Android stand-in, runs the commands a person would give (tap, type, tabs, menu, list rows, swipe, back, a call
+// answered or ended) and prints the screen as text: the activity in front with its views, dialogs, popup menus,
+// overlays, toasts, notifications, intents that left the app, calls and crashes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Android.App;
+using Android.Telephony;
+using Android.Views;
+using Android.Widget;
+
+namespace Device
+{
+	public sealed class Phone : IDisposable
+	{
+		int toastsSeen, leftSeen, crashesSeen;
+
+		public Phone (string storage)
+		{
+			Directory.CreateDirectory (storage);
+			DeviceHost.StorageDir = Path.GetFullPath (storage);
+			DeviceHost.ResourcesDir = Path.Combine (AppContext.BaseDirectory, "Resources");
+			DeviceHost.ManifestPath = Path.Combine (AppContext.BaseDirectory, "Properties", "AndroidManifest.xml");
+		}
+
+		/// <summary>Starts the app as the launcher does and gives the first screen.</summary>
+		public string Start ()
+		{
+			DeviceHost.Start ();
+			return Settle ();
+		}
+
+		/// <summary>Runs one command and gives the screen after it.</summary>
+		public string Do (string line)
+		{
+			string[] words = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
+			string verb = words.Length > 0 ? words [0] : "screen";
+			string rest = words.Length > 1 ? line.Trim ().Substring (verb.Length).Trim () : "";
+			string error = Run (verb, rest, words);
+			string screen = Settle ();
+			return error == null ? screen : "! " + error + "\n" + screen;
+		}
+
+		string Settle ()
+		{
+			DeviceHost.WaitIdle ();
+			return Screen ();
+		}
+
+		string Run (string verb, string rest, string[] words)
+		{
+			switch (verb) {
+			case "tap":
+			case "longtap":
+				return Tap (rest, verb == "longtap");
+			case "type": {
+				int space = rest.IndexOf (' ');
+				string name = space < 0 ? rest : rest.Substring (0, space), text = space < 0 ? "" : rest.Substring (space + 1);
+				return OnUi (() => {
+					if (!(Find (name) is TextView field))
+						return "no field " + name;
+					field.RequestFocus ();
+					field.Text = text;
+					return null;
+				});
+			}
+			case "tab":
+				return OnUi (() => {
+					var bar = DeviceHost.Current?.ActionBar;
+					for (int i = 0; bar != null && i < bar.TabCount; i++)
+						if (rest == i.ToString () || string.Equals (TabText (bar.GetTabAt (i)), rest, StringComparison.OrdinalIgnoreCase)) {
+							bar.SelectTab (bar.GetTabAt (i));
+							return null;
+						}
+					return "no tab " + rest;
+				});
+			case "menu": {
+				var item = DeviceHost.MenuItems ().FirstOrDefault (i => string.Equals (i.Title, rest, StringComparison.OrdinalIgnoreCase));
+				if (item.Item == null)
+					return "no menu item " + rest + " (menu: " + string.Join (", ", DeviceHost.MenuItems ().Select (i => i.Title)) + ")";
+				DeviceHost.SelectMenuItem (item.Item);
+				return null;
+			}
+			case "row":
+			case "swipe":
+				return OnUi (() => {
+					if (words.Length < 3 || !int.TryParse (words [2], out int position))
+						return "usage: " + verb + " LIST POSITION";
+					if (!(Find (words [1]) is AdapterView list))
+						return "no list " + words [1];
+					if (verb == "swipe") {
+						if (!(list is FortySevenDeg.SwipeListView.SwipeListView swipeList))
+							return words [1] + " does not swipe";
+						swipeList.OpenAnimate (position);
+						return null;
+					}
+					list.PerformItemClick (position < list.ChildCount ? list.GetChildAt (position) : null, position, list.Adapter?.GetItemId (position) ?? position);
+					return null;
+				});
+			case "back":
+				DeviceHost.Back ();
+				return null;
+			case "wait":
+				Thread.Sleep (int.TryParse (rest, out int ms) ? ms : 1000);
+				return null;
+			case "screen":
+				return null;
+			case "call":
+				switch (words.Length > 1 ? words [1] : "") {
+				case "answer": Dialer.Answer (); return null;
+				case "end": Dialer.End (); return null;
+				case "ring" when words.Length > 2: Dialer.Ring (words [2]); return null;
+				default: return "usage: call answer | call end | call ring NUMBER";
+				}
+			case "set": {
+				int eq = rest.IndexOf ('=');
+				if (eq <= 0)
+					return "usage: set key=value";
+				DeviceSettings.Set (rest.Substring (0, eq), rest.Substring (eq + 1));
+				return null;
+			}
+			default:
+				return "unknown command " + verb + " (tap, longtap, type, tab, menu, row, swipe, back, wait, screen, call, set, quit)";
+			}
+		}
+
+		/// <summary>A tap on a dialog button, a popup menu item, a notification, or a view by id name or text.</summary>
+		string Tap (string target, bool longTap)
+		{
+			if (target.StartsWith ("notification ") && int.TryParse (target.Substring (13), out int id)) {
+				DeviceHost.TapNotification (id);
+				return null;
+			}
+			var dialog = DeviceHost.Dialogs.LastOrDefault (d => d.IsShowing);
+			if (dialog is AlertDialog alert && !longTap) {
+				var button = alert.Buttons.FirstOrDefault (b => string.Equals (b.Value.Text, target, StringComparison.OrdinalIgnoreCase));
+				if (button.Value.Text != null) {
+					DeviceHost.PressDialogButton (alert, button.Key);
+					return null;
+				}
+			}
+			return OnUi (() => {
+				var popup = PopupMenu.Showing;
+				var item = (popup?.Menu as MenuBuilder)?.Items.Cast<MenuItemImpl> ().FirstOrDefault (i => string.Equals (i.Title, target, StringComparison.OrdinalIgnoreCase));
+				if (item != null) {
+					popup.PerformItemClick (item);
+					return null;
+				}
+				var view = Find (target);
+				if (view == null)
+					return "nothing to tap: " + target;
+				if (longTap)
+					view.PerformLongClick ();
+				else
+					view.PerformClick ();
+				return null;
+			});
+		}
+
+		/// <summary>The views on screen, the top first: dialog, overlays, then the activity in front.</summary>
+		static IEnumerable<View> Roots ()
+		{
+			var dialog = DeviceHost.Dialogs.LastOrDefault (d => d.IsShowing);
+			if (dialog?.ContentView != null)
+				yield return dialog.ContentView;
+			if (dialog != null)
+				yield break;
+			foreach (var w in WindowManagerImpl.Windows.AsEnumerable ().Reverse ().ToList ())
+				yield return w;
+			if (DeviceHost.Current?.ContentView is View content)
+				yield return content;
+		}
+
+		static View Find (string target)
+		{
+			foreach (var root in Roots ())
+				if (View.FindByIdName (root, target) is View byId)
+					return byId;
+			foreach (var root in Roots ())
+				if (FindByText (root, target) is View byText)
+					return byText;
+			return null;
+		}
+
+		static View FindByText (View v, string text)
+		{
+			if (v == null || v.Visibility != ViewStates.Visible)
+				return null;
+			if (v is TextView t && string.Equals (t.Text?.Trim (), text, StringComparison.OrdinalIgnoreCase))
+				return v;
+			if (v is ViewGroup g)
+				for (int i = 0; i < g.ChildCount; i++)
+					if (FindByText (g.GetChildAt (i), text) is View found)
+						return found;
+			return null;
+		}
+
+		static string TabText (ActionBar.Tab tab)
+		{
+			var texts = new List<string> ();
+			void Collect (View v)
+			{
+				if (v is TextView t && !string.IsNullOrWhiteSpace (t.Text) && v.Visibility == ViewStates.Visible)
+					texts.Add (t.Text.Trim ());
+				if (v is ViewGroup g)
+					for (int i = 0; i < g.ChildCount; i++)
+						Collect (g.GetChildAt (i));
+			}
+			Collect (tab.CustomView);
+			return string.Join (" ", texts);
+		}
+
+		static string OnUi (Func<string> action) => DeviceHost.Run (action);
+
+		/// <summary>What the phone shows now, as text.</summary>
+		public string Screen () => DeviceHost.Run (() => {
+			var sb = new StringBuilder ();
+			var activity = DeviceHost.Current;
+			sb.Append ("[activity] ").AppendLine (activity?.GetType ().Name ?? "(none: home screen)");
+			var bar = activity?.ActionBar;
+			if (bar != null && bar.TabCount > 0)
+				sb.Append ("[tabs] ").AppendLine (string.Join (" | ", Enumerable.Range (0, bar.TabCount)
+					.Select (i => (bar.GetTabAt (i) == bar.SelectedTab ? "*" : "") + i + " " + TabText (bar.GetTabAt (i)))));
+			View.Describe (activity?.ContentView, sb, 1);
+			foreach (var w in WindowManagerImpl.Windows.ToList ()) {
+				sb.AppendLine ("[overlay]");
+				View.Describe (w, sb, 1);
+			}
+			foreach (var d in DeviceHost.Dialogs.Where (d => d.IsShowing)) {
+				sb.Append ("[dialog] ").AppendLine (d.Title);
+				if (d is AlertDialog a && !string.IsNullOrEmpty (a.Message))
+					sb.Append ("  ").AppendLine (a.Message);
+				View.Describe (d.ContentView, sb, 1);
+				if (d is AlertDialog b && b.Buttons.Count > 0)
+					sb.Append ("  buttons: ").AppendLine (string.Join (" ", b.Buttons.Values.Select (x => "[" + x.Text + "]")));
+			}
+			if ((PopupMenu.Showing?.Menu as MenuBuilder)?.Items is var items && items != null)
+				sb.Append ("[popup menu] ").AppendLine (string.Join (" | ", items.Cast<MenuItemImpl> ().Where (i => i.IsVisible).Select (i => i.Title)));
+			lock (Toast.Shown) {
+				foreach (var t in Toast.Shown.Skip (toastsSeen))
+					sb.Append ("[toast] ").AppendLine (t);
+				toastsSeen = Toast.Shown.Count;
+			}
+			foreach (var n in DeviceHost.Notifications)
+				sb.Append ("[notification ").Append (n.Id).Append ("] ").Append (n.Title).Append (": ").AppendLine (n.Text);
+			var left = DeviceHost.ExternalIntents;
+			foreach (var l in left.Skip (leftSeen))
+				sb.Append ("[left app] ").Append (l.Intent.Action).Append (' ').AppendLine (l.Intent.Data?.ToString ());
+			leftSeen = left.Count;
+			if (Dialer.Current is Dialer.Call call)
+				sb.Append ("[call] ").Append (call.Incoming ? "from " : "to ").Append (call.Number).Append (' ').AppendLine (Dialer.State.ToString ());
+			var crashes = DeviceHost.Crashes;
+			foreach (var c in crashes.Skip (crashesSeen))
+				sb.Append ("[crash] ").AppendLine (c.GetType ().Name + ": " + c.Message);
+			crashesSeen = crashes.Count;
+			return sb.ToString ();
+		});
+
+		public void Dispose () => DeviceHost.Kill ();
+	}
+}
