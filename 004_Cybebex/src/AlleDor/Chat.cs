@@ -174,7 +174,7 @@ namespace AlleDor
 					// The text is copied before the box is cleared, because SendMessage needs it
 					// afterwards. The stored copy is trimmed; the sent copy is not.
 					string chtxt=editTextChat.Text;
-					Message sentmessage = ConfClass.AddSentMessage(editTextChat.Text.Trim(), us.userid, us.MainUserId, out errmsg);
+					Message sentmessage = ConfClass.AddSentMessage(editTextChat.Text.Trim(), us.userid, us.MainUserId, ref errmsg);
 					if (sentmessage != null)
 					{
 						editTextChat.Text = string.Empty;
@@ -183,7 +183,7 @@ namespace AlleDor
 						// message appears.
 						RefreshChatAdapter(index);
 
-						if(!ConfClass.SendMessage(chtxt, us.userid, chatgroup, sentmessage, out errmsg))
+						if(!ConfClass.SendMessage(chtxt, us.userid, chatgroup, sentmessage, ref errmsg))
 						{
 							RunOnUiThread(()=>
 							{

@@ -945,7 +945,6 @@ namespace AlleDor
                 case (int)TeltaLix.SearchFilter.Department:
                     SearchDirActivated();
                     break;
-                case (int)TeltaLix.SearchFilter.Favourites:
                 default:
                     SearchFavouriteActivated(); ;
                     break;

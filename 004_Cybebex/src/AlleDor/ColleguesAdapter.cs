@@ -500,8 +500,8 @@ namespace AlleDor
 
                 view.FindViewById<TextView>(Cybebex.CybebexRes.getResId("Text1", context, Cybebex.CybebexRes.ResourceTypes.id)).Text = item.Name;
                 view.FindViewById<TextView>(Cybebex.CybebexRes.getResId("Text2", context, Cybebex.CybebexRes.ResourceTypes.id)).Text = Cybebex.ConfClass.GetTitle(item);
-                bool position = GartaTec.MapHelper.ValidLocation(item);
-                view.FindViewById<TextView>(Cybebex.CybebexRes.getResId("Text3", context, Cybebex.CybebexRes.ResourceTypes.id)).Text = Cybebex.ConfClass.GetSubtitle(item, position);
+                bool haspos = GartaTec.MapHelper.ValidLocation(item);
+                view.FindViewById<TextView>(Cybebex.CybebexRes.getResId("Text3", context, Cybebex.CybebexRes.ResourceTypes.id)).Text = Cybebex.ConfClass.GetSubtitle(item, haspos);
                 view.FindViewById<TextView>(Cybebex.CybebexRes.getResId("Text3", context, Cybebex.CybebexRes.ResourceTypes.id)).Selected = true;
 
                 // The phone-line icon appears only for users with a PBX line, and never on public
@@ -550,7 +550,7 @@ namespace AlleDor
                         }
                     }
 
-                    if (position)
+                    if (haspos)
                     {
                         position_mapview.Visibility = ViewStates.Visible;
                         position_mapview.SetImageResource(Cybebex.CybebexRes.getResId("position", context, Cybebex.CybebexRes.ResourceTypes.drawable));

@@ -306,8 +306,8 @@ namespace AlleDor
 								{
 									resname = AvailableTypes.AvailableTypeImages(
 										StringExtensions.ToInt(StatusDataHandler.myuserstatus.Available),
-										osid: 5,
-										callstate: ConfClass.currentdialingstate);
+										osversion: 5,
+										dialmode: ConfClass.currentdialingstate);
 								}
 							}
 							connectioniconres = CybebexRes.getResId(resname, AndroidHelpers.mainactivity, CybebexRes.ResourceTypes.drawable);

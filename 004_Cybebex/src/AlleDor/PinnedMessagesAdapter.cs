@@ -150,13 +150,13 @@ namespace AlleDor
 					}
 					if (us != null) {
 						AndroidHelpers.SetUserStatusPic (context, us,
-							statuspic: UserImage,
-							row: statusline,
-							dp: 0, 
-							i: 0,
-							vertical: false,
-							status: false,
-							isWalking: false);
+							UserImage,
+							statusline,
+							0, 
+							0,
+							false,
+							false,
+							false);
 					}
 					else {
 						UserImage.SetImageResource(CybebexRes.getResId("user", context, CybebexRes.ResourceTypes.drawable));

@@ -10,7 +10,7 @@ namespace Cybebex
     /// </summary>
     public static class BitmapHelpers
     {
-        public static Bitmap FromByteArray(byte[] data)
+        public static Bitmap FromByteArray(this byte[] data)
         {
             if (data == null || data.Length == 0)
                 return null;

@@ -395,6 +395,8 @@ namespace Cybebex
 
 		public static List<int> motherstauseshiddenonhomepage = new List<int>();
 		public static List<int> motherstauseshiddeninmenu = new List<int>();
+		static readonly object MotherStatusHomeTabSync = new object();
+		static readonly object MotherStatusMenuSync = new object();
 
 		public static StaticDiversionDescs mystaticdiversions;
 		public static readonly object myStaticDiversionsSync = new object();

@@ -265,6 +265,14 @@ namespace Cybebex
 
 	public enum StatusTypes { Geo = MobComm.CybebexUserTypes.GEOITEM }
 
+	public static class ConfigData
+	{
+		/// <summary>
+		/// ClientMenu.menu.presetrule: 1 marks a preset (diversion) rule that can be switched.
+		/// </summary>
+		public enum PresetRules { None = 0, Active = 1 }
+	}
+
 	public static class GroupTypes
 	{
 		public const int all = MobComm.CybebexGroupTypes.Unset;

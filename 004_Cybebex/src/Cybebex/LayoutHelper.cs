@@ -484,7 +484,7 @@ namespace Cybebex
 
 		internal static void OnUiThread(Action p)
 		{
-			MRunOnUiThread.Run(AndroidHelpers.mainactivity, p);
+			MRunOnUiThread.Run(AndroidHelpers.mainactivity, p, "OnUiThread");
 		}
 
 		#region GUIElements

@@ -77,9 +77,9 @@ namespace Cybebex
 			WriteLogEntry(ExceptionText(ex, where), level, debug);
 		}
 
-		public static void WriteLogEntry(Exception ex, int level)
+		public static void WriteLogEntry(Exception ex, int level, bool debug = false)
 		{
-			WriteLogEntry(ex, "", level);
+			WriteLogEntry(ex, "", level, debug);
 		}
 
 		public static void WriteLogEntry(Exception ex, Enum level)

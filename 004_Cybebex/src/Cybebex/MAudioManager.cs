@@ -30,7 +30,7 @@ namespace Cybebex
             {
                 if (GartaTec.StatusDataHandler.myuserstatus != null && GartaTec.StatusDataHandler.myuserstatus.Sessions != null)
                 {
-                    TeltaLix.MobComm.MSession asession = GartaTec.StatusDataHandler.myuserstatus.Sessions.GetFirstSessionOfType(TeltaLix.MobComm.MSession.SessionType.Plissomatic);
+                    TeltaLix.MobComm.MSession asession = GartaTec.StatusDataHandler.myuserstatus.Sessions.GetFirstSessionOfType(TeltaLix.MobComm.SessionTypes.Plissomatic);
                     if (asession != null)
                         return "http://" + ConfClass.txtRemoteHost + ":" + ConfClass.GetCTPort() + "/LivePlayList/" + asession.SessionName + "/" + GartaTec.StatusDataHandler.myuserstatus.MainUserId;
                     return string.Empty;

@@ -21,6 +21,11 @@ namespace GartaTec
             return value == null ? 0 : value.ToString().Trim().ToInt();
         }
 
+        public static int ConvToInt(this string value)
+        {
+            return ConvToInt((object)value);
+        }
+
         public static bool ConvToBool(string value)
         {
             return value.ToBool();

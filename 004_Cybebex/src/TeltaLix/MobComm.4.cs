@@ -17,7 +17,7 @@ namespace TeltaLix
         /// Session type codes as sent by the backend. An MSession's SessionType holds one of these
         /// values, and so does the sessionType argument of MSessions.InSession.
         /// </summary>
-        public static class SessionTypes
+        public static partial class SessionTypes
         {
             public const int LoneWorker = 1;
             public const int Hunting = 2;

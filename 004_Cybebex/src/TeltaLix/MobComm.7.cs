@@ -172,6 +172,10 @@ namespace TeltaLix
 			public enum USERTYPE { MOBIUSER = CybebexUserTypes.CYBEBEX }
 			public enum UType { _PHONEBOOK_DEFAULT = CybebexUserTypes.PHONEBOOK, _OTHER = CybebexUserTypes.EXTERNAL, _CHILD = 20, _LOSTORSTOLEN = 21 }
 			public enum OType { PHONEBOOKUSER = AvailableTypes.NotAvailable }
+			/// <summary>
+			/// UserType of a hunt group or ACD group member entry that is itself a group.
+			/// </summary>
+			public enum UseTypes { huntgroup = 14, acdgroup = 15 }
 			public enum GType {
 				UNDEFINED = CybebexGroupTypes.Unset, COMPANY_INTERNAL = CybebexGroupTypes.MCBDepartment,
 				GROUP_COWORKERS = CybebexGroupTypes.MCBGroup, GROUP_PHONEBOOK = CybebexGroupTypes.PhoneBookGroup,
@@ -189,6 +193,14 @@ namespace TeltaLix
 					&& double.TryParse((gpslong ?? "").Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out lng)
 					&& (lat != 0 || lng != 0);
 			}
+		}
+
+		public static partial class SessionTypes
+		{
+			/// <summary>
+			/// A session with a live audio playlist (MAudioManager.Url).
+			/// </summary>
+			public const int Plissomatic = 4;
 		}
 
 		public static partial class CybebexUserTypes

@@ -15,6 +15,8 @@ namespace Android.Graphics
 		public bool FilterBitmap { get; set; }
 		public float StrokeWidth { get; set; }
 		public float TextSize { get; set; } = 12;
+		public int Alpha { get; set; } = 255;
+		public Align TextAlign { get; set; } = Align.Left;
 
 		public float MeasureText (string text) => (text?.Length ?? 0) * TextSize * 0.5f;
 
@@ -28,6 +30,8 @@ namespace Android.Graphics
 		public void SetStyle (Style style) { }
 		public Typeface SetTypeface (Typeface typeface) => typeface;
 		public Xfermode SetXfermode (Xfermode xfermode) => xfermode;
+		public Shader SetShader (Shader shader) => shader;
+		public ColorFilter SetColorFilter (ColorFilter filter) => filter;
 
 		[Register ("android/graphics/Paint$Style", DoNotGenerateAcw = true)]
 		public sealed partial class Style : Java.Lang.Enum
@@ -35,6 +39,14 @@ namespace Android.Graphics
 			Style () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { }
 			public static Style Fill { get; } = new Style ();
 			public static Style Stroke { get; } = new Style ();
+		}
+
+		[Register ("android/graphics/Paint$Align", DoNotGenerateAcw = true)]
+		public sealed partial class Align : Java.Lang.Enum
+		{
+			Align () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { }
+			public static Align Left { get; } = new Align ();
+			public static Align Center { get; } = new Align ();
 		}
 	}
 }

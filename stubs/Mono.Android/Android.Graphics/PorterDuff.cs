@@ -1,4 +1,4 @@
-// Stand-in for Android's android.graphics.PorterDuff, Xfermode, PorterDuffXfermode, Shader, BitmapShader, Typeface and PixelFormat constants: settings with no effect.
+// Stand-in for Android's android.graphics.PorterDuff, Xfermode, PorterDuffXfermode, Shader (+TileMode), BitmapShader, Typeface and PixelFormat constants: settings with no effect.
 using System;
 using Android.Content.Res;
 using Android.Runtime;
@@ -33,11 +33,18 @@ namespace Android.Graphics
 	[Register ("android/graphics/Shader", DoNotGenerateAcw = true)]
 	public partial class Shader : Java.Lang.Object
 	{
+		[Register ("android/graphics/Shader$TileMode", DoNotGenerateAcw = true)]
+		public sealed partial class TileMode : Java.Lang.Enum
+		{
+			TileMode () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { }
+			public static TileMode Clamp { get; } = new TileMode ();
+		}
 	}
 
 	[Register ("android/graphics/BitmapShader", DoNotGenerateAcw = true)]
 	public partial class BitmapShader : Shader
 	{
+		public BitmapShader (Bitmap bitmap, TileMode tileX, TileMode tileY) { }
 	}
 
 	[Register ("android/graphics/Typeface", DoNotGenerateAcw = true)]

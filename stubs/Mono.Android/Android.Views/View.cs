@@ -17,6 +17,8 @@ namespace Android.Views
 
 		public View (Context context) { Context = context; }
 
+		public View (Context context, Android.Util.IAttributeSet attrs) : this (context) { }
+
 		protected View (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
 		public Context Context { get; }
@@ -148,7 +150,9 @@ namespace Android.Views
 		public void ScrollTo (int x, int y) { }
 		public bool RequestFocus () => true;
 		public void ClearFocus () { }
-		public void SetPadding (int left, int top, int right, int bottom) { }
+		public int PaddingLeft { get; private set; }
+		public int PaddingRight { get; private set; }
+		public void SetPadding (int left, int top, int right, int bottom) { PaddingLeft = left; PaddingRight = right; }
 		public virtual void SetBackgroundColor (Color color) => Background = new ColorDrawable (color);
 		public void SetBackgroundResource (int resid) { }
 		public void SetBackgroundDrawable (Drawable d) => Background = d;

@@ -82,6 +82,8 @@ namespace Android.Widget
 
 		public override long GetItemId (int position) => position;
 
+		public override Java.Lang.Object GetItem (int position) => ItemAt (position) as Java.Lang.Object;
+
 		public override View GetView (int position, View convertView, ViewGroup parent) => RowView (position, convertView, parent, resource);
 
 		public override View GetDropDownView (int position, View convertView, ViewGroup parent) => RowView (position, convertView, parent, dropDownResource);
@@ -101,15 +103,16 @@ namespace Android.Widget
 		}
 	}
 
+	/// <summary>Keeps its own copy of the items given, as Xamarin's adapter copies them into a Java list.</summary>
 	public partial class ArrayAdapter<T> : ArrayAdapter
 	{
-		readonly IList<T> items;
+		readonly List<T> items;
 
 		public ArrayAdapter (Context context, int textViewResourceId) : this (context, textViewResourceId, 0, new List<T> ()) { }
 		public ArrayAdapter (Context context, int textViewResourceId, IList<T> objects) : this (context, textViewResourceId, 0, objects) { }
 		public ArrayAdapter (Context context, int resource, int textViewResourceId, IList<T> objects) : base (context, resource, textViewResourceId)
 		{
-			items = objects;
+			items = objects == null ? new List<T> () : new List<T> (objects);
 		}
 
 		protected ArrayAdapter (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
@@ -118,7 +121,12 @@ namespace Android.Widget
 
 		internal override object ItemAt (int position) => items [position];
 
-		public override Java.Lang.Object GetItem (int position) => items [position] as Java.Lang.Object;
+		public new T GetItem (int position) => items [position];
 
+		public void Add (T @object)
+		{
+			items.Add (@object);
+			NotifyDataSetChanged ();
+		}
 	}
 }

@@ -21,6 +21,8 @@ namespace Android.Widget
 
 		public TextView (Context context) : base (context) { }
 
+		public TextView (Context context, Android.Util.IAttributeSet attrs) : base (context, attrs) { }
+
 		protected TextView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
 		public string Text {
@@ -59,6 +61,7 @@ namespace Android.Widget
 		public int CompoundDrawablePadding { get; set; }
 		public int LineCount => text.Length == 0 ? 0 : text.Split ('\n').Length;
 
+		public void SetTextSize (Android.Util.ComplexUnitType unit, float size) => TextSize = size;
 		public void SetTextColor (Color color) { }
 		public void SetTextAppearance (Context context, int resId) { }
 		public void SetTypeface (Typeface tf) { }
