@@ -23,18 +23,21 @@ namespace Device
 				Console.Error.WriteLine ("usage: Device --storage DIR [--script FILE] [--set key=value ...]");
 				return 2;
 			}
+			// What the app writes to its console goes to the phone's log (standard error), as on Android; the screen goes to standard output.
+			var screen = Console.Out;
+			Console.SetOut (Console.Error);
 			using var phone = new Phone (storage);
 			foreach (var s in settings)
 				phone.Do ("set " + s);
-			Console.WriteLine (phone.Start ());
+			screen.WriteLine (phone.Start ());
 			TextReader input = script != null ? new StringReader (File.ReadAllText (script)) : Console.In;
 			for (string line; (line = input.ReadLine ()) != null;) {
 				if (line.Trim () == "quit")
 					break;
 				if (line.Trim ().Length == 0 || line.TrimStart ().StartsWith ("#"))
 					continue;
-				Console.WriteLine ("> " + line.Trim ());
-				Console.WriteLine (phone.Do (line));
+				screen.WriteLine ("> " + line.Trim ());
+				screen.WriteLine (phone.Do (line));
 			}
 			return 0;
 		}

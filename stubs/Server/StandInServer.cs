@@ -241,7 +241,7 @@ namespace StandIn
             if (path.Contains("regist") || query.Contains("regcode") || query.Contains("regway"))
                 text = "!Registration refused: unknown code";
             else if (url.Host == "make.example" && path.EndsWith(".php") && !path.Contains("version"))
-                text = "#";   // configuration and demo download: every device is not registered
+                text = "#\n";   // configuration and demo download: every device is not registered (the app reads two characters)
             else if (path.StartsWith("/api/user-log-out"))
                 text = "ok";
             else if (path.EndsWith("admintriggerdownload.php") && query.Contains("action=2"))
