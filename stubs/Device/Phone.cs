@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Android.App;
 using Android.Telephony;
@@ -199,18 +200,14 @@ namespace Device
 			return null;
 		}
 
+		/// <summary>A tab shows its texts, or else the names of its icons.</summary>
 		static string TabText (ActionBar.Tab tab)
 		{
-			var texts = new List<string> ();
-			void Collect (View v)
-			{
-				if (v is TextView t && !string.IsNullOrWhiteSpace (t.Text) && v.Visibility == ViewStates.Visible)
-					texts.Add (t.Text.Trim ());
-				if (v is ViewGroup g)
-					for (int i = 0; i < g.ChildCount; i++)
-						Collect (g.GetChildAt (i));
-			}
-			Collect (tab.CustomView);
+			var sb = new StringBuilder ();
+			View.Describe (tab.CustomView, sb, 0);
+			var texts = Regex.Matches (sb.ToString (), "\"([^\"]+)\"").Select (m => m.Groups [1].Value).ToList ();
+			if (texts.Count == 0)
+				texts = Regex.Matches (sb.ToString (), @"img:(\S+)").Select (m => m.Groups [1].Value).ToList ();
 			return string.Join (" ", texts);
 		}
 

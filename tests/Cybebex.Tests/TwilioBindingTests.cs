@@ -9,14 +9,14 @@ namespace Cybebex.Tests
 	{
 		class Listener : Java.Lang.Object, IDeviceListener
 		{
-			public Device Started;
+			public TwilioClient.Android.Device Started;
 			public string StopError;
 
-			public void OnPresenceChanged (Device device, PresenceEvent presenceEvent) { }
-			public void OnStartListening (Device device) => Started = device;
-			public void OnStopListening (Device device) { }
-			public void OnStopListeningWithError (Device device, int errorCode, string errorMessage) => StopError = errorCode + " " + errorMessage;
-			public bool ReceivePresenceEvents (Device device) => true;
+			public void OnPresenceChanged (TwilioClient.Android.Device device, PresenceEvent presenceEvent) { }
+			public void OnStartListening (TwilioClient.Android.Device device) => Started = device;
+			public void OnStopListening (TwilioClient.Android.Device device) { }
+			public void OnStopListeningWithError (TwilioClient.Android.Device device, int errorCode, string errorMessage) => StopError = errorCode + " " + errorMessage;
+			public bool ReceivePresenceEvents (TwilioClient.Android.Device device) => true;
 		}
 
 		[Fact]

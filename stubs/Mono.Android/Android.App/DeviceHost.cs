@@ -46,7 +46,7 @@ namespace Android.App
 
 		static bool appLoaded;
 
-		/// <summary>The types of the app assemblies: those beside the host that use this stand-in (loaded on first call).</summary>
+		/// <summary>The types of the app assemblies: those beside the host that use this stand-in (loaded on first call), in this stand-in's load context.</summary>
 		internal static IEnumerable<Type> AppTypes ()
 		{
 			var self = typeof (DeviceHost).Assembly;
@@ -62,8 +62,10 @@ namespace Android.App
 					} catch (Exception) {
 					}
 			}
+			var context = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext (self);
 			return AppDomain.CurrentDomain.GetAssemblies ()
-				.Where (a => !a.IsDynamic && a != self && a.GetReferencedAssemblies ().Any (r => r.Name == name))
+				.Where (a => !a.IsDynamic && a != self && System.Runtime.Loader.AssemblyLoadContext.GetLoadContext (a) == context
+					&& a.GetReferencedAssemblies ().Any (r => r.Name == name))
 				.SelectMany (a => { try { return a.GetTypes (); } catch (ReflectionTypeLoadException e) { return e.Types.Where (t => t != null); } });
 		}
 

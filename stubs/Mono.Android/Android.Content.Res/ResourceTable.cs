@@ -11,7 +11,7 @@ namespace Android.Content.Res
 	internal static partial class ResourceTable
 	{
 		static readonly object gate = new object ();
-		static readonly Dictionary<string, int> ids = new Dictionary<string, int> (StringComparer.OrdinalIgnoreCase);
+		static readonly Dictionary<string, int> ids = new Dictionary<string, int> (StringComparer.Ordinal);
 		static readonly Dictionary<int, (string Type, string Name)> names = new Dictionary<int, (string, string)> ();
 		static readonly Dictionary<string, int> typeCodes = new Dictionary<string, int> ();
 		static Dictionary<string, string> values;

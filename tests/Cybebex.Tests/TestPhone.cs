@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using System.Threading;
+using StandIn;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+namespace Cybebex.Tests
+{
+	/// <summary>The stand-in back-end for the whole run; http_proxy points the app's fixed host names at it.</summary>
+	public sealed class Backend : IDisposable
+	{
+		public readonly Host Host = StandInServer.Start (0, 0);
+
+		public Backend () => Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:" + Host.HttpPort);
+
+		public void Dispose () => Host.Dispose ();
+	}
+
+	[CollectionDefinition ("app")]
+	public class AppCollection : ICollectionFixture<Backend> { }
+
+	/// <summary>
+	/// A stand-in phone with a new storage folder, in a load context of its own: the app's statics start afresh, as
+	/// a new process would on a phone. It is driven only through the device's own commands.
+	/// </summary>
+	public sealed class TestPhone : IDisposable
+	{
+		sealed class Process : AssemblyLoadContext
+		{
+			public Process () : base ("phone") { }
+
+			protected override Assembly Load (AssemblyName name)
+			{
+				string path = Path.Combine (AppContext.BaseDirectory, name.Name + ".dll");
+				return name.Name != "Cybebex.Tests" && name.Name != "Server" && !name.Name.StartsWith ("xunit") && File.Exists (path)
+					? LoadFromAssemblyPath (path) : null;
+			}
+		}
+
+		readonly Process process = new Process ();
+		readonly object phone;
+		public readonly string Storage = Path.Combine (Path.GetTempPath (), "cybebex-phone-" + Guid.NewGuid ().ToString ("N"));
+
+		public TestPhone ()
+		{
+			using (process.EnterContextualReflection ())
+				phone = Activator.CreateInstance (process.LoadFromAssemblyName (new AssemblyName ("Device")).GetType ("Device.Phone"), Storage);
+		}
+
+		object Call (string method, params object[] args)
+		{
+			using (process.EnterContextualReflection ())
+				return phone.GetType ().GetMethod (method).Invoke (phone, args);
+		}
+
+		public string Start () => (string) Call ("Start");
+
+		public string Do (string command) => (string) Call ("Do", command);
+
+		/// <summary>Runs commands until the screen shows the text, or gives the last screen after the time.</summary>
+		public string DoUntil (string command, string expected, int seconds = 20)
+		{
+			string screen = Do (command);
+			for (var end = DateTime.UtcNow.AddSeconds (seconds); !screen.Contains (expected) && DateTime.UtcNow < end;)
+				screen = Do ("wait 500");
+			return screen;
+		}
+
+		/// <summary>
+		/// Begins behind the licence gate: puts a configuration into the phone's storage through the app's own code,
+		/// as the splash does with a downloaded zip (saved as config.zip, unzipped, initialised without connecting).
+		/// </summary>
+		public void Install (byte[] configZip)
+		{
+			using (process.EnterContextualReflection ()) {
+				Assembly app = process.LoadFromAssemblyName (new AssemblyName ("Cybebex"));
+				object store = app.GetType ("Cybebex.AppSettings").GetProperty ("isoStorage").GetValue (null);
+				using (var file = (Stream) app.GetType ("Cybebex.MIsolatedStorageFile").GetMethod ("CreateFile").Invoke (store, new object [] { "config.zip" }))
+					file.Write (configZip);
+				app.GetType ("Cybebex.CybebexUnzip").GetMethod ("UnZip").Invoke (null, new object [] { null, "config.zip" });
+				object[] args = { "", 5, false };
+				if (!(bool) app.GetType ("Cybebex.ConfClass").GetMethod ("StartInitialize").Invoke (null, args))
+					throw new InvalidOperationException ("the configuration did not initialise: " + args [0]);
+			}
+		}
+
+		public void Dispose ()
+		{
+			Call ("Dispose");
+			Thread.Sleep (200);
+		}
+	}
+}
