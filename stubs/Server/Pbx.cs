@@ -17,6 +17,7 @@ namespace StandIn
     public sealed class User
     {
         public string Id, Password;
+        public string PushToken = "", Bluetooth = "";   // the push channel the app registered; the Bluetooth device connected
         public readonly Dictionary<string, string> Status = new Dictionary<string, string>();
         public readonly HashSet<string> Favourites = new HashSet<string>();
         public readonly SortedSet<int> Pinned = new SortedSet<int>();
@@ -37,12 +38,14 @@ namespace StandIn
     {
         public string Userid;
         public Action<string> Send;
+        public Action Close;
     }
 
     public sealed class Pbx
     {
         // TeltaLix.MobComm.ServerClientCmds
-        const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37;
+        const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37,
+            SETPBXACDGROUPS = 2, SETMOBGROUPS = 15, SENDMISSEDCALLS = 18, FASTDIALDDINRS = 20;
         static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance", Xsd = "http://www.w3.org/2001/XMLSchema";
 
         readonly object sync = new object();
@@ -50,6 +53,8 @@ namespace StandIn
         readonly List<JObject> calllog, voicemail, messages, chatgroups, huntgroups, sessions;
         readonly Dictionary<int, Tuple<string, int, byte[]>> attachments = new Dictionary<int, Tuple<string, int, byte[]>>();
         readonly List<StatusLink> links = new List<StatusLink>();
+        /// <summary>The log uploads received (adddebugdata.php): one form (imei, confdata, logdata, ...) each.</summary>
+        public readonly List<Dictionary<string, string>> LogUploads = new List<Dictionary<string, string>>();
         int nextid = 100;
 
         public Pbx(string datadir)
@@ -146,6 +151,20 @@ namespace StandIn
             }
         }
 
+        /// <summary>The back-end drops the user's status connections, as a restart or a cut line would: the user is offline until the app connects again.</summary>
+        public void Drop(string userid)
+        {
+            List<StatusLink> gone;
+            lock (sync)
+                gone = links.Where(l => l.Userid == userid).ToList();
+            foreach (StatusLink l in gone)
+            {
+                Logout(l);
+                try { l.Close(); }
+                catch (Exception) { }
+            }
+        }
+
         void Send(StatusLink l, string xml)
         {
             try { l.Send(xml); }
@@ -177,9 +196,39 @@ namespace StandIn
                 Send(l, servercommand.ToString(SaveOptions.DisableFormatting));
         }
 
+        /// <summary>An operator's action: pushes server command <paramref name="code"/> (MobComm.ServerClientCmds) to the user's
+        /// status connections with scpara1.. from the arguments; the lists some commands carry come from the server's state.</summary>
+        public void ServerCommand(string userid, int code, params string[] para)
+        {
+            lock (sync)
+            {
+                User u = Find(userid);
+                XElement sc = code == SETMESSAGEGROUPS ? Groups(u) : Sc(code, "", para.Select((p, i) => new XElement("scpara" + (i + 1), p)));
+                if (code == SETPBXACDGROUPS)
+                    sc.Add(new XElement("Acdgroups", huntgroups.Where(h => Members(h, "members").Contains(u.Id)).Select(h => AcdGroup(h, u))));
+                else if (code == SETMOBGROUPS)
+                    sc.Add(new XElement("mgroups", users.Select(x => x.S("Mobgroup")).Distinct().Select(g => new XElement("MGroup", new XElement("MGroupName", g)))));
+                else if (code == SENDMISSEDCALLS)
+                    sc.Add(new XElement("missedcalls", calllog.Where(c => (string)c["owner"] == u.Id && (int)c["Direction"] == 3).Select(c => Flat("CallLogItem", c, "owner"))));
+                else if (code == FASTDIALDDINRS)
+                    sc.Add(new XElement("fastdialddinrs", users.Select(x => new XElement("string", x.S("ExtensionDDI")))));
+                else if (code == SYNCCHATMESSAGES)
+                    sc.Add(new XElement("messages", Chats(u, 0, 0, "a").Select(m => Flat("Message", m))));
+                Push(u.Id, sc);
+            }
+        }
+
         static XElement Sc(int code, string from, params object[] content)
         {
             return new XElement("ServerClientCommand", new XElement("sccommand", code), new XElement("scuserid", from), content);
+        }
+
+        /// <summary>A log upload (the form of adddebugdata.php) is kept as received.</summary>
+        public void LogUpload(string form)
+        {
+            System.Collections.Specialized.NameValueCollection f = System.Web.HttpUtility.ParseQueryString(form);
+            lock (LogUploads)
+                LogUploads.Add(f.AllKeys.Where(k => k != null).ToDictionary(k => k, k => f[k]));
         }
 
         // ---------------------------------------------------------------- command port
@@ -246,7 +295,7 @@ namespace StandIn
                     Set(u, "Wifi", p1, "NetworkCoverage", p2, "currentnetworkname", p3);
                     break;
                 case "reportstatusserver":
-                    Set(u, "PhoneSoundProfile", Q(q, "spstat"), "hiddennumber", Q(q, "hidnrstat"), "MobileTwinning", Q(q, "twinstat"));
+                    Set(u, "PhoneSoundProfile", Q(q, "spstat"), "hiddennumber", Q(q, "hidnrstat"), "MobileTwinning", Q(q, "twinstat"), "BatteryStatus", Q(q, "btstat"));
                     break;
                 case "emergency":
                     Set(u, "Available", p1 == "1" ? "6" : "1", "AvailableReason", p1 == "1" ? p2 : "0");
@@ -396,7 +445,11 @@ namespace StandIn
                         items.Add(new JObject { ["Id"] = ++nextid, ["Name"] = FromHex(p3), ["Type"] = ToInt(P(q, 4)), ["lat"] = ToDouble(p1), ["lon"] = ToDouble(p2) });
                     break;
                 case "tile":
+                    u.PushToken = p1;
+                    break;
                 case "bluetoothinfo":
+                    u.Bluetooth = p1 == "1" ? p2 : "";
+                    break;
                 case "stopmonitoringsearch":
                 case "missedcallsread":
                 case "callback":

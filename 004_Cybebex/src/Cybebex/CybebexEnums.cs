@@ -92,7 +92,7 @@ namespace Cybebex
 		PushTalk = MobComm.ServerClientCmds.SETCONFVAR,
 		config = MobComm.ServerClientCmds.FORCEUPDATECONFIG,
 		server = MobComm.ServerClientCmds.SERVERSERVERCOMMAND,
-		dial = MobComm.ServerClientCmds.DIALCOLLEGUE,
+		dial = MobComm.ServerClientCmds.DIAL,
 		userCommand = MobComm.ServerClientCmds.REQUESTCURRENTSTATUS,
 		messagegroups = MobComm.ServerClientCmds.UPDATEMESSAGEGROUPS,
 		mobgroups = MobComm.ServerClientCmds.SETMOBGROUPS,

@@ -12,7 +12,9 @@ namespace Cybebex
 	/// AndroidHelpers.WriteToAndroidLog reads them). Every entry goes to LoggingCallback, except
 	/// entries flagged as debug, which go there only while ConfClass.debugmode is on. In debug mode
 	/// every entry is also added to ConfClass.DEBUGDATA (the text the debug menu shows and sends)
-	/// and raised on LoggingDebugCallback. Errors are raised on LoggingAlertCallback.
+	/// and raised on LoggingDebugCallback. Errors are raised on LoggingAlertCallback. An entry logged with a
+	/// Logging.Severity (the unhandled-exception handlers) is severe: the debug log and the entry are handed to
+	/// LoggingSendCallback on a worker thread, and the subscriber uploads them.
 	/// </summary>
 	public static class Logging
 	{
@@ -70,6 +72,7 @@ namespace Cybebex
 		public static void WriteLogEntry(string text, Enum level, bool debug = false)
 		{
 			WriteLogEntry(text, Convert.ToInt32(level), debug);
+			Severe(level, text);
 		}
 
 		public static void WriteLogEntry(Exception ex, string where = "", int level = 2, bool debug = false)
@@ -84,12 +87,19 @@ namespace Cybebex
 
 		public static void WriteLogEntry(Exception ex, Enum level)
 		{
-			WriteLogEntry(ex, "", Convert.ToInt32(level));
+			WriteLogEntry(ex, "", level);
 		}
 
 		public static void WriteLogEntry(Exception ex, string where, Enum level, bool debug = false)
 		{
 			WriteLogEntry(ex, where, Convert.ToInt32(level), debug);
+			Severe(level, ExceptionText(ex, where));
+		}
+
+		static void Severe(Enum level, string text)
+		{
+			if (level is Severity)
+				new System.Threading.Thread(() => SendDebugLog("Severe", (ConfClass.DEBUGDATA ?? "") + text, true)) { IsBackground = true }.Start();
 		}
 
 		public static void WriteLogCurrentDebug(string text)

@@ -11,7 +11,7 @@ namespace Android.Net
 
 		Uri (string text) { this.text = text ?? string.Empty; }
 
-		public static Uri Parse (string uriString) => new Uri (uriString);
+		public static Uri Parse (string uriString) => new Uri (uriString ?? throw new Java.Lang.NullPointerException ("uriString"));
 
 		public static Uri FromFile (Java.IO.File file) => new Uri ("file://" + file.AbsolutePath);
 

@@ -67,5 +67,14 @@ namespace Android.Widget
 	{
 		public ToggleButton (Context context) : base (context) { }
 		protected ToggleButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+
+		// Android shows the state as the button's text (textOn/textOff), so a toggle changes the text.
+		public override bool Checked {
+			get => base.Checked;
+			set {
+				base.Checked = value;
+				Text = value ? "ON" : "OFF";
+			}
+		}
 	}
 }

@@ -48,6 +48,12 @@ namespace Java.Lang
 		public IllegalArgumentException (string message) : base (message) { }
 	}
 
+	[Register ("java/lang/NullPointerException", DoNotGenerateAcw = true)]
+	public partial class NullPointerException : RuntimeException
+	{
+		public NullPointerException (string message) : base (message) { }
+	}
+
 	[Register ("java/lang/IllegalStateException", DoNotGenerateAcw = true)]
 	public partial class IllegalStateException : RuntimeException
 	{
