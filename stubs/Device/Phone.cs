@@ -110,6 +110,10 @@ namespace Device
 				return null;
 			case "screen":
 				return null;
+			case "open":
+				// a link opened elsewhere on the phone (a browser, a message): the system sends it as a VIEW intent
+				DeviceHost.Run (() => Application.Context.StartActivity (new Android.Content.Intent (Android.Content.Intent.ActionView, Android.Net.Uri.Parse (rest)).AddFlags (Android.Content.ActivityFlags.NewTask)));
+				return null;
 			case "call":
 				switch (words.Length > 1 ? words [1] : "") {
 				case "answer": Dialer.Answer (); return null;

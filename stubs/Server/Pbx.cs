@@ -42,7 +42,7 @@ namespace StandIn
     public sealed class Pbx
     {
         // TeltaLix.MobComm.ServerClientCmds
-        const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37;
+        const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37, FORCEUPDATECONFIG = 9;
         static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance", Xsd = "http://www.w3.org/2001/XMLSchema";
 
         readonly object sync = new object();
@@ -180,6 +180,31 @@ namespace StandIn
         static XElement Sc(int code, string from, params object[] content)
         {
             return new XElement("ServerClientCommand", new XElement("sccommand", code), new XElement("scuserid", from), content);
+        }
+
+        /// <summary>The user's open status connections.</summary>
+        public int Links(string userid)
+        {
+            lock (sync)
+                return links.Count(l => l.Userid == userid);
+        }
+
+        /// <summary>An operator asks a user's phone to fetch its configuration again (scpara1 "1": overwriting its settings).</summary>
+        public void ForceUpdateConfig(string userid, bool overwrite)
+        {
+            lock (sync)
+                Push(userid, Sc(FORCEUPDATECONFIG, "", new XElement("scpara1", overwrite ? "1" : "0")));
+        }
+
+        /// <summary>What a registration code stands for, as the RegistrationInfo the app reads: a user's licence id is registered
+        /// with that user's password, a department's name with the new user's own details; anything else is no code.</summary>
+        public string RegistrationType(string code, string ccode)
+        {
+            lock (sync)
+            {
+                string way = Find(code) != null ? "Username" : code != "" && users.Any(u => string.Equals(u.S("Mobgroup"), code, StringComparison.OrdinalIgnoreCase)) ? "Code" : null;
+                return way == null ? "!Unknown code" : new XElement("RegistrationInfo", new XElement("RegWay", way), new XElement("CCode", ccode), new XElement("AreaCodeRemove", "0")).ToString();
+            }
         }
 
         // ---------------------------------------------------------------- command port

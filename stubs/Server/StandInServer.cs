@@ -27,6 +27,8 @@ namespace StandIn
     {
         public readonly Pbx Pbx;
         public readonly int Port, HttpPort, AudioPort;
+        /// <summary>The URLs of the HTTP requests received, in order.</summary>
+        public readonly List<string> HttpRequests = new List<string>();
         readonly string sampleconfig;
         readonly TcpListener command, web, audio;
         readonly List<AudioLink> talkers = new List<AudioLink>();
@@ -238,12 +240,19 @@ namespace StandIn
                 type = "application/octet-stream";
                 return a == null ? null : a.Item3;
             }
-            if (path.Contains("regist") || query.Contains("regcode") || query.Contains("regway"))
-                text = "!Registration refused: unknown code";
+            lock (HttpRequests)
+                HttpRequests.Add(url.ToString());
+            System.Collections.Specialized.NameValueCollection q = System.Web.HttpUtility.ParseQueryString(url.Query);
+            if (path.Contains("regist") && q["action"] == "type")
+                text = Pbx.RegistrationType(q["code"] ?? "", Setting("CCODE"));
+            else if (path.Contains("regist") || query.Contains("regcode") || query.Contains("regway"))
+                text = "Registration refused: this back-end registers no device";
             else if (url.Host == "make.example" && path.EndsWith(".php") && !path.Contains("version"))
-                text = "#\n";   // configuration and demo download: every device is not registered (the app reads two characters)
+                // configuration and demo download: every device is not registered (the app reads two characters); the lines
+                // after it offer the sample installation as a demo (name;pbxid;prgtyp;ctid)
+                text = "#\n" + Setting("INSTALLNAME") + " MCB;" + Setting("PBXUSED") + ";" + Setting("PGTYPE") + ";" + Setting("CONFIGID") + "\n";
             else if (path.StartsWith("/api/user-log-out"))
-                text = "ok";
+                text = Pbx.Find(q["licenseId"] ?? "") != null ? "ok" : "Unknown licence";
             else if (path.EndsWith("admintriggerdownload.php") && query.Contains("action=2"))
                 text = "<?xml version=\"1.0\"?><ArrayOfImeis xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" />";
             else if (path.EndsWith("adddebugdata.php"))
@@ -262,6 +271,12 @@ namespace StandIn
         }
 
         // ---------------------------------------------------------------- the sample configuration
+
+        /// <summary>A value of the sample configuration's settings.txt.</summary>
+        string Setting(string key)
+        {
+            return File.ReadAllLines(Path.Combine(sampleconfig, "settings.txt")).Select(l => l.Split('=', 2)).Where(kv => kv.Length == 2 && kv[0] == key).Select(kv => kv[1]).FirstOrDefault() ?? "";
+        }
 
         /// <summary>The sample configuration as the zip the splash unpacks (conf/settings.xml made from settings.txt, conf/menu.xml, conf/values/strings.xml),
         /// with the server's address and ports and the given user's licence id, password and identity filled in.</summary>

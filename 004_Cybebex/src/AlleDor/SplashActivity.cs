@@ -6,7 +6,7 @@ namespace AlleDor
 {
     /// <summary>
     /// The launcher. SplashActivityHelper does the work: it downloads or loads the configuration
-    /// and then starts MainActivity, or RegisterClient when the device is not registered. It also
+    /// and then starts MainActivity, or NotRegistered (register or try a demo) when the device is not registered. It also
     /// takes cybebex://com.cybebex.nextg/&lt;command&gt; links. NoHistory keeps it off the back stack.
     /// </summary>
     [Activity(Label = "nextG", MainLauncher = true, NoHistory = true)]
@@ -18,7 +18,7 @@ namespace AlleDor
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SplashActivityHelper.OnCreate(this, typeof(MainActivity), typeof(RegisterClient), typeof(SplashActivity));
+            SplashActivityHelper.OnCreate(this, typeof(MainActivity), typeof(NotRegistered), typeof(SplashActivity));
         }
 
         protected override void OnResume()

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.Graphics;
 using Android.Telephony;
 using System.Threading;
@@ -611,6 +612,7 @@ namespace Cybebex
                     var intent = new Intent(activity, registeractivityType);
                     var newreg = downloaditems != null && downloaditems.Length == 1 && downloaditems[0].Equals("#") ? true : false;
                     intent.PutExtra("newreg", newreg ? "1" : "0");
+                    DemoDownLoadActivity.demorows = downloaditems.Skip(1).ToArray();
                     activity.StartActivity(intent);
 
                     activity.Finish();

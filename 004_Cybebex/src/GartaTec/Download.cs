@@ -176,7 +176,7 @@ namespace GartaTec
                         _DownloadError.Invoke("Problems downloading configuration No data", false, _url);
                         return;
                     }
-                    string[] result = { res0.ToString()};
+                    string[] result = SendResult.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                     _DemoDownloaded.Invoke(result);
                 }
                 else
