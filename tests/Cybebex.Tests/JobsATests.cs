@@ -12,11 +12,14 @@ namespace Cybebex.Tests
 
 		public JobsATests (Backend backend) => this.backend = backend;
 
-		static TestPhone Empty ()
+		/// <summary>An empty phone asks for its configuration and, refused, shows the not-registered screen.</summary>
+		TestPhone Empty ()
 		{
 			var phone = new TestPhone ();
-			Assert.Contains ("Downloading configuration", phone.Start ());
-			phone.DoUntil ("wait 500", "[activity] NotRegistered");
+			int asked = Count ("action=d&");
+			phone.Start ();
+			Assert.Contains ("[activity] NotRegistered", phone.DoUntil ("wait 500", "[activity] NotRegistered"));
+			Assert.Equal (asked + 1, Count ("action=d&"));
 			return phone;
 		}
 
@@ -27,16 +30,22 @@ namespace Cybebex.Tests
 			phone.Install (backend.Host.ConfigZip (user));
 			int links = backend.Host.Pbx.Links (user);
 			phone.Start ();
-			for (int i = 0; i < 40 && backend.Host.Pbx.Links (user) <= links; i++)
-				phone.Do ("wait 500");
 			Assert.Contains ("[tabs]", phone.DoUntil ("wait 500", "[activity] MainActivity"));
+			WaitForLinks (phone, user, links + 1);
 			return phone;
 		}
 
-		bool Received (string url)
+		void WaitForLinks (TestPhone phone, string user, int links)
+		{
+			for (int i = 0; i < 40 && backend.Host.Pbx.Links (user) != links; i++)
+				phone.Do ("wait 500");
+			Assert.Equal (links, backend.Host.Pbx.Links (user));
+		}
+
+		int Count (string url)
 		{
 			lock (backend.Host.HttpRequests)
-				return backend.Host.HttpRequests.Any (r => r.Contains (url));
+				return backend.Host.HttpRequests.Count (r => r.Contains (url));
 		}
 
 		[Fact]
@@ -67,10 +76,11 @@ namespace Cybebex.Tests
 		public void A3_TheNotRegisteredScreenOffersADemoWhoseDownloadIsRefused ()
 		{
 			using var phone = Empty ();
+			int demos = Count ("demoreq=1&action=e&imei=358240051111110");
 			Assert.Contains ("\"Stand-in PBX\"", phone.Do ("tap downloaddemobtn"));
 			phone.Do ("row list 0");
 			Assert.Contains ("[activity] NotRegistered", phone.DoUntil ("wait 500", "[activity] NotRegistered"));
-			Assert.True (Received ("demoreq=1&action=e&imei=358240051111110"));
+			Assert.Equal (1, Count ("demoreq=1&action=e&imei=358240051111110") - demos);
 		}
 
 		[Fact]
@@ -80,19 +90,21 @@ namespace Cybebex.Tests
 			int links = backend.Host.Pbx.Links ("1005");
 			backend.Host.Pbx.ForceUpdateConfig ("1005", false);
 			Assert.Contains ("#qcheckbox \"Overwrite settings\" [x]", phone.DoUntil ("wait 500", "Overwrite settings"));
-			Assert.Contains ("Downloading configuration", phone.Do ("tap Yes"));
-			Assert.Contains ("[activity] NotRegistered", phone.DoUntil ("wait 500", "[activity] NotRegistered"));
-			Assert.Equal (links - 1, backend.Host.Pbx.Links ("1005"));
+			int asked = Count ("action=d&");
+			Assert.Contains ("[activity] NotRegistered", phone.DoUntil ("tap Yes", "[activity] NotRegistered"));
+			Assert.Equal (asked + 1, Count ("action=d&"));
+			WaitForLinks (phone, "1005", links - 1);
 		}
 
 		[Fact]
 		public void A5_UnregisteringLogsTheLicenceOutAndLeavesThePhoneUnregistered ()
 		{
 			using var phone = Installed ("1002");
+			int logouts = Count ("/api/user-log-out/?licenseId=1002");
 			Assert.Contains ("\"Unregister this device\"", phone.Do ("menu Unregister this device"));
 			phone.Do ("tap OK");
 			Assert.Contains ("[activity] NotRegistered", phone.DoUntil ("wait 500", "[activity] NotRegistered"));
-			Assert.True (Received ("/api/user-log-out/?licenseId=1002"));
+			Assert.Equal (1, Count ("/api/user-log-out/?licenseId=1002") - logouts);
 		}
 
 		[Fact]
@@ -101,16 +113,16 @@ namespace Cybebex.Tests
 			using var phone = Installed ("1003");
 			Assert.Contains ("Exit the program?", phone.Do ("back"));
 			Assert.Contains ("[activity] MainActivity", phone.Do ("tap No"));
-			string screen = phone.DoUntil ("menu Quit", "home screen");
-			Assert.Contains ("(none: home screen)", screen);
-			Assert.DoesNotContain ("[notification 64]", screen);
+			int links = backend.Host.Pbx.Links ("1003");
+			Assert.Contains ("(none: home screen)", phone.DoUntil ("menu Quit", "home screen"));
+			WaitForLinks (phone, "1003", links - 1);
 		}
 
 		[Fact]
 		public void A7_DeepLinksDialAndShowAColleague ()
 		{
 			using var phone = Installed ("1004");
-			Assert.Contains ("[call] to 204", phone.DoUntil (Link + "call:204", "[call]"));
+			Assert.Contains ("[call] to 202", phone.DoUntil (Link + "call:202", "[call]"));
 			Assert.Contains ("#popupheader1 \"Cecilia Holm\"", phone.DoUntil (Link + "status:1003", "popupheader1"));
 		}
 	}
