@@ -1,7 +1,7 @@
 // The stand-in phone (no Android counterpart): the host's part only. It starts the app from its launcher activity on
-// the Android stand-in, runs the commands a person would give (tap, type, tabs, menu, list rows, swipe, back, a call
+// the Android stand-in, runs the commands a person would give (tap, type, tabs, menu, list rows, swipe, a link followed in a web page, back, a call
 // answered or ended) and prints the screen as text: the activity in front with its views, dialogs, popup menus,
-// overlays, toasts, notifications, intents that left the app, calls and crashes.
+// overlays, toasts, notifications, a copy to the clipboard, intents that left the app, calls and crashes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +18,7 @@ namespace Device
 {
 	public sealed class Phone : IDisposable
 	{
-		int toastsSeen, leftSeen, crashesSeen;
+		int toastsSeen, leftSeen, crashesSeen, copiesSeen;
 
 		public Phone (string storage)
 		{
@@ -102,6 +102,13 @@ namespace Device
 					list.PerformItemClick (position < list.ChildCount ? list.GetChildAt (position) : null, position, list.Adapter?.GetItemId (position) ?? position);
 					return null;
 				});
+			case "link":
+				return OnUi (() => {
+					if (!(Roots ().Select (First<Android.Webkit.WebView>).FirstOrDefault (w => w != null) is Android.Webkit.WebView web))
+						return "no web page on screen";
+					web.Navigate (rest);
+					return null;
+				});
 			case "back":
 				DeviceHost.Back ();
 				return null;
@@ -125,11 +132,11 @@ namespace Device
 				return null;
 			}
 			default:
-				return "unknown command " + verb + " (tap, longtap, type, tab, menu, row, swipe, back, wait, screen, call, set, quit)";
+				return "unknown command " + verb + " (tap, longtap, type, tab, menu, row, swipe, link, back, wait, screen, call, set, quit)";
 			}
 		}
 
-		/// <summary>A tap on a dialog button, a popup menu item, a notification, or a view by id name or text.</summary>
+		/// <summary>A tap on a dialog button, a popup menu item, a notification, or a view by id name, text or image (img:NAME as the screen shows it).</summary>
 		string Tap (string target, bool longTap)
 		{
 			if (target.StartsWith ("notification ") && int.TryParse (target.Substring (13), out int id)) {
@@ -156,10 +163,22 @@ namespace Device
 					return "nothing to tap: " + target;
 				if (longTap)
 					view.PerformLongClick ();
-				else
-					view.PerformClick ();
+				else if (!view.PerformClick ())
+					ClickRow (view);
 				return null;
 			});
+		}
+
+		/// <summary>A tap that no view handles goes on to the list row holding it, as on Android (the list's item click).</summary>
+		static void ClickRow (View view)
+		{
+			for (View row = view; row?.Parent is View parent; row = parent)
+				if (parent is AdapterView list) {
+					int position = Enumerable.Range (0, list.ChildCount).FirstOrDefault (i => list.GetChildAt (i) == row, -1);
+					if (position >= 0)
+						list.PerformItemClick (row, position, list.Adapter?.GetItemId (position) ?? position);
+					return;
+				}
 		}
 
 		/// <summary>The views on screen, the top first: dialog, overlays, then the activity in front.</summary>
@@ -187,11 +206,24 @@ namespace Device
 			return null;
 		}
 
+		/// <summary>The first visible view of the type, depth first.</summary>
+		static T First<T> (View v) where T : View
+		{
+			if (v == null || v.Visibility != ViewStates.Visible || v is T)
+				return v as T;
+			for (int i = 0; v is ViewGroup g && i < g.ChildCount; i++)
+				if (First<T> (g.GetChildAt (i)) is T found)
+					return found;
+			return null;
+		}
+
 		static View FindByText (View v, string text)
 		{
 			if (v == null || v.Visibility != ViewStates.Visible)
 				return null;
 			if (v is TextView t && string.Equals (t.Text?.Trim (), text, StringComparison.OrdinalIgnoreCase))
+				return v;
+			if (v is ImageView img && img.ImageResource != 0 && string.Equals ("img:" + Android.Content.Res.ResourceTable.NameOf (img.ImageResource), text, StringComparison.OrdinalIgnoreCase))
 				return v;
 			if (v is ViewGroup g)
 				for (int i = 0; i < g.ChildCount; i++)
@@ -242,6 +274,9 @@ namespace Device
 					sb.Append ("[toast] ").AppendLine (t);
 				toastsSeen = Toast.Shown.Count;
 			}
+			if (Android.Content.ClipboardManager.Copies > copiesSeen)
+				sb.Append ("[clipboard] ").AppendLine (Android.Content.ClipboardManager.Copied?.Replace ("\n", "\\n"));
+			copiesSeen = Android.Content.ClipboardManager.Copies;
 			foreach (var n in DeviceHost.Notifications)
 				sb.Append ("[notification ").Append (n.Id).Append ("] ").Append (n.Title).Append (": ").AppendLine (n.Text);
 			var left = DeviceHost.ExternalIntents;

@@ -50,6 +50,9 @@ namespace StandIn
         readonly List<JObject> calllog, voicemail, messages, chatgroups, huntgroups, sessions;
         readonly Dictionary<int, Tuple<string, int, byte[]>> attachments = new Dictionary<int, Tuple<string, int, byte[]>>();
         readonly List<StatusLink> links = new List<StatusLink>();
+        readonly List<JObject> licences;
+        /// <summary>Every HTTP request the server was sent (method, URL and form), oldest first.</summary>
+        public readonly List<string> WebRequests = new List<string>();
         int nextid = 100;
 
         public Pbx(string datadir)
@@ -70,6 +73,7 @@ namespace StandIn
             voicemail = Load(datadir, "voicemail.json");
             huntgroups = Load(datadir, "huntgroups.json");
             sessions = Load(datadir, "sessions.json");
+            licences = Load(datadir, "licences.json");
             JObject chat = (JObject)Parse(File.ReadAllText(Path.Combine(datadir, "messages.json")));
             chatgroups = chat["groups"].Cast<JObject>().ToList();
             messages = chat["messages"].Cast<JObject>().ToList();
@@ -90,6 +94,16 @@ namespace StandIn
         static List<JObject> Load(string dir, string file)
         {
             return Parse(File.ReadAllText(Path.Combine(dir, file))).Cast<JObject>().ToList();
+        }
+
+        /// <summary>The administrators' impersonation list (TeltaLix.ArrayOfImeis): resellers, their installations, and the licences in each named by their users.</summary>
+        public string ImeiList()
+        {
+            lock (sync)
+                return new XElement("ArrayOfImeis", licences.GroupBy(l => (string)l["reseller"]).Select(r => new XElement("reseller", new XElement("resellername", r.Key),
+                    r.GroupBy(l => (string)l["installation"]).Select(i => new XElement("installation", new XElement("installationname", i.Key),
+                        i.Select(l => new XElement("licenseinfo", new XElement("licensename", Find((string)l["userid"]).S("Name") + " (" + l["userid"] + ")"),
+                            new XElement("imei", (string)l["imei"])))))))).ToString();
         }
 
         /// <summary>The user a line's licence id names, or null.</summary>

@@ -232,6 +232,8 @@ namespace StandIn
         {
             string path = url.AbsolutePath.ToLowerInvariant(), query = url.Query.ToLowerInvariant();
             string text;
+            lock (Pbx.WebRequests)
+                Pbx.WebRequests.Add(method + " " + url + (body != "" ? " " + body : ""));
             if (path.StartsWith("/attachment/"))
             {
                 Tuple<string, int, byte[]> a = Pbx.GetAttachment(int.TryParse(path.Substring(12), out int id) ? id : 0);
@@ -245,9 +247,9 @@ namespace StandIn
             else if (path.StartsWith("/api/user-log-out"))
                 text = "ok";
             else if (path.EndsWith("admintriggerdownload.php") && query.Contains("action=2"))
-                text = "<?xml version=\"1.0\"?><ArrayOfImeis xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" />";
+                text = Pbx.ImeiList();
             else if (path.EndsWith("adddebugdata.php"))
-                text = "OK";
+                text = "OK: " + System.Web.HttpUtility.ParseQueryString(url.Query)["logfilesize"] + " characters of log received";
             else if (path.EndsWith("version.php"))
                 text = "1";
             else if (path.EndsWith("gettextfilesxml.php"))
@@ -264,8 +266,9 @@ namespace StandIn
         // ---------------------------------------------------------------- the sample configuration
 
         /// <summary>The sample configuration as the zip the splash unpacks (conf/settings.xml made from settings.txt, conf/menu.xml, conf/values/strings.xml),
-        /// with the server's address and ports and the given user's licence id, password and identity filled in.</summary>
-        public byte[] ConfigZip(string userid)
+        /// with the server's address and ports and the given user's licence id, password and identity filled in;
+        /// extra "KEY=value" settings (an admin's ADMIN=1, add-ons) are set over the sample's.</summary>
+        public byte[] ConfigZip(string userid, params string[] settings)
         {
             User u = Pbx.Find(userid);
             Dictionary<string, string> set = new Dictionary<string, string>
@@ -274,6 +277,8 @@ namespace StandIn
                 ["CTPASSWORD"] = u.Password, ["NAME"] = u.S("Name"), ["ANKN"] = u.S("Extension"), ["MOBILENUMBER"] = u.S("MobileNumber"),
                 ["CTEPOST"] = u.S("email"), ["CTMYGROUP"] = u.S("Mobgroup"),
             };
+            foreach (string[] kv in settings.Select(s => s.Split('=', 2)))
+                set[kv[0]] = kv[1];
             MemoryStream ms = new MemoryStream();
             using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create))
             {
@@ -288,6 +293,7 @@ namespace StandIn
                         // The app reads its settings as conf/settings.xml: <config><confvalue name="" value=""/>...</config>.
                         name = "conf/settings.xml";
                         text = new XElement("config", File.ReadAllLines(file).Where(l => l.Contains('=')).Select(l => l.Split('=', 2))
+                            .Concat(set.Keys.Where(k => !File.ReadAllLines(file).Any(l => l.StartsWith(k + "="))).Select(k => new[] { k, set[k] }))
                             .Select(kv => new XElement("confvalue", new XAttribute("name", kv[0]), new XAttribute("value", set.TryGetValue(kv[0], out string v) ? v : kv[1])))).ToString();
                     }
                     using (StreamWriter w = new StreamWriter(zip.CreateEntry(name).Open()))

@@ -9,7 +9,16 @@ namespace Android.Content
 	{
 		ClipboardManager () { }
 
-		public ClipData PrimaryClip { get; set; }
+		ClipData clip;
+
+		/// <summary>The text copied last and how many copies were made: the device shows a copy once, as Android's copy preview does.</summary>
+		internal static string Copied;
+		internal static int Copies;
+
+		public ClipData PrimaryClip {
+			get => clip;
+			set { clip = value; Copied = value?.Text; Copies++; }
+		}
 	}
 
 	[Register ("android/content/ClipData", DoNotGenerateAcw = true)]

@@ -50,7 +50,7 @@ namespace Android.Webkit
 				LoadUrl (url);
 		}
 
-		internal override void DescribeState (StringBuilder into) => into.Append (" url:").Append (Url).Append (PostData != null ? " (POST)" : "");
+		internal override void DescribeState (StringBuilder into) => into.Append (" url:").Append (Url).Append (PostData != null ? " (POST " + Encoding.UTF8.GetString (PostData) + ")" : "");
 	}
 
 	[Register ("android/webkit/WebSettings", DoNotGenerateAcw = true)]

@@ -1,4 +1,4 @@
-// Stand-in for Android's android.widget.CompoundButton, CheckBox, Switch and ToggleButton: checked state with its event; a click toggles.
+// Stand-in for Android's android.widget.CompoundButton, CheckBox, Switch and ToggleButton: checked state with its event; a click toggles; a ToggleButton's text follows its state.
 using System;
 using System.Text;
 using Android.Content;
@@ -65,7 +65,13 @@ namespace Android.Widget
 	[Register ("android/widget/ToggleButton", DoNotGenerateAcw = true)]
 	public partial class ToggleButton : CompoundButton
 	{
-		public ToggleButton (Context context) : base (context) { }
+		public ToggleButton (Context context) : base (context) { Text = "OFF"; }
+
+		/// <summary>As Android's: the button's text follows the state (textOn / textOff), raising the text events.</summary>
+		public override bool Checked {
+			get => base.Checked;
+			set { base.Checked = value; Text = value ? "ON" : "OFF"; }
+		}
 		protected ToggleButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 	}
 }
