@@ -72,6 +72,7 @@ namespace Android.Widget
 			get => base.Checked;
 			set { base.Checked = value; Text = value ? "ON" : "OFF"; }
 		}
+
 		protected ToggleButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 	}
 }
