@@ -55,6 +55,7 @@ namespace StandIn
         readonly List<StatusLink> links = new List<StatusLink>();
         /// <summary>The log uploads received (adddebugdata.php): one form (imei, confdata, logdata, ...) each.</summary>
         public readonly List<Dictionary<string, string>> LogUploads = new List<Dictionary<string, string>>();
+        readonly List<JObject> licences;
         int nextid = 100;
 
         public Pbx(string datadir)
@@ -75,6 +76,7 @@ namespace StandIn
             voicemail = Load(datadir, "voicemail.json");
             huntgroups = Load(datadir, "huntgroups.json");
             sessions = Load(datadir, "sessions.json");
+            licences = Load(datadir, "licences.json");
             JObject chat = (JObject)Parse(File.ReadAllText(Path.Combine(datadir, "messages.json")));
             chatgroups = chat["groups"].Cast<JObject>().ToList();
             messages = chat["messages"].Cast<JObject>().ToList();
@@ -95,6 +97,16 @@ namespace StandIn
         static List<JObject> Load(string dir, string file)
         {
             return Parse(File.ReadAllText(Path.Combine(dir, file))).Cast<JObject>().ToList();
+        }
+
+        /// <summary>The administrators' impersonation list (TeltaLix.ArrayOfImeis): resellers, their installations, and the licences in each named by their users.</summary>
+        public string ImeiList()
+        {
+            lock (sync)
+                return new XElement("ArrayOfImeis", licences.GroupBy(l => (string)l["reseller"]).Select(r => new XElement("reseller", new XElement("resellername", r.Key),
+                    r.GroupBy(l => (string)l["installation"]).Select(i => new XElement("installation", new XElement("installationname", i.Key),
+                        i.Select(l => new XElement("licenseinfo", new XElement("licensename", Find((string)l["userid"]).S("Name") + " (" + l["userid"] + ")"),
+                            new XElement("imei", (string)l["imei"])))))))).ToString();
         }
 
         /// <summary>The user a line's licence id names, or null.</summary>

@@ -27,7 +27,7 @@ namespace StandIn
     {
         public readonly Pbx Pbx;
         public readonly int Port, HttpPort, AudioPort;
-        /// <summary>The URLs of the HTTP requests received, in order.</summary>
+        /// <summary>The HTTP requests received, in order: method, URL and form.</summary>
         public readonly List<string> HttpRequests = new List<string>();
         readonly string sampleconfig;
         readonly TcpListener command, web, audio;
@@ -241,7 +241,7 @@ namespace StandIn
                 return a == null ? null : a.Item3;
             }
             lock (HttpRequests)
-                HttpRequests.Add(url.ToString());
+                HttpRequests.Add(method + " " + url + (body != "" ? " " + body : ""));
             System.Collections.Specialized.NameValueCollection q = System.Web.HttpUtility.ParseQueryString(url.Query);
             if (path.Contains("regist") && q["action"] == "type")
                 text = Pbx.RegistrationType(q["code"] ?? "", Setting("CCODE"));
@@ -254,11 +254,11 @@ namespace StandIn
             else if (path.StartsWith("/api/user-log-out"))
                 text = Pbx.Find(q["licenseId"] ?? "") != null ? "ok" : "Unknown licence";
             else if (path.EndsWith("admintriggerdownload.php") && query.Contains("action=2"))
-                text = "<?xml version=\"1.0\"?><ArrayOfImeis xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" />";
+                text = Pbx.ImeiList();
             else if (path.EndsWith("adddebugdata.php"))
             {
                 Pbx.LogUpload(method == "POST" ? body : url.Query.TrimStart('?'));
-                text = "OK";
+                text = "OK: " + System.Web.HttpUtility.ParseQueryString(url.Query)["logfilesize"] + " characters of log received";
             }
             else if (path.EndsWith("version.php"))
                 text = "1";
