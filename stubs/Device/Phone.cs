@@ -102,6 +102,20 @@ namespace Device
 					list.PerformItemClick (position < list.ChildCount ? list.GetChildAt (position) : null, position, list.Adapter?.GetItemId (position) ?? position);
 					return null;
 				});
+			case "press":
+			case "release":
+				return OnUi (() => {
+					if (!(Find (rest) is View view))
+						return "nothing to " + verb + ": " + rest;
+					view.DispatchTouch (new MotionEvent (verb == "press" ? MotionEventActions.Down : MotionEventActions.Up, 0, 0));
+					return null;
+				});
+			case "sensor":
+				if (words.Length < 4 || !float.TryParse (words [1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float x)
+					|| !float.TryParse (words [2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float y)
+					|| !float.TryParse (words [3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float z))
+					return "usage: sensor X Y Z (accelerometer, m/s²)";
+				return OnUi (() => { Android.Hardware.SensorManager.Feed (x, y, z); return null; });
 			case "back":
 				DeviceHost.Back ();
 				return null;
@@ -125,11 +139,11 @@ namespace Device
 				return null;
 			}
 			default:
-				return "unknown command " + verb + " (tap, longtap, type, tab, menu, row, swipe, back, wait, screen, call, set, quit)";
+				return "unknown command " + verb + " (tap, longtap, press, release, type, tab, menu, row, swipe, sensor, back, wait, screen, call, set, quit)";
 			}
 		}
 
-		/// <summary>A tap on a dialog button, a popup menu item, a notification, or a view by id name or text.</summary>
+		/// <summary>A tap on a dialog button, a popup menu item, a notification, or a view by id name, text or image (img:NAME).</summary>
 		string Tap (string target, bool longTap)
 		{
 			if (target.StartsWith ("notification ") && int.TryParse (target.Substring (13), out int id)) {
@@ -193,6 +207,8 @@ namespace Device
 				return null;
 			if (v is TextView t && string.Equals (t.Text?.Trim (), text, StringComparison.OrdinalIgnoreCase))
 				return v;
+			if (v is ImageView image && image.ImageResource != 0 && text == "img:" + Android.Content.Res.ResourceTable.NameOf (image.ImageResource))
+				return v;
 			if (v is ViewGroup g)
 				for (int i = 0; i < g.ChildCount; i++)
 					if (FindByText (g.GetChildAt (i), text) is View found)
@@ -250,6 +266,8 @@ namespace Device
 			leftSeen = left.Count;
 			if (Dialer.Current is Dialer.Call call)
 				sb.Append ("[call] ").Append (call.Incoming ? "from " : "to ").Append (call.Number).Append (' ').AppendLine (Dialer.State.ToString ());
+			if (Android.Media.AudioTrack.Played > 0)
+				sb.Append ("[speaker] ").Append (Android.Media.AudioTrack.Played).AppendLine (" bytes played");
 			var crashes = DeviceHost.Crashes;
 			foreach (var c in crashes.Skip (crashesSeen))
 				sb.Append ("[crash] ").AppendLine (c.GetType ().Name + ": " + c.Message);

@@ -21,6 +21,8 @@ namespace StandIn
         public readonly HashSet<string> Favourites = new HashSet<string>();
         public readonly SortedSet<int> Pinned = new SortedSet<int>();
         public Call Call;
+        /// <summary>Bytes of push-to-talk audio received from the user on the audio port.</summary>
+        public long AudioBytes;
         public string S(string key) { string v; return Status.TryGetValue(key, out v) ? v : ""; }
     }
 
@@ -42,7 +44,7 @@ namespace StandIn
     public sealed class Pbx
     {
         // TeltaLix.MobComm.ServerClientCmds
-        const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37;
+        const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, LONEWORKERCHECKIN = 34, LONEWORKERCHECKOUT = 35, DIAL = 37;
         static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance", Xsd = "http://www.w3.org/2001/XMLSchema";
 
         readonly object sync = new object();
@@ -152,17 +154,23 @@ namespace StandIn
             catch (Exception) { }
         }
 
-        /// <summary>A user's status as one recipient sees it: favourite is the recipient's, sessions only in the own status.</summary>
+        /// <summary>A user's status as one recipient sees it: favourite is the recipient's, sessions the ones both are in (all in the own status).</summary>
         XElement StatusOf(User x, User to)
         {
             XElement e = new XElement("UserStatus", x.Status.Select(kv => new XElement(kv.Key, kv.Value)),
-                new XElement("favourite", to.Favourites.Contains(x.Id) ? "true" : "false"));
+                new XElement("favourite", to.Favourites.Contains(x.Id) ? "true" : "false"),
+                new XElement("Sessions", sessions.Where(s => s["users"][x.Id] != null && s["users"][to.Id] != null).Select(s => SessionXml(s, x))));
             if (x == to)
-            {
                 e.Add(new XElement("pinnedmessages", x.Pinned.Select(i => new XElement("int", i))));
-                e.Add(new XElement("Sessions", sessions.Where(s => s["users"][x.Id] != null).Select(s => SessionXml(s, x))));
-            }
             return e;
+        }
+
+        /// <summary>The audio port's state of a user: listening (AudioOnline) or talking (Talking).</summary>
+        public void Audio(User u, string key, bool on)
+        {
+            lock (sync)
+                if (u.S(key) != (on ? "1" : "0"))
+                    Set(u, key, on ? "1" : "0");
         }
 
         void PushPresence(User x)
@@ -358,11 +366,14 @@ namespace StandIn
                     break;
                 case "createloneworker":
                     sessions.RemoveAll(s => (int)s["SessionType"] == 1 && s["users"][u.Id] != null);
-                    sessions.Add(new JObject { ["SessionId"] = ++nextid, ["SessionType"] = 1, ["SessionName"] = "Lone worker " + u.S("Name"),
-                        ["SessionDesc"] = p1 + " check-in every " + p2 + " min", ["SessionState"] = 1, ["users"] = new JObject { [u.Id] = 1 }, ["geoitems"] = new JArray() });
+                    JObject lw = new JObject { ["SessionId"] = ++nextid, ["SessionType"] = 1, ["SessionName"] = "Lone worker " + u.S("Name"),
+                        ["SessionDesc"] = p1 + " check-in every " + p2 + " min", ["SessionState"] = 1, ["users"] = new JObject { [u.Id] = 1 }, ["geoitems"] = new JArray() };
+                    sessions.Add(lw);
                     PushPresence(u);
+                    LoneWorkerPrompts(u, lw, p1, ToInt(p2));
                     break;
                 case "endloneworker":
+                case "loneworkercheckout":
                     sessions.RemoveAll(s => (int)s["SessionType"] == 1 && s["users"][u.Id] != null);
                     PushPresence(u);
                     break;
@@ -382,7 +393,9 @@ namespace StandIn
                     break;
                 case "getgeofences":
                 case "mob.internal.getgeofences":
-                    ok.Add(new XElement("geofences"));
+                    JObject fs = sessions.FirstOrDefault(s => (string)s["SessionId"] == p1);
+                    ok.Add(new XElement("geofences", fs?["geofences"]?.Select(f => new XElement("GeoFence", new XElement("type", 1), new XElement("Name", (string)f["Name"]),
+                        new XElement("pol", f["pol"].Select(c => Coordinate(Str(c[0]), Str(c[1]), "Coordinate")))))));
                     break;
                 case "markplace":
                 case "mob.internal.markplace":
@@ -405,7 +418,6 @@ namespace StandIn
                 case "postponemeeting":
                 case "extendloneworker":
                 case "loneworkercheckin":
-                case "loneworkercheckout":
                 case "setactivesession":
                 case "mob.internal.storesetting":
                 case "CloneAdminQikRule":
@@ -417,6 +429,27 @@ namespace StandIn
                     break;
             }
             return new[] { ok };
+        }
+
+        /// <summary>A lone worker session's prompts: check in every so many minutes (0: none), check out when the duration ("h-m") is over.</summary>
+        void LoneWorkerPrompts(User u, JObject session, string duration, int every)
+        {
+            string[] hm = duration.Split('-');
+            DateTime end = DateTime.UtcNow.AddMinutes(ToInt(hm[0]) * 60 + (hm.Length > 1 ? ToInt(hm[1]) : 0));
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                for (DateTime next = DateTime.UtcNow.AddMinutes(every); every > 0 && next < end; next = next.AddMinutes(every))
+                {
+                    await System.Threading.Tasks.Task.Delay(next - DateTime.UtcNow);
+                    lock (sync)
+                        if (sessions.Contains(session))
+                            Push(u.Id, Sc(LONEWORKERCHECKIN, ""));
+                }
+                await System.Threading.Tasks.Task.Delay(end > DateTime.UtcNow ? end - DateTime.UtcNow : TimeSpan.Zero);
+                lock (sync)
+                    if (sessions.Contains(session))
+                        Push(u.Id, Sc(LONEWORKERCHECKOUT, ""));
+            });
         }
 
         static string Q(Dictionary<string, string> q, string key)
@@ -628,16 +661,22 @@ namespace StandIn
         static XElement SessionXml(JObject s, User u)
         {
             JObject su = (JObject)s["users"];
-            return new XElement("MSession", Flat("x", s, "users", "geoitems").Elements(), new XElement("SessionRole", 0),
+            return new XElement("MSession", Flat("x", s, "users", "geoitems", "geoitemtypes", "geofences").Elements(), new XElement("SessionRole", 0),
                 new XElement("SessionUserState", (int)su[u.Id]),
                 new XElement("SessionUsers", su.Properties().Select(p => new XElement("MSessionUser", new XElement("SessionUserState", (int)p.Value),
                     new XElement("SessionRole", 0), new XElement("MainUserid", p.Name)))),
-                new XElement("geoitems", s["geoitems"].Select(i => GeoItem((JObject)i))));
+                new XElement("geoitems", s["geoitems"].Select(i => GeoItem((JObject)i))),
+                new XElement("geoitemtypes", s["geoitemtypes"]?.Select(t => Flat("GeoItemType", (JObject)t))));
+        }
+
+        static XElement Coordinate(string lat, string lon, string name = "coordinate")
+        {
+            return new XElement(name, new XElement("Longitude", lon), new XElement("Latitude", lat));
         }
 
         static XElement GeoItem(JObject i)
         {
-            return new XElement("GeoItem", new XElement("coordinate", new XElement("Longitude", Str(i["lon"])), new XElement("Latitude", Str(i["lat"]))),
+            return new XElement("GeoItem", Coordinate(Str(i["lat"]), Str(i["lon"])),
                 new XElement("Name", (string)i["Name"]), new XElement("Type", (int)i["Type"]), new XElement("Id", (int)i["Id"]));
         }
 

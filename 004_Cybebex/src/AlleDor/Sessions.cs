@@ -498,11 +498,11 @@ namespace AlleDor
 		}
 
 		/// <summary>
-		/// Rebuilds the list from us.Sessions; does nothing while us is null, so earlier rows stay.
+		/// Rebuilds the list from us.Sessions; does nothing while us or its sessions are null, so earlier rows stay.
 		/// </summary>
 		public void UpdateSessionItems()
 		{
-			if (us != null)
+			if (us != null && us.Sessions != null)
 			{
 				if (sessions == null)
 				{

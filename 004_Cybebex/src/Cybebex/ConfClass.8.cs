@@ -299,8 +299,8 @@ namespace Cybebex
 		/// <summary>
 		/// The tabs and tiles the configuration offers: own status and colleagues always,
 		/// messages with an IP server, the keypad with USEKEYPAD, sessions for admins, and the
-		/// add-on functions and diversion (CreateAdditionalFunctions). The tab chosen by TABORDER
-		/// comes first.
+		/// add-on functions and diversion (CreateAdditionalFunctions), the lone worker among the
+		/// functions' tiles. The tab chosen by TABORDER comes first.
 		/// </summary>
 		public static MainFunctions CreateMainFunctions()
 		{
@@ -317,6 +317,10 @@ namespace Cybebex
 			if (SessionsEnabled)
 				funcs.Add(CreateFunction(mainfunctionid_sessions, MainFunctionLocation.TAB, FunctionTypes.MAINFUNCTION, "conference", "conference", "sessions"));
 			funcs.AddRange(CreateAdditionalFunctions());
+			// The lone worker (add-on 3) is a tile on the functions page.
+			MainFunction loneworker = funcs.GetFunctionById(MainFunctionConstants.LONEWORKER);
+			if (loneworker != null)
+				loneworker.location = MainFunctionLocation.TABPAGE;
 
 			int first = -1;
 			switch (GetConfInt2(TABORDER)) {

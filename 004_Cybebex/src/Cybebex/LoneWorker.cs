@@ -35,8 +35,7 @@ namespace Cybebex
 
         public static void Show(TeltaLix.MViews view, List<object> parameters, string title = "", bool fullscreen = true)
         {
-            // Both lone-worker views map to the same class name. Any other value keeps
-            // "MainActivity".
+            // The session view maps to its activity; any other value keeps "MainActivity".
             string classname = "MainActivity";
             switch (view)
             {
@@ -44,7 +43,7 @@ namespace Cybebex
                     classname = "LoneWorker";
                     break;
                 case TeltaLix.MViews.LoneWorkerSession:
-                    classname = "LoneWorker";
+                    classname = "AlleDor.LoneWorkerSession";
                     break;
                     
             }

@@ -1,4 +1,4 @@
-// Stand-in for Android's android.media.AudioRecord: a microphone with no hardware behind it that records silence at the real pace.
+// Stand-in for Android's android.media.AudioRecord: a microphone with no hardware behind it that records at the real pace what the device's settings say (silence by default).
 using System;
 using System.Threading;
 using Android.Runtime;
@@ -30,13 +30,17 @@ namespace Android.Media
 
 		public void StartRecording () => recording = true;
 
-		/// <summary>Fills the buffer with silence after the time that many samples take; 0 once stopped.</summary>
+		/// <summary>Fills the buffer after the time that many samples take: silence, or a 441 Hz square wave of the device's
+		/// "microphone.level" (someone speaking); 0 once stopped.</summary>
 		public int Read (byte[] audioData, int offsetInBytes, int sizeInBytes)
 		{
 			if (!recording)
 				return 0;
 			Thread.Sleep (sizeInBytes * 1000 / (2 * channels * sampleRate));
 			Array.Clear (audioData, offsetInBytes, sizeInBytes);
+			short level = (short) App.DeviceSettings.GetInt ("microphone.level");
+			for (int i = 0; level != 0 && i + 1 < sizeInBytes; i += 2)
+				BitConverter.TryWriteBytes (audioData.AsSpan (offsetInBytes + i), (short) (i / 2 * 441 * 2 / sampleRate % 2 == 0 ? level : -level));
 			return recording ? sizeInBytes : 0;
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for Android's android.media.AudioTrack: a PCM output that takes the samples written and plays nothing.
+// Stand-in for Android's android.media.AudioTrack: a PCM output that takes the samples written, counts them for the device's screen and plays nothing.
 using Android.Runtime;
 
 namespace Android.Media
@@ -15,7 +15,14 @@ namespace Android.Media
 		public AudioTrack (Stream streamType, int sampleRateInHz, ChannelOut channelConfig, Encoding audioFormat, int bufferSizeInBytes,
 			AudioTrackMode mode) { }
 
-		public int Write (byte[] audioData, int offsetInBytes, int sizeInBytes) => sizeInBytes;
+		/// <summary>The bytes played by all tracks, for the device's screen.</summary>
+		internal static long Played;
+
+		public int Write (byte[] audioData, int offsetInBytes, int sizeInBytes)
+		{
+			System.Threading.Interlocked.Add (ref Played, sizeInBytes);
+			return sizeInBytes;
+		}
 
 		public void Play () { }
 

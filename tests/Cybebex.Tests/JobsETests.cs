@@ -1,0 +1,103 @@
+using System;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+namespace Cybebex.Tests
+{
+	/// <summary>Jobs E: sessions, push-to-talk, lone worker and alarms.</summary>
+	[Collection ("app")]
+	public class JobsETests
+	{
+		readonly Backend backend;
+
+		public JobsETests (Backend backend) => this.backend = backend;
+
+		TestPhone Started (string user, params string[] settings)
+		{
+			var phone = new TestPhone ();
+			phone.Install (backend.Host.ConfigZip (user, settings));
+			phone.Start ();
+			phone.DoUntil ("wait 500", "[tabs]");
+			return phone;
+		}
+
+		/// <summary>Another member's phone on the audio port: starts talking and sends a frame of sound.</summary>
+		NetworkStream Talk (TcpClient member, string user, string password, int session)
+		{
+			var s = member.GetStream ();
+			s.Write (Encoding.ASCII.GetBytes ($"AUDIOSTREAM,{user},{password},{session},4096,0,1,0,5,100000,16,22050,0,1,1,1000,\n"));
+			foreach (var (cmd, size) in new[] { ("STAR", 0), ("DATA", 4410) }) {
+				s.Write (Encoding.ASCII.GetBytes (cmd + new string (' ', 10)));
+				s.Write (BitConverter.GetBytes (size));
+				s.Write (new byte [size]);
+			}
+			return s;
+		}
+
+		[Fact]
+		public void SessionsTabShowsInvitationsAcceptsOpensTheHuntingSessionAndTurnsListeningOff ()
+		{
+			using var phone = Started ("1003", "ADMIN=1");
+			string screen = phone.DoUntil ("tab 0", "Hunting session");
+			Assert.Contains ("0 2 |", screen);   // the tab's badge: two invitations
+			phone.Do ("swipe mlistview 1");
+			phone.Do ("tap acceptsession");
+			screen = phone.DoUntil ("tap genok", "0 1 |");
+			Assert.Matches ("\"Hunting session\"\\s+TextView #sessiontype \"Started\"\\s+TextView #sessionrole \"Accepted\"", screen);
+
+			screen = phone.Do ("row mlistview 1");
+			Assert.Contains ("LinearLayout #talkarea", screen);
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").S ("AudioOnline") == "1"));
+			phone.Do ("menu Pinned messages");   // the listen toggle (its title in the code)
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").S ("AudioOnline") == "0"));
+		}
+
+		[Fact]
+		public void HuntingSessionShowsItsMapMarksAGeoItemAndTalksWithTheOtherMembers ()
+		{
+			using var phone = Started ("1001", "ADMIN=1");
+			phone.DoUntil ("tab 0", "Hunting session");
+			string screen = phone.DoUntil ("row mlistview 1", "polygon 59.38,18.05 59.42,18.05 59.42,18.15 59.38,18.15");
+			Assert.Contains ("marker \"Stand 4\" 59.4,18.1", screen);
+			phone.Do ("tap imagebuttonMenu");
+			screen = phone.DoUntil ("tap mark Game", "marker \"Game\"");
+			Assert.Contains ("marker \"Game\" 59.3293,18.0686", screen);   // at the own position
+
+			phone.Do ("set microphone.level=2000");
+			screen = phone.DoUntil ("press talkarea", "#whoistalking \"Anna Berg\"");
+			phone.Do ("release talkarea");
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1001").AudioBytes > 0));
+
+			using var david = new TcpClient ("127.0.0.1", backend.Host.AudioPort);
+			Talk (david, "1004", "david1004", 2);
+			Assert.Contains ("#whoistalking \"David Lund\"", phone.DoUntil ("wait 500", "#whoistalking \"David Lund\""));
+			Assert.Contains ("[speaker] 4410 bytes played", phone.DoUntil ("wait 500", "bytes played"));
+		}
+
+		[Fact]
+		public void LoneWorkerCreatesASessionAndNoToTheCheckOutPromptRaisesTheEmergency ()
+		{
+			using var phone = Started ("1002", "CTADDONS=2.3");
+			phone.Do ("tab functions");
+			phone.Do ("tap img:recording2");   // the lone worker's tile
+			phone.Do ("tap btnConfirmLocation");
+			string screen = phone.Do ("tap btnCreateSession");
+			Assert.Contains (@"sessionduration 0 genhours , 0 genminutes\ncheckinfreq 0 genminutes\nmylocationforthissession Gothenburg", screen);
+			// A session of 0 h 0 min is over at once: the back-end asks to check out.
+			screen = phone.DoUntil ("tap genok", "\"loneworkercheckout\"");
+			Assert.Contains ("[activity] LoneWorkerSession", screen);
+			phone.Do ("tap exitdefaultno");
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1002").S ("AvailableReason") == "14"));
+			backend.Host.Pbx.Command ("1002", "cmd=emergency&postvar1=0");   // as the alarm centre clears it
+		}
+
+		static bool Until (Func<bool> condition)
+		{
+			for (var end = DateTime.UtcNow.AddSeconds (10); !condition (); System.Threading.Thread.Sleep (200))
+				if (DateTime.UtcNow > end)
+					return false;
+			return true;
+		}
+	}
+}
