@@ -261,8 +261,13 @@ namespace Device
 			foreach (var n in DeviceHost.Notifications)
 				sb.Append ("[notification ").Append (n.Id).Append ("] ").Append (n.Title).Append (": ").AppendLine (n.Text);
 			var left = DeviceHost.ExternalIntents;
-			foreach (var l in left.Skip (leftSeen))
-				sb.Append ("[left app] ").Append (l.Intent.Action).Append (' ').AppendLine (l.Intent.Data?.ToString ());
+			foreach (var l in left.Skip (leftSeen)) {
+				sb.Append ("[left app] ").Append (l.Intent.Action).Append (' ').Append (l.Intent.Data?.ToString ());
+				// a chooser: what it offers, with the file it attaches
+				if (l.Intent.GetParcelableExtra (Android.Content.Intent.ExtraIntent) is Android.Content.Intent target)
+					sb.Append (target.Action).Append (' ').Append (target.Data?.ToString ()).Append (target.GetParcelableExtra (Android.Content.Intent.ExtraStream) is Java.Lang.Object file ? " " + file : "");
+				sb.AppendLine ();
+			}
 			leftSeen = left.Count;
 			if (Dialer.Current is Dialer.Call call)
 				sb.Append ("[call] ").Append (call.Incoming ? "from " : "to ").Append (call.Number).Append (' ').AppendLine (Dialer.State.ToString ());

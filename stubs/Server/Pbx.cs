@@ -23,6 +23,8 @@ namespace StandIn
         public Call Call;
         /// <summary>Bytes of push-to-talk audio received from the user on the audio port.</summary>
         public long AudioBytes;
+        /// <summary>The device orientation states the user's phone reported, in order (e.g. "1 UPSIDEDOWN").</summary>
+        public readonly List<string> Orientations = new List<string>();
         public string S(string key) { string v; return Status.TryGetValue(key, out v) ? v : ""; }
     }
 
@@ -255,6 +257,9 @@ namespace StandIn
                     break;
                 case "reportstatusserver":
                     Set(u, "PhoneSoundProfile", Q(q, "spstat"), "hiddennumber", Q(q, "hidnrstat"), "MobileTwinning", Q(q, "twinstat"));
+                    break;
+                case "movementorientation":
+                    u.Orientations.Add(p1 + " " + p2);
                     break;
                 case "emergency":
                     Set(u, "Available", p1 == "1" ? "6" : "1", "AvailableReason", p1 == "1" ? p2 : "0");

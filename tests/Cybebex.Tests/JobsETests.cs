@@ -92,6 +92,32 @@ namespace Cybebex.Tests
 			backend.Host.Pbx.Command ("1002", "cmd=emergency&postvar1=0");   // as the alarm centre clears it
 		}
 
+		[Fact]
+		public void WithAnOrientationSettingOnTheSensorsStateReachesTheBackEnd ()
+		{
+			using var phone = Started ("1004", "DEVORUPDOWN=1");
+			// the phone lies on its back (z = 1 g): UPSIDEDOWN, reported as DEVORUPDOWN asks
+			Assert.True (Until (() => phone.Do ("sensor 0 0 9.81") != null && backend.Host.Pbx.Find ("1004").Orientations.Contains ("1 UPSIDEDOWN")));
+		}
+
+		[Fact]
+		public void SensorTestRecordsTheReadingsSavesThemAsCsvAndMailsThem ()
+		{
+			using var phone = Started ("1005", "ADMIN=1");
+			phone.Do ("menu orientationmovementtest");
+			phone.Do ("tap debugonoff");   // start
+			phone.Do ("sensor 0.5 0.25 9.8");
+			Assert.Contains (@"TextView #debugdata ""\n0.5,0.25,9.8,", phone.Do ("sensor 1 2 3"));
+			phone.Do ("tap debugonoff");   // stop: save as
+			phone.Do ("type textInputEditText1 walk");
+			string saved = System.Text.RegularExpressions.Regex.Match (phone.Do ("tap genok"), @"Saved in (\S+/walk\.csv)").Groups [1].Value;
+			Assert.Matches (@"^0\.5;0\.25;9\.8;[-0-9 :.]+\n1;2;3;", System.IO.File.ReadAllText (saved));
+
+			phone.Do ("tap Ok");
+			Assert.Matches (@"\[left app\] android.intent.action.CHOOSER android.intent.action.SENDTO mailto:eva.strand%40pbx.example file://\S+SensorData_[^\n]+\.csv",
+				phone.Do ("tap senddebugdata"));
+		}
+
 		static bool Until (Func<bool> condition)
 		{
 			for (var end = DateTime.UtcNow.AddSeconds (10); !condition (); System.Threading.Thread.Sleep (200))
