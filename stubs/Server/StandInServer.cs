@@ -184,10 +184,13 @@ namespace StandIn
                         me.Session = int.TryParse(param, out int session) ? session : me.Session;
                     else if (cmd == "STAR" || cmd == "STOP")
                         Pbx.Audio(u, "Talking", cmd == "STAR");
-                    else if (cmd == "DATA" && Interlocked.Add(ref u.AudioBytes, payload.Length) > 0)
+                    else if (cmd == "DATA")
+                    {
+                        Interlocked.Add(ref u.AudioBytes, payload.Length);
                         lock (talkers)
                             foreach (AudioLink l in talkers.Where(l => l.Session == me.Session && (l != me || me.ToMyself)))
                                 try { WriteFrame(l.Stream, payload); } catch (Exception) { }
+                    }
                 }
             }
             finally

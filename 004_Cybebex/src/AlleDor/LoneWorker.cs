@@ -221,10 +221,13 @@ namespace AlleDor
 			btnConfirmLocation.Text = Cybebex.StringExtensions.translate("confirmlocation");
 
 			SetupPickers();
-			// Confirm location takes the own position; create session asks with the summary, sends it and opens the session screen.
+			// Confirm location takes the own position; create session asks with the summary, sends
+			// it and opens the session screen.
 			btnConfirmLocation.Click += (s, e) => { fgpslat = us.gpslat; fgpslon = us.gpslong; LocationText = us.locationtext; };
-			btnCreateSession.Click += (s, e) => Cybebex.MessageBox.YesNo(context, null, (o, a) => Cybebex.ConfClass.CreateLoneWorkerSession(us, SessionHours, SessionMinutes, SessionCheckinMinutes, fgpslat, fgpslon, LocationText,
-				r => Cybebex.MRunOnUiThread.Run((Activity)context, () => Cybebex.MStartView.Show(TeltaLix.MViews.LoneWorkerSession, new List<object> { us, SessionHours, SessionMinutes, SessionCheckinMinutes }), "LoneWorker CreateSession")),
+			btnCreateSession.Click += (s, e) => Cybebex.MessageBox.YesNo(context, null,
+				(o, a) => Cybebex.ConfClass.CreateLoneWorkerSession(us, SessionHours, SessionMinutes, SessionCheckinMinutes, fgpslat, fgpslon, LocationText,
+					r => Cybebex.MRunOnUiThread.Run((Activity)context, () => Cybebex.MStartView.Show(TeltaLix.MViews.LoneWorkerSession,
+						new List<object> { us, SessionHours, SessionMinutes, SessionCheckinMinutes }), "LoneWorker CreateSession")),
 				null, Cybebex.ConfClass.LoneWorkerSessionConfirmString(SessionHours, SessionMinutes, SessionCheckinMinutes, LocationText));
 
 			// GetMap is requested only when a map view could be set up; otherwise OnMapReady never
