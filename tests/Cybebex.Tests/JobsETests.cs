@@ -23,7 +23,7 @@ namespace Cybebex.Tests
 		}
 
 		/// <summary>Another member's phone on the audio port: starts talking and sends a frame of sound.</summary>
-		NetworkStream Talk (TcpClient member, string user, string password, int session)
+		static void Talk (TcpClient member, string user, string password, int session)
 		{
 			var s = member.GetStream ();
 			s.Write (Encoding.ASCII.GetBytes ($"AUDIOSTREAM,{user},{password},{session},4096,0,1,0,5,100000,16,22050,0,1,1,1000,\n"));
@@ -32,7 +32,6 @@ namespace Cybebex.Tests
 				s.Write (BitConverter.GetBytes (size));
 				s.Write (new byte [size]);
 			}
-			return s;
 		}
 
 		[Fact]
@@ -65,7 +64,8 @@ namespace Cybebex.Tests
 			Assert.Contains ("marker \"Game\" 59.3293,18.0686", screen);   // at the own position
 
 			phone.Do ("set microphone.level=2000");
-			screen = phone.DoUntil ("press talkarea", "#whoistalking \"Anna Berg\"");
+			Assert.Contains ("#whoistalking \"Anna Berg\"", phone.DoUntil ("press talkarea", "#whoistalking \"Anna Berg\""));
+			phone.Do ("wait 1000");   // talking for a second
 			phone.Do ("release talkarea");
 			Assert.True (Until (() => backend.Host.Pbx.Find ("1001").AudioBytes > 0));
 
@@ -80,7 +80,7 @@ namespace Cybebex.Tests
 		{
 			using var phone = Started ("1002", "CTADDONS=2.3");
 			phone.Do ("tab functions");
-			phone.Do ("tap img:recording2");   // the lone worker's tile
+			phone.DoUntil ("tap img:recording2", "marker \"Bertil Ek\" 57.7089,11.9746");   // the lone worker's tile; its map shows the own position
 			phone.Do ("tap btnConfirmLocation");
 			string screen = phone.Do ("tap btnCreateSession");
 			Assert.Contains (@"sessionduration 0 genhours , 0 genminutes\ncheckinfreq 0 genminutes\nmylocationforthissession Gothenburg", screen);
