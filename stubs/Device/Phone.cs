@@ -109,6 +109,20 @@ namespace Device
 					web.Navigate (rest);
 					return null;
 				});
+			case "press":
+			case "release":
+				return OnUi (() => {
+					if (!(Find (rest) is View view))
+						return "nothing to " + verb + ": " + rest;
+					view.DispatchTouch (new MotionEvent (verb == "press" ? MotionEventActions.Down : MotionEventActions.Up, 0, 0));
+					return null;
+				});
+			case "sensor":
+				if (words.Length < 4 || !float.TryParse (words [1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float x)
+					|| !float.TryParse (words [2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float y)
+					|| !float.TryParse (words [3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float z))
+					return "usage: sensor X Y Z (accelerometer, m/s²)";
+				return OnUi (() => { Android.Hardware.SensorManager.Feed (x, y, z); return null; });
 			case "back":
 				DeviceHost.Back ();
 				return null;
@@ -136,7 +150,7 @@ namespace Device
 				return null;
 			}
 			default:
-				return "unknown command " + verb + " (tap, longtap, type, tab, menu, row, swipe, link, back, wait, screen, call, set, quit)";
+				return "unknown command " + verb + " (tap, longtap, press, release, type, tab, menu, row, swipe, link, sensor, back, wait, screen, call, set, quit)";
 			}
 		}
 
@@ -284,11 +298,18 @@ namespace Device
 			foreach (var n in DeviceHost.Notifications)
 				sb.Append ("[notification ").Append (n.Id).Append ("] ").Append (n.Title).Append (": ").AppendLine (n.Text);
 			var left = DeviceHost.ExternalIntents;
-			foreach (var l in left.Skip (leftSeen))
-				sb.Append ("[left app] ").Append (l.Intent.Action).Append (' ').AppendLine (l.Intent.Data?.ToString ());
+			foreach (var l in left.Skip (leftSeen)) {
+				sb.Append ("[left app] ").Append (l.Intent.Action).Append (' ').Append (l.Intent.Data?.ToString ());
+				// a chooser: what it offers, with the file it attaches
+				if (l.Intent.GetParcelableExtra (Android.Content.Intent.ExtraIntent) is Android.Content.Intent target)
+					sb.Append (target.Action).Append (' ').Append (target.Data?.ToString ()).Append (target.GetParcelableExtra (Android.Content.Intent.ExtraStream) is Java.Lang.Object file ? " " + file : "");
+				sb.AppendLine ();
+			}
 			leftSeen = left.Count;
 			if (Dialer.Current is Dialer.Call call)
 				sb.Append ("[call] ").Append (call.Incoming ? "from " : "to ").Append (call.Number).Append (' ').AppendLine (Dialer.State.ToString ());
+			if (Android.Media.AudioTrack.Played > 0)
+				sb.Append ("[speaker] ").Append (Android.Media.AudioTrack.Played).AppendLine (" bytes played");
 			var crashes = DeviceHost.Crashes;
 			foreach (var c in crashes.Skip (crashesSeen))
 				sb.Append ("[crash] ").AppendLine (c.GetType ().Name + ": " + c.Message);

@@ -159,7 +159,8 @@ namespace StandIn
 
         // ---------------------------------------------------------------- PTT audio
 
-        /// <summary>AUDIOSTREAM,&lt;userid&gt;,&lt;password&gt;,&lt;sessionid&gt;,&lt;bytebuffer&gt;,&lt;sendtomyself&gt;,...: DATA frames go to the session's other listeners as length + payload.</summary>
+        /// <summary>AUDIOSTREAM,&lt;userid&gt;,&lt;password&gt;,&lt;sessionid&gt;,&lt;bytebuffer&gt;,&lt;sendtomyself&gt;,...: DATA frames go to the session's other listeners as length + payload;
+        /// the user shows as listening (AudioOnline) while connected, STAR and STOP as talking or not.</summary>
         void ServeAudio(TcpClient c)
         {
             NetworkStream s = c.GetStream();
@@ -171,6 +172,7 @@ namespace StandIn
             AudioLink me = new AudioLink { Userid = u.Id, Session = int.Parse(f[3]), ToMyself = f[5] == "1", Stream = s };
             lock (talkers)
                 talkers.Add(me);
+            Pbx.Audio(u, "AudioOnline", true);
             try
             {
                 byte[] head;
@@ -182,16 +184,24 @@ namespace StandIn
                         break;
                     if (cmd == "TLKS")
                         me.Session = int.TryParse(param, out int session) ? session : me.Session;
+                    else if (cmd == "STAR" || cmd == "STOP")
+                        Pbx.Audio(u, "Talking", cmd == "STAR");
                     else if (cmd == "DATA")
+                    {
+                        Interlocked.Add(ref u.AudioBytes, payload.Length);
                         lock (talkers)
                             foreach (AudioLink l in talkers.Where(l => l.Session == me.Session && (l != me || me.ToMyself)))
                                 try { WriteFrame(l.Stream, payload); } catch (Exception) { }
+                    }
                 }
             }
             finally
             {
+                bool listening;
                 lock (talkers)
-                    talkers.Remove(me);
+                    listening = talkers.Remove(me) && talkers.Any(l => l.Userid == u.Id);
+                Pbx.Audio(u, "Talking", false);
+                Pbx.Audio(u, "AudioOnline", listening);
             }
         }
 
