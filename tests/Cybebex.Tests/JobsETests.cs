@@ -110,7 +110,7 @@ namespace Cybebex.Tests
 			Assert.Contains (@"TextView #debugdata ""\n0.5,0.25,9.8,", phone.Do ("sensor 1 2 3"));
 			phone.Do ("tap debugonoff");   // stop: save as
 			phone.Do ("type textInputEditText1 walk");
-			string saved = System.Text.RegularExpressions.Regex.Match (phone.Do ("tap genok"), @"Saved in (\S+/walk\.csv)").Groups [1].Value;
+			string saved = System.Text.RegularExpressions.Regex.Match (phone.Do ("tap OK"), @"Saved in (\S+/walk\.csv)").Groups [1].Value;
 			Assert.Matches (@"^0\.5;0\.25;9\.8;[-0-9 :.]+\n1;2;3;", System.IO.File.ReadAllText (saved));
 
 			phone.Do ("tap Ok");
