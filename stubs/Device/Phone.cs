@@ -62,6 +62,10 @@ namespace Device
 				int space = rest.IndexOf (' ');
 				string name = space < 0 ? rest : rest.Substring (0, space), text = space < 0 ? "" : rest.Substring (space + 1);
 				return OnUi (() => {
+					if (Find (name) is SearchView search) {
+						search.SetQuery (text, false);
+						return null;
+					}
 					if (!(Find (name) is TextView field))
 						return "no field " + name;
 					field.RequestFocus ();
@@ -115,7 +119,8 @@ namespace Device
 				case "answer": Dialer.Answer (); return null;
 				case "end": Dialer.End (); return null;
 				case "ring" when words.Length > 2: Dialer.Ring (words [2]); return null;
-				default: return "usage: call answer | call end | call ring NUMBER";
+				case "dial" when words.Length > 2: Dialer.Handle (new Android.Content.Intent (Android.Content.Intent.ActionCall, Android.Net.Uri.Parse ("tel:" + words [2]))); return null;   // from the phone's own dialer
+				default: return "usage: call answer | call end | call ring NUMBER | call dial NUMBER";
 				}
 			case "set": {
 				int eq = rest.IndexOf ('=');
@@ -191,7 +196,8 @@ namespace Device
 		{
 			if (v == null || v.Visibility != ViewStates.Visible)
 				return null;
-			if (v is TextView t && string.Equals (t.Text?.Trim (), text, StringComparison.OrdinalIgnoreCase))
+			if (v is TextView t && string.Equals (t.Text?.Trim (), text, StringComparison.OrdinalIgnoreCase)
+				|| v is SearchView s && string.Equals (s.QueryHint, text, StringComparison.OrdinalIgnoreCase))
 				return v;
 			if (v is ViewGroup g)
 				for (int i = 0; i < g.ChildCount; i++)

@@ -41,8 +41,11 @@ namespace StandIn
 
     public sealed class Pbx
     {
+        /// <summary>The switchboard and main number (SWTBNR and CUSTOMERMAINNUMBER in the sample configuration).</summary>
+        public const string MainNumber = "+4686000200";
         // TeltaLix.MobComm.ServerClientCmds
-        const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37;
+        const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37,
+            SETPBXACDGROUPS = 2, SETMOBGROUPS = 15, SENDMISSEDCALLS = 18, FASTDIALDDINRS = 20;
         static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance", Xsd = "http://www.w3.org/2001/XMLSchema";
 
         readonly object sync = new object();
@@ -126,6 +129,8 @@ namespace StandIn
                 }
                 link.Send(Doc(users.Select(x => StatusOf(x, u)), 1));
                 link.Send(Groups(u).ToString(SaveOptions.DisableFormatting));
+                if (Missed(u).Element("missedcalls").HasElements)
+                    link.Send(Missed(u).ToString(SaveOptions.DisableFormatting));
                 PushPresence(u);
                 return null;
             }
@@ -270,9 +275,15 @@ namespace StandIn
                     return new[] { found };
                 case "getpeople":
                     return People(u, cmd, FromHex(p1), p2);
-                case "getcalllog":
+                case "getcalllog":   // oldest first: the dial pad redials the last one; postvar1 1 resets the missed calls
+                    if (p1 == "1")
+                    {
+                        foreach (JObject c in calllog.Where(c => (string)c["owner"] == u.Id))
+                            c["read"] = true;
+                        Push(u.Id, Missed(u));
+                    }
                     ok.Add(new XElement("callogitems", calllog.Where(c => (string)c["owner"] == u.Id)
-                        .OrderByDescending(c => (long)c["datemsepoch"]).Select(c => Flat("CallLogItem", c, "owner"))));
+                        .OrderBy(c => (long)c["datemsepoch"]).Select(c => Flat("CallLogItem", c, "owner", "read"))));
                     break;
                 case "getvoicemail":
                 case "deletevoicemail":
@@ -347,7 +358,18 @@ namespace StandIn
                     DialState(u, cmd, p1);
                     break;
                 case "callthrough":
-                    ok.Add(new XElement("Extension", p3.Split(';')[0]));
+                    // fast dial: the PBX puts the call through to the number when the mobile calls its main number
+                    DialState(u, "startdialing", Number(p3));
+                    ok.Add(new XElement("Extension", MainNumber));
+                    break;
+                case "callback":
+                    // the PBX calls the user's mobile and puts it through to the number
+                    DialState(u, "startdialing", Number(p3));
+                    break;
+                case "transfercall":
+                    if (u.Call == null)
+                        return new[] { Reply(cmd, "*No call to transfer") };
+                    Transfer(u, p1);
                     break;
                 case "dialfrommobile":
                     Push(u.Id, Sc(DIAL, u.Id, new XElement("scpara1", p1), new XElement("scpara2", p2), new XElement("scpara3", p3 == "1" ? "true" : "false")));
@@ -399,7 +421,6 @@ namespace StandIn
                 case "bluetoothinfo":
                 case "stopmonitoringsearch":
                 case "missedcallsread":
-                case "callback":
                 case "pbxdtmf":
                 case "endmeeting":
                 case "postponemeeting":
@@ -417,6 +438,13 @@ namespace StandIn
                     break;
             }
             return new[] { ok };
+        }
+
+        /// <summary>The number in "number;name" as it arrives (the app's form data drops the ';'): the leading digits, halved when the name is the number.</summary>
+        static string Number(string numbername)
+        {
+            string n = new string(numbername.TakeWhile(c => char.IsDigit(c) || c == '+' || c == '*' || c == '#').ToArray());
+            return n.Length % 2 == 0 && n.Length > 0 && n.Substring(0, n.Length / 2) == n.Substring(n.Length / 2) ? n.Substring(n.Length / 2) : n;
         }
 
         static string Q(Dictionary<string, string> q, string key)
@@ -449,6 +477,8 @@ namespace StandIn
         void DialState(User u, string cmd, string numbertext)
         {
             string[] nt = numbertext.Split(new[] { '/' }, 2);
+            if (nt[0].StartsWith(MainNumber + ","))   // through the switchboard (DISA): the digits after the pause, an external number after the line access 0
+                nt[0] = nt[0].Substring(MainNumber.Length + 1 + (nt[0].Length > MainNumber.Length + 4 && nt[0][MainNumber.Length + 1] == '0' ? 1 : 0));
             if (cmd == "enddialing")
             {
                 Hangup(u);
@@ -456,9 +486,14 @@ namespace StandIn
             }
             User peer = ByNumber(nt[0]);
             string name = peer != null ? peer.S("Name") : nt.Length > 1 && nt[1] != "" ? nt[1] : nt[0];
-            u.Call = new Call { Number = nt[0], Name = name, Peer = peer != null ? peer.Id : null, Direction = cmd == "ringing" ? 1 : 2, Start = DateTime.UtcNow };
-            Set(u, "dialing", cmd == "ringing" ? "3" : "2", "dialingnumber", nt[0], "dialingname", name, "dialingdirection", u.Call.Direction.ToString());
-            if (peer != null && cmd == "startdialing" && peer != u)
+            // directions as the call log shows them: 1 incoming, 2 outgoing, 3 missed (incoming until it is answered)
+            bool same = u.Call != null && u.Call.Number == nt[0] && cmd == "startdialing";
+            if (same && u.Call.Direction == 3)
+                u.Call.Direction = 1;
+            else if (!same)
+                u.Call = new Call { Number = nt[0], Name = name, Peer = peer != null ? peer.Id : null, Direction = cmd == "ringing" ? 3 : 2, Start = DateTime.UtcNow };
+            Set(u, "dialing", cmd == "ringing" ? "3" : "2", "dialingnumber", nt[0], "dialingname", name, "dialingdirection", u.Call.Direction == 2 ? "2" : "1");
+            if (peer != null && cmd == "startdialing" && !same && peer != u)
             {
                 peer.Call = new Call { Number = u.S("Extension"), Name = u.S("Name"), Peer = u.Id, Direction = 3, Start = DateTime.UtcNow };
                 Set(peer, "dialing", "3", "dialingnumber", u.S("Extension"), "dialingname", u.S("Name"), "dialingdirection", "1");
@@ -479,8 +514,37 @@ namespace StandIn
                 User peer = c.Peer != null ? Find(c.Peer) : null;
                 if (peer != null && peer.Call != null && peer.Call.Peer == u.Id)
                     Hangup(peer);
+                if (c.Direction == 3)
+                    Push(u.Id, Missed(u));
             }
             Set(u, "dialing", "1", "dialingnumber", "", "dialingname", "");
+        }
+
+        /// <summary>The server command with the user's missed calls that are not reset yet.</summary>
+        XElement Missed(User u)
+        {
+            return Sc(SENDMISSEDCALLS, "", new XElement("missedcalls", calllog.Where(c => (string)c["owner"] == u.Id && (int)c["Direction"] == 3 && c["read"] == null)
+                .Select(c => Flat("CallLogItem", c, "owner", "read"))));
+        }
+
+        /// <summary>The other party of the user's call goes on with the number it is transferred to; the user's part is logged.</summary>
+        void Transfer(User u, string number)
+        {
+            Call c = u.Call;
+            User peer = c.Peer != null ? Find(c.Peer) : null, to = ByNumber(number);
+            if (peer != null && peer.Call != null)
+            {
+                peer.Call.Peer = to != null ? to.Id : null;
+                peer.Call.Number = number;
+                Set(peer, "dialingnumber", number, "dialingname", to != null ? to.S("Name") : number);
+            }
+            Hangup(u);
+            if (to == null)
+                return;
+            to.Call = new Call { Number = c.Number, Name = c.Name, Peer = c.Peer, Direction = 3, Start = DateTime.UtcNow };
+            Set(to, "dialing", "3", "dialingnumber", c.Number, "dialingname", c.Name, "dialingdirection", "1");
+            Push(to.Id, Sc(SHOWCOLLEGUEINCOMING, c.Peer ?? "", new XElement("scpara1", c.Name), new XElement("scpara2", c.Peer ?? ""),
+                new XElement("scpara3", "1"), new XElement("scpara4", c.Number)));
         }
 
         // ---------------------------------------------------------------- chat
@@ -585,7 +649,7 @@ namespace StandIn
             }
         }
 
-        /// <summary>An attachment's extension, file type and bytes (voicemail audio is made up for the seeded voicemails), or null.</summary>
+        /// <summary>An attachment's extension, file type and bytes (voicemail audio is made up for the seeded voicemails, which count as downloaded then), or null.</summary>
         public Tuple<string, int, byte[]> GetAttachment(int id)
         {
             lock (sync)
@@ -593,8 +657,12 @@ namespace StandIn
                 Tuple<string, int, byte[]> a;
                 if (attachments.TryGetValue(id, out a))
                     return a;
-                if (voicemail.Any(v => (string)v["AttachmentId"] == id.ToString()))
+                JObject vm = voicemail.FirstOrDefault(v => (string)v["AttachmentId"] == id.ToString());
+                if (vm != null)
+                {
+                    vm["downloaded"] = true;
                     return Tuple.Create(".mp3", 3, Encoding.ASCII.GetBytes("ID3 stand-in voicemail " + id));
+                }
                 return null;
             }
         }
@@ -616,7 +684,8 @@ namespace StandIn
         /// <summary>A flat JSON object as an XmlSerializer element: one child element per property.</summary>
         static XElement Flat(string name, JObject o, params string[] skip)
         {
-            return new XElement(name, o.Properties().Where(p => !skip.Contains(p.Name)).Select(p => new XElement(p.Name, Str(p.Value))));
+            return new XElement(name, o.Properties().Where(p => !skip.Contains(p.Name))
+                .Select(p => p.Value is JObject inner ? Flat(p.Name, inner) : new XElement(p.Name, Str(p.Value))));
         }
 
         XElement AcdGroup(JObject h, User u)

@@ -303,17 +303,17 @@ namespace AlleDor
             bgresource = LayoutHelper.GetBackgroundSelector(context);
             BlackBerryHelpers.SetBlackBerryToolbarHeight(ref curview);
 
-            user = curview.FindViewById<ImageView>(CybebexRes.getResId("Image", context));
-            favimage = curview.FindViewById<ImageButton>(CybebexRes.getResId("favimage", context));
-            Text1 = curview.FindViewById<TextView>(CybebexRes.getResId("Text1", context));
-            Text2 = curview.FindViewById<TextView>(CybebexRes.getResId("Text2", context));
-            userscount = curview.FindViewById<TextView>(CybebexRes.getResId("userscount", context));
-            progressBarSearch = curview.FindViewById<ProgressBar>(CybebexRes.getResId("progressBarSearch", context));
-            statusline = curview.FindViewById<LinearLayout>(CybebexRes.getResId("statusline", context));
+            user = curview.FindViewById<ImageView>(CybebexRes.getResId("Image", context, CybebexRes.ResourceTypes.id));
+            favimage = curview.FindViewById<ImageButton>(CybebexRes.getResId("favimage", context, CybebexRes.ResourceTypes.id));
+            Text1 = curview.FindViewById<TextView>(CybebexRes.getResId("Text1", context, CybebexRes.ResourceTypes.id));
+            Text2 = curview.FindViewById<TextView>(CybebexRes.getResId("Text2", context, CybebexRes.ResourceTypes.id));
+            userscount = curview.FindViewById<TextView>(CybebexRes.getResId("userscount", context, CybebexRes.ResourceTypes.id));
+            progressBarSearch = curview.FindViewById<ProgressBar>(CybebexRes.getResId("progressBarSearch", context, CybebexRes.ResourceTypes.id));
+            statusline = curview.FindViewById<LinearLayout>(CybebexRes.getResId("statusline", context, CybebexRes.ResourceTypes.id));
 
             mg = new CybebexGroup("All", 0);
 
-            nr0 = curview.FindViewById<Button>(CybebexRes.getResId("zero", context));
+            nr0 = curview.FindViewById<Button>(CybebexRes.getResId("zero", context, CybebexRes.ResourceTypes.id));
             // The Tag holds the int digit. NumberPressed appends it to the display and also casts
             // it back to int for in-call key presses.
             nr0.Tag = 0;
@@ -326,7 +326,7 @@ namespace AlleDor
             };
             SetButtonText(ref nr0, "+", "0");
 
-            nr1 = curview.FindViewById<Button>(CybebexRes.getResId("one", context));
+            nr1 = curview.FindViewById<Button>(CybebexRes.getResId("one", context, CybebexRes.ResourceTypes.id));
             nr1.Tag = 1;
             nr1.Click += NumberPressed;
             nr1.LongClick += (sender, e) =>
@@ -341,51 +341,51 @@ namespace AlleDor
             };
             SetButtonText(ref nr1, "<big><big>" + char.ConvertFromUtf32(8734) + "</big></big>", "1"); // Infinity 8734
 
-            nr2 = curview.FindViewById<Button>(CybebexRes.getResId("two", context));
+            nr2 = curview.FindViewById<Button>(CybebexRes.getResId("two", context, CybebexRes.ResourceTypes.id));
             nr2.Tag = 2;
             nr2.Click += NumberPressed;
             SetButtonText(ref nr2, "ABC", "2");
 
-            nr3 = curview.FindViewById<Button>(CybebexRes.getResId("three", context));
+            nr3 = curview.FindViewById<Button>(CybebexRes.getResId("three", context, CybebexRes.ResourceTypes.id));
             nr3.Tag = 3;
             nr3.Click += NumberPressed;
             SetButtonText(ref nr3, "DEF", "3");
 
-            nr4 = curview.FindViewById<Button>(CybebexRes.getResId("four", context));
+            nr4 = curview.FindViewById<Button>(CybebexRes.getResId("four", context, CybebexRes.ResourceTypes.id));
             nr4.Tag = 4;
             nr4.Click += NumberPressed;
             SetButtonText(ref nr4, "GHI", "4");
 
-            nr5 = curview.FindViewById<Button>(CybebexRes.getResId("five", context));
+            nr5 = curview.FindViewById<Button>(CybebexRes.getResId("five", context, CybebexRes.ResourceTypes.id));
             nr5.Tag = 5;
             nr5.Click += NumberPressed;
             SetButtonText(ref nr5, "JKL", "5");
 
-            nr6 = curview.FindViewById<Button>(CybebexRes.getResId("six", context));
+            nr6 = curview.FindViewById<Button>(CybebexRes.getResId("six", context, CybebexRes.ResourceTypes.id));
             nr6.Tag = 6;
             nr6.Click += NumberPressed; ;
             SetButtonText(ref nr6, "MNO", "6");
 
-            nr7 = curview.FindViewById<Button>(CybebexRes.getResId("seven", context));
+            nr7 = curview.FindViewById<Button>(CybebexRes.getResId("seven", context, CybebexRes.ResourceTypes.id));
             nr7.Tag = 7;
             nr7.Click += NumberPressed; ;
             SetButtonText(ref nr7, "PQRS", "7");
 
-            nr8 = curview.FindViewById<Button>(CybebexRes.getResId("eight", context));
+            nr8 = curview.FindViewById<Button>(CybebexRes.getResId("eight", context, CybebexRes.ResourceTypes.id));
             nr8.Tag = 8;
             nr8.Click += NumberPressed; ;
             SetButtonText(ref nr8, "TUV", "8");
 
-            nr9 = curview.FindViewById<Button>(CybebexRes.getResId("nine", context));
+            nr9 = curview.FindViewById<Button>(CybebexRes.getResId("nine", context, CybebexRes.ResourceTypes.id));
             nr9.Tag = 9;
             nr9.Click += NumberPressed; ;
             SetButtonText(ref nr9, "WXYZ", "9");
 
-            nodialerlabel = curview.FindViewById<TextView>(CybebexRes.getResId("nodialerlabel", context));
+            nodialerlabel = curview.FindViewById<TextView>(CybebexRes.getResId("nodialerlabel", context, CybebexRes.ResourceTypes.id));
             nodialerlabel.Visibility = ViewStates.Gone;
 
-            callimage = curview.FindViewById<ImageView>(CybebexRes.getResId("callimage", context));
-            call = curview.FindViewById<Button>(CybebexRes.getResId("call", context));
+            callimage = curview.FindViewById<ImageView>(CybebexRes.getResId("callimage", context, CybebexRes.ResourceTypes.id));
+            call = curview.FindViewById<Button>(CybebexRes.getResId("call", context, CybebexRes.ResourceTypes.id));
             call.Tag = "call";
             call.SetTextColor(LayoutHelper.GetColor(7));
             call.SetBackgroundColor(LayoutHelper.GetColor(3));
@@ -396,13 +396,13 @@ namespace AlleDor
             CheckCallBack();
             call.SetBackgroundResource(bgresource);
 
-            clear = curview.FindViewById<ImageButton>(CybebexRes.getResId("clear", context));
+            clear = curview.FindViewById<ImageButton>(CybebexRes.getResId("clear", context, CybebexRes.ResourceTypes.id));
             clear.SetBackgroundResource(bgresource);
             clear.Tag = "clear";
             clear.Click += Clear;
             clear.LongClick += ClearAll;
 
-            plus = curview.FindViewById<ImageButton>(CybebexRes.getResId("plus", context));
+            plus = curview.FindViewById<ImageButton>(CybebexRes.getResId("plus", context, CybebexRes.ResourceTypes.id));
             plus.SetBackgroundResource(bgresource);
             plus.Tag = "";
             plus.Click += (sender, e) =>
@@ -424,10 +424,10 @@ namespace AlleDor
 
             // dialdisplay is looked up after the digit handlers are attached. Those handlers read
             // it only when tapped, which is after this method returns.
-            dialdisplay = curview.FindViewById<TextFitTextView>(CybebexRes.getResId("dialdisplay", context));
+            dialdisplay = curview.FindViewById<TextFitTextView>(CybebexRes.getResId("dialdisplay", context, CybebexRes.ResourceTypes.id));
             dialdisplay.setFitTextToBox(true);
 
-            favourites = curview.FindViewById<ImageButton>(CybebexRes.getResId("favourites", context));
+            favourites = curview.FindViewById<ImageButton>(CybebexRes.getResId("favourites", context, CybebexRes.ResourceTypes.id));
             favourites.SetBackgroundResource(bgresource);
             favourites.LongClick += (sender, e) =>
             {
@@ -447,7 +447,7 @@ namespace AlleDor
                 this.StartActivityForResult(intent, 1001);
 			};
 
-            callog = curview.FindViewById<ImageButton>(CybebexRes.getResId("callog", context));
+            callog = curview.FindViewById<ImageButton>(CybebexRes.getResId("callog", context, CybebexRes.ResourceTypes.id));
             callog.SetBackgroundResource(bgresource);
             callog.LongClick += (sender, e) =>
             {

@@ -58,10 +58,12 @@ namespace Cybebex
 	{
 		/// <summary>
 		/// Handles a picked or captured file for the own status (no chat): 1 when it was taken,
-		/// 0 when not.
+		/// 0 when not; results of other requests (a form, a picker) are not attachments.
 		/// </summary>
 		public static int CheckAttachmentResult(int requestCode, Intent data, Context context)
 		{
+			if (requestCode < IntentRequests.REQUEST_VIDEO_CAPTURE || requestCode > IntentRequests.CROP)
+				return 0;
 			return CheckAttachmentResult(requestCode, data, context, GartaTec.StatusDataHandler.myuserstatus, 0) ? 1 : 0;
 		}
 	}

@@ -107,7 +107,7 @@ namespace TeltaLix
 
 		public enum EmerState { Cleared = 0 }
 
-		public enum InCallButtons { Info = 1, Mute = 2, shownextG = 3 }
+		public enum InCallButtons { Info = 4, shownextG = 5, Mute = 6 }   // the in-call keys of the dial pad: transfer, speaker, mute
 
 		public enum SubMenuMothers { CallInfo = MotherStatuses.Dialstatus }
 

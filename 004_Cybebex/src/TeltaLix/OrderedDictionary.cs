@@ -37,6 +37,14 @@ namespace TeltaLix
 			}
 		}
 
+		/// <summary>
+		/// The value at a position (the callers' citems[citems.Count - 1]); for an int key type
+		/// this overload is the one chosen, so such dictionaries are read by key with ContainsKey/Remove only.
+		/// </summary>
+		public TValue this [int index] {
+			get { return ValueAt (index); }
+		}
+
 		public void Add (TKey key, TValue value)
 		{
 			values.Add (key, value);

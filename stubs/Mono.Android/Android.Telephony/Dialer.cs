@@ -95,8 +95,10 @@ namespace Android.Telephony
 				int type = !call.Incoming ? Android.Provider.CallLog.Calls.OutgoingType
 					: call.Answered != null ? Android.Provider.CallLog.Calls.IncomingType : Android.Provider.CallLog.Calls.MissedType;
 				long duration = call.Answered == null ? 0 : (long) (call.Ended.Value - call.Answered.Value).TotalSeconds;
-				Android.Provider.Providers.CallLog.Add (call.Number, type, new DateTimeOffset (call.Start).ToUnixTimeMilliseconds (), duration,
-					Android.Provider.Providers.Contacts.NameOf (call.Number));
+				// As a phone does, the log keeps the network part of the number, without the post-dial digits after ',' or ';'.
+				string number = call.Number.Split (',', ';') [0];
+				Android.Provider.Providers.CallLog.Add (number, type, new DateTimeOffset (call.Start).ToUnixTimeMilliseconds (), duration,
+					Android.Provider.Providers.Contacts.NameOf (number));
 				Set (CallState.Idle, call.Number);
 			}
 		}
