@@ -62,6 +62,10 @@ namespace Device
 				int space = rest.IndexOf (' ');
 				string name = space < 0 ? rest : rest.Substring (0, space), text = space < 0 ? "" : rest.Substring (space + 1);
 				return OnUi (() => {
+					if (Find (name) is SearchView search) {
+						search.SetQuery (text, false);
+						return null;
+					}
 					if (!(Find (name) is TextView field))
 						return "no field " + name;
 					field.RequestFocus ();
@@ -124,6 +128,36 @@ namespace Device
 				DeviceSettings.Set (rest.Substring (0, eq), rest.Substring (eq + 1));
 				return null;
 			}
+			case "home":   // the action bar's home/logo: Android's item android.R.id.home (group 0)
+				DeviceHost.SelectMenuItem (new MenuItemImpl (0, 16908332, 0, ""));
+				return null;
+			case "marker":   // a tap on a map's marker, or on its info window when that shows
+				return OnUi (() => {
+					foreach (var v in Roots ().SelectMany (Tree)) {
+						if (v is Android.Gms.Maps.MapView g && g.Map?.Markers.FirstOrDefault (m => m.Title == rest) is Android.Gms.Maps.Model.Marker gm) {
+							if (gm.InfoWindowShown)
+								g.Map.ClickInfoWindow (gm);
+							else
+								g.Map.ClickMarker (gm);
+							return null;
+						}
+						if (v is Mapbox.Maps.MapView b && b.Map.Markers.FirstOrDefault (m => m.Title == rest) is Mapbox.Annotations.Marker bm) {
+							if (bm.IsInfoWindowShown)
+								b.Map.PerformInfoWindowClick (bm);
+							else
+								b.Map.PerformMarkerClick (bm);
+							return null;
+						}
+					}
+					return "no marker " + rest;
+				});
+			case "enter":
+				return OnUi (() => {
+					if (!(Find (rest) is TextView field))
+						return "no field " + rest;
+					field.OnEditorAction (Android.Views.InputMethods.ImeAction.Done);
+					return null;
+				});
 			default:
 				return "unknown command " + verb + " (tap, longtap, type, tab, menu, row, swipe, back, wait, screen, call, set, quit)";
 			}
@@ -136,7 +170,7 @@ namespace Device
 				DeviceHost.TapNotification (id);
 				return null;
 			}
-			var dialog = DeviceHost.Dialogs.LastOrDefault (d => d.IsShowing);
+			var dialog = Showing ().LastOrDefault ();
 			if (dialog is AlertDialog alert && !longTap) {
 				var button = alert.Buttons.FirstOrDefault (b => string.Equals (b.Value.Text, target, StringComparison.OrdinalIgnoreCase));
 				if (button.Value.Text != null) {
@@ -165,7 +199,7 @@ namespace Device
 		/// <summary>The views on screen, the top first: dialog, overlays, then the activity in front.</summary>
 		static IEnumerable<View> Roots ()
 		{
-			var dialog = DeviceHost.Dialogs.LastOrDefault (d => d.IsShowing);
+			var dialog = Showing ().LastOrDefault ();
 			if (dialog?.ContentView != null)
 				yield return dialog.ContentView;
 			if (dialog != null)
@@ -175,6 +209,12 @@ namespace Device
 			if (DeviceHost.Current?.ContentView is View content)
 				yield return content;
 		}
+
+		/// <summary>The dialogs on screen: those of the activity in front (another activity's stay behind it).</summary>
+		static IEnumerable<Dialog> Showing () => DeviceHost.Dialogs.Where (d => d.IsShowing && (d.Owner == null || d.Owner == DeviceHost.Current));
+
+		static IEnumerable<View> Tree (View v) =>
+			new[] { v }.Concat (v is ViewGroup g ? Enumerable.Range (0, g.ChildCount).SelectMany (i => Tree (g.GetChildAt (i))) : Enumerable.Empty<View> ());
 
 		static View Find (string target)
 		{
@@ -227,7 +267,7 @@ namespace Device
 				sb.AppendLine ("[overlay]");
 				View.Describe (w, sb, 1);
 			}
-			foreach (var d in DeviceHost.Dialogs.Where (d => d.IsShowing)) {
+			foreach (var d in Showing ()) {
 				sb.Append ("[dialog] ").AppendLine (d.Title);
 				if (d is AlertDialog a && !string.IsNullOrEmpty (a.Message))
 					sb.Append ("  ").AppendLine (a.Message);
@@ -245,8 +285,12 @@ namespace Device
 			foreach (var n in DeviceHost.Notifications)
 				sb.Append ("[notification ").Append (n.Id).Append ("] ").Append (n.Title).Append (": ").AppendLine (n.Text);
 			var left = DeviceHost.ExternalIntents;
-			foreach (var l in left.Skip (leftSeen))
-				sb.Append ("[left app] ").Append (l.Intent.Action).Append (' ').AppendLine (l.Intent.Data?.ToString ());
+			foreach (var l in left.Skip (leftSeen)) {
+				sb.Append ("[left app] ").Append (l.Intent.Action).Append (' ').Append (l.Intent.Data?.ToString ());
+				if (l.Intent.GetParcelableExtra (Android.Content.Intent.ExtraIntent) is Android.Content.Intent target)   // a chooser: what it offers
+					sb.Append (" -> ").Append (target.Action).Append (' ').Append (target.Data?.ToString ()).Append (' ').Append (target.GetParcelableExtra (Android.Content.Intent.ExtraStream)?.ToString ());
+				sb.AppendLine ();
+			}
 			leftSeen = left.Count;
 			if (Dialer.Current is Dialer.Call call)
 				sb.Append ("[call] ").Append (call.Incoming ? "from " : "to ").Append (call.Number).Append (' ').AppendLine (Dialer.State.ToString ());

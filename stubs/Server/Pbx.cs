@@ -64,6 +64,7 @@ namespace StandIn
                         u.Status[p.Name] = Str(p.Value);
                 u.Status["Online"] = "0";
                 u.Status["dialing"] = "1";
+                u.Status["UserType"] = "1";   // TeltaLix CybebexUserTypes.CYBEBEX: an app user
                 users.Add(u);
             }
             calllog = Load(datadir, "calllog.json");
@@ -156,7 +157,9 @@ namespace StandIn
         XElement StatusOf(User x, User to)
         {
             XElement e = new XElement("UserStatus", x.Status.Select(kv => new XElement(kv.Key, kv.Value)),
-                new XElement("favourite", to.Favourites.Contains(x.Id) ? "true" : "false"));
+                new XElement("favourite", to.Favourites.Contains(x.Id) ? "true" : "false"),
+                new XElement("Groups", huntgroups.Where(h => Members(h, "members").Contains(x.Id)).Select(h => AcdGroup(h, x))),
+                new XElement("groupsspecific", string.Join(",", huntgroups.Where(h => Members(h, "loggedin").Contains(x.Id)).Select(h => (string)h["floatingextnumber"]))));
             if (x == to)
             {
                 e.Add(new XElement("pinnedmessages", x.Pinned.Select(i => new XElement("int", i))));
@@ -184,9 +187,14 @@ namespace StandIn
 
         // ---------------------------------------------------------------- command port
 
+        /// <summary>The CMD queries received, as "userid query", in order.</summary>
+        public readonly List<string> Received = new List<string>();
+
         /// <summary>Runs one CMD line's query for the user its licence id names; returns the reply document.</summary>
         public string Command(string userid, string query)
         {
+            lock (Received)
+                Received.Add(userid + " " + query);
             Dictionary<string, string> q = new Dictionary<string, string>();
             foreach (string pair in query.Split('&'))
             {
@@ -268,8 +276,8 @@ namespace StandIn
                     XElement found = StatusOf(who, u);
                     found.Add(new XElement("response", "OK"), new XElement("commandstring", cmd));
                     return new[] { found };
-                case "getpeople":
-                    return People(u, cmd, FromHex(p1), p2);
+                case "getpeople":   // postvar3 1 (CybebexGroupTypes.MCBDepartment): the asker's own department
+                    return People(u, cmd, FromHex(p1), p3 == "1" && p2 == "x" ? u.S("Mobgroup") : p2);
                 case "getcalllog":
                     ok.Add(new XElement("callogitems", calllog.Where(c => (string)c["owner"] == u.Id)
                         .OrderByDescending(c => (long)c["datemsepoch"]).Select(c => Flat("CallLogItem", c, "owner"))));

@@ -264,8 +264,8 @@ namespace StandIn
         // ---------------------------------------------------------------- the sample configuration
 
         /// <summary>The sample configuration as the zip the splash unpacks (conf/settings.xml made from settings.txt, conf/menu.xml, conf/values/strings.xml),
-        /// with the server's address and ports and the given user's licence id, password and identity filled in.</summary>
-        public byte[] ConfigZip(string userid)
+        /// with the server's address and ports and the given user's licence id, password and identity filled in; settings ("KEY=value") override the sample's.</summary>
+        public byte[] ConfigZip(string userid, params string[] settings)
         {
             User u = Pbx.Find(userid);
             Dictionary<string, string> set = new Dictionary<string, string>
@@ -274,6 +274,8 @@ namespace StandIn
                 ["CTPASSWORD"] = u.Password, ["NAME"] = u.S("Name"), ["ANKN"] = u.S("Extension"), ["MOBILENUMBER"] = u.S("MobileNumber"),
                 ["CTEPOST"] = u.S("email"), ["CTMYGROUP"] = u.S("Mobgroup"),
             };
+            foreach (string[] kv in settings.Select(x => x.Split('=', 2)))
+                set[kv[0]] = kv[1];
             MemoryStream ms = new MemoryStream();
             using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create))
             {
@@ -287,8 +289,10 @@ namespace StandIn
                     {
                         // The app reads its settings as conf/settings.xml: <config><confvalue name="" value=""/>...</config>.
                         name = "conf/settings.xml";
-                        text = new XElement("config", File.ReadAllLines(file).Where(l => l.Contains('=')).Select(l => l.Split('=', 2))
-                            .Select(kv => new XElement("confvalue", new XAttribute("name", kv[0]), new XAttribute("value", set.TryGetValue(kv[0], out string v) ? v : kv[1])))).ToString();
+                        Dictionary<string, string> conf = File.ReadAllLines(file).Where(l => l.Contains('=')).Select(l => l.Split('=', 2)).ToDictionary(kv => kv[0], kv => kv[1]);
+                        foreach (KeyValuePair<string, string> kv in set)
+                            conf[kv.Key] = kv.Value;
+                        text = new XElement("config", conf.Select(kv => new XElement("confvalue", new XAttribute("name", kv.Key), new XAttribute("value", kv.Value)))).ToString();
                     }
                     using (StreamWriter w = new StreamWriter(zip.CreateEntry(name).Open()))
                         w.Write(text);

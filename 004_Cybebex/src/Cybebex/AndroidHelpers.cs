@@ -802,6 +802,7 @@ namespace Cybebex
                         {
                             Logging.WriteLogEntry("AndroidHelpers Init Create Phonebook interface", 0);
                             DirectorySearch.book = new MAddressBook();
+                            ConfClass.SetPhoneBookPics(null);
                             if (DeviceData.Is4orAbove)
                             {
                                 DirectorySearch.loader = new CursorLoader(context);

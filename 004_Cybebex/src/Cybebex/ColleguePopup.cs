@@ -1105,7 +1105,7 @@ namespace Cybebex
 
                     // The MAPPROVIDER setting picks the map activity. Each one takes the colleague
                     // through its own static vstatus field, set before the intent starts.
-                    if (StringExtensions.GetConfInt("MAPPROVIDER") == (int)MapHelper.MapProvider.GoogleMaps)
+                    if (StringExtensions.GetConfInt("MAPPROVIDER") != (int)MapHelper.MapProvider.GoogleMaps)
                     {
                         allmaps = new Intent(context, typeof(ColleguesAllMapMB));
                         ColleguesAllMapMB.vstatus = us;

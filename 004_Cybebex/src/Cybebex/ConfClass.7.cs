@@ -540,7 +540,7 @@ namespace Cybebex
             ctdeleteemessagegroup = GetConfString(CTDELETEMG);
             // MEX is on only when the keypad is off and a PBX is in use, the same rule
             // ActionsWhenSaved keeps.
-            MexUsed = !GetConfBool(USEKEYPAD) && StringExtensions.ToBool(PBXUSED);
+            MexUsed = !GetConfBool(USEKEYPAD) && GetConfBool(PBXUSED);
             motherstauseshiddenonhomepage = new List<int>();
             motherstauseshiddeninmenu = new List<int>();
 

@@ -398,7 +398,7 @@ namespace Cybebex
 		static readonly object MotherStatusHomeTabSync = new object();
 		static readonly object MotherStatusMenuSync = new object();
 
-		public static StaticDiversionDescs mystaticdiversions;
+		public static StaticDiversionDescs mystaticdiversions = new StaticDiversionDescs();
 		public static readonly object myStaticDiversionsSync = new object();
 
 		/// <summary>

@@ -81,11 +81,13 @@ namespace Cybebex
 
 		/// <summary>
 		/// A command whose answer comes back in data. notlog leaves the command out of the log;
-		/// notsophonethread, like notonstatusthread, sends it on a command connection.
+		/// notsophonethread, like notonstatusthread, sends it on a command connection. notlog is a
+		/// bool? so that calls with plain positional flags (getdirect, fromserver, ...) bind to the
+		/// overload above and not to this one.
 		/// </summary>
-		public static string DoIpEvvorio(string indata, string url, bool popup, int hanvtyp, string desc, ref object data, bool notonstatusthread, bool notlog, bool notsophonethread)
+		public static string DoIpEvvorio(string indata, string url, bool popup, int hanvtyp, string desc, ref object data, bool notonstatusthread, bool? notlog, bool notsophonethread)
 		{
-			if (!notlog)
+			if (notlog != true)
 				Logging.WriteLogEntry("DoIpEvvorio " + desc + ": " + indata, 0, true);
 			return DoIpEvvorio(indata, url, popup, hanvtyp, desc, ref data, false, false, notonstatusthread || notsophonethread);
 		}

@@ -3,9 +3,9 @@ namespace GartaTec
 	public partial class StatusDataHandler
 	{
 		/// <summary>
-		/// UserStatus.pbxused of a PBX that is dialled without the line access prefix.
+		/// UserStatus.pbxused of a PBX that is dialled without the line access prefix (PBXUSED=1, the default).
 		/// </summary>
-		public enum pbxuse { wo_prefix = 2 }
+		public enum pbxuse { wo_prefix = 1 }
 	}
 
 	public static partial class ConnectionUserState

@@ -265,7 +265,7 @@ namespace TeltaLix
 
 		public static partial class StatusRowTypes
 		{
-			public enum Typeofstatus { Messagestatus = Messaging }
+			public enum Typeofstatus { Messagestatus = DeviceData }
 
 			public static string InOfficeText(int inoffice, bool mystatus)
 			{

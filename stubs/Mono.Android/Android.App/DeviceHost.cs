@@ -102,9 +102,10 @@ namespace Android.App
 		/// <summary>The activity in front, or null when the app shows none.</summary>
 		internal static Activity Current => BackStack.LastOrDefault ();
 
-		/// <summary>The Back key: cancels the top dialog, else the activity in front handles it.</summary>
+		/// <summary>The Back key: cancels the top dialog of the activity in front, else that activity handles it.</summary>
 		internal static void Back () => Looper.PostToMain (() => {
-			var top = Dialogs.LastOrDefault ();
+			var front = ActivityThread.Stack.LastOrDefault (a => !a.IsFinishing);
+			var top = Dialogs.LastOrDefault (d => d.Owner == null || d.Owner == front);
 			if (top != null)
 				top.Cancel ();
 			else

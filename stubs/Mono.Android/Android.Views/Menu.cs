@@ -44,7 +44,7 @@ namespace Android.Views
 
 		public IMenuItem Add (int groupId, int itemId, int order, string title) => AddItem (new MenuItemImpl (groupId, itemId, order, title));
 
-		public IMenuItem Add (int groupId, int itemId, int order, int titleRes) => Add (groupId, itemId, order, ResourceTable.StringValue (titleRes));
+		public IMenuItem Add (int groupId, int itemId, int order, int titleRes) => Add (groupId, itemId, order, Android.Content.Res.Resources.Instance.GetString (titleRes));
 
 		MenuItemImpl AddItem (MenuItemImpl item)
 		{

@@ -140,6 +140,18 @@ namespace Android.Gms.Maps
 		public void OnDestroy () { }
 		public void OnLowMemory () { }
 		public void OnSaveInstanceState (Bundle outState) { }
+
+		/// <summary>On the screen text: the markers the map shows, a line each.</summary>
+		internal override void DescribeChildren (System.Text.StringBuilder into, int indent)
+		{
+			base.DescribeChildren (into, indent);
+			if (Map != null)
+				lock (Map.Markers)
+					foreach (var m in Map.Markers)
+						into.Append (' ', indent * 2).Append ("marker \"").Append (m.Title).Append ("\" ")
+							.Append (string.Format (System.Globalization.CultureInfo.InvariantCulture, "{0:0.####},{1:0.####}", m.Position.Latitude, m.Position.Longitude))
+							.AppendLine (m.InfoWindowShown ? " (info window)" : "");
+		}
 	}
 
 	[Register ("com/google/android/gms/maps/MapFragment", DoNotGenerateAcw = true)]
