@@ -262,6 +262,8 @@ namespace Device
 			if (bar != null && bar.TabCount > 0)
 				sb.Append ("[tabs] ").AppendLine (string.Join (" | ", Enumerable.Range (0, bar.TabCount)
 					.Select (i => (bar.GetTabAt (i) == bar.SelectedTab ? "*" : "") + i + " " + TabText (bar.GetTabAt (i)))));
+			if (!string.IsNullOrEmpty (bar?.Title))
+				sb.Append ("[title] ").Append (bar.Title).AppendLine (string.IsNullOrEmpty (bar.Subtitle) ? "" : " | " + bar.Subtitle);
 			View.Describe (activity?.ContentView, sb, 1);
 			foreach (var w in WindowManagerImpl.Windows.ToList ()) {
 				sb.AppendLine ("[overlay]");

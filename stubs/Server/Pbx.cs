@@ -337,7 +337,7 @@ namespace StandIn
                     JObject hg = huntgroups.FirstOrDefault(h => (string)h["floatingextnumber"] == p1);
                     if (hg == null)
                         return new[] { Reply(cmd, "*Hunt group not found") };
-                    ok.Add(new XElement("AcdGroupinfo", new XElement("extensionmembers", Members(hg, "members").Select(id => StatusOf(Find(id), u))),
+                    ok.Add(new XElement("AcdGroupinfo", new XElement("extensionmembers", Members(hg, "members").Select(id => Member(StatusOf(Find(id), u), Members(hg, "loggedin").Contains(id)))),
                         new XElement("AcdGroupName", (string)hg["AcdGroupName"]), new XElement("floatingextnumber", p1)));
                     break;
                 case "mob.internal.groups.all.login":
@@ -348,6 +348,14 @@ namespace StandIn
                     foreach (JObject hunt in huntgroups.Where(h => Members(h, "members").Contains(u.Id) && (cmd.Contains(".all.") || (string)h["floatingextnumber"] == p1)))
                         hunt["loggedin"] = new JArray(login ? Members(hunt, "loggedin").Union(new[] { u.Id }) : Members(hunt, "loggedin").Where(id => id != u.Id));
                     Set(u, "groupsall", huntgroups.Any(h => Members(h, "loggedin").Contains(u.Id)) ? "1" : "0");
+                    break;
+                case "endmeeting":
+                    Set(u, "Cal_subject", "", "Cal_Text", "", "Cal_Location", "", "Cal_End", "", "Cal_Attandees", "");
+                    break;
+                case "postponemeeting":
+                    DateTime end;
+                    if (DateTime.TryParseExact(u.S("Cal_End"), "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out end))
+                        Set(u, "Cal_End", end.AddMinutes(ToInt(p1)).ToString("HH:mm", CultureInfo.InvariantCulture));
                     break;
                 case "startdialing":
                 case "ringing":
@@ -409,8 +417,6 @@ namespace StandIn
                 case "missedcallsread":
                 case "callback":
                 case "pbxdtmf":
-                case "endmeeting":
-                case "postponemeeting":
                 case "extendloneworker":
                 case "loneworkercheckin":
                 case "loneworkercheckout":
@@ -625,6 +631,13 @@ namespace StandIn
         static XElement Flat(string name, JObject o, params string[] skip)
         {
             return new XElement(name, o.Properties().Where(p => !skip.Contains(p.Name)).Select(p => new XElement(p.Name, Str(p.Value))));
+        }
+
+        /// <summary>A hunt group member as the group info shows it: groupsspecific "1" while logged in to that group.</summary>
+        static XElement Member(XElement status, bool loggedin)
+        {
+            status.SetElementValue("groupsspecific", loggedin ? "1" : "0");
+            return status;
         }
 
         XElement AcdGroup(JObject h, User u)

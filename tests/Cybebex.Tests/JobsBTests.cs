@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using StandIn;
 using Xunit;
 
@@ -43,6 +44,12 @@ namespace Cybebex.Tests
 				System.Threading.Thread.Sleep (200);
 			return condition ();
 		}
+
+		/// <summary>The list row that shows the text.</summary>
+		static string RowOf (string screen, string text) =>
+			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
+
+		User U (string user) => backend.Host.Pbx.Find (user);
 
 		bool Received (string user, string part) { lock (backend.Host.Pbx.Received) return backend.Host.Pbx.Received.Any (r => r.StartsWith (user + " ") && r.Contains (part)); }
 
@@ -109,6 +116,143 @@ namespace Cybebex.Tests
 			Assert.Contains ("#sharetext \"On the road\"", screen);
 			Assert.Contains ("\"bertil.ek@pbx.example\"", screen);
 			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", phone.Do ("row statuslistViewc 5"));
+		}
+	
+		[Fact]
+		public void B5_MyPresenceMoodInOfficeAndLocationChangeFromTheStatusTab ()
+		{
+			using var phone = Open ("1004");
+			string screen = phone.DoUntil ("wait 500", "\"gennotshared\"");
+			phone.Do ("type sharetext Working from home");
+			phone.Do ("enter sharetext");
+			Assert.True (Until (() => U ("1004").S ("Moodtext") == "Working from home"));
+
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"nopresenceset\""));
+			phone.Do ("tap Presence");                                         // the presence menu of the diversion tab
+			phone.Do ("row listhanv 0");                                       // Lunch
+			screen = phone.DoUntil ("tab 0", "\"Lunch\"");
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"Lunch\""));
+			phone.Do ("tap Remove presence");
+			Assert.True (Until (() => U ("1004").S ("presence") == ""));
+
+			phone.Do ("row statuslistView " + RowOf (screen, "\"inofficeunknown\""));
+			Assert.True (Until (() => U ("1004").S ("InOffice") == "1"));
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"gennotshared\""));
+			phone.Do ("tap locsendlocationinfo");                              // share my location
+			Assert.True (Until (() => phone.Do ("set position=59.3300,18.0700") != null && U ("1004").S ("gpslat").StartsWith ("59.33")));
+			phone.Do ("type sharetext ");
+			phone.Do ("enter sharetext");
+		}
+
+		[Fact]
+		public void B6_DiversionMenuLeavesSendAnIpCommandAndDialThePbx ()
+		{
+			using var phone = Open ("1003");
+			phone.Do ("tab 3");
+			Assert.Contains ("\"Gone home\"", phone.Do ("row listhanv 0"));   // Presence, one level down
+			phone.Do ("row listhanv 2");
+			Assert.True (Until (() => U ("1003").S ("presence") == "Gone home"));
+			phone.Do ("row listhanv 1");                                       // Diversion
+			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000299*21*", phone.Do ("row listhanv 1"));
+			Cmd ("1003", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=13:00");
+		}
+
+		[Fact]
+		public void B7_AFormChecksItsFieldsAndSendsThem ()
+		{
+			using var phone = Open ("1004");
+			phone.Do ("tab 3");
+			phone.Do ("row listhanv 1");
+			phone.Do ("row listhanv 0");                                       // All calls to: a number field
+			Assert.Contains ("EditText #200 \"\" hint:\"fieldnotblank\"", phone.Do ("tap fbuttonsend"));
+			phone.Do ("type 200 +46701234567");
+			phone.Do ("tap fbuttonsend");
+			Assert.True (Until (() => U ("1004").S ("forward").EndsWith ("701234567")));
+
+			phone.Do ("row listhanv 0");
+			Assert.Contains ("TimePicker #200", phone.Do ("row listhanv 3"));  // Out, back at: a time and its picker
+			phone.Do ("row 200 3");                                            // back in one hour
+			Assert.True (Until (() => U ("1004").S ("presence") == "Out"));
+			Assert.Equal (DateTime.Now.AddHours (1).Hour, int.Parse (U ("1004").S ("presencepara").Split (':') [0]));
+			Cmd ("1004", "cmd=mob.internal.callforward.allcalls.remove");
+			Cmd ("1004", "cmd=mob.internal.removepresence");
+		}
+
+		[Fact]
+		public void B8_HuntGroupsShowMyStateAndJoinAndLeave ()
+		{
+			using var phone = Open ("1002");
+			string screen = phone.DoUntil ("wait 500", "genloggedin (1)");
+			screen = phone.Do ("row statuslistView " + RowOf (screen, "genloggedin (1)"));
+			Assert.Contains ("img:exit2_64_g\n          TextView #huntgrouptext \"Sales (301)\"", screen);
+			Assert.Contains ("img:exit2_64_r", phone.DoUntil ("row listHuntGroups 0", "img:exit2_64_r"));   // leave Sales
+			Assert.Equal ("0", U ("1002").S ("groupsall"));
+			phone.Do ("menu Login all");
+			Assert.True (Until (() => U ("1002").S ("groupsall") == "1"));
+		}
+
+		[Fact]
+		public void B9_HuntGroupInfoShowsTheMembersAndTheirNumbers ()
+		{
+			using var phone = Open ("1003");
+			string screen = phone.DoUntil ("wait 500", "genloggedin (0)");
+			phone.Do ("row statuslistView " + RowOf (screen, "genloggedin (0)"));
+			screen = phone.DoUntil ("tap acdgroupinfo", "\"Cecilia Holm\"");   // the group's members
+			Assert.Contains ("\"Bertil Ek\"\n          ImageView #acdgroupinfo img:exit2_64_g", screen);
+			Assert.Contains ("\"Cecilia Holm\"\n          ImageView #acdgroupinfo img:exit2_64_r", screen);
+			Assert.Contains ("\"settingsdefaultextension 203\"", phone.Do ("row listHuntGroups 1"));
+		}
+
+		[Fact]
+		public void B10_MeetingShowsItsDetailsAndIsProlongedAndEnded ()
+		{
+			using var phone = Open ("1005");
+			string screen = phone.DoUntil ("wait 500", "\"Project review\"");
+			string row = RowOf (screen, "\"Project review\"");
+			screen = phone.Do ("row statuslistView " + row);
+			Assert.Contains ("[title] Project review | Room 4", screen);
+			Assert.Contains ("#caldesc \"Quarterly figures\"", screen);
+			Assert.Contains ("#callend \"15:00\"", screen);
+			Assert.Contains ("\"David Lund\"", screen);
+			phone.Do ("back");
+
+			phone.Do ("swipe statuslistView " + row);
+			phone.Do ("tap genprolongmeetingfor");
+			Assert.True (Until (() => U ("1005").S ("Cal_End") == "15:15"));
+			phone.Do ("swipe statuslistView " + row);
+			phone.Do ("tap genendmeeting");
+			Assert.True (Until (() => U ("1005").S ("Cal_subject") == ""));
+		}
+
+		[Fact]
+		public void B11_MapsShowTheColleaguesWhereTheyAre ()
+		{
+			using (var mapbox = Open ("1005", "MAPPROVIDER=1", "CTMODULESERVERLICENSE=1.4")) {
+				mapbox.DoUntil ("tab 1", "\"Bertil Ek\"");
+				for (int i = 0; i < 4; i++)
+					mapbox.Do ("menu Collegues Sort");                         // name, department, availability, location row, location
+				Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", mapbox.Do ("screen"));
+				mapbox.Do ("marker Bertil Ek");
+				Assert.Contains ("#popupheader3 \"Gothenburg\"", mapbox.Do ("marker Bertil Ek"));
+			}
+			using var google = Open ("1003");
+			google.DoUntil ("tab 1", "\"Bertil Ek\"");
+			google.Do ("row listcollegues 1");
+			string screen = google.Do ("tap but_1_2");                         // show on map
+			Assert.Contains ("[activity] ColleguesAllMap\n", screen);
+			Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", screen);
+		}
+
+		[Fact]
+		public void B12_ConnectionDialogShowsTheLinkAndClearsAnEmergency ()
+		{
+			using var phone = Open ("1004");
+			Cmd ("1004", "cmd=emergency&postvar1=1&postvar2=3");              // the alarm, raised on another device
+			string screen = "";                                                 // the logo, again until the alarm has reached the phone
+			Assert.True (Until (() => (screen = phone.Do ("home")).Contains ("gendisablealarm") || phone.Do ("back") == null));
+			Assert.Contains ("#connectiontext \"Online 127.0.0.1:" + backend.Host.Port + "\"", screen);
+			phone.Do ("tap resetemergency");
+			Assert.True (Until (() => U ("1004").S ("Available") == "1"));
 		}
 	}
 }

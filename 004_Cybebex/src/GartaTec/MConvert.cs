@@ -58,12 +58,12 @@ namespace GartaTec
         }
 
         /// <summary>
-        /// A time for a diversion: "HH%MCOLON;mm" in a server (ct) command, "HHmm" digits for a
-        /// DTMF command and its backup.
+        /// A time for a diversion: "HH:mm" in a server (ct) command, with the configured MCOLON (a form
+        /// value goes into the command as it is), "HHmm" digits for a DTMF command and its backup.
         /// </summary>
         public static string GetTimeFormat(int hour, int minute, bool ct, bool backupcmd)
         {
-            return hour.ToString("00") + (ct && !backupcmd ? "%MCOLON;" : "") + minute.ToString("00");
+            return hour.ToString("00") + (ct && !backupcmd ? Cybebex.ConfClass.GetConfString("MCOLON") : "") + minute.ToString("00");
         }
 
         public static string GetTimeFormat(DateTime time, bool ct, bool backupcmd)
