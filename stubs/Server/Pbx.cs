@@ -50,6 +50,7 @@ namespace StandIn
         readonly List<JObject> calllog, voicemail, messages, chatgroups, huntgroups, sessions;
         readonly Dictionary<int, Tuple<string, int, byte[]>> attachments = new Dictionary<int, Tuple<string, int, byte[]>>();
         readonly List<StatusLink> links = new List<StatusLink>();
+        readonly List<XElement> geofences = new List<XElement>();
         int nextid = 100;
 
         public Pbx(string datadir)
@@ -398,7 +399,15 @@ namespace StandIn
                     break;
                 case "getgeofences":
                 case "mob.internal.getgeofences":
-                    ok.Add(new XElement("geofences"));
+                    ok.Add(new XElement("geofences", geofences));
+                    break;
+                case "mob.internal.creategeofence":   // a square of about 200 m around the position, for the user in it
+                    double lat = ToDouble(p1), lon = ToDouble(p2);
+                    int fence = ++nextid;
+                    geofences.Add(new XElement("GeoFence", new XElement("type", 1), new XElement("GeoFenceId", fence), new XElement("Userid", u.Id),
+                        new XElement("Name", "Around " + u.S("Name")), new XElement("pol", new[] { -1, 1, 1, -1 }.Select((dx, i) => new XElement("Coordinate",
+                            new XElement("Longitude", Str(lon + dx * 0.001)), new XElement("Latitude", Str(lat + (i < 2 ? -0.001 : 0.001))))))));
+                    Set(u, "CurrentGeoFenceIds", string.Join(",", new[] { u.S("CurrentGeoFenceIds"), fence.ToString() }.Where(x => x != "")));
                     break;
                 case "markplace":
                 case "mob.internal.markplace":

@@ -60,9 +60,10 @@ namespace Cybebex.Tests
 			string screen = phone.DoUntil ("tab 1", "\"Lunch 13:00\"");
 			Assert.Contains ("\"Bertil Ek\"", screen);
 
-			Cmd ("1002", "cmd=setmoodtext&postvar1=" + Pbx.ToHex ("Back at four"));
-			Assert.Contains ("\"Back at four\"", phone.DoUntil ("wait 500", "\"Back at four\""));
-			Cmd ("1002", "cmd=setmoodtext&postvar1=" + Pbx.ToHex ("On the road"));
+			Cmd ("1002", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=12:30");   // Bertil, on another client
+			Assert.Contains ("\"Bertil Ek\"\n                TextView #Text2 \"Sales\"\n                TextView #Text3 \"Lunch 12:30\"",
+				phone.DoUntil ("wait 500", "\"Lunch 12:30\""));
+			Cmd ("1002", "cmd=mob.internal.removepresence");
 
 			Assert.DoesNotContain ("\"Bertil Ek\"", phone.Do ("menu Go"));   // the search bar opens on Eva's favourites: none
 			screen = phone.DoUntil ("tap DEPARTMENTS", "\"David Lund\"");      // her department, Support
@@ -121,7 +122,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B5_MyPresenceMoodInOfficeAndLocationChangeFromTheStatusTab ()
 		{
-			using var phone = Open ("1004");
+			using var phone = Open ("1004", "CTMODULESERVERLICENSE=1.4");      // with the geofence module
 			string screen = phone.DoUntil ("wait 500", "\"gennotshared\"");
 			phone.Do ("type sharetext Working from home");
 			phone.Do ("enter sharetext");
@@ -140,6 +141,9 @@ namespace Cybebex.Tests
 			phone.Do ("swipe statuslistView " + RowOf (screen, "\"gennotshared\""));
 			phone.Do ("tap locsendlocationinfo");                              // share my location
 			Assert.True (Until (() => phone.Do ("set position=59.3300,18.0700") != null && U ("1004").S ("gpslat").StartsWith ("59.33")));
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"gennotshared\""));
+			phone.Do ("tap creategeofence");
+			Assert.True (Until (() => U ("1004").S ("CurrentGeoFenceIds") != ""));
 			phone.Do ("type sharetext ");
 			phone.Do ("enter sharetext");
 		}
