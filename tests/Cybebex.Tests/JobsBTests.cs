@@ -49,6 +49,17 @@ namespace Cybebex.Tests
 		static string RowOf (string screen, string text) =>
 			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
 
+		/// <summary>Taps the popup item with the label (its button, beside the label).</summary>
+		static string Press (TestPhone phone, string screen, string label) =>
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"" + Regex.Escape (label) + "\"").Groups [1].Value);
+
+		/// <summary>Opens the popup of the colleague in the colleagues tab.</summary>
+		static string Popup (TestPhone phone, string name)
+		{
+			string screen = phone.DoUntil ("tab 1", "\"" + name + "\"");
+			return phone.Do ("row listcollegues " + RowOf (screen, "\"" + name + "\""));
+		}
+
 		User U (string user) => backend.Host.Pbx.Find (user);
 
 		bool Received (string user, string part) { lock (backend.Host.Pbx.Received) return backend.Host.Pbx.Received.Any (r => r.StartsWith (user + " ") && r.Contains (part)); }
@@ -75,23 +86,17 @@ namespace Cybebex.Tests
 		public void B2_ColleaguePopupDialsFromTheDeskPhoneAndMails ()
 		{
 			using var phone = Open ("1005");
-			phone.DoUntil ("tab 1", "\"Bertil Ek\"");
-			string screen = phone.Do ("row listcollegues 1");
-			Assert.Contains ("\"dialfromdeskphone settingsdefaultextension 202\"", screen);
-
-			phone.Do ("tap but_2_2");
+			string screen = Popup (phone, "Bertil Ek");
+			Press (phone, screen, "dialfromdeskphone settingsdefaultextension 202");
 			Assert.True (Until (() => Received ("1005", "cmd=pbx.utilities.dialfromdeskphone&userid=1005&password=eva1005&postvar1=202")));
-			phone.Do ("row listcollegues 1");
-			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", phone.Do ("tap but_1_0"));
+			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", Press (phone, Popup (phone, "Bertil Ek"), "Email"));
 		}
 
 		[Fact]
 		public void B3_FavouritesChangeInThePopupAndBySwipeAndTheBackEndKeepsThem ()
 		{
 			using var phone = Open ("1005");
-			phone.DoUntil ("tab 1", "\"Cecilia Holm\"");
-			phone.Do ("row listcollegues 2");
-			phone.Do ("tap but_0_1");                                          // add Cecilia
+			Press (phone, Popup (phone, "Cecilia Holm"), "genaddtofavourites");
 			string screen = phone.DoUntil ("menu Go", "\"Cecilia Holm\"");     // the favourites filter
 			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
 			Assert.Contains ("1003", backend.Host.Pbx.Find ("1005").Favourites);
@@ -111,12 +116,9 @@ namespace Cybebex.Tests
 			Assert.Contains ("#extensiontext \"settingsdefaultextension 203\"", screen);
 			Assert.Contains ("#department \"Sales\"", screen);
 
-			phone.DoUntil ("tab 1", "\"Bertil Ek\"");
-			phone.Do ("row listcollegues 1");
-			screen = phone.Do ("tap but_0_0");                                 // info: Bertil's detail
+			screen = Press (phone, Popup (phone, "Bertil Ek"), "Bertil Ek");       // info: Bertil's detail
 			Assert.Contains ("#sharetext \"On the road\"", screen);
-			Assert.Contains ("\"bertil.ek@pbx.example\"", screen);
-			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", phone.Do ("row statuslistViewc 5"));
+			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", phone.Do ("row statuslistViewc " + RowOf (screen, "\"bertil.ek@pbx.example\"")));
 		}
 	
 		[Fact]
@@ -240,9 +242,7 @@ namespace Cybebex.Tests
 				Assert.Contains ("#popupheader3 \"Gothenburg\"", mapbox.Do ("marker Bertil Ek"));
 			}
 			using var google = Open ("1003");
-			google.DoUntil ("tab 1", "\"Bertil Ek\"");
-			google.Do ("row listcollegues 1");
-			string screen = google.Do ("tap but_1_2");                         // show on map
+			string screen = Press (google, Popup (google, "Bertil Ek"), "Show on Map");
 			Assert.Contains ("[activity] ColleguesAllMap\n", screen);
 			Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", screen);
 		}
