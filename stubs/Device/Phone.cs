@@ -154,6 +154,36 @@ namespace Device
 				DeviceSettings.Set (rest.Substring (0, eq), rest.Substring (eq + 1));
 				return null;
 			}
+			case "home":   // the action bar's home/logo: Android's item android.R.id.home (group 0)
+				DeviceHost.SelectMenuItem (new MenuItemImpl (0, 16908332, 0, ""));
+				return null;
+			case "marker":   // a tap on a map's marker, or on its info window when that shows
+				return OnUi (() => {
+					foreach (var v in Roots ().SelectMany (Tree)) {
+						if (v is Android.Gms.Maps.MapView g && g.Map?.Markers.FirstOrDefault (m => m.Title == rest) is Android.Gms.Maps.Model.Marker gm) {
+							if (gm.InfoWindowShown)
+								g.Map.ClickInfoWindow (gm);
+							else
+								g.Map.ClickMarker (gm);
+							return null;
+						}
+						if (v is Mapbox.Maps.MapView b && b.Map.Markers.FirstOrDefault (m => m.Title == rest) is Mapbox.Annotations.Marker bm) {
+							if (bm.IsInfoWindowShown)
+								b.Map.PerformInfoWindowClick (bm);
+							else
+								b.Map.PerformMarkerClick (bm);
+							return null;
+						}
+					}
+					return "no marker " + rest;
+				});
+			case "enter":
+				return OnUi (() => {
+					if (!(Find (rest) is TextView field))
+						return "no field " + rest;
+					field.OnEditorAction (Android.Views.InputMethods.ImeAction.Done);
+					return null;
+				});
 			default:
 				return "unknown command " + verb + " (tap, longtap, press, release, type, tab, menu, row, swipe, link, sensor, back, wait, screen, call, set, quit)";
 			}
@@ -166,7 +196,7 @@ namespace Device
 				DeviceHost.TapNotification (id);
 				return null;
 			}
-			var dialog = DeviceHost.Dialogs.LastOrDefault (d => d.IsShowing);
+			var dialog = Showing ().LastOrDefault ();
 			if (dialog is AlertDialog alert && !longTap) {
 				var button = alert.Buttons.FirstOrDefault (b => string.Equals (b.Value.Text, target, StringComparison.OrdinalIgnoreCase));
 				if (button.Value.Text != null) {
@@ -207,7 +237,7 @@ namespace Device
 		/// <summary>The views on screen, the top first: dialog, overlays, then the activity in front.</summary>
 		static IEnumerable<View> Roots ()
 		{
-			var dialog = DeviceHost.Dialogs.LastOrDefault (d => d.IsShowing);
+			var dialog = Showing ().LastOrDefault ();
 			if (dialog?.ContentView != null)
 				yield return dialog.ContentView;
 			if (dialog != null)
@@ -217,6 +247,12 @@ namespace Device
 			if (DeviceHost.Current?.ContentView is View content)
 				yield return content;
 		}
+
+		/// <summary>The dialogs on screen: those of the activity in front (another activity's stay behind it).</summary>
+		static IEnumerable<Dialog> Showing () => DeviceHost.Dialogs.Where (d => d.IsShowing && (d.Owner == null || d.Owner == DeviceHost.Current));
+
+		static IEnumerable<View> Tree (View v) =>
+			new[] { v }.Concat (v is ViewGroup g ? Enumerable.Range (0, g.ChildCount).SelectMany (i => Tree (g.GetChildAt (i))) : Enumerable.Empty<View> ());
 
 		static View Find (string target)
 		{
@@ -278,12 +314,14 @@ namespace Device
 			if (bar != null && bar.TabCount > 0)
 				sb.Append ("[tabs] ").AppendLine (string.Join (" | ", Enumerable.Range (0, bar.TabCount)
 					.Select (i => (bar.GetTabAt (i) == bar.SelectedTab ? "*" : "") + i + " " + TabText (bar.GetTabAt (i)))));
+			if (!string.IsNullOrEmpty (bar?.Title))
+				sb.Append ("[title] ").Append (bar.Title).AppendLine (string.IsNullOrEmpty (bar.Subtitle) ? "" : " | " + bar.Subtitle);
 			View.Describe (activity?.ContentView, sb, 1);
 			foreach (var w in WindowManagerImpl.Windows.ToList ()) {
 				sb.AppendLine ("[overlay]");
 				View.Describe (w, sb, 1);
 			}
-			foreach (var d in DeviceHost.Dialogs.Where (d => d.IsShowing)) {
+			foreach (var d in Showing ()) {
 				sb.Append ("[dialog] ").AppendLine (d.Title);
 				if (d is AlertDialog a && !string.IsNullOrEmpty (a.Message))
 					sb.Append ("  ").AppendLine (a.Message);

@@ -63,6 +63,7 @@ namespace StandIn
         /// <summary>The log uploads received (adddebugdata.php): one form (imei, confdata, logdata, ...) each.</summary>
         public readonly List<Dictionary<string, string>> LogUploads = new List<Dictionary<string, string>>();
         readonly List<JObject> licences;
+        readonly List<XElement> geofences = new List<XElement>();
         int nextid = 100;
 
         public Pbx(string datadir)
@@ -77,6 +78,7 @@ namespace StandIn
                         u.Status[p.Name] = Str(p.Value);
                 u.Status["Online"] = "0";
                 u.Status["dialing"] = "1";
+                u.Status["UserType"] = "1";   // TeltaLix CybebexUserTypes.CYBEBEX: an app user
                 users.Add(u);
             }
             calllog = Load(datadir, "calllog.json");
@@ -197,7 +199,9 @@ namespace StandIn
         {
             XElement e = new XElement("UserStatus", x.Status.Select(kv => new XElement(kv.Key, kv.Value)),
                 new XElement("favourite", to.Favourites.Contains(x.Id) ? "true" : "false"),
-                new XElement("Sessions", sessions.Where(s => s["users"][x.Id] != null && s["users"][to.Id] != null).Select(s => SessionXml(s, x))));
+                new XElement("Sessions", sessions.Where(s => s["users"][x.Id] != null && s["users"][to.Id] != null).Select(s => SessionXml(s, x))),
+                new XElement("Groups", huntgroups.Where(h => Members(h, "members").Contains(x.Id)).Select(h => AcdGroup(h, x))),
+                new XElement("groupsspecific", string.Join(",", huntgroups.Where(h => Members(h, "loggedin").Contains(x.Id)).Select(h => (string)h["floatingextnumber"]))));
             if (x == to)
                 e.Add(new XElement("pinnedmessages", x.Pinned.Select(i => new XElement("int", i))));
             return e;
@@ -285,9 +289,14 @@ namespace StandIn
 
         // ---------------------------------------------------------------- command port
 
+        /// <summary>The CMD queries received, as "userid query", in order.</summary>
+        public readonly List<string> Received = new List<string>();
+
         /// <summary>Runs one CMD line's query for the user its licence id names; returns the reply document.</summary>
         public string Command(string userid, string query)
         {
+            lock (Received)
+                Received.Add(userid + " " + query);
             Dictionary<string, string> q = new Dictionary<string, string>();
             foreach (string pair in query.Split('&'))
             {
@@ -372,8 +381,8 @@ namespace StandIn
                     XElement found = StatusOf(who, u);
                     found.Add(new XElement("response", "OK"), new XElement("commandstring", cmd));
                     return new[] { found };
-                case "getpeople":
-                    return People(u, cmd, FromHex(p1), p2);
+                case "getpeople":   // postvar3 1 (CybebexGroupTypes.MCBDepartment): the asker's own department
+                    return People(u, cmd, FromHex(p1), p3 == "1" && p2 == "x" ? u.S("Mobgroup") : p2);
                 case "getcalllog":   // oldest first: the dial pad redials the last one; postvar1 1 resets the missed calls
                     if (p1 == "1")
                     {
@@ -439,7 +448,7 @@ namespace StandIn
                     JObject hg = huntgroups.FirstOrDefault(h => (string)h["floatingextnumber"] == p1);
                     if (hg == null)
                         return new[] { Reply(cmd, "*Hunt group not found") };
-                    ok.Add(new XElement("AcdGroupinfo", new XElement("extensionmembers", Members(hg, "members").Select(id => StatusOf(Find(id), u))),
+                    ok.Add(new XElement("AcdGroupinfo", new XElement("extensionmembers", Members(hg, "members").Select(id => Member(StatusOf(Find(id), u), Members(hg, "loggedin").Contains(id)))),
                         new XElement("AcdGroupName", (string)hg["AcdGroupName"]), new XElement("floatingextnumber", p1)));
                     break;
                 case "mob.internal.groups.all.login":
@@ -450,6 +459,14 @@ namespace StandIn
                     foreach (JObject hunt in huntgroups.Where(h => Members(h, "members").Contains(u.Id) && (cmd.Contains(".all.") || (string)h["floatingextnumber"] == p1)))
                         hunt["loggedin"] = new JArray(login ? Members(hunt, "loggedin").Union(new[] { u.Id }) : Members(hunt, "loggedin").Where(id => id != u.Id));
                     Set(u, "groupsall", huntgroups.Any(h => Members(h, "loggedin").Contains(u.Id)) ? "1" : "0");
+                    break;
+                case "endmeeting":
+                    Set(u, "Cal_subject", "", "Cal_Text", "", "Cal_Location", "", "Cal_End", "", "Cal_Attandees", "");
+                    break;
+                case "postponemeeting":
+                    DateTime end;
+                    if (DateTime.TryParseExact(u.S("Cal_End"), "HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.None, out end))
+                        Set(u, "Cal_End", end.AddMinutes(ToInt(p1)).ToString("HH:mm", CultureInfo.InvariantCulture));
                     break;
                 case "startdialing":
                 case "ringing":
@@ -507,8 +524,16 @@ namespace StandIn
                 case "getgeofences":
                 case "mob.internal.getgeofences":
                     JObject fs = sessions.FirstOrDefault(s => (string)s["SessionId"] == p1);
-                    ok.Add(new XElement("geofences", fs?["geofences"]?.Select(f => new XElement("GeoFence", new XElement("type", 1), new XElement("Name", (string)f["Name"]),
-                        new XElement("pol", f["pol"].Select(c => Coordinate(Str(c[0]), Str(c[1]), "Coordinate")))))));
+                    ok.Add(new XElement("geofences", (fs?["geofences"]?.Select(f => new XElement("GeoFence", new XElement("type", 1), new XElement("Name", (string)f["Name"]),
+                        new XElement("pol", f["pol"].Select(c => Coordinate(Str(c[0]), Str(c[1]), "Coordinate"))))) ?? Enumerable.Empty<XElement>()).Concat(geofences)));
+                    break;
+                case "mob.internal.creategeofence":   // a square of about 200 m around the position, for the user in it
+                    double lat = ToDouble(p1), lon = ToDouble(p2);
+                    int fence = ++nextid;
+                    geofences.Add(new XElement("GeoFence", new XElement("type", 1), new XElement("GeoFenceId", fence), new XElement("Userid", u.Id),
+                        new XElement("Name", "Around " + u.S("Name")), new XElement("pol", new[] { -1, 1, 1, -1 }.Select((dx, i) => new XElement("Coordinate",
+                            new XElement("Longitude", Str(lon + dx * 0.001)), new XElement("Latitude", Str(lat + (i < 2 ? -0.001 : 0.001))))))));
+                    Set(u, "CurrentGeoFenceIds", string.Join(",", new[] { u.S("CurrentGeoFenceIds"), fence.ToString() }.Where(x => x != "")));
                     break;
                 case "markplace":
                 case "mob.internal.markplace":
@@ -530,8 +555,6 @@ namespace StandIn
                 case "stopmonitoringsearch":
                 case "missedcallsread":
                 case "pbxdtmf":
-                case "endmeeting":
-                case "postponemeeting":
                 case "extendloneworker":
                 case "loneworkercheckin":
                 case "setactivesession":
@@ -814,6 +837,13 @@ namespace StandIn
         {
             return new XElement(name, o.Properties().Where(p => !skip.Contains(p.Name))
                 .Select(p => p.Value is JObject inner ? Flat(p.Name, inner) : new XElement(p.Name, Str(p.Value))));
+        }
+
+        /// <summary>A hunt group member as the group info shows it: groupsspecific "1" while logged in to that group.</summary>
+        static XElement Member(XElement status, bool loggedin)
+        {
+            status.SetElementValue("groupsspecific", loggedin ? "1" : "0");
+            return status;
         }
 
         XElement AcdGroup(JObject h, User u)

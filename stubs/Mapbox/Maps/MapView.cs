@@ -33,6 +33,9 @@ namespace Mapbox.Maps
 			set => map.StyleUrl = value;
 		}
 
+		/// <summary>The map, for the host's taps on markers.</summary>
+		internal MapboxMap Map => map;
+
 		/// <summary>Nothing has to load, so the map is ready at once.</summary>
 		public void GetMapAsync (IOnMapReadyCallback callback) => callback.OnMapReady (map);
 

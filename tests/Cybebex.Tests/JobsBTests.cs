@@ -1,0 +1,262 @@
+using System;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using StandIn;
+using Xunit;
+
+namespace Cybebex.Tests
+{
+	/// <summary>Jobs B (issue 10): presence, colleagues and status, each started from the launcher behind the licence gate.</summary>
+	[Collection ("app")]
+	public class JobsBTests
+	{
+		readonly Backend backend;
+
+		public JobsBTests (Backend backend) => this.backend = backend;
+
+		TestPhone Open (string user, params string[] settings)
+		{
+			var phone = new TestPhone ();
+			phone.Install (backend.Host.ConfigZip (user, settings));
+			phone.Start ();
+			phone.DoUntil ("wait 500", "[tabs]");
+			return phone;
+		}
+
+		/// <summary>Another client of the back-end: one CMD line on its port as that user.</summary>
+		string Cmd (string user, string query)
+		{
+			using var client = new TcpClient ("127.0.0.1", backend.Host.Port);
+			var stream = client.GetStream ();
+			stream.Write (Encoding.UTF8.GetBytes ("CMD," + user + "," + query + "\nexit\n"));
+			var length = new byte [4];
+			stream.ReadExactly (length);
+			var reply = new byte [BitConverter.ToInt32 (length)];
+			stream.ReadExactly (reply);
+			return Encoding.UTF8.GetString (reply);
+		}
+
+		static bool Until (Func<bool> condition)
+		{
+			for (var end = DateTime.UtcNow.AddSeconds (10); !condition () && DateTime.UtcNow < end;)
+				System.Threading.Thread.Sleep (200);
+			return condition ();
+		}
+
+		/// <summary>The list row that shows the text.</summary>
+		static string RowOf (string screen, string text) =>
+			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
+
+		/// <summary>Taps the popup item with the label (its button, beside the label).</summary>
+		static string Press (TestPhone phone, string screen, string label) =>
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"" + Regex.Escape (label) + "\"").Groups [1].Value);
+
+		/// <summary>Opens the popup of the colleague in the colleagues tab.</summary>
+		static string Popup (TestPhone phone, string name)
+		{
+			string screen = phone.DoUntil ("tab 1", "\"" + name + "\"");
+			return phone.Do ("row listcollegues " + RowOf (screen, "\"" + name + "\""));
+		}
+
+		User U (string user) => backend.Host.Pbx.Find (user);
+
+		bool Received (string user, string part) { lock (backend.Host.Pbx.Received) return backend.Host.Pbx.Received.Any (r => r.StartsWith (user + " ") && r.Contains (part)); }
+
+		[Fact]
+		public void B1_ColleaguesShowTheBackEndsUsersWithLivePresenceAndFilter ()
+		{
+			using var phone = Open ("1005");
+			string screen = phone.DoUntil ("tab 1", "\"Lunch 13:00\"");
+			Assert.Contains ("\"Bertil Ek\"", screen);
+
+			Cmd ("1002", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=12:30");   // Bertil, on another client
+			Assert.Contains ("\"Bertil Ek\"\n                TextView #Text2 \"Sales\"\n                TextView #Text3 \"Lunch 12:30\"",
+				phone.DoUntil ("wait 500", "\"Lunch 12:30\""));
+			Cmd ("1002", "cmd=mob.internal.removepresence");
+
+			Assert.DoesNotContain ("\"Bertil Ek\"", phone.Do ("menu Go"));   // the search bar opens on Eva's favourites: none
+			screen = phone.DoUntil ("tap DEPARTMENTS", "\"David Lund\"");      // her department, Support
+			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
+			Assert.Contains ("\"Bertil Ek\"", phone.DoUntil ("tap GENALL", "\"Bertil Ek\""));
+		}
+
+		[Fact]
+		public void B2_ColleaguePopupDialsFromTheDeskPhoneAndMails ()
+		{
+			using var phone = Open ("1005");
+			string screen = Popup (phone, "Bertil Ek");
+			Press (phone, screen, "dialfromdeskphone settingsdefaultextension 202");
+			Assert.True (Until (() => Received ("1005", "cmd=pbx.utilities.dialfromdeskphone&userid=1005&password=eva1005&postvar1=202")));
+			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", Press (phone, Popup (phone, "Bertil Ek"), "Email"));
+		}
+
+		[Fact]
+		public void B3_FavouritesChangeInThePopupAndBySwipeAndTheBackEndKeepsThem ()
+		{
+			using var phone = Open ("1005");
+			Press (phone, Popup (phone, "Cecilia Holm"), "genaddtofavourites");
+			string screen = phone.DoUntil ("menu Go", "\"Cecilia Holm\"");     // the favourites filter
+			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
+			Assert.Contains ("1003", backend.Host.Pbx.Find ("1005").Favourites);
+
+			phone.Do ("swipe listcollegues 0");
+			phone.Do ("tap removefavourite");
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1005").Favourites.Count == 0));
+			Assert.DoesNotContain ("\"Cecilia Holm\"", phone.Do ("wait 500"));
+		}
+
+		[Fact]
+		public void B4_MyStatusAndAColleaguesDetailShowTheirRowsAndATapRunsTheRow ()
+		{
+			using var phone = Open ("1003");
+			string screen = phone.DoUntil ("wait 500", "\"Lunch 13:00\"");
+			Assert.Contains ("#statusname \"Cecilia Holm\"", screen);
+			Assert.Contains ("#extensiontext \"settingsdefaultextension 203\"", screen);
+			Assert.Contains ("#department \"Sales\"", screen);
+
+			screen = Press (phone, Popup (phone, "Bertil Ek"), "Bertil Ek");       // info: Bertil's detail
+			Assert.Contains ("#sharetext \"On the road\"", screen);
+			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", phone.Do ("row statuslistViewc " + RowOf (screen, "\"bertil.ek@pbx.example\"")));
+		}
+	
+		[Fact]
+		public void B5_MyPresenceMoodInOfficeAndLocationChangeFromTheStatusTab ()
+		{
+			using var phone = Open ("1004", "CTMODULESERVERLICENSE=1.4");      // with the geofence module
+			string screen = phone.DoUntil ("wait 500", "\"gennotshared\"");
+			phone.Do ("type sharetext Working from home");
+			phone.Do ("enter sharetext");
+			Assert.True (Until (() => U ("1004").S ("Moodtext") == "Working from home"));
+
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"nopresenceset\""));
+			phone.Do ("tap Presence");                                         // the presence menu of the diversion tab
+			phone.Do ("row listhanv 0");                                       // Lunch
+			screen = phone.DoUntil ("tab 0", "\"Lunch\"");
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"Lunch\""));
+			phone.Do ("tap Remove presence");
+			Assert.True (Until (() => U ("1004").S ("presence") == ""));
+
+			phone.Do ("row statuslistView " + RowOf (screen, "\"inofficeunknown\""));
+			Assert.True (Until (() => U ("1004").S ("InOffice") == "1"));
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"gennotshared\""));
+			phone.Do ("tap locsendlocationinfo");                              // share my location
+			Assert.True (Until (() => phone.Do ("set position=59.3300,18.0700") != null && U ("1004").S ("gpslat").StartsWith ("59.33")));
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"gennotshared\""));
+			phone.Do ("tap creategeofence");
+			Assert.True (Until (() => U ("1004").S ("CurrentGeoFenceIds") != ""));
+			phone.Do ("type sharetext ");
+			phone.Do ("enter sharetext");
+		}
+
+		[Fact]
+		public void B6_DiversionMenuLeavesSendAnIpCommandAndDialThePbx ()
+		{
+			using var phone = Open ("1003");
+			phone.Do ("tab 3");
+			Assert.Contains ("\"Gone home\"", phone.Do ("row listhanv 0"));   // Presence, one level down
+			phone.Do ("row listhanv 2");
+			Assert.True (Until (() => U ("1003").S ("presence") == "Gone home"));
+			phone.Do ("row listhanv 1");                                       // Diversion
+			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000299*21*", phone.Do ("row listhanv 1"));
+			Cmd ("1003", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=13:00");
+		}
+
+		[Fact]
+		public void B7_AFormChecksItsFieldsAndSendsThem ()
+		{
+			using var phone = Open ("1004");
+			phone.Do ("tab 3");
+			phone.Do ("row listhanv 1");
+			phone.Do ("row listhanv 0");                                       // All calls to: a number field
+			Assert.Contains ("EditText #200 \"\" hint:\"fieldnotblank\"", phone.Do ("tap fbuttonsend"));
+			phone.Do ("type 200 +46701234567");
+			phone.Do ("tap fbuttonsend");
+			Assert.True (Until (() => U ("1004").S ("forward").EndsWith ("701234567")));
+
+			phone.Do ("row listhanv 0");
+			Assert.Contains ("TimePicker #200", phone.Do ("row listhanv 3"));  // Out, back at: a time and its picker
+			phone.Do ("row 200 3");                                            // back in one hour
+			Assert.True (Until (() => U ("1004").S ("presence") == "Out"));
+			Assert.Equal (DateTime.Now.AddHours (1).Hour, int.Parse (U ("1004").S ("presencepara").Split (':') [0]));
+			Cmd ("1004", "cmd=mob.internal.callforward.allcalls.remove");
+			Cmd ("1004", "cmd=mob.internal.removepresence");
+		}
+
+		[Fact]
+		public void B8_HuntGroupsShowMyStateAndJoinAndLeave ()
+		{
+			using var phone = Open ("1002");
+			string screen = phone.DoUntil ("wait 500", "genloggedin (1)");
+			screen = phone.Do ("row statuslistView " + RowOf (screen, "genloggedin (1)"));
+			Assert.Contains ("img:exit2_64_g\n          TextView #huntgrouptext \"Sales (301)\"", screen);
+			Assert.Contains ("img:exit2_64_r", phone.DoUntil ("row listHuntGroups 0", "img:exit2_64_r"));   // leave Sales
+			Assert.Equal ("0", U ("1002").S ("groupsall"));
+			phone.Do ("menu Login all");
+			Assert.True (Until (() => U ("1002").S ("groupsall") == "1"));
+		}
+
+		[Fact]
+		public void B9_HuntGroupInfoShowsTheMembersAndTheirNumbers ()
+		{
+			using var phone = Open ("1003");
+			string screen = phone.DoUntil ("wait 500", "genloggedin (0)");
+			phone.Do ("row statuslistView " + RowOf (screen, "genloggedin (0)"));
+			screen = phone.DoUntil ("tap acdgroupinfo", "\"Cecilia Holm\"");   // the group's members
+			Assert.Contains ("\"Bertil Ek\"\n          ImageView #acdgroupinfo img:exit2_64_g", screen);
+			Assert.Contains ("\"Cecilia Holm\"\n          ImageView #acdgroupinfo img:exit2_64_r", screen);
+			Assert.Contains ("\"settingsdefaultextension 203\"", phone.Do ("row listHuntGroups 1"));
+		}
+
+		[Fact]
+		public void B10_MeetingShowsItsDetailsAndIsProlongedAndEnded ()
+		{
+			using var phone = Open ("1005");
+			string screen = phone.DoUntil ("wait 500", "\"Project review\"");
+			string row = RowOf (screen, "\"Project review\"");
+			screen = phone.Do ("row statuslistView " + row);
+			Assert.Contains ("[title] Project review | Room 4", screen);
+			Assert.Contains ("#caldesc \"Quarterly figures\"", screen);
+			Assert.Contains ("#callend \"15:00\"", screen);
+			Assert.Contains ("\"David Lund\"", screen);
+			phone.Do ("back");
+
+			phone.Do ("swipe statuslistView " + row);
+			phone.Do ("tap genprolongmeetingfor");
+			Assert.True (Until (() => U ("1005").S ("Cal_End") == "15:15"));
+			phone.Do ("swipe statuslistView " + row);
+			phone.Do ("tap genendmeeting");
+			Assert.True (Until (() => U ("1005").S ("Cal_subject") == ""));
+		}
+
+		[Fact]
+		public void B11_MapsShowTheColleaguesWhereTheyAre ()
+		{
+			using (var mapbox = Open ("1005", "MAPPROVIDER=1", "CTMODULESERVERLICENSE=1.4")) {
+				mapbox.DoUntil ("tab 1", "\"Bertil Ek\"");
+				for (int i = 0; i < 4; i++)
+					mapbox.Do ("menu Collegues Sort");                         // name, department, availability, location row, location
+				Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", mapbox.Do ("screen"));
+				mapbox.Do ("marker Bertil Ek");
+				Assert.Contains ("#popupheader3 \"Gothenburg\"", mapbox.Do ("marker Bertil Ek"));
+			}
+			using var google = Open ("1003");
+			string screen = Press (google, Popup (google, "Bertil Ek"), "Show on Map");
+			Assert.Contains ("[activity] ColleguesAllMap\n", screen);
+			Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", screen);
+		}
+
+		[Fact]
+		public void B12_ConnectionDialogShowsTheLinkAndClearsAnEmergency ()
+		{
+			using var phone = Open ("1004");
+			Cmd ("1004", "cmd=emergency&postvar1=1&postvar2=3");              // the alarm, raised on another device
+			string screen = "";                                                 // the logo, again until the alarm has reached the phone
+			Assert.True (Until (() => (screen = phone.Do ("home")).Contains ("gendisablealarm") || phone.Do ("back") == null));
+			Assert.Contains ("#connectiontext \"Online 127.0.0.1:" + backend.Host.Port + "\"", screen);
+			phone.Do ("tap resetemergency");
+			Assert.True (Until (() => U ("1004").S ("Available") == "1"));
+		}
+	}
+}
