@@ -122,7 +122,7 @@ namespace Cybebex.Tests
 		public void A7_DeepLinksDialAndShowAColleague ()
 		{
 			using var phone = Installed ("1004");
-			Assert.Contains ("[call] to 202", phone.DoUntil (Link + "call:202", "[call]"));
+			Assert.Contains ("[call] to +4686000200,202", phone.DoUntil (Link + "call:202", "[call]"));   // through the sample's switchboard (SWTBNR, DTMFP)
 			Assert.Contains ("#popupheader1 \"Cecilia Holm\"", phone.DoUntil (Link + "status:1003", "popupheader1"));
 		}
 	}

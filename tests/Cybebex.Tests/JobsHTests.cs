@@ -58,7 +58,7 @@ namespace Cybebex.Tests
 			pbx.ServerCommand ("1004", 37, "0812345678", "Carl Customer", "false");   // remote dial
 			screen = phone.DoUntil ("wait 500", "[call] to");
 			phone.Do ("call end");
-			Assert.Contains ("[call] to 0812345678", screen);
+			Assert.Contains ("[call] to +4686000200,00812345678", screen);   // through the switchboard, with the line access (LA)
 			Assert.Contains ("nextG: Version 2.1 is available", screen);
 			Assert.True (Until (() => pbx.Find ("1004").S ("hiddennumber") == "1"));
 		}
