@@ -42,7 +42,7 @@ namespace Cybebex.Tests
 			Assert.Contains ("0 2 |", screen);   // the tab's badge: two invitations
 			phone.Do ("swipe mlistview 1");
 			phone.Do ("tap acceptsession");
-			screen = phone.DoUntil ("tap genok", "0 1 |");
+			screen = phone.DoUntil ("tap OK", "0 1 |");
 			Assert.Matches ("\"Hunting session\"\\s+TextView #sessiontype \"Started\"\\s+TextView #sessionrole \"Accepted\"", screen);
 
 			screen = phone.Do ("row mlistview 1");
@@ -85,7 +85,7 @@ namespace Cybebex.Tests
 			string screen = phone.Do ("tap btnCreateSession");
 			Assert.Contains (@"sessionduration 0 genhours , 0 genminutes\ncheckinfreq 0 genminutes\nmylocationforthissession Gothenburg", screen);
 			// A session of 0 h 0 min is over at once: the back-end asks to check out.
-			screen = phone.DoUntil ("tap genok", "\"loneworkercheckout\"");
+			screen = phone.DoUntil ("tap OK", "\"loneworkercheckout\"");
 			Assert.Contains ("[activity] LoneWorkerSession", screen);
 			phone.Do ("tap exitdefaultno");
 			Assert.True (Until (() => backend.Host.Pbx.Find ("1002").S ("AvailableReason") == "14"));
