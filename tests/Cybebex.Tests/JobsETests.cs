@@ -87,7 +87,7 @@ namespace Cybebex.Tests
 			// A session of 0 h 0 min is over at once: the back-end asks to check out.
 			screen = phone.DoUntil ("tap OK", "\"loneworkercheckout\"");
 			Assert.Contains ("[activity] LoneWorkerSession", screen);
-			phone.Do ("tap exitdefaultno");
+			phone.Do ("tap No");
 			Assert.True (Until (() => backend.Host.Pbx.Find ("1002").S ("AvailableReason") == "14"));
 			backend.Host.Pbx.Command ("1002", "cmd=emergency&postvar1=0");   // as the alarm centre clears it
 		}
