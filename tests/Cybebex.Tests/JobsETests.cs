@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net.Sockets;
 using System.Text;
 using Xunit;
@@ -61,7 +62,8 @@ namespace Cybebex.Tests
 			Assert.Contains ("marker \"Stand 4\" 59.4,18.1", screen);
 			phone.Do ("tap imagebuttonMenu");
 			screen = phone.DoUntil ("tap mark Game", "marker \"Game\"");
-			Assert.Contains ("marker \"Game\" 59.3293,18.0686", screen);   // at the own position
+			var me = backend.Host.Pbx.Find ("1001");   // the own position as the back-end has it (another test may have moved Anna)
+			Assert.Contains ($"marker \"Game\" {double.Parse (me.S ("gpslat"), CultureInfo.InvariantCulture):0.####},{double.Parse (me.S ("gpslong"), CultureInfo.InvariantCulture):0.####}", screen);
 
 			phone.Do ("set microphone.level=2000");
 			Assert.Contains ("#whoistalking \"Anna Berg\"", phone.DoUntil ("press talkarea", "#whoistalking \"Anna Berg\""));
