@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net.Sockets;
 using System.Text;
 using Xunit;
@@ -42,7 +43,7 @@ namespace Cybebex.Tests
 			Assert.Contains ("0 2 |", screen);   // the tab's badge: two invitations
 			phone.Do ("swipe mlistview 1");
 			phone.Do ("tap acceptsession");
-			screen = phone.DoUntil ("tap genok", "0 1 |");
+			screen = phone.DoUntil ("tap OK", "0 1 |");
 			Assert.Matches ("\"Hunting session\"\\s+TextView #sessiontype \"Started\"\\s+TextView #sessionrole \"Accepted\"", screen);
 
 			screen = phone.Do ("row mlistview 1");
@@ -61,7 +62,8 @@ namespace Cybebex.Tests
 			Assert.Contains ("marker \"Stand 4\" 59.4,18.1", screen);
 			phone.Do ("tap imagebuttonMenu");
 			screen = phone.DoUntil ("tap mark Game", "marker \"Game\"");
-			Assert.Contains ("marker \"Game\" 59.3293,18.0686", screen);   // at the own position
+			var me = backend.Host.Pbx.Find ("1001");   // the own position as the back-end has it (another test may have moved Anna)
+			Assert.Contains ($"marker \"Game\" {double.Parse (me.S ("gpslat"), CultureInfo.InvariantCulture):0.####},{double.Parse (me.S ("gpslong"), CultureInfo.InvariantCulture):0.####}", screen);
 
 			phone.Do ("set microphone.level=2000");
 			Assert.Contains ("#whoistalking \"Anna Berg\"", phone.DoUntil ("press talkarea", "#whoistalking \"Anna Berg\""));
@@ -85,9 +87,9 @@ namespace Cybebex.Tests
 			string screen = phone.Do ("tap btnCreateSession");
 			Assert.Contains (@"sessionduration 0 genhours , 0 genminutes\ncheckinfreq 0 genminutes\nmylocationforthissession Gothenburg", screen);
 			// A session of 0 h 0 min is over at once: the back-end asks to check out.
-			screen = phone.DoUntil ("tap genok", "\"loneworkercheckout\"");
+			screen = phone.DoUntil ("tap OK", "\"loneworkercheckout\"");
 			Assert.Contains ("[activity] LoneWorkerSession", screen);
-			phone.Do ("tap exitdefaultno");
+			phone.Do ("tap No");
 			Assert.True (Until (() => backend.Host.Pbx.Find ("1002").S ("AvailableReason") == "14"));
 			backend.Host.Pbx.Command ("1002", "cmd=emergency&postvar1=0");   // as the alarm centre clears it
 		}
