@@ -159,7 +159,7 @@ namespace Cybebex.Tests
 			phone.Do ("row listhanv 2");
 			Assert.True (Until (() => U ("1003").S ("presence") == "Gone home"));
 			phone.Do ("row listhanv 1");                                       // Diversion
-			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000299*21*", phone.Do ("row listhanv 1"));
+			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000299,*21*", phone.Do ("row listhanv 1"));   // the sample's DTMFP pause before the code
 			Cmd ("1003", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=13:00");
 		}
 
@@ -170,7 +170,7 @@ namespace Cybebex.Tests
 			phone.Do ("tab 3");
 			phone.Do ("row listhanv 1");
 			phone.Do ("row listhanv 0");                                       // All calls to: a number field
-			Assert.Contains ("EditText #200 \"\" hint:\"fieldnotblank\"", phone.Do ("tap fbuttonsend"));
+			Assert.Contains ("EditText #200 \"\" hint:\"The field may not be empty\"", phone.Do ("tap fbuttonsend"));
 			phone.Do ("type 200 +46701234567");
 			phone.Do ("tap fbuttonsend");
 			Assert.True (Until (() => U ("1004").S ("forward").EndsWith ("701234567")));
