@@ -71,7 +71,8 @@ namespace Cybebex.Tests
 			string screen = phone.DoUntil ("tab 1", "\"Lunch 13:00\"");
 			Assert.Contains ("\"Bertil Ek\"", screen);
 
-			Cmd ("1002", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=12:30");   // Bertil, on another client
+			Cmd ("1002", "cmd=enddialing");                                     // Bertil, on another client: off the phone (a call shows his device)
+			Cmd ("1002", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=12:30");
 			Assert.Contains ("\"Bertil Ek\"\n                TextView #Text2 \"Sales\"\n                TextView #Text3 \"Lunch 12:30\"",
 				phone.DoUntil ("wait 500", "\"Lunch 12:30\""));
 			Cmd ("1002", "cmd=mob.internal.removepresence");
@@ -160,6 +161,7 @@ namespace Cybebex.Tests
 			Assert.True (Until (() => U ("1003").S ("presence") == "Gone home"));
 			phone.Do ("row listhanv 1");                                       // Diversion
 			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000299,*21*", phone.Do ("row listhanv 1"));   // the sample's DTMFP pause before the code
+			phone.Do ("call end");                                             // hang up, so Cecilia is not left in a call
 			Cmd ("1003", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=13:00");
 		}
 
