@@ -47,15 +47,15 @@ namespace Cybebex.Tests
 		[Fact]
 		public void C2CallAColleaguesExtensionAndTransferAnIncomingCall ()
 		{
-			using var phone = Started ("1001");
+			using var phone = Started ("1004");
 			string screen = phone.DoUntil ("tab colleguesintnr", "Cecilia Holm");
 			phone.Do ("row listcollegues " + Row (screen, "\"Cecilia Holm\""));
 			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000200,203", phone.Do ("tap but_1_2"));   // through the switchboard
-			Assert.Equal ("1001", backend.Host.Pbx.Find ("1003").Call?.Peer);   // Cecilia's phone rings
+			Assert.Equal ("1004", backend.Host.Pbx.Find ("1003").Call?.Peer);   // Cecilia's phone rings
 			phone.Do ("call end");
 			phone.Do ("back");
 
-			backend.Host.Pbx.Command ("1002", "cmd=startdialing&password=bertil1002&postvar1=201/");   // Bertil calls
+			backend.Host.Pbx.Command ("1002", "cmd=startdialing&password=bertil1002&postvar1=204/");   // Bertil calls
 			screen = phone.DoUntil ("call ring +4686000202", "] Bertil Ek: 202");
 			phone.Do ("call answer");
 			phone.Do ("tap notification " + Regex.Match (screen, @"\[notification (\d+)\] Bertil Ek").Groups [1].Value);
