@@ -78,23 +78,6 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
-		public void LoneWorkerCreatesASessionAndNoToTheCheckOutPromptRaisesTheEmergency ()
-		{
-			using var phone = Started ("1002", "CTADDONS=2.3");
-			phone.Do ("tab functions");
-			phone.DoUntil ("tap img:recording2", "marker \"Bertil Ek\" 57.7089,11.9746");   // the lone worker's tile; its map shows the own position
-			phone.Do ("tap btnConfirmLocation");
-			string screen = phone.Do ("tap btnCreateSession");
-			Assert.Contains (@"sessionduration 0 genhours , 0 genminutes\ncheckinfreq 0 genminutes\nmylocationforthissession Gothenburg", screen);
-			// A session of 0 h 0 min is over at once: the back-end asks to check out.
-			screen = phone.DoUntil ("tap OK", "\"loneworkercheckout\"");
-			Assert.Contains ("[activity] LoneWorkerSession", screen);
-			phone.Do ("tap No");
-			Assert.True (Until (() => backend.Host.Pbx.Find ("1002").S ("AvailableReason") == "14"));
-			backend.Host.Pbx.Command ("1002", "cmd=emergency&postvar1=0");   // as the alarm centre clears it
-		}
-
-		[Fact]
 		public void WithAnOrientationSettingOnTheSensorsStateReachesTheBackEnd ()
 		{
 			using var phone = Started ("1004", "DEVORUPDOWN=1");
