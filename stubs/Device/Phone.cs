@@ -62,6 +62,10 @@ namespace Device
 				int space = rest.IndexOf (' ');
 				string name = space < 0 ? rest : rest.Substring (0, space), text = space < 0 ? "" : rest.Substring (space + 1);
 				return OnUi (() => {
+					if (Find (name) is SearchView search) {
+						search.SetQuery (text, false);
+						return null;
+					}
 					if (!(Find (name) is TextView field))
 						return "no field " + name;
 					field.RequestFocus ();
@@ -102,6 +106,13 @@ namespace Device
 					list.PerformItemClick (position < list.ChildCount ? list.GetChildAt (position) : null, position, list.Adapter?.GetItemId (position) ?? position);
 					return null;
 				});
+			case "pull":
+				return OnUi (() => {
+					if (!(Find (rest) is PullToRefresharp.Android.Widget.ListView list))
+						return "no pull-to-refresh list " + rest;
+					list.Pull ();
+					return null;
+				});
 			case "back":
 				DeviceHost.Back ();
 				return null;
@@ -125,7 +136,7 @@ namespace Device
 				return null;
 			}
 			default:
-				return "unknown command " + verb + " (tap, longtap, type, tab, menu, row, swipe, back, wait, screen, call, set, quit)";
+				return "unknown command " + verb + " (tap, longtap, type, tab, menu, row, swipe, pull, back, wait, screen, call, set, quit)";
 			}
 		}
 
@@ -191,7 +202,8 @@ namespace Device
 		{
 			if (v == null || v.Visibility != ViewStates.Visible)
 				return null;
-			if (v is TextView t && string.Equals (t.Text?.Trim (), text, StringComparison.OrdinalIgnoreCase))
+			if (v is TextView t && string.Equals (t.Text?.Trim (), text, StringComparison.OrdinalIgnoreCase)
+				|| v is SearchView s && string.Equals (s.QueryHint, text, StringComparison.OrdinalIgnoreCase))
 				return v;
 			if (v is ViewGroup g)
 				for (int i = 0; i < g.ChildCount; i++)

@@ -118,7 +118,8 @@ namespace Cybebex
 			}
 			// With reuse and an existing socket, the same MSocket is connected again. Otherwise a
 			// fresh IPv4 TCP socket is built, carrying the reuse flag and this link's name.
-			if (!reuse || _socket == null)
+			// A disconnected socket cannot connect again synchronously on .NET, so it is replaced too.
+			if (!reuse || _socket == null || !_socket.Connected)
 			{
                 Logging.WriteLogEntry("RealTimStatus Creating Socket", 0, true);
 				_socket = new MSocket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp, reuse, name);

@@ -2195,6 +2195,7 @@ namespace Cybebex
                                     {
                                         post.PostItems.Add(postvarname, postvarvalue);
                                     }
+                                    posttcollected = false;
                                 }
                                 parameter = false;
                             }

@@ -17,6 +17,7 @@ namespace Android.Widget
 		protected SearchView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
 
 		internal string Query { get; private set; } = "";
+		internal string QueryHint => hint;
 		public bool SubmitButtonEnabled { get; set; }
 
 		public void SetOnQueryTextListener (IOnQueryTextListener listener) => this.listener = listener;
