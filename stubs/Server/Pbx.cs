@@ -518,7 +518,8 @@ namespace StandIn
             return gid > 0 ? Members(Group(gid) ?? new JObject()).Contains(u.Id) : (string)m["chuseridfrom"] == u.Id || (string)m["chuserid"] == u.Id;
         }
 
-        /// <summary>CTGETCHATS: "a" = the user's messages after startid; "g&lt;id&gt;" or a userid = that chat, before startid when it is set.</summary>
+        /// <summary>CTGETCHATS: "a" = the user's messages after startid; "g&lt;id&gt;" or a userid = that chat, before startid when it is set;
+        /// the latest count of them (10 for -1).</summary>
         IEnumerable<JObject> Chats(User u, int startid, int count, string which)
         {
             IEnumerable<JObject> mine = messages.Where(m => Sees(u, m));
@@ -532,7 +533,8 @@ namespace StandIn
                     mine = mine.Where(m => (int)m["chdbid"] < startid);
             }
             List<JObject> list = mine.OrderBy(m => (int)m["chdbid"]).ToList();
-            return count > 0 ? list.Skip(Math.Max(0, list.Count - count)) : list;
+            count = count > 0 ? count : 10;   // the default amount
+            return list.Skip(Math.Max(0, list.Count - count));
         }
 
         /// <summary>Stores a chat message to a user or "g&lt;groupid&gt;" and pushes it (sync + notice) to the recipients' status connections.</summary>
@@ -540,7 +542,7 @@ namespace StandIn
         {
             int gid = to.StartsWith("g") ? ToInt(to.Substring(1)) : 0;
             JObject m = new JObject { ["chdbid"] = ++nextid, ["chuseridfrom"] = u.Id, ["chuserid"] = gid > 0 ? "" : to, ["groupid"] = gid,
-                ["chText"] = hextext, ["chTimestamp"] = Now(), ["diststatus"] = 1 };
+                ["chText"] = hextext, ["chTimestamp"] = Now(), ["diststatus"] = 2 };
             if (extra != null)
                 m.Merge(extra);
             NameMessage(m);
@@ -559,7 +561,10 @@ namespace StandIn
             }
             // a colleague's client got it: the sender hears so once it has the message's id (after the command's reply)
             if (recipients.Any(r => r != u.Id && links.Any(l => l.Userid == r)))
+            {
+                m["diststatus"] = COLLEGUERECEIVED;
                 afterreply.Add(Tuple.Create(u.Id, Sc(UPDATEMESSAGESTATUS, "", new XElement("scpara1", (int)m["chdbid"]), new XElement("scpara2", COLLEGUERECEIVED))));
+            }
             return m;
         }
 
@@ -574,6 +579,13 @@ namespace StandIn
                     Push(userid, p.Item2);
                 }
             }
+        }
+
+        /// <summary>The members of the message group of that name (none when there is no such group).</summary>
+        public List<string> MembersOf(string groupname)
+        {
+            lock (sync)
+                return chatgroups.Where(g => (string)g["GroupName"] == groupname).SelectMany(g => Members(g)).ToList();
         }
 
         XElement Groups(User u)

@@ -123,7 +123,8 @@ namespace Cybebex
                 if (from != null)
                     from.Text = item.chnamefrom + " " + item.chTimestamp.ToString("g");
                 if (text != null)
-                    text.Text = item.attachmentid > 0 ? item.localfilepath : item.chTextDecoded;
+                    text.Text = item.attachmentid == 0 ? item.chTextDecoded
+                        : string.IsNullOrEmpty(item.localfilepath) ? item.attachmentid + item.attachmentext : item.localfilepath;   // not fetched yet: its name
                 if (image != null)
                 {
                     if (item.attachmentid > 0 && item.localattachment != null)

@@ -252,7 +252,7 @@ namespace GartaTec
                 return ret;
             string s = search.ToLower();
             lock (source.SyncRoot)
-                ret.AddRange(source.Where(u => u != null && (s.Length == 0 || (u.Name != null && u.Name.ToLower().Contains(s))
+                ret.AddRange(source.Where(u => u != null && (gt != MobComm.CybebexGroupTypes.Favourites || u.favourite) && (s.Length == 0 || (u.Name != null && u.Name.ToLower().Contains(s))
                     || Numbers(u).Any(n => n.Contains(s)))));
             return ret;
         }
