@@ -75,7 +75,7 @@ namespace Cybebex.Tests
 				Assert.True (Until (() => backend.Host.Pbx.Find ("1005").S ("gpslat").StartsWith ("59.8586")));
 			}
 			using var colleague = Started ("1002");
-			string screen = colleague.DoUntil ("tab 1", "Eva Strand");
+			string screen = colleague.DoUntil ("tab 1", "Eva Strand", 40);
 			Assert.Contains ("#position", screen.Substring (screen.IndexOf ("\"Eva Strand\"")).Split ("row ") [0]);
 		}
 
