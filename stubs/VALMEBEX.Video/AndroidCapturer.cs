@@ -8,14 +8,7 @@ namespace VALMEBEX.Video
 	{
 		// The body of the generated property setters (002's properties name it in their set accessors).
 		void CallSetter (ref IntPtr id, string name, string signature, JValue value)
-		{
-			if (id == IntPtr.Zero)
-				id = JNIEnv.GetMethodID (class_ref, name, signature);
-			if (GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (Handle, id, value);
-			else
-				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, name, signature), value);
-		}
+			=> Setter.Call (Handle, class_ref, ThresholdClass, GetType () == ThresholdType, ref id, name, signature, value);
 
 		const string ctor_sig = "(Landroid/content/Context;Lfm/video/Scale;Landroid/view/TextureView;)V";
 
