@@ -78,6 +78,40 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
+		public void LoneWorkerSessionCarriesItsDurationAndTheCheckOutPromptsAnswersReachTheBackEnd ()
+		{
+			using var phone = Started ("1002", "CTADDONS=2.3");
+			phone.Do ("tab functions");
+			phone.DoUntil ("tap img:recording2", "marker \"Bertil Ek\" 57.7089,11.9746");   // the lone worker's tile; its map shows the own position
+			phone.Do ("tap btnConfirmLocation");
+			phone.Do ("row PickerSessionDurationHour 2");
+			phone.Do ("row PickerSessionDurationMinute 30");
+			Assert.Contains (@"sessionduration 2 genhours , 30 genminutes\ncheckinfreq 0 genminutes\nmylocationforthissession Gothenburg", phone.Do ("tap btnCreateSession"));
+			Assert.Contains ("[activity] LoneWorkerSession", phone.DoUntil ("tap OK", "[activity] LoneWorkerSession"));
+			Assert.True (Until (() => Received ("cmd=createloneworker&", "&postvar1=2-30&postvar2=0&")));
+			phone.Do ("back");
+
+			// A session of 0 h 0 min is over at once: the back-end asks to check out, on the main screen behind the session's.
+			phone.Do ("row PickerSessionDurationHour 0");
+			phone.Do ("row PickerSessionDurationMinute 0");
+			foreach (string answer in new[] { "OK", "No" }) {
+				phone.Do ("tap btnCreateSession");
+				phone.DoUntil ("tap OK", "[activity] LoneWorkerSession");
+				Assert.Contains ("\"loneworkercheckout\"", phone.DoUntil ("back", "\"loneworkercheckout\""));
+				phone.Do ("tap " + answer);
+			}
+			Assert.True (Received ("cmd=loneworkercheckout&"));
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1002").S ("AvailableReason") == "14"));
+			backend.Host.Pbx.Command ("1002", "cmd=emergency&postvar1=0");   // as the alarm centre clears it
+		}
+
+		bool Received (params string[] parts)
+		{
+			lock (backend.Host.Pbx.Received)
+				return backend.Host.Pbx.Received.Exists (r => r.StartsWith ("1002 ") && Array.TrueForAll (parts, r.Contains));
+		}
+
+		[Fact]
 		public void WithAnOrientationSettingOnTheSensorsStateReachesTheBackEnd ()
 		{
 			using var phone = Started ("1004", "DEVORUPDOWN=1");
