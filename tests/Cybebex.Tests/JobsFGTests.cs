@@ -28,10 +28,12 @@ namespace Cybebex.Tests
 		[Fact]
 		public void F1_FunctionsTabShowsTheAddOnTilesAndEachOpensItsModule ()
 		{
-			using var phone = Started ("CTADDONS=1.2.9");
+			using var phone = Started ("CTADDONS=1.2.3.9");
 			string screen = phone.Do ("tab functions");
 			Assert.Contains ("\"Location Manager\"", screen);
 			Assert.Contains ("\"Status Manager\"", screen);
+			Assert.Contains ("Button #btnCreateSession \"createsession\"", phone.Do ("tap img:recording2"));   // the lone worker (add-on 3, "safet")
+			phone.Do ("back");
 			Assert.Contains ("Task manager", phone.Do ("tap img:checkbox"));
 			phone.Do ("tap Ok");
 			Assert.Contains ("url:http://www.cybebex.example/locationmanager.php (POST licid=1001)", phone.Do ("tap img:locationmanager"));
