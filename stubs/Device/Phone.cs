@@ -127,6 +127,13 @@ namespace Device
 					|| !float.TryParse (words [3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float z))
 					return "usage: sensor X Y Z (accelerometer, m/s²)";
 				return OnUi (() => { Android.Hardware.SensorManager.Feed (x, y, z); return null; });
+			case "pull":
+				return OnUi (() => {
+					if (!(Find (rest) is PullToRefresharp.Android.Widget.ListView list))
+						return "no pull-to-refresh list " + rest;
+					list.Pull ();
+					return null;
+				});
 			case "back":
 				DeviceHost.Back ();
 				return null;
@@ -185,7 +192,7 @@ namespace Device
 					return null;
 				});
 			default:
-				return "unknown command " + verb + " (tap, longtap, press, release, type, tab, menu, row, swipe, link, sensor, back, wait, screen, call, set, quit)";
+				return "unknown command " + verb + " (tap, longtap, press, release, type, tab, menu, row, swipe, link, sensor, pull, back, wait, screen, call, set, quit)";
 			}
 		}
 

@@ -21,6 +21,7 @@ namespace StandIn
         public readonly Dictionary<string, string> Status = new Dictionary<string, string>();
         public readonly HashSet<string> Favourites = new HashSet<string>();
         public readonly SortedSet<int> Pinned = new SortedSet<int>();
+        public readonly Dictionary<string, int> Unread = new Dictionary<string, int>();   // chat messages not yet fetched, by sender
         public Call Call;
         /// <summary>Bytes of push-to-talk audio received from the user on the audio port.</summary>
         public long AudioBytes;
@@ -52,7 +53,7 @@ namespace StandIn
         // TeltaLix.MobComm.ServerClientCmds
         const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37,
             SETPBXACDGROUPS = 2, SETMOBGROUPS = 15, SENDMISSEDCALLS = 18, FASTDIALDDINRS = 20, FORCEUPDATECONFIG = 9,
-            LONEWORKERCHECKIN = 34, LONEWORKERCHECKOUT = 35;
+            LONEWORKERCHECKIN = 34, LONEWORKERCHECKOUT = 35, SETCONVERSATIONS = 16, UPDATEMESSAGESTATUS = 19, COLLEGUERECEIVED = 7;
         static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance", Xsd = "http://www.w3.org/2001/XMLSchema";
 
         readonly object sync = new object();
@@ -64,6 +65,7 @@ namespace StandIn
         public readonly List<Dictionary<string, string>> LogUploads = new List<Dictionary<string, string>>();
         readonly List<JObject> licences;
         readonly List<XElement> geofences = new List<XElement>();
+        readonly List<Tuple<string, XElement>> afterreply = new List<Tuple<string, XElement>>();
         int nextid = 100;
 
         public Pbx(string datadir)
@@ -79,6 +81,7 @@ namespace StandIn
                 u.Status["Online"] = "0";
                 u.Status["dialing"] = "1";
                 u.Status["UserType"] = "1";   // TeltaLix CybebexUserTypes.CYBEBEX: an app user
+                u.Status["clientversion"] = "2";   // every user's client is release 2.0 (ClientVersions.REL_2_0: attachments)
                 users.Add(u);
             }
             calllog = Load(datadir, "calllog.json");
@@ -150,10 +153,11 @@ namespace StandIn
                     u.Status["DeviceOSVersion"] = f[12];
                     u.Status["device"] = (f[10] + " " + f[11]).Trim();
                 }
-                link.Send(Doc(users.Select(x => StatusOf(x, u)), 1));
+                link.Send(Doc(users.Where(x => x == u || x.S("unlisted") != "true").Select(x => StatusOf(x, u)), 1));
                 link.Send(Groups(u).ToString(SaveOptions.DisableFormatting));
                 if (Missed(u).Element("missedcalls").HasElements)
                     link.Send(Missed(u).ToString(SaveOptions.DisableFormatting));
+                link.Send(Conversations(u).ToString(SaveOptions.DisableFormatting));
                 PushPresence(u);
                 return null;
             }
@@ -201,7 +205,8 @@ namespace StandIn
                 new XElement("favourite", to.Favourites.Contains(x.Id) ? "true" : "false"),
                 new XElement("Sessions", sessions.Where(s => s["users"][x.Id] != null && s["users"][to.Id] != null).Select(s => SessionXml(s, x))),
                 new XElement("Groups", huntgroups.Where(h => Members(h, "members").Contains(x.Id)).Select(h => AcdGroup(h, x))),
-                new XElement("groupsspecific", string.Join(",", huntgroups.Where(h => Members(h, "loggedin").Contains(x.Id)).Select(h => (string)h["floatingextnumber"]))));
+                new XElement("groupsspecific", string.Join(",", huntgroups.Where(h => Members(h, "loggedin").Contains(x.Id)).Select(h => (string)h["floatingextnumber"]))),
+                new XElement("messageswaiting", x == to ? to.Unread.Values.Sum() : to.Unread.GetValueOrDefault(x.Id)));
             if (x == to)
                 e.Add(new XElement("pinnedmessages", x.Pinned.Select(i => new XElement("int", i))));
             return e;
@@ -407,6 +412,8 @@ namespace StandIn
                     vm[cmd == "voicemailread" ? "Read" : "downloaded"] = p2 == "1";
                     break;
                 case "getchatmessages":
+                    if (u.Unread.Remove(p3))
+                        PushUnread(u, Find(p3));
                     ok.Add(new XElement("messages", Chats(u, ToInt(p1), ToInt(p2), p3).Select(m => Flat("Message", m))));
                     break;
                 case "chatmessage":
@@ -724,7 +731,8 @@ namespace StandIn
             return gid > 0 ? Members(Group(gid) ?? new JObject()).Contains(u.Id) : (string)m["chuseridfrom"] == u.Id || (string)m["chuserid"] == u.Id;
         }
 
-        /// <summary>CTGETCHATS: "a" = the user's messages after startid; "g&lt;id&gt;" or a userid = that chat, before startid when it is set.</summary>
+        /// <summary>CTGETCHATS: "a" = the user's messages after startid; "g&lt;id&gt;" or a userid = that chat, before startid when it is set;
+        /// the latest count of them (10 for -1).</summary>
         IEnumerable<JObject> Chats(User u, int startid, int count, string which)
         {
             IEnumerable<JObject> mine = messages.Where(m => Sees(u, m));
@@ -738,7 +746,8 @@ namespace StandIn
                     mine = mine.Where(m => (int)m["chdbid"] < startid);
             }
             List<JObject> list = mine.OrderBy(m => (int)m["chdbid"]).ToList();
-            return count > 0 ? list.Skip(Math.Max(0, list.Count - count)) : list;
+            count = count > 0 ? count : 10;   // the default amount
+            return list.Skip(Math.Max(0, list.Count - count));
         }
 
         /// <summary>Stores a chat message to a user or "g&lt;groupid&gt;" and pushes it (sync + notice) to the recipients' status connections.</summary>
@@ -746,7 +755,7 @@ namespace StandIn
         {
             int gid = to.StartsWith("g") ? ToInt(to.Substring(1)) : 0;
             JObject m = new JObject { ["chdbid"] = ++nextid, ["chuseridfrom"] = u.Id, ["chuserid"] = gid > 0 ? "" : to, ["groupid"] = gid,
-                ["chText"] = hextext, ["chTimestamp"] = Now(), ["diststatus"] = 1 };
+                ["chText"] = hextext, ["chTimestamp"] = Now(), ["diststatus"] = 2 };
             if (extra != null)
                 m.Merge(extra);
             NameMessage(m);
@@ -756,8 +765,47 @@ namespace StandIn
             {
                 Push(r, Sc(SYNCCHATMESSAGES, u.Id, new XElement("messages", Flat("Message", m))));
                 Push(r, Sc(SHOWCHATMESS, u.Id, new XElement("scpara1", u.Id), new XElement("scpara2", FromHex(hextext)), new XElement("scpara3", gid)));
+                User ru = Find(r);
+                if (gid == 0 && ru != null)
+                {
+                    ru.Unread[u.Id] = ru.Unread.GetValueOrDefault(u.Id) + 1;
+                    PushUnread(ru, u);
+                }
+            }
+            // a colleague's client got it: the sender hears so once it has the message's id (after the command's reply)
+            if (recipients.Any(r => r != u.Id && links.Any(l => l.Userid == r)))
+            {
+                m["diststatus"] = COLLEGUERECEIVED;
+                afterreply.Add(Tuple.Create(u.Id, Sc(UPDATEMESSAGESTATUS, "", new XElement("scpara1", (int)m["chdbid"]), new XElement("scpara2", COLLEGUERECEIVED))));
             }
             return m;
+        }
+
+        /// <summary>Pushes what waited for the user's command reply.</summary>
+        public void Flush(string userid)
+        {
+            lock (sync)
+            {
+                foreach (Tuple<string, XElement> p in afterreply.Where(p => p.Item1 == userid).ToList())
+                {
+                    afterreply.Remove(p);
+                    Push(userid, p.Item2);
+                }
+            }
+        }
+
+        /// <summary>The members of the message group of that name (none when there is no such group).</summary>
+        public List<string> MembersOf(string groupname)
+        {
+            lock (sync)
+                return chatgroups.Where(g => (string)g["GroupName"] == groupname).SelectMany(g => Members(g)).ToList();
+        }
+
+        /// <summary>The user's messages waiting (the sender's status and the own total) to the user's status connections.</summary>
+        void PushUnread(User u, User sender)
+        {
+            foreach (StatusLink l in links.Where(l => l.Userid == u.Id).ToList())
+                Send(l, Doc(new[] { StatusOf(sender, u), StatusOf(u, u) }, 0));
         }
 
         XElement Groups(User u)
@@ -765,6 +813,16 @@ namespace StandIn
             return Sc(SETMESSAGEGROUPS, "", new XElement("messagegroups", chatgroups.Where(g => Members(g).Contains(u.Id)).Select(g =>
                 new XElement("MessageGroup", new XElement("GroupName", (string)g["GroupName"]), new XElement("groupid", (int)g["groupid"]),
                     new XElement("userides", Members(g).Select(id => new XElement("string", id)))))));
+        }
+
+        /// <summary>SETCONVERSATIONS: the user's chats, one per group or other party, with their message ids.</summary>
+        XElement Conversations(User u)
+        {
+            return Sc(SETCONVERSATIONS, "", new XElement("conversations", messages.Where(m => Sees(u, m))
+                .GroupBy(m => (int)m["groupid"] > 0 ? (string)m["groupid"] : (string)m[(string)m["chuseridfrom"] == u.Id ? "chuserid" : "chuseridfrom"])
+                .Select(c => new XElement("Conversation", new XElement("userids", (int)c.First()["groupid"] > 0 ? "" : c.Key),
+                    new XElement("groupid", (int)c.First()["groupid"]), new XElement("desc", (string)c.First()[(string)c.First()["chuseridfrom"] == u.Id ? "chnameto" : "chnamefrom"]),
+                    new XElement("conversationid", c.Key), new XElement("messageschdbid", c.Select(m => new XElement("int", (int)m["chdbid"])))))));
         }
 
         void PushGroups(IEnumerable<string> ids)
@@ -793,7 +851,7 @@ namespace StandIn
                 {
                     string to = ToInt(f[6]) > 0 ? "g" + f[6] : f[7];
                     JObject m = NewMessage(u, to, f[11], new JObject { ["attachmentid"] = id, ["attachmenttype"] = type, ["attachmentsize"] = data.Length,
-                        ["attachmentext"] = Path.GetExtension(f[5]), ["RemoteUrl"] = "/attachment/" + id, ["orientation"] = ToInt(f[10]) });
+                        ["attachmentext"] = Path.GetExtension(f[5]), ["orientation"] = ToInt(f[10]) });
                     reply.Element("messages").Add(Flat("Message", new JObject(m) { ["localid"] = ToInt(f[9]), ["diststatus"] = 2 }));
                 }
                 return Root(reply);

@@ -121,7 +121,10 @@ namespace StandIn
             while (line != null && line != "exit")
             {
                 if (line.StartsWith("CMD,"))
+                {
                     WriteFrame(s, Encoding.UTF8.GetBytes(Cmd(line)));
+                    Pbx.Flush(line.Split(',')[1]);
+                }
                 line = ReadLine(s);
             }
         }
@@ -147,7 +150,10 @@ namespace StandIn
                 }
                 while ((line = ReadLine(s)) != null && line != "exit")
                     if (line.StartsWith("CMD,"))
+                    {
                         link.Send(Cmd(line));
+                        Pbx.Flush(link.Userid);
+                    }
                     else if (line == "PING")
                         link.Send("<UserStatus><response>OK</response></UserStatus>");
             }

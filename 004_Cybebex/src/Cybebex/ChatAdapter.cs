@@ -40,15 +40,22 @@ namespace Cybebex
             ReloadMessages(null, -1, false);
         }
 
-        /// <summary>While resumed, loaded or received messages ask the owner to refresh.</summary>
+        /// <summary>While resumed, loaded, received (synced) messages and delivery updates ask the owner to refresh.</summary>
         public void OnResume()
         {
             IpEvvorio.onMessageReceived += OnMessageReceived;
+            Server.onUpdateChatMessageStatus += OnStatusUpdated;
         }
 
         public void OnPause()
         {
             IpEvvorio.onMessageReceived -= OnMessageReceived;
+            Server.onUpdateChatMessageStatus -= OnStatusUpdated;
+        }
+
+        void OnStatusUpdated()
+        {
+            OnMessageReceived(false);
         }
 
         void OnMessageReceived(bool earlier)
@@ -93,6 +100,24 @@ namespace Cybebex
             return position;
         }
 
+        /// <summary>An own message's delivery (MessageDistStatus): sending, sent, received by the colleague, failed.</summary>
+        static string DistStatusImage(int diststatus)
+        {
+            switch (diststatus)
+            {
+                case MobComm.MessageDistStatus.Sending:
+                case MobComm.MessageDistStatus.Receiving:
+                    return "loader";
+                case MobComm.MessageDistStatus.CollegueReceived:
+                    return "greenarrow";
+                case MobComm.MessageDistStatus.FailedSend:
+                case MobComm.MessageDistStatus.FailedRetrieve:
+                    return "clear_red";
+                default:
+                    return "send_right";
+            }
+        }
+
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             View row = convertView ?? context.LayoutInflater.Inflate(CybebexRes.getResId("PinnedMessagesRow", context, CybebexRes.ResourceTypes.layout), null);
@@ -105,13 +130,14 @@ namespace Cybebex
                 if (from != null)
                     from.Text = item.chnamefrom + " " + item.chTimestamp.ToString("g");
                 if (text != null)
-                    text.Text = item.attachmentid > 0 ? item.localfilepath : item.chTextDecoded;
+                    text.Text = item.attachmentid == 0 ? item.chTextDecoded
+                        : string.IsNullOrEmpty(item.localfilepath) ? item.attachmentid + item.attachmentext : item.localfilepath;   // not fetched yet: its name
                 if (image != null)
                 {
                     if (item.attachmentid > 0 && item.localattachment != null)
                         image.SetImageBitmap(BitmapHelpers.FromByteArray(item.localattachment));
                     else
-                        image.SetImageResource(CybebexRes.getResId(item.Me ? "send_right" : "user", context, CybebexRes.ResourceTypes.drawable));
+                        image.SetImageResource(CybebexRes.getResId(item.Me ? DistStatusImage(item.diststatus) : "user", context, CybebexRes.ResourceTypes.drawable));
                 }
             }
             catch (Exception e)

@@ -89,7 +89,7 @@ namespace Cybebex
 		{
 			if (notlog != true)
 				Logging.WriteLogEntry("DoIpEvvorio " + desc + ": " + indata, 0, true);
-			return DoIpEvvorio(indata, url, popup, hanvtyp, desc, ref data, false, false, notonstatusthread || notsophonethread);
+			return DoIpEvvorio(indata, url, popup, hanvtyp, desc, ref data, false, false, notonstatusthread || notsophonethread, false);
 		}
 	}
 

@@ -215,6 +215,8 @@ namespace Android.App
 			if (!Android.Telephony.Dialer.Handle (intent) && intent.Action == Android.Provider.MediaStore.ActionImageCapture
 				&& Android.Provider.MediaStore.TakePicture (intent.GetParcelableExtra (Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri))
 				Answer (l, Result.Ok, null);
+			else if (Android.Provider.MediaStore.Pick (intent) is Android.Net.Uri media)
+				Answer (l, Result.Ok, new Intent { Data = media });
 		}
 
 		internal static List<LeftIntent> ExternalIntents {

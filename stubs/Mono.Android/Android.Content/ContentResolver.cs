@@ -1,6 +1,6 @@
 // Stand-in for Android's android.content.ContentResolver, ContentValues, ContentUris, ContentProviderOperation and
 // ContentProviderResult: calls go to the device's content provider for the URI's authority (contacts, call log:
-// Android.Provider.Providers); an unknown authority answers null / 0 as Android does.
+// Android.Provider.Providers; media: MediaStore); an unknown authority answers null / 0 as Android does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +20,7 @@ namespace Android.Content
 		ContentResolver () { }
 
 		public ICursor Query (Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) =>
-			Providers.For (uri)?.Query (uri, projection, selection, selectionArgs, sortOrder);
+			uri?.Authority == "media" ? MediaStore.Query (uri) : Providers.For (uri)?.Query (uri, projection, selection, selectionArgs, sortOrder);
 
 		public Uri Insert (Uri url, ContentValues values) => Providers.For (url)?.Insert (url, values);
 

@@ -1,6 +1,13 @@
-// Stand-in for Android's android.provider.MediaStore: the camera intent actions and media uris (the device has
-// no media provider: queries on these uris find nothing), and the device's camera app, which takes a 1x1 grey photo.
+// Stand-in for Android's android.provider.MediaStore: the camera intent actions and media uris (the media provider
+// knows the files the device's apps handed out), and the device's camera app, which takes a 1x1 grey photo, its
+// camcorder and sound recorder, and its gallery / file manager.
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
+using Android.Content;
+using Android.Database;
 using Android.Runtime;
 using Uri = Android.Net.Uri;
 
@@ -24,6 +31,51 @@ namespace Android.Provider
 				.Concat (new byte[] { 0xFF, 0xDA, 0, 8, 1, 1, 0, 0, 63, 0, 0x3F, 0xFF, 0xD9 });
 			global::System.IO.File.WriteAllBytes (output.Path, jpeg.ToArray ());
 			return true;
+		}
+
+		static readonly List<string> media = new List<string> ();   // the media provider's rows: id = position + 1
+
+		/// <summary>The camcorder and sound recorder (a new clip in the shared storage) and the gallery / file manager (the newest
+		/// file of the asked type there) answering their intents: a media uri (a file uri for any type), or null when the
+		/// intent is not theirs or nothing fits.</summary>
+		internal static Uri Pick (Intent intent)
+		{
+			if (intent.Action == Intent.ActionChooser)
+				intent = intent.GetParcelableExtra (Intent.ExtraIntent) as Intent;
+			string kind = intent?.Action switch {
+				ActionVideoCapture => "video",
+				"android.provider.MediaStore.RECORD_SOUND" => "audio",
+				Intent.ActionGetContent => (intent.Type ?? "*/*").Split ('/') [0],
+				_ => null,
+			};
+			string sdcard = Path.Combine (Android.App.Application.StorageDir, "sdcard"), file;
+			if (kind == null)
+				return null;
+			if (intent.Action != Intent.ActionGetContent) {
+				file = Path.Combine (sdcard, kind == "video" ? "DCIM" : "Recordings", DateTime.Now.ToString ("yyyyMMdd_HHmmssfff") + (kind == "video" ? ".mp4" : ".m4a"));
+				Directory.CreateDirectory (Path.GetDirectoryName (file));
+				File.WriteAllBytes (file, Encoding.ASCII.GetBytes ("stand-in " + kind + " clip"));
+			} else {
+				var types = kind switch { "image" => new[] { ".jpg", ".png" }, "video" => new[] { ".mp4" }, "audio" => new[] { ".m4a", ".mp3" }, _ => null };
+				file = !Directory.Exists (sdcard) ? null : Directory.GetFiles (sdcard, "*", SearchOption.AllDirectories)
+					.Where (f => types == null || types.Contains (Path.GetExtension (f).ToLowerInvariant ())).OrderBy (File.GetLastWriteTimeUtc).LastOrDefault ();
+				if (file == null || types == null)
+					return file == null ? null : Uri.FromFile (new Java.IO.File (file));
+			}
+			int id;
+			lock (media) {
+				media.Add (file);
+				id = media.Count;
+			}
+			return Uri.Parse ("content://media/external/" + (kind == "image" ? "images" : kind) + "/media/" + id);
+		}
+
+		/// <summary>The media provider: a media uri's row holds its file (_data).</summary>
+		internal static ICursor Query (Uri uri)
+		{
+			lock (media)
+				return int.TryParse (uri.LastPathSegment, out int id) && id > 0 && id <= media.Count
+					? new RowCursor (new[] { MediaColumns.Data }, new List<object[]> { new object[] { media [id - 1] } }) : null;
 		}
 
 		public partial class Audio

@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using StandIn;
+using Xunit;
+
+namespace Cybebex.Tests
+{
+	/// <summary>Jobs D1-D3 (issue 12): the conversations, the chat, creating a conversation.</summary>
+	[Collection ("app")]
+	public class JobsDTests
+	{
+		readonly Backend backend;
+
+		public JobsDTests (Backend backend) => this.backend = backend;
+
+		TestPhone Started (string user, params string[] settings)
+		{
+			var phone = new TestPhone ();
+			phone.Install (backend.Host.ConfigZip (user, settings));
+			phone.Start ();
+			phone.DoUntil ("wait 500", "[tabs]");
+			return phone;
+		}
+
+		/// <summary>Another user's client sends a chat message through the back-end.</summary>
+		void Write (string from, string to, string text) =>
+			backend.Host.Pbx.Command (from, "cmd=chatmessage&postvar1=" + to + "&postvar2=" + Pbx.ToHex (text));
+
+		bool Received (string user, string part) { lock (backend.Host.Pbx.Received) return backend.Host.Pbx.Received.Any (r => r.StartsWith (user + " ") && r.Contains (part)); }
+
+		/// <summary>The list row that shows the text.</summary>
+		static string RowOf (string screen, string text) =>
+			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
+
+		[Fact]
+		public void D1_ConversationsAreSearchedHiddenAndAnUnknownSenderIsLookedUpAndOpened ()
+		{
+			using var phone = Started ("1005");
+			phone.Do ("tab 2");
+			Write ("1003", "1005", "Coffee at three?");
+			Write ("1006", "1005", "Hello Eva, Fredrik here");   // not in Eva's colleague list
+			string screen = phone.DoUntil ("wait 500", "\"Fredrik Nyberg\"");
+			Assert.Contains ("#chatpeople \"Cecilia Holm\"", screen);
+
+			screen = phone.Do ("type gensearch cecil");
+			Assert.DoesNotContain ("\"Fredrik Nyberg\"", screen);
+			phone.Do ("swipe mlistview 0");
+			Assert.Contains ("\"clearconversation\"", phone.Do ("tap swipebutton0"));
+			phone.Do ("tap okbutton");
+			phone.Do ("type gensearch ");
+			screen = phone.Do ("menu hidehiddenmessages");
+			Assert.DoesNotContain ("\"Cecilia Holm\"", screen);
+			Assert.Contains ("#chatpeople \"Fredrik Nyberg\"", screen);
+			Assert.Contains ("#chatpeople \"Cecilia Holm\"", phone.Do ("menu showhiddenmessages"));
+
+			phone.Do ("type gensearch fred");
+			screen = phone.DoUntil ("row mlistview 0", "[activity] Chat");
+			Assert.Contains ("\"Hello Eva, Fredrik here\"", phone.DoUntil ("wait 500", "\"Hello Eva, Fredrik here\""));
+			bool lookedup = Received ("1005", "cmd=addfavourite&userid=1005&password=eva1005&postvar1=1006");   // the unknown sender, fetched from the back-end
+			backend.Host.Pbx.Command ("1005", "cmd=removefavourite&postvar1=1006");
+			Assert.True (lookedup);
+			backend.Host.Pbx.Command ("1005", "cmd=getchatmessages&postvar1=0&postvar2=-1&postvar3=1003");   // Cecilia's message read on Eva's other client
+		}
+
+		[Fact]
+		public void D2_AChatLoadsItsHistorySendsTextAndAPhotoToTheColleaguesPhoneAndEditsAGroup ()
+		{
+			for (int i = 1; i <= 12; i++)
+				Write ("1003", "1002", "History " + i);
+			for (int i = 1; i <= 45; i++)
+				Write ("1002", "1006", "Note " + i);   // Bertil's newer messages elsewhere: the phone starts with the latest 50
+			backend.Host.Pbx.Command ("1002", "cmd=createmessagegroup&postvar1=1003&postvar2=" + Pbx.ToHex ("Project X"));
+			using var cecilia = Started ("1003");
+			using var phone = Started ("1002");
+			phone.Do ("tab 2");
+			phone.Do ("type gensearch cecil");
+			string screen = phone.DoUntil ("row mlistview 0", "\"History 12\"");
+			Assert.DoesNotContain ("\"History 1\"", screen);                   // the latest ten
+			Assert.Contains ("\"History 1\"", phone.DoUntil ("pull listViewChat", "\"History 1\""));   // and the rest of the history
+
+			phone.Do ("type editTextChat See you at the fair");
+			phone.Do ("tap buttonsend");
+			Assert.Contains ("img:greenarrow", phone.DoUntil ("wait 500", "img:greenarrow"));   // delivered to Cecilia's phone
+			phone.Do ("tap buttonattachment");
+			phone.Do ("tap but_0_0");                                                          // a photo from the camera
+
+			cecilia.Do ("tab 2");
+			cecilia.Do ("type gensearch bertil");
+			screen = cecilia.DoUntil ("row mlistview 0", ".jpg\"");
+			Assert.Contains ("\"See you at the fair\"", screen);
+			screen = cecilia.DoUntil ("row listViewChat " + RowOf (screen, ".jpg\""), "picture:1x1");   // fetched through the attachment protocol
+			Assert.Contains ("[activity] PopupView", screen);
+			Assert.Contains ("picture:1x1", screen);
+
+			screen = phone.Do ("screen");
+			phone.Do ("row currentchatname " + RowOf (screen.Substring (screen.IndexOf ("#currentchatname")), "\"Project X\""));
+			screen = phone.Do ("tap groups");                                                   // Bertil's favourites: Anna
+			phone.Do ("row listcollegues " + RowOf (screen, "\"Anna Berg\""));
+			screen = phone.Do ("back");
+			Assert.Equal (new[] { "1001", "1002" }, backend.Host.Pbx.MembersOf ("Project X"));
+		}
+	}
+}
