@@ -33,6 +33,10 @@ namespace Cybebex.Tests
 		static string RowOf (string screen, string text) =>
 			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
 
+		/// <summary>Taps the popup item with the label (its button, beside the label).</summary>
+		static string Press (TestPhone phone, string screen, string label) =>
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"" + Regex.Escape (label) + "\"").Groups [1].Value);
+
 		[Fact]
 		public void D1_ConversationsAreSearchedHiddenAndAnUnknownSenderIsLookedUpAndOpened ()
 		{
@@ -82,8 +86,9 @@ namespace Cybebex.Tests
 			phone.Do ("type editTextChat See you at the fair");
 			phone.Do ("tap buttonsend");
 			Assert.Contains ("img:greenarrow", phone.DoUntil ("wait 500", "img:greenarrow"));   // delivered to Cecilia's phone
-			phone.Do ("tap buttonattachment");
-			phone.Do ("tap but_0_0");                                                          // a photo from the camera
+			Press (phone, phone.Do ("tap buttonattachment"), "gentakephoto");                 // a photo from the camera
+			Assert.Contains ("[dialog] \n  genturnonlocation", Press (phone, phone.Do ("tap buttonattachment"), "gensendposition"));   // location sharing is off
+			phone.Do ("tap Ok");
 
 			cecilia.Do ("tab 2");
 			cecilia.Do ("type gensearch bertil");
@@ -99,6 +104,18 @@ namespace Cybebex.Tests
 			phone.Do ("row listcollegues " + RowOf (screen, "\"Anna Berg\""));
 			screen = phone.Do ("back");
 			Assert.Equal (new[] { "1001", "1002" }, backend.Host.Pbx.MembersOf ("Project X"));
+		}
+
+		[Fact]
+		public void D3_CreateAConversationWithAPickedContactOpensTheChat ()
+		{
+			using var phone = Started ("1001");
+			phone.Do ("tab 2");
+			string screen = phone.Do ("menu Create conversation");
+			Assert.Contains ("[title] gencreateconversation", screen);
+			screen = phone.DoUntil ("row listcollegues " + RowOf (screen, "\"David Lund\""), "[activity] Chat");
+			Assert.Contains ("[title] chat | David Lund", screen);
+			Assert.Contains ("TextView #chatitemdesc \"David Lund\"", screen.Substring (screen.IndexOf ("(selected)")));
 		}
 	}
 }
