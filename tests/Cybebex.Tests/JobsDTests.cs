@@ -40,10 +40,10 @@ namespace Cybebex.Tests
 		[Fact]
 		public void D1_ConversationsAreSearchedHiddenAndAnUnknownSenderIsLookedUpAndOpened ()
 		{
-			using var phone = Started ("1005");
+			using var phone = Started ("1001");
 			phone.Do ("tab 2");
-			Write ("1003", "1005", "Coffee at three?");
-			Write ("1006", "1005", "Hello Eva, Fredrik here");   // not in Eva's colleague list
+			Write ("1003", "1001", "Coffee at three?");
+			Write ("1006", "1001", "Hello Anna, Fredrik here");   // not in Anna's colleague list
 			string screen = phone.DoUntil ("wait 500", "\"Fredrik Nyberg\"");
 			Assert.Contains ("#chatpeople \"Cecilia Holm\"", screen);
 
@@ -60,11 +60,11 @@ namespace Cybebex.Tests
 
 			phone.Do ("type gensearch fred");
 			screen = phone.DoUntil ("row mlistview 0", "[activity] Chat");
-			Assert.Contains ("\"Hello Eva, Fredrik here\"", phone.DoUntil ("wait 500", "\"Hello Eva, Fredrik here\""));
-			bool lookedup = Received ("1005", "cmd=addfavourite&userid=1005&password=eva1005&postvar1=1006");   // the unknown sender, fetched from the back-end
-			backend.Host.Pbx.Command ("1005", "cmd=removefavourite&postvar1=1006");
+			Assert.Contains ("\"Hello Anna, Fredrik here\"", phone.DoUntil ("wait 500", "\"Hello Anna, Fredrik here\""));
+			bool lookedup = Received ("1001", "cmd=addfavourite&userid=1001&password=anna1001&postvar1=1006");   // the unknown sender, fetched from the back-end
+			backend.Host.Pbx.Command ("1001", "cmd=removefavourite&postvar1=1006");
 			Assert.True (lookedup);
-			backend.Host.Pbx.Command ("1005", "cmd=getchatmessages&postvar1=0&postvar2=-1&postvar3=1003");   // Cecilia's message read on Eva's other client
+			backend.Host.Pbx.Command ("1001", "cmd=getchatmessages&postvar1=0&postvar2=-1&postvar3=1003");   // Cecilia's message read on Anna's other client
 		}
 
 		[Fact]
