@@ -52,7 +52,7 @@ namespace StandIn
         // TeltaLix.MobComm.ServerClientCmds
         const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37,
             SETPBXACDGROUPS = 2, SETMOBGROUPS = 15, SENDMISSEDCALLS = 18, FASTDIALDDINRS = 20, FORCEUPDATECONFIG = 9,
-            LONEWORKERCHECKIN = 34, LONEWORKERCHECKOUT = 35;
+            LONEWORKERCHECKIN = 34, LONEWORKERCHECKOUT = 35, INCOMINGCALLPOPUP = 21;
         static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance", Xsd = "http://www.w3.org/2001/XMLSchema";
 
         readonly object sync = new object();
@@ -644,6 +644,8 @@ namespace StandIn
             else if (!same)
                 u.Call = new Call { Number = nt[0], Name = name, Peer = peer != null ? peer.Id : null, Direction = cmd == "ringing" ? 3 : 2, Start = DateTime.UtcNow };
             Set(u, "dialing", cmd == "ringing" ? "3" : "2", "dialingnumber", nt[0], "dialingname", name, "dialingdirection", u.Call.Direction == 2 ? "2" : "1");
+            if (peer == null && cmd == "ringing" && !same)   // a caller who is no user: the PBX's caller popup
+                Push(u.Id, Sc(INCOMINGCALLPOPUP, "", new XElement("scpara1", name), new XElement("scpara2", nt[0]), new XElement("scpara3", ""), new XElement("scpara4", "")));
             if (peer != null && cmd == "startdialing" && !same && peer != u)
             {
                 peer.Call = new Call { Number = u.S("Extension"), Name = u.S("Name"), Peer = u.Id, Direction = 3, Start = DateTime.UtcNow };
