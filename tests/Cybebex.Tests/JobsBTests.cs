@@ -250,7 +250,7 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
-		public void B12_ConnectionDialogShowsTheLinkAndClearsAnEmergency ()
+		public void B12_ConnectionDialogShowsTheLinkClearsAnEmergencyAndReconnects ()
 		{
 			using var phone = Open ("1004");
 			Cmd ("1004", "cmd=emergency&postvar1=1&postvar2=3");              // the alarm, raised on another device
@@ -259,6 +259,12 @@ namespace Cybebex.Tests
 			Assert.Contains ("#connectiontext \"Online 127.0.0.1:" + backend.Host.Port + "\"", screen);
 			phone.Do ("tap resetemergency");
 			Assert.True (Until (() => U ("1004").S ("Available") == "1"));
+
+			backend.Host.Pbx.ServerCommand ("1004", 11, "1", "");             // the back-end stops the phone's status connection (SERVERSERVERCOMMAND)
+			Assert.True (Until (() => backend.Host.Pbx.Links ("1004") == 0));
+			Assert.Contains ("Button #restartbutton \"genconnect\"", phone.DoUntil ("home", "#connectiontext \"Offline "));
+			phone.Do ("tap restartbutton");
+			Assert.True (Until (() => backend.Host.Pbx.Links ("1004") == 1));
 		}
 	}
 }
