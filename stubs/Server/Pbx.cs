@@ -57,7 +57,7 @@ namespace StandIn
 
         readonly object sync = new object();
         readonly List<User> users = new List<User>();
-        readonly List<JObject> calllog, voicemail, messages, chatgroups, huntgroups, sessions;
+        readonly List<JObject> calllog, voicemail, messages, chatgroups, huntgroups, sessions, qikrules;
         readonly Dictionary<int, Tuple<string, int, byte[]>> attachments = new Dictionary<int, Tuple<string, int, byte[]>>();
         readonly List<StatusLink> links = new List<StatusLink>();
         /// <summary>The log uploads received (adddebugdata.php): one form (imei, confdata, logdata, ...) each.</summary>
@@ -85,6 +85,7 @@ namespace StandIn
             voicemail = Load(datadir, "voicemail.json");
             huntgroups = Load(datadir, "huntgroups.json");
             sessions = Load(datadir, "sessions.json");
+            qikrules = Load(datadir, "qikrules.json");
             licences = Load(datadir, "licences.json");
             JObject chat = (JObject)Parse(File.ReadAllText(Path.Combine(datadir, "messages.json")));
             chatgroups = chat["groups"].Cast<JObject>().ToList();
@@ -546,6 +547,16 @@ namespace StandIn
                     if (P(q, 6) != "1")
                         items.Add(new JObject { ["Id"] = ++nextid, ["Name"] = FromHex(p3), ["Type"] = ToInt(P(q, 4)), ["lat"] = ToDouble(p1), ["lon"] = ToDouble(p2) });
                     break;
+                case "mob.internal.getqikrules":   // the quick-rule menu (menu.xml "menutest"): the user's rules as menus
+                    ok.Add(new XElement("menucommands", qikrules.Where(r => (string)r["owner"] == u.Id).Select(QikRule)));
+                    break;
+                case "mob.internal.setqikrule":
+                case "mob.internal.deleteqikrule":
+                    JObject rule = qikrules.FirstOrDefault(r => (string)r["owner"] == u.Id && (string)r["timeid"] == p1);
+                    if (rule == null)
+                        return new[] { Reply(cmd, "*Quick rule not found") };
+                    if (cmd == "mob.internal.setqikrule") rule["activated"] = p2 == "1" ? 1 : 0; else qikrules.Remove(rule);
+                    break;
                 case "tile":
                     u.PushToken = p1;
                     break;
@@ -863,6 +874,16 @@ namespace StandIn
                     new XElement("SessionRole", 0), new XElement("MainUserid", p.Name)))),
                 new XElement("geoitems", s["geoitems"].Select(i => GeoItem((JObject)i))),
                 new XElement("geoitemtypes", s["geoitemtypes"]?.Select(t => Flat("GeoItemType", (JObject)t))));
+        }
+
+        /// <summary>A quick rule as a swipeable menu row (TeltaLix ArrayOfMenus); tapping it opens the rule's page on the web server.</summary>
+        static XElement QikRule(JObject r)
+        {
+            return new XElement("menu", new XAttribute("name", "qikrule" + r["timeid"]), new XAttribute("Menutype", "3"), new XAttribute("str_resource", (string)r["name"]),
+                new XAttribute("img_resource", "diversion"), new XAttribute("infotext", (string)r["info"]), new XAttribute("presetrule", 1),
+                new XAttribute("timeid", (int)r["timeid"]), new XAttribute("activated", (int)r["activated"]),
+                new XElement("action", new XAttribute("data", "r,www.cybebex.example/rules/mydiversionsedit?id=" + r["timeid"] + ",*licid:%MYLICID;"),
+                    new XAttribute("motherstat", "0"), new XAttribute("removeitem", "0"), new XAttribute("databackup", ""), new XAttribute("dobackupalways", "0")));
         }
 
         static XElement Coordinate(string lat, string lon, string name = "coordinate")

@@ -152,6 +152,27 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
+		public void B5_QuickRulesFromTheBackEndTurnOnAndOpenTheirPage ()
+		{
+			using var phone = Open ("1002");
+			phone.Do ("tab 3");
+			string screen = phone.DoUntil ("tap Quick rules", "\"Lunch on weekdays\"");
+			const string on = "#swipebutton0 \"genoff\"(?:(?!row \\d)[\\s\\S])*\"";   // the row of a rule that is on offers "off"
+			Assert.Matches (on + "Gone home at five\"", screen);
+			Assert.DoesNotMatch (on + "Lunch on weekdays\"", screen);
+			string row = RowOf (screen, "\"Lunch on weekdays\"");
+			phone.Do ("swipe listhanv " + row);
+			phone.Do ("tap genon");
+			Assert.True (Until (() => Regex.IsMatch (phone.Do ("screen"), on + "Lunch on weekdays\"")));   // the back-end's list again
+
+			Assert.Contains ("url:http://www.cybebex.example/rules/mydiversionsedit?id=11 (POST licid=1002)", phone.Do ("row listhanv " + row));
+			Assert.Contains ("\"Lunch on weekdays\"", phone.Do ("link http://www.cybebex.example/rules/mydiversionsedit#/PresetRules"));
+			phone.Do ("swipe listhanv " + row);
+			phone.Do ("tap genoff");
+			Assert.True (Until (() => Received ("1002", "cmd=mob.internal.setqikrule&postvar1=11&postvar2=0")));
+		}
+
+		[Fact]
 		public void B6_DiversionMenuLeavesSendAnIpCommandAndDialThePbx ()
 		{
 			using var phone = Open ("1003");

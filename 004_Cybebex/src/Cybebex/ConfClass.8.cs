@@ -862,10 +862,10 @@ namespace Cybebex
 					|| swipeaction == CybebexSwipeActions.ActiveScheduledQikRule;
 				if (!DoQikAction("mob.internal.setqikrule", ref errmsg, id, on ? "1" : "0"))
 					return false;
-				m.Active = on;
+				m.activated = on ? 1 : 0;
 				return true;
 			case CybebexSwipeActions.EditQikRule:
-				return EditQikRule(m.presetrule, m.timeid, m.Active ? 1 : 0, m.str_resource.translate(), ref errmsg, null);
+				return EditQikRule(m.presetrule, m.timeid, m.activated, m.str_resource.translate(), ref errmsg, null);
 			case CybebexSwipeActions.DeleteQikRule:
 				return DoQikAction("mob.internal.deleteqikrule", ref errmsg, id);
 			case CybebexSwipeActions.ForgetQikRule:

@@ -542,7 +542,7 @@ namespace TeltaLix
 				off = CybebexSwipeActions.DeActivePresenceQikRule;
 				break;
 			}
-			list.Add(m.Active
+			list.Add(m.activated == 1
 				? new CybebexSwipeAction(off, "genoff".translate(), "C0C0C0")
 				: new CybebexSwipeAction(on, "genon".translate(), "00FF00"));
 			list.Add(new CybebexSwipeAction(CybebexSwipeActions.EditQikRule, "genedit".translate(), "0000FF"));
