@@ -52,7 +52,7 @@ namespace StandIn
         // TeltaLix.MobComm.ServerClientCmds
         const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37,
             SETPBXACDGROUPS = 2, SETMOBGROUPS = 15, SENDMISSEDCALLS = 18, FASTDIALDDINRS = 20, FORCEUPDATECONFIG = 9,
-            LONEWORKERCHECKIN = 34, LONEWORKERCHECKOUT = 35, INCOMINGCALLPOPUP = 21;
+            LONEWORKERCHECKIN = 34, LONEWORKERCHECKOUT = 35, INCOMINGCALLPOPUP = 21, SENDQIKDESC = 28;
         static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance", Xsd = "http://www.w3.org/2001/XMLSchema";
 
         readonly object sync = new object();
@@ -153,6 +153,11 @@ namespace StandIn
                 }
                 link.Send(Doc(users.Select(x => StatusOf(x, u)), 1));
                 link.Send(Groups(u).ToString(SaveOptions.DisableFormatting));
+                List<JObject> statics = qikrules.Where(r => (string)r["owner"] == u.Id && r["Static"] != null).ToList();
+                if (statics.Count > 0)   // the descriptions of the user's static quick rules (in office ...), for the status rows
+                    link.Send(Sc(SENDQIKDESC, "", new XElement("diversiondesc", statics.Select(r => new XElement("StaticDiversionDesc", new XElement("id", (int)r["timeid"]),
+                        new XElement("statictype", (int)r["Static"]), new XElement("statictypeid", (int)r["StaticId"]), new XElement("enable", 1), new XElement("active", (int)r["activated"]),
+                        new XElement("admin", "false"), new XElement("locked", "false"), new XElement("name", (string)r["name"]), new XElement("timeid", (int)r["timeid"]))))).ToString(SaveOptions.DisableFormatting));
                 if (Missed(u).Element("missedcalls").HasElements)
                     link.Send(Missed(u).ToString(SaveOptions.DisableFormatting));
                 PushPresence(u);
@@ -550,6 +555,10 @@ namespace StandIn
                 case "mob.internal.getqikrules":   // the quick-rule menu (menu.xml "menutest"): the user's rules as menus
                     ok.Add(new XElement("menucommands", qikrules.Where(r => (string)r["owner"] == u.Id).Select(QikRule)));
                     break;
+                case "mob.internal.editqikrule":   // postvar1 the static type of the rule (1: a listed rule), postvar2 its id
+                    if (!qikrules.Any(r => (string)r["owner"] == u.Id && (p1 == "1" ? (string)r["timeid"] == p2 : (string)r["Static"] == p1 && (string)r["StaticId"] == p2)))
+                        return new[] { Reply(cmd, "*Quick rule not found") };
+                    break;
                 case "mob.internal.setqikrule":
                 case "mob.internal.deleteqikrule":
                     JObject rule = qikrules.FirstOrDefault(r => (string)r["owner"] == u.Id && (string)r["timeid"] == p1);
@@ -881,7 +890,7 @@ namespace StandIn
         {
             return new XElement("menu", new XAttribute("name", "qikrule" + r["timeid"]), new XAttribute("Menutype", "3"), new XAttribute("str_resource", (string)r["name"]),
                 new XAttribute("img_resource", "diversion"), new XAttribute("infotext", (string)r["info"]), new XAttribute("presetrule", 1),
-                new XAttribute("timeid", (int)r["timeid"]), new XAttribute("activated", (int)r["activated"]),
+                new XAttribute("timeid", (int)r["timeid"]), new XAttribute("Static", (int?)r["Static"] ?? 0), new XAttribute("StaticId", (int?)r["StaticId"] ?? 0), new XAttribute("activated", (int)r["activated"]),
                 new XElement("action", new XAttribute("data", "r,www.cybebex.example/rules/mydiversionsedit?id=" + r["timeid"] + ",*licid:%MYLICID;"),
                     new XAttribute("motherstat", "0"), new XAttribute("removeitem", "0"), new XAttribute("databackup", ""), new XAttribute("dobackupalways", "0")));
         }

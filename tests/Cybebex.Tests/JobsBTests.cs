@@ -152,11 +152,17 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
-		public void B5_QuickRulesFromTheBackEndTurnOnAndOpenTheirPage ()
+		public void B5_QuickRulesFromTheBackEndAreEditedTurnedOnAndOpenTheirPage ()
 		{
 			using var phone = Open ("1002");
+			string screen = phone.DoUntil ("wait 500", "\"gendefaultedit\"");   // the in-office row, with the quick rule the back-end described
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"inoffice\""));
+			phone.Do ("tap gendefaultedit");
+			phone.Do ("tap okbutton");
+			Assert.True (Until (() => Received ("1002", "cmd=mob.internal.editqikrule&postvar1=7&postvar2=1&postvar3=1")));
+
 			phone.Do ("tab 3");
-			string screen = phone.DoUntil ("tap Quick rules", "\"Lunch on weekdays\"");
+			screen = phone.DoUntil ("tap Quick rules", "\"Lunch on weekdays\"");
 			const string on = "#swipebutton0 \"genoff\"(?:(?!row \\d)[\\s\\S])*\"";   // the row of a rule that is on offers "off"
 			Assert.Matches (on + "Gone home at five\"", screen);
 			Assert.DoesNotMatch (on + "Lunch on weekdays\"", screen);
