@@ -53,7 +53,7 @@ namespace Cybebex.Tests
 			phone.Do ("call answer");
 			for (int i = 0; i < 20 && backend.Host.Pbx.Find ("1001").S ("dialing") != "2"; i++)
 				phone.Do ("wait 500");
-			phone.Do ("wait 1000");                                             // the call's state reaches the phone
+			phone.Do ("wait 3000");                                             // the call's state reaches the phone (the page offers the transfer only then)
 			Assert.Contains ("url:http://www.cybebex.example/caller.php?number=+46705550123", phone.Do ("tap notification " + Regex.Match (screen, @"\[notification (\d+)\] \+46705550123").Groups [1].Value));
 			phone.Do ("menu transferactivecall");
 			phone.Do ("type 200 205");

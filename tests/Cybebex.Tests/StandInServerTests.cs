@@ -39,6 +39,7 @@ namespace Cybebex.Tests
 				Assert.Contains ("complete=\"1\"", list);
 				Assert.Contains ("<Name>Anna Berg</Name>", list);
 				Frame (status);   // the message groups
+				Frame (status);   // the descriptions of his static quick rules
 				Frame (status);   // Bertil's own presence, now online
 
 				Line (cmd, "CMD,1001,cmd=setmoodtext&userid=1001&password=anna1001&postvar1=" + Pbx.ToHex ("At the desk"));
