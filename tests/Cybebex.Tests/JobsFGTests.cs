@@ -43,26 +43,32 @@ namespace Cybebex.Tests
 		[Fact]
 		public void F2_AServerPageIsPostedOpensInTheBrowserForAdminsClosesOnAQuickRuleLeaveUrlAndTransfersAnIncomingCall ()
 		{
-			using var phone = Started ("ADMIN=1", "TABORDER=3", "TRANSFERSUPPORTED=1");
+			using var phone = Admin ();
 			phone.Do ("tab diversion");
 			Assert.Contains ("url:http://www.cybebex.example/statusmanager.php (POST licid=1001)", phone.Do ("tap Status manager"));
 			Assert.Contains ("[left app] android.intent.action.VIEW http://www.cybebex.example/statusmanager.php", phone.Do ("menu Open Url in Browser"));
 			Assert.Contains ("[activity] MainActivity", phone.Do ("link http://www.cybebex.example/rules/index#/PresetRules"));
 
-			string screen = phone.DoUntil ("call ring +46705550123", "] +46705550123: +46705550123");   // a caller who is no colleague
-			phone.Do ("call answer");
-			for (int i = 0; i < 20 && backend.Host.Pbx.Find ("1001").S ("dialing") != "2"; i++)
-				phone.Do ("wait 500");
-			phone.Do ("wait 3000");                                             // the call's state reaches the phone (the page offers the transfer only then)
-			Assert.Contains ("url:http://www.cybebex.example/caller.php?number=+46705550123", phone.Do ("tap notification " + Regex.Match (screen, @"\[notification (\d+)\] \+46705550123").Groups [1].Value));
-			phone.Do ("menu transferactivecall");
-			phone.Do ("type 200 205");
-			phone.Do ("tap fbuttonsend");
+			// the incoming call on Cecilia's phone: the back-end pushes the caller popup to every phone of the user, and
+			// the phones earlier tests left behind are fewer for her than for Anna
+			using var cecilia = new TestPhone ();
+			cecilia.Install (backend.Host.ConfigZip ("1003", "TRANSFERSUPPORTED=1"));
+			cecilia.Start ();
+			cecilia.DoUntil ("wait 500", "[tabs]");
+			string screen = cecilia.DoUntil ("call ring +46705550123", "] +46705550123: +46705550123");   // a caller who is no colleague
+			cecilia.Do ("call answer");
+			for (int i = 0; i < 20 && backend.Host.Pbx.Find ("1003").S ("dialing") != "2"; i++)
+				cecilia.Do ("wait 500");
+			cecilia.Do ("wait 3000");                                           // the call's state reaches the phone (the page offers the transfer only then)
+			Assert.Contains ("url:http://www.cybebex.example/caller.php?number=+46705550123", cecilia.Do ("tap notification " + Regex.Match (screen, @"\[notification (\d+)\] \+46705550123").Groups [1].Value));
+			cecilia.Do ("menu transferactivecall");
+			cecilia.Do ("type 200 205");
+			cecilia.Do ("tap fbuttonsend");
 			for (int i = 0; i < 20 && backend.Host.Pbx.Find ("1005").Call?.Number != "+46705550123"; i++)
-				phone.Do ("wait 500");
+				cecilia.Do ("wait 500");
 			Assert.Equal ("+46705550123", backend.Host.Pbx.Find ("1005").Call?.Number);   // Eva has the caller now
 			backend.Host.Pbx.Command ("1005", "cmd=enddialing&password=eva1005");
-			phone.Do ("call end");
+			cecilia.Do ("call end");
 		}
 
 		[Fact]
