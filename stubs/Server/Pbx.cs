@@ -53,12 +53,13 @@ namespace StandIn
         // TeltaLix.MobComm.ServerClientCmds
         const int SETMESSAGEGROUPS = 14, SHOWCHATMESS = 4, SHOWCOLLEGUEINCOMING = 22, SYNCCHATMESSAGES = 32, DIAL = 37,
             SETPBXACDGROUPS = 2, SETMOBGROUPS = 15, SENDMISSEDCALLS = 18, FASTDIALDDINRS = 20, FORCEUPDATECONFIG = 9,
-            LONEWORKERCHECKIN = 34, LONEWORKERCHECKOUT = 35, SETCONVERSATIONS = 16, UPDATEMESSAGESTATUS = 19, COLLEGUERECEIVED = 7;
+            LONEWORKERCHECKIN = 34, LONEWORKERCHECKOUT = 35, SETCONVERSATIONS = 16, UPDATEMESSAGESTATUS = 19, COLLEGUERECEIVED = 7,
+            INCOMINGCALLPOPUP = 21, SENDQIKDESC = 28;
         static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance", Xsd = "http://www.w3.org/2001/XMLSchema";
 
         readonly object sync = new object();
         readonly List<User> users = new List<User>();
-        readonly List<JObject> calllog, voicemail, messages, chatgroups, huntgroups, sessions;
+        readonly List<JObject> calllog, voicemail, messages, chatgroups, huntgroups, sessions, qikrules;
         readonly Dictionary<int, Tuple<string, int, byte[]>> attachments = new Dictionary<int, Tuple<string, int, byte[]>>();
         readonly List<StatusLink> links = new List<StatusLink>();
         /// <summary>The log uploads received (adddebugdata.php): one form (imei, confdata, logdata, ...) each.</summary>
@@ -88,6 +89,7 @@ namespace StandIn
             voicemail = Load(datadir, "voicemail.json");
             huntgroups = Load(datadir, "huntgroups.json");
             sessions = Load(datadir, "sessions.json");
+            qikrules = Load(datadir, "qikrules.json");
             licences = Load(datadir, "licences.json");
             JObject chat = (JObject)Parse(File.ReadAllText(Path.Combine(datadir, "messages.json")));
             chatgroups = chat["groups"].Cast<JObject>().ToList();
@@ -155,6 +157,11 @@ namespace StandIn
                 }
                 link.Send(Doc(users.Where(x => x == u || x.S("unlisted") != "true").Select(x => StatusOf(x, u)), 1));
                 link.Send(Groups(u).ToString(SaveOptions.DisableFormatting));
+                List<JObject> statics = qikrules.Where(r => (string)r["owner"] == u.Id && r["Static"] != null).ToList();
+                if (statics.Count > 0)   // the descriptions of the user's static quick rules (in office ...), for the status rows
+                    link.Send(Sc(SENDQIKDESC, "", new XElement("diversiondesc", statics.Select(r => new XElement("StaticDiversionDesc", new XElement("id", (int)r["timeid"]),
+                        new XElement("statictype", (int)r["Static"]), new XElement("statictypeid", (int)r["StaticId"]), new XElement("enable", 1), new XElement("active", (int)r["activated"]),
+                        new XElement("admin", "false"), new XElement("locked", "false"), new XElement("name", (string)r["name"]), new XElement("timeid", (int)r["timeid"]))))).ToString(SaveOptions.DisableFormatting));
                 if (Missed(u).Element("missedcalls").HasElements)
                     link.Send(Missed(u).ToString(SaveOptions.DisableFormatting));
                 link.Send(Conversations(u).ToString(SaveOptions.DisableFormatting));
@@ -553,6 +560,20 @@ namespace StandIn
                     if (P(q, 6) != "1")
                         items.Add(new JObject { ["Id"] = ++nextid, ["Name"] = FromHex(p3), ["Type"] = ToInt(P(q, 4)), ["lat"] = ToDouble(p1), ["lon"] = ToDouble(p2) });
                     break;
+                case "mob.internal.getqikrules":   // the quick-rule menu (menu.xml "menutest"): the user's rules as menus
+                    ok.Add(new XElement("menucommands", qikrules.Where(r => (string)r["owner"] == u.Id).Select(QikRule)));
+                    break;
+                case "mob.internal.editqikrule":   // postvar1 the static type of the rule (1: a listed rule), postvar2 its id
+                    if (!qikrules.Any(r => (string)r["owner"] == u.Id && (p1 == "1" ? (string)r["timeid"] == p2 : (string)r["Static"] == p1 && (string)r["StaticId"] == p2)))
+                        return new[] { Reply(cmd, "*Quick rule not found") };
+                    break;
+                case "mob.internal.setqikrule":
+                case "mob.internal.deleteqikrule":
+                    JObject rule = qikrules.FirstOrDefault(r => (string)r["owner"] == u.Id && (string)r["timeid"] == p1);
+                    if (rule == null)
+                        return new[] { Reply(cmd, "*Quick rule not found") };
+                    if (cmd == "mob.internal.setqikrule") rule["activated"] = p2 == "1" ? 1 : 0; else qikrules.Remove(rule);
+                    break;
                 case "tile":
                     u.PushToken = p1;
                     break;
@@ -651,6 +672,8 @@ namespace StandIn
             else if (!same)
                 u.Call = new Call { Number = nt[0], Name = name, Peer = peer != null ? peer.Id : null, Direction = cmd == "ringing" ? 3 : 2, Start = DateTime.UtcNow };
             Set(u, "dialing", cmd == "ringing" ? "3" : "2", "dialingnumber", nt[0], "dialingname", name, "dialingdirection", u.Call.Direction == 2 ? "2" : "1");
+            if (peer == null && cmd == "ringing" && !same)   // a caller who is no user: the PBX's caller popup
+                Push(u.Id, Sc(INCOMINGCALLPOPUP, "", new XElement("scpara1", name), new XElement("scpara2", nt[0]), new XElement("scpara3", ""), new XElement("scpara4", "")));
             if (peer != null && cmd == "startdialing" && !same && peer != u)
             {
                 peer.Call = new Call { Number = u.S("Extension"), Name = u.S("Name"), Peer = u.Id, Direction = 3, Start = DateTime.UtcNow };
@@ -919,6 +942,16 @@ namespace StandIn
                     new XElement("SessionRole", 0), new XElement("MainUserid", p.Name)))),
                 new XElement("geoitems", s["geoitems"].Select(i => GeoItem((JObject)i))),
                 new XElement("geoitemtypes", s["geoitemtypes"]?.Select(t => Flat("GeoItemType", (JObject)t))));
+        }
+
+        /// <summary>A quick rule as a swipeable menu row (TeltaLix ArrayOfMenus); tapping it opens the rule's page on the web server.</summary>
+        static XElement QikRule(JObject r)
+        {
+            return new XElement("menu", new XAttribute("name", "qikrule" + r["timeid"]), new XAttribute("Menutype", "3"), new XAttribute("str_resource", (string)r["name"]),
+                new XAttribute("img_resource", "diversion"), new XAttribute("infotext", (string)r["info"]), new XAttribute("presetrule", 1),
+                new XAttribute("timeid", (int)r["timeid"]), new XAttribute("Static", (int?)r["Static"] ?? 0), new XAttribute("StaticId", (int?)r["StaticId"] ?? 0), new XAttribute("activated", (int)r["activated"]),
+                new XElement("action", new XAttribute("data", "r,www.cybebex.example/rules/mydiversionsedit?id=" + r["timeid"] + ",*licid:%MYLICID;"),
+                    new XAttribute("motherstat", "0"), new XAttribute("removeitem", "0"), new XAttribute("databackup", ""), new XAttribute("dobackupalways", "0")));
         }
 
         static XElement Coordinate(string lat, string lon, string name = "coordinate")

@@ -152,6 +152,33 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
+		public void B5_QuickRulesFromTheBackEndAreEditedTurnedOnAndOpenTheirPage ()
+		{
+			using var phone = Open ("1002");
+			string screen = phone.DoUntil ("wait 500", "\"gendefaultedit\"");   // the in-office row, with the quick rule the back-end described
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"inoffice\""));
+			phone.Do ("tap gendefaultedit");
+			phone.Do ("tap okbutton");
+			Assert.True (Until (() => Received ("1002", "cmd=mob.internal.editqikrule&postvar1=7&postvar2=1&postvar3=1")));
+
+			phone.Do ("tab 3");
+			screen = phone.DoUntil ("tap Quick rules", "\"Lunch on weekdays\"");
+			const string on = "#swipebutton0 \"genoff\"(?:(?!row \\d)[\\s\\S])*\"";   // the row of a rule that is on offers "off"
+			Assert.Matches (on + "Gone home at five\"", screen);
+			Assert.DoesNotMatch (on + "Lunch on weekdays\"", screen);
+			string row = RowOf (screen, "\"Lunch on weekdays\"");
+			phone.Do ("swipe listhanv " + row);
+			phone.Do ("tap genon");
+			Assert.True (Until (() => Regex.IsMatch (phone.Do ("screen"), on + "Lunch on weekdays\"")));   // the back-end's list again
+
+			Assert.Contains ("url:http://www.cybebex.example/rules/mydiversionsedit?id=11 (POST licid=1002)", phone.Do ("row listhanv " + row));
+			Assert.Contains ("\"Lunch on weekdays\"", phone.Do ("link http://www.cybebex.example/rules/mydiversionsedit#/PresetRules"));
+			phone.Do ("swipe listhanv " + row);
+			phone.Do ("tap genoff");
+			Assert.True (Until (() => Received ("1002", "cmd=mob.internal.setqikrule&postvar1=11&postvar2=0")));
+		}
+
+		[Fact]
 		public void B6_DiversionMenuLeavesSendAnIpCommandAndDialThePbx ()
 		{
 			using var phone = Open ("1003");
@@ -250,7 +277,7 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
-		public void B12_ConnectionDialogShowsTheLinkAndClearsAnEmergency ()
+		public void B12_ConnectionDialogShowsTheLinkClearsAnEmergencyAndReconnects ()
 		{
 			using var phone = Open ("1004");
 			Cmd ("1004", "cmd=emergency&postvar1=1&postvar2=3");              // the alarm, raised on another device
@@ -259,6 +286,12 @@ namespace Cybebex.Tests
 			Assert.Contains ("#connectiontext \"Online 127.0.0.1:" + backend.Host.Port + "\"", screen);
 			phone.Do ("tap resetemergency");
 			Assert.True (Until (() => U ("1004").S ("Available") == "1"));
+
+			backend.Host.Pbx.ServerCommand ("1004", 11, "1", "");             // the back-end stops the phone's status connection (SERVERSERVERCOMMAND)
+			Assert.True (Until (() => backend.Host.Pbx.Links ("1004") == 0));
+			Assert.Contains ("Button #restartbutton \"genconnect\"", phone.DoUntil ("home", "#connectiontext \"Offline "));
+			phone.Do ("tap restartbutton");
+			Assert.True (Until (() => backend.Host.Pbx.Links ("1004") == 1));
 		}
 	}
 }

@@ -39,6 +39,7 @@ namespace Cybebex.Tests
 				Assert.Contains ("complete=\"1\"", list);
 				Assert.Contains ("<Name>Anna Berg</Name>", list);
 				Frame (status);   // the message groups
+				Frame (status);   // the descriptions of his static quick rules
 				Frame (status);   // the conversations
 				Frame (status);   // Bertil's own presence, now online
 
