@@ -543,7 +543,7 @@ namespace Cybebex
 		/// </summary>
 		public static void SendAttachment(byte[] attachment, int attachmenttype, string filename, string chatuserid, string mainchatuserid, string messtext, string attachmentDescription, int NORMAL_UP)
 		{
-			SendAttachment(attachment, attachmenttype, filename, chatuserid, mainchatuserid, messtext, null, NORMAL_UP);
+			SendAttachment(attachment, attachmenttype, filename, chatuserid, mainchatuserid, messtext, (IpEvvorio.AttachmentUploadProgress)null, NORMAL_UP);
 		}
 
 		public static string GetSubtitle(UserStatus us)

@@ -1,4 +1,4 @@
-// Stand-in for Android's android.webkit.WebView and WebSettings: a renderer that keeps what it was asked to load (URL, POST data, HTML) and reports the load to its clients; it fetches and draws nothing.
+// Stand-in for Android's android.webkit.WebView and WebSettings: a renderer that keeps what it was asked to load (URL, POST data, HTML, shown on the screen) and reports the load to its clients; it fetches and draws nothing.
 using System;
 using System.Text;
 using Android.Content;
@@ -50,7 +50,8 @@ namespace Android.Webkit
 				LoadUrl (url);
 		}
 
-		internal override void DescribeState (StringBuilder into) => into.Append (" url:").Append (Url).Append (PostData != null ? " (POST " + Encoding.UTF8.GetString (PostData) + ")" : "");
+		internal override void DescribeState (StringBuilder into) => into.Append (" url:").Append (Url).Append (PostData != null ? " (POST " + Encoding.UTF8.GetString (PostData) + ")" : "")
+			.Append (Data != null ? " html:" + Data.Replace ("\n", " ") : "");
 	}
 
 	[Register ("android/webkit/WebSettings", DoNotGenerateAcw = true)]

@@ -42,6 +42,8 @@ namespace Android.Widget
 		{
 			if (ImageResource != 0)
 				into.Append (" img:").Append (ResourceTable.NameOf (ImageResource) ?? ImageResource.ToString ());
+			else if (Drawable is BitmapDrawable { Bitmap: Bitmap picture })
+				into.Append (" picture:").Append (picture.Width).Append ('x').Append (picture.Height);
 		}
 
 		public enum ScaleType { Matrix, FitXy, FitStart, FitCenter, FitEnd, Center, CenterCrop, CenterInside }

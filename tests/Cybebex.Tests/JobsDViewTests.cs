@@ -1,0 +1,125 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using StandIn;
+using Xunit;
+
+namespace Cybebex.Tests
+{
+	/// <summary>Jobs D4-D7 (issue 12): the contact picker, a message's view, pinned messages, the own picture.</summary>
+	[Collection ("app")]
+	public class JobsDViewTests
+	{
+		readonly Backend backend;
+
+		public JobsDViewTests (Backend backend) => this.backend = backend;
+
+		TestPhone Started (string user, params string[] settings)
+		{
+			var phone = new TestPhone ();
+			phone.Install (backend.Host.ConfigZip (user, settings));
+			phone.Start ();
+			phone.DoUntil ("wait 500", "[tabs]");
+			return phone;
+		}
+
+		static bool Until (Func<bool> condition)
+		{
+			for (var end = DateTime.UtcNow.AddSeconds (10); !condition () && DateTime.UtcNow < end;)
+				System.Threading.Thread.Sleep (200);
+			return condition ();
+		}
+
+		/// <summary>The list row that shows the text.</summary>
+		static string RowOf (string screen, string text) =>
+			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
+
+		/// <summary>A message from a user's other client, through the back-end; gives its id.</summary>
+		string Write (string from, string to, string text) =>
+			Regex.Match (backend.Host.Pbx.Command (from, "cmd=chatmessage&postvar1=" + to + "&postvar2=" + Pbx.ToHex (text)), "<chdbid>(\\d+)<").Groups [1].Value;
+
+		string Chat (string user, string with) => backend.Host.Pbx.Command (user, "cmd=getchatmessages&postvar1=0&postvar2=0&postvar3=" + with);
+
+		/// <summary>Opens the chat with the colleague from the messages tab and the message in it.</summary>
+		static string OpenMessage (TestPhone phone, string colleague, string text)
+		{
+			string screen = phone.DoUntil ("tab chatbubbles", "\"" + colleague + "\"");
+			phone.DoUntil ("row mlistview " + RowOf (screen, "#chatpeople \"" + colleague + "\""), text);
+			screen = phone.Do ("wait 1000");   // the chat's history has come (a tap while it loads finds no message)
+			return phone.DoUntil ("row listViewChat " + RowOf (screen, text), "[activity] PopupView");
+		}
+
+		[Fact]
+		public void D4_TheDialPadsPickerFiltersByDepartmentAndDialsThePickedNumber ()
+		{
+			using var phone = Started ("1004", "USEKEYPAD=1");
+			phone.Do ("tab call");
+			Assert.Contains ("[title] gendefaultfavorites | genselectdial", phone.Do ("tap favourites"));
+			phone.DoUntil ("tap DEPARTMENTS", "\"Eva Strand\"");
+			string screen = phone.DoUntil ("type mSearchView eva", "#popupheader1", 1);
+			Assert.DoesNotContain ("\"Anna Berg\"", screen);
+			screen = phone.Do ("row listcollegues " + RowOf (screen, "\"Eva Strand\""));   // two numbers: pick one
+			Assert.Contains ("#popupheader1 \"Eva Strand\"", screen);
+			screen = phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"gendefaultselect mobilenr \\+46701000205\"").Groups [1].Value);
+			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000200,00701000205", screen);   // through the switchboard
+			Assert.Equal ("0701000205", backend.Host.Pbx.Find ("1004").Call?.Number);
+			phone.DoUntil ("call end", "#dialdisplay \"\"");
+		}
+
+		[Fact]
+		public void D5_AMessageShowsItsLinksWhoseCommandsRunAndIsDeleted ()
+		{
+			string id = Write ("1004", "1003", "Ask Bertil Ek or see www.pbx.example/orders");   // from David's other client
+			using var phone = Started ("1004");
+			string screen = OpenMessage (phone, "Cecilia Holm", "\"Ask Bertil Ek or see www.pbx.example/orders\"");
+			Assert.Contains ("href=\"cybebex://com.cybebex.nextg/status:1002\"><img src=\"info.png\">Bertil Ek</a>", screen);   // a colleague
+			Assert.Contains ("href=\"http://www.pbx.example/orders\"", screen);
+			Assert.Contains ("#popupheader1 \"Bertil Ek\"", phone.Do ("link cybebex://com.cybebex.nextg/status:1002"));   // the link's command
+			phone.Do ("back");
+
+			screen = phone.Do ("tap " + Regex.Match (screen, @"#(m\d) img:delete").Groups [1].Value);
+			Assert.Contains ("[activity] Chat", screen);
+			Assert.True (Until (() => !Chat ("1004", "1003").Contains ("<chdbid>" + id + "<")));
+		}
+
+		[Fact]
+		public void D6_APinnedMessageIsFoundInThePinnedListAndOpensFromIt ()
+		{
+			string id = Write ("1003", "1004", "Invoice 4711 is approved");
+			using var phone = Started ("1004");
+			string screen = OpenMessage (phone, "Cecilia Holm", "\"Invoice 4711 is approved\"");
+			string pin = Regex.Match (screen, @"#(m\d) img:pin").Groups [1].Value;
+			phone.Do ("tap " + pin);
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1004").Pinned.Contains (int.Parse (id))));   // on the status connection
+			phone.Do ("back");
+			phone.Do ("back");
+
+			screen = phone.DoUntil ("menu Pinned messages", "\"Invoice 4711 is approved\"");
+			Assert.Contains ("[title] mypinnedmessages", screen);
+			Assert.DoesNotContain ("\"Invoice 4711 is approved\"", phone.Do ("type gensearch tomorrow"));
+			screen = phone.Do ("type gensearch 4711");
+			screen = phone.Do ("row mlistview " + RowOf (screen, "\"Invoice 4711 is approved\""));
+			Assert.Contains ("[activity] PopupView", screen);
+			Assert.Contains ("Invoice 4711 is approved</span>", screen);
+			phone.Do ("tap " + pin);   // unpinned again
+			Assert.True (Until (() => !backend.Host.Pbx.Find ("1004").Pinned.Contains (int.Parse (id))));
+			backend.Host.Pbx.Command ("1004", "cmd=removechat&postvar1=" + id);
+		}
+
+		[Fact]
+		public void D7_AnOwnPhotoIsUploadedForColleaguesAndDeleted ()
+		{
+			using var phone = Started ("1004");
+			string screen = phone.Do ("tap statususerimage");
+			screen = phone.DoUntil ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"gentakephoto\"").Groups [1].Value, "Picture Uploaded");
+			Assert.Contains ("Picture Uploaded, Please wait for it to refresh", screen);
+			Assert.NotEqual ("", backend.Host.Pbx.Find ("1004").S ("phonebookpic"));
+			Assert.Contains ("<phonebookpic>", backend.Host.Pbx.Command ("1005", "cmd=getuserstatus&postvar1=1004"));   // a colleague sees it
+			phone.Do ("tap Ok");
+
+			screen = phone.Do ("tap statususerimage");
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"resetuserpic\"").Groups [1].Value);
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1004").S ("phonebookpic") == ""));
+		}
+	}
+}
