@@ -8,11 +8,18 @@ namespace Cybebex.Tests
 {
 	/// <summary>Jobs D4-D7 (issue 12): the contact picker, a message's view, pinned messages, the own picture.</summary>
 	[Collection ("app")]
-	public class JobsDViewTests
+	public class JobsDViewTests : IDisposable
 	{
 		readonly Backend backend;
 
 		public JobsDViewTests (Backend backend) => this.backend = backend;
+
+		/// <summary>The back-end lets go of the closed phones' status connections, which nothing reads any more.</summary>
+		public void Dispose ()
+		{
+			backend.Host.Pbx.Drop ("1001");
+			backend.Host.Pbx.Drop ("1003");
+		}
 
 		TestPhone Started (string user, params string[] settings)
 		{
@@ -50,28 +57,33 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
-		public void D4_TheDialPadsPickerFiltersByDepartmentAndDialsThePickedNumber ()
+		public void D4_TheDialPadsPickerShowsFavouritesAndADepartmentAndDialsThePickedNumber ()
 		{
-			using var phone = Started ("1004", "USEKEYPAD=1");
+			using var phone = Started ("1001", "USEKEYPAD=1");
 			phone.Do ("tab call");
-			Assert.Contains ("[title] gendefaultfavorites | genselectdial", phone.Do ("tap favourites"));
-			phone.DoUntil ("tap DEPARTMENTS", "\"Eva Strand\"");
-			string screen = phone.DoUntil ("type mSearchView eva", "#popupheader1", 1);
-			Assert.DoesNotContain ("\"Anna Berg\"", screen);
-			screen = phone.Do ("row listcollegues " + RowOf (screen, "\"Eva Strand\""));   // two numbers: pick one
-			Assert.Contains ("#popupheader1 \"Eva Strand\"", screen);
-			screen = phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"gendefaultselect mobilenr \\+46701000205\"").Groups [1].Value);
-			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000200,00701000205", screen);   // through the switchboard
-			Assert.Equal ("0701000205", backend.Host.Pbx.Find ("1004").Call?.Number);
+			string screen = phone.DoUntil ("tap favourites", "\"David Lund\"");
+			Assert.Contains ("[title] gendefaultfavorites | genselectdial", screen);
+			Assert.Contains ("\"Bertil Ek\"", screen);   // Anna's favourites
+			Assert.DoesNotContain ("\"Eva Strand\"", screen);
+			phone.DoUntil ("tap DEPARTMENTS", "\"Anna Berg\"");
+			phone.Do ("tap GENDEFAULTFAVORITES");
+			screen = phone.DoUntil ("type mSearchView david", "#popupheader1", 1);
+			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
+			screen = phone.Do ("row listcollegues " + RowOf (screen, "\"David Lund\""));   // two numbers: pick one
+			Assert.Contains ("#popupheader1 \"David Lund\"", screen);
+			screen = phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"gendefaultselect mobilenr \\+46701000204\"").Groups [1].Value);
+			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000200,00701000204", screen);   // through the switchboard
+			Assert.Equal ("0701000204", backend.Host.Pbx.Find ("1001").Call?.Number);
 			phone.DoUntil ("call end", "#dialdisplay \"\"");
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1001").Call == null));   // hung up
 		}
 
 		[Fact]
 		public void D5_AMessageShowsItsLinksWhoseCommandsRunAndIsDeleted ()
 		{
-			string id = Write ("1004", "1003", "Ask Bertil Ek or see www.pbx.example/orders");   // from David's other client
-			using var phone = Started ("1004");
-			string screen = OpenMessage (phone, "Cecilia Holm", "\"Ask Bertil Ek or see www.pbx.example/orders\"");
+			string id = Write ("1003", "1004", "Ask Bertil Ek or see www.pbx.example/orders");   // from Cecilia's other client
+			using var phone = Started ("1003");
+			string screen = OpenMessage (phone, "David Lund", "\"Ask Bertil Ek or see www.pbx.example/orders\"");
 			Assert.Contains ("href=\"cybebex://com.cybebex.nextg/status:1002\"><img src=\"info.png\">Bertil Ek</a>", screen);   // a colleague
 			Assert.Contains ("href=\"http://www.pbx.example/orders\"", screen);
 			Assert.Contains ("#popupheader1 \"Bertil Ek\"", phone.Do ("link cybebex://com.cybebex.nextg/status:1002"));   // the link's command
@@ -79,18 +91,18 @@ namespace Cybebex.Tests
 
 			screen = phone.Do ("tap " + Regex.Match (screen, @"#(m\d) img:delete").Groups [1].Value);
 			Assert.Contains ("[activity] Chat", screen);
-			Assert.True (Until (() => !Chat ("1004", "1003").Contains ("<chdbid>" + id + "<")));
+			Assert.True (Until (() => !Chat ("1003", "1004").Contains ("<chdbid>" + id + "<")));
 		}
 
 		[Fact]
 		public void D6_APinnedMessageIsFoundInThePinnedListAndOpensFromIt ()
 		{
-			string id = Write ("1003", "1004", "Invoice 4711 is approved");
-			using var phone = Started ("1004");
-			string screen = OpenMessage (phone, "Cecilia Holm", "\"Invoice 4711 is approved\"");
+			string id = Write ("1004", "1003", "Invoice 4711 is approved");
+			using var phone = Started ("1003");
+			string screen = OpenMessage (phone, "David Lund", "\"Invoice 4711 is approved\"");
 			string pin = Regex.Match (screen, @"#(m\d) img:pin").Groups [1].Value;
 			phone.Do ("tap " + pin);
-			Assert.True (Until (() => backend.Host.Pbx.Find ("1004").Pinned.Contains (int.Parse (id))));   // on the status connection
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").Pinned.Contains (int.Parse (id))));   // on the status connection
 			phone.Do ("back");
 			phone.Do ("back");
 
@@ -102,24 +114,24 @@ namespace Cybebex.Tests
 			Assert.Contains ("[activity] PopupView", screen);
 			Assert.Contains ("Invoice 4711 is approved</span>", screen);
 			phone.Do ("tap " + pin);   // unpinned again
-			Assert.True (Until (() => !backend.Host.Pbx.Find ("1004").Pinned.Contains (int.Parse (id))));
-			backend.Host.Pbx.Command ("1004", "cmd=removechat&postvar1=" + id);
+			Assert.True (Until (() => !backend.Host.Pbx.Find ("1003").Pinned.Contains (int.Parse (id))));
+			backend.Host.Pbx.Command ("1003", "cmd=removechat&postvar1=" + id);
 		}
 
 		[Fact]
 		public void D7_AnOwnPhotoIsUploadedForColleaguesAndDeleted ()
 		{
-			using var phone = Started ("1004");
+			using var phone = Started ("1003");
 			string screen = phone.Do ("tap statususerimage");
 			screen = phone.DoUntil ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"gentakephoto\"").Groups [1].Value, "Picture Uploaded");
 			Assert.Contains ("Picture Uploaded, Please wait for it to refresh", screen);
-			Assert.NotEqual ("", backend.Host.Pbx.Find ("1004").S ("phonebookpic"));
-			Assert.Contains ("<phonebookpic>", backend.Host.Pbx.Command ("1005", "cmd=getuserstatus&postvar1=1004"));   // a colleague sees it
+			Assert.NotEqual ("", backend.Host.Pbx.Find ("1003").S ("phonebookpic"));
+			Assert.Contains ("<phonebookpic>", backend.Host.Pbx.Command ("1005", "cmd=getuserstatus&postvar1=1003"));   // a colleague sees it
 			phone.Do ("tap Ok");
 
 			screen = phone.Do ("tap statususerimage");
 			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"resetuserpic\"").Groups [1].Value);
-			Assert.True (Until (() => backend.Host.Pbx.Find ("1004").S ("phonebookpic") == ""));
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").S ("phonebookpic") == ""));
 		}
 	}
 }

@@ -248,6 +248,11 @@ namespace AlleDor
             listView.Focusable = true;
             listView.FocusableInTouchMode = true;
             userAdapter.multiple = multipleselection;
+            if (multipleselection)
+            {
+                usersselected = new TeltaLix.OrderedDictionary<string, UserStatus>();
+                listView.ChoiceMode = ChoiceMode.Multiple;
+            }
             if (!multipleselection)
             {
                 listView.ChoiceMode = ChoiceMode.Single;
@@ -316,6 +321,14 @@ namespace AlleDor
             Logging.WriteLogEntry("ContactPicker listView.ItemClick");
             string clicked_userid = "";
             UserStatus us = userAdapter.GetItemAtPosition(position);
+            if (multipleselection)
+            {
+                // A tap picks or drops the contact; Back returns the picked ones.
+                if (!usersselected.Remove(us.userid))
+                    usersselected.Add(us.userid, us);
+                listView.SetItemChecked(position, usersselected.ContainsKey(us.userid));
+                return;
+            }
             if (ContactFilterType == 1 || ContactFilterType == 4 || ContactFilterType == 5) //Pick the phonenumber if needed
             {
                 if (FindMatchingPhoneNumber(userAdapter.SearchString, us, ref clicked_userid) > 1 && HasMultiplePhoneNumbers(us))  // More than one number and more than one number to select from
@@ -634,6 +647,14 @@ namespace AlleDor
             // SelectionFinished already calls Finish, so the extra Finish calls after it in the
             // click handlers do nothing more.
             Finish();
+        }
+
+        public override void OnBackPressed()
+        {
+            if (multipleselection && usersselected != null && usersselected.Count > 0)
+                SelectionFinished(true);
+            else
+                base.OnBackPressed();
         }
 
         void ResetPicker()
