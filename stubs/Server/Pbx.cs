@@ -793,7 +793,7 @@ namespace StandIn
                 {
                     string to = ToInt(f[6]) > 0 ? "g" + f[6] : f[7];
                     JObject m = NewMessage(u, to, f[11], new JObject { ["attachmentid"] = id, ["attachmenttype"] = type, ["attachmentsize"] = data.Length,
-                        ["attachmentext"] = Path.GetExtension(f[5]), ["RemoteUrl"] = "/attachment/" + id, ["orientation"] = ToInt(f[10]) });
+                        ["attachmentext"] = Path.GetExtension(f[5]), ["orientation"] = ToInt(f[10]) });
                     reply.Element("messages").Add(Flat("Message", new JObject(m) { ["localid"] = ToInt(f[9]), ["diststatus"] = 2 }));
                 }
                 return Root(reply);

@@ -82,6 +82,9 @@ namespace Cybebex.Tests
 		public void D5_AMessageShowsItsLinksWhoseCommandsRunAndIsDeleted ()
 		{
 			string id = Write ("1003", "1004", "Ask Bertil Ek or see www.pbx.example/orders");   // from Cecilia's other client
+			var png = new byte [] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 4, 0, 0, 0, 3 };   // 4x3
+			string photo = Regex.Match (backend.Host.Pbx.Attachment (new[] { "ATTACHMENT", "1004", "david1004", "1", "24", "photo.jpg", "0", "1003", "1", "0", "0", "" }, png),
+				"<chdbid>(\\d+)<").Groups [1].Value;   // David's photo
 			using var phone = Started ("1003");
 			string screen = OpenMessage (phone, "David Lund", "\"Ask Bertil Ek or see www.pbx.example/orders\"");
 			Assert.Contains ("href=\"cybebex://com.cybebex.nextg/status:1002\"><img src=\"info.png\">Bertil Ek</a>", screen);   // a colleague
@@ -92,6 +95,11 @@ namespace Cybebex.Tests
 			screen = phone.Do ("tap " + Regex.Match (screen, @"#(m\d) img:delete").Groups [1].Value);
 			Assert.Contains ("[activity] Chat", screen);
 			Assert.True (Until (() => !Chat ("1003", "1004").Contains ("<chdbid>" + id + "<")));
+
+			screen = phone.Do ("screen");
+			screen = phone.DoUntil ("row listViewChat " + Regex.Matches (screen.Substring (screen.IndexOf ("#listViewChat")), @"row (\d+)").Last ().Groups [1].Value, "#imageview picture:4x3");   // the photo, the newest
+			Assert.Contains ("#imageview picture:4x3", screen);   // fetched from the back-end and decoded
+			backend.Host.Pbx.Command ("1004", "cmd=removechat&postvar1=" + photo);
 		}
 
 		[Fact]
