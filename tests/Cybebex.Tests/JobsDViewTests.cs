@@ -99,6 +99,7 @@ namespace Cybebex.Tests
 			screen = phone.Do ("screen");
 			screen = phone.DoUntil ("row listViewChat " + Regex.Matches (screen.Substring (screen.IndexOf ("#listViewChat")), @"row (\d+)").Last ().Groups [1].Value, "#imageview picture:4x3");   // the photo, the newest
 			Assert.Contains ("#imageview picture:4x3", screen);   // fetched from the back-end and decoded
+			Assert.Matches ("SENDTO mailto:david.lund%40pbx.example file:.*\\.jpg", phone.Do ("tap " + Regex.Match (screen, @"#(m\d) img:email_to_another_contact").Groups [1].Value));   // mailed on with the file
 			backend.Host.Pbx.Command ("1004", "cmd=removechat&postvar1=" + photo);
 		}
 

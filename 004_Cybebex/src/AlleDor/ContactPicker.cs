@@ -669,6 +669,7 @@ namespace AlleDor
             userAdapter.filterpara = "";
             ContactFilterType = 0;
             filterpara = "";
+            multipleselection = false;
         }
 
         protected override void OnDestroy()
