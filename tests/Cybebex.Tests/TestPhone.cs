@@ -15,7 +15,12 @@ namespace Cybebex.Tests
 	{
 		public readonly Host Host = StandInServer.Start (0, 0);
 
-		public Backend () => Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:" + Host.HttpPort);
+		public Backend ()
+		{
+			Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:" + Host.HttpPort);
+			// Closed phones keep threads of the shared pool waiting; a later phone's work (a 2 s connect probe) must not wait for the pool to grow.
+			ThreadPool.SetMinThreads (256, 256);
+		}
 
 		public void Dispose () => Host.Dispose ();
 	}
