@@ -1,0 +1,146 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using StandIn;
+using Xunit;
+
+namespace Cybebex.Tests
+{
+	/// <summary>Jobs D4-D7 (issue 12): the contact picker, a message's view, pinned messages, the own picture.</summary>
+	[Collection ("app")]
+	public class JobsDViewTests : IDisposable
+	{
+		readonly Backend backend;
+
+		public JobsDViewTests (Backend backend) => this.backend = backend;
+
+		/// <summary>The back-end lets go of the closed phones' status connections, which nothing reads any more.</summary>
+		public void Dispose ()
+		{
+			backend.Host.Pbx.Drop ("1001");
+			backend.Host.Pbx.Drop ("1003");
+		}
+
+		TestPhone Started (string user, params string[] settings)
+		{
+			var phone = new TestPhone ();
+			phone.Install (backend.Host.ConfigZip (user, settings));
+			phone.Start ();
+			phone.DoUntil ("wait 500", "[tabs]");
+			return phone;
+		}
+
+		static bool Until (Func<bool> condition)
+		{
+			for (var end = DateTime.UtcNow.AddSeconds (10); !condition () && DateTime.UtcNow < end;)
+				System.Threading.Thread.Sleep (200);
+			return condition ();
+		}
+
+		/// <summary>The list row that shows the text.</summary>
+		static string RowOf (string screen, string text) =>
+			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
+
+		/// <summary>A message from a user's other client, through the back-end; gives its id.</summary>
+		string Write (string from, string to, string text) =>
+			Regex.Match (backend.Host.Pbx.Command (from, "cmd=chatmessage&postvar1=" + to + "&postvar2=" + Pbx.ToHex (text)), "<chdbid>(\\d+)<").Groups [1].Value;
+
+		string Chat (string user, string with) => backend.Host.Pbx.Command (user, "cmd=getchatmessages&postvar1=0&postvar2=0&postvar3=" + with);
+
+		/// <summary>Opens the chat with the colleague from the messages tab and the message in it.</summary>
+		static string OpenMessage (TestPhone phone, string colleague, string text)
+		{
+			string screen = phone.DoUntil ("tab chatbubbles", "\"" + colleague + "\"");
+			phone.DoUntil ("row mlistview " + RowOf (screen, "#chatpeople \"" + colleague + "\""), text);
+			screen = phone.Do ("wait 1000");   // the chat's history has come (a tap while it loads finds no message)
+			return phone.DoUntil ("row listViewChat " + RowOf (screen, text), "[activity] PopupView");
+		}
+
+		[Fact]
+		public void D4_TheDialPadsPickerShowsFavouritesAndADepartmentAndDialsThePickedNumber ()
+		{
+			using var phone = Started ("1001", "USEKEYPAD=1");
+			phone.Do ("tab call");
+			string screen = phone.DoUntil ("tap favourites", "\"David Lund\"");
+			Assert.Contains ("[title] gendefaultfavorites | genselectdial", screen);
+			Assert.Contains ("\"Bertil Ek\"", screen);   // Anna's favourites
+			Assert.DoesNotContain ("\"Eva Strand\"", screen);
+			phone.DoUntil ("tap DEPARTMENTS", "\"Anna Berg\"");
+			phone.Do ("tap GENDEFAULTFAVORITES");
+			screen = phone.DoUntil ("type mSearchView david", "#popupheader1", 1);
+			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
+			screen = phone.Do ("row listcollegues " + RowOf (screen, "\"David Lund\""));   // two numbers: pick one
+			Assert.Contains ("#popupheader1 \"David Lund\"", screen);
+			screen = phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"gendefaultselect mobilenr \\+46701000204\"").Groups [1].Value);
+			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000200,00701000204", screen);   // through the switchboard
+			Assert.Equal ("0701000204", backend.Host.Pbx.Find ("1001").Call?.Number);
+			phone.DoUntil ("call end", "#dialdisplay \"\"");
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1001").Call == null));   // hung up
+		}
+
+		[Fact]
+		public void D5_AMessageShowsItsLinksWhoseCommandsRunAndIsDeleted ()
+		{
+			string id = Write ("1003", "1004", "Ask Bertil Ek or see www.pbx.example/orders");   // from Cecilia's other client
+			var png = new byte [] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 4, 0, 0, 0, 3 };   // 4x3
+			string photo = Regex.Match (backend.Host.Pbx.Attachment (new[] { "ATTACHMENT", "1004", "david1004", "1", "24", "photo.jpg", "0", "1003", "1", "0", "0", "" }, png),
+				"<chdbid>(\\d+)<").Groups [1].Value;   // David's photo
+			using var phone = Started ("1003");
+			string screen = OpenMessage (phone, "David Lund", "\"Ask Bertil Ek or see www.pbx.example/orders\"");
+			Assert.Contains ("href=\"cybebex://com.cybebex.nextg/status:1002\"><img src=\"info.png\">Bertil Ek</a>", screen);   // a colleague
+			Assert.Contains ("href=\"http://www.pbx.example/orders\"", screen);
+			Assert.Contains ("#popupheader1 \"Bertil Ek\"", phone.Do ("link cybebex://com.cybebex.nextg/status:1002"));   // the link's command
+			phone.Do ("back");
+
+			screen = phone.Do ("tap " + Regex.Match (screen, @"#(m\d) img:delete").Groups [1].Value);
+			Assert.Contains ("[activity] Chat", screen);
+			Assert.True (Until (() => !Chat ("1003", "1004").Contains ("<chdbid>" + id + "<")));
+
+			screen = phone.Do ("screen");
+			screen = phone.DoUntil ("row listViewChat " + Regex.Matches (screen.Substring (screen.IndexOf ("#listViewChat")), @"row (\d+)").Last ().Groups [1].Value, "#imageview picture:4x3");   // the photo, the newest
+			Assert.Contains ("#imageview picture:4x3", screen);   // fetched from the back-end and decoded
+			Assert.Matches ("SENDTO mailto:david.lund%40pbx.example file:.*\\.jpg", phone.Do ("tap " + Regex.Match (screen, @"#(m\d) img:email_to_another_contact").Groups [1].Value));   // mailed on with the file
+			backend.Host.Pbx.Command ("1004", "cmd=removechat&postvar1=" + photo);
+		}
+
+		[Fact]
+		public void D6_APinnedMessageIsFoundInThePinnedListAndOpensFromIt ()
+		{
+			string id = Write ("1004", "1003", "Invoice 4711 is approved");
+			using var phone = Started ("1003");
+			string screen = OpenMessage (phone, "David Lund", "\"Invoice 4711 is approved\"");
+			string pin = Regex.Match (screen, @"#(m\d) img:pin").Groups [1].Value;
+			phone.Do ("tap " + pin);
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").Pinned.Contains (int.Parse (id))));   // on the status connection
+			phone.Do ("back");
+			phone.Do ("back");
+
+			screen = phone.DoUntil ("menu Pinned messages", "\"Invoice 4711 is approved\"");
+			Assert.Contains ("[title] mypinnedmessages", screen);
+			Assert.DoesNotContain ("\"Invoice 4711 is approved\"", phone.Do ("type gensearch tomorrow"));
+			screen = phone.Do ("type gensearch 4711");
+			screen = phone.Do ("row mlistview " + RowOf (screen, "\"Invoice 4711 is approved\""));
+			Assert.Contains ("[activity] PopupView", screen);
+			Assert.Contains ("Invoice 4711 is approved</span>", screen);
+			phone.Do ("tap " + pin);   // unpinned again
+			Assert.True (Until (() => !backend.Host.Pbx.Find ("1003").Pinned.Contains (int.Parse (id))));
+			backend.Host.Pbx.Command ("1003", "cmd=removechat&postvar1=" + id);
+		}
+
+		[Fact]
+		public void D7_AnOwnPhotoIsUploadedForColleaguesAndDeleted ()
+		{
+			using var phone = Started ("1003");
+			string screen = phone.Do ("tap statususerimage");
+			screen = phone.DoUntil ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"gentakephoto\"").Groups [1].Value, "Picture Uploaded");
+			Assert.Contains ("Picture Uploaded, Please wait for it to refresh", screen);
+			Assert.NotEqual ("", backend.Host.Pbx.Find ("1003").S ("phonebookpic"));
+			Assert.Contains ("<phonebookpic>", backend.Host.Pbx.Command ("1005", "cmd=getuserstatus&postvar1=1003"));   // a colleague sees it
+			phone.Do ("tap Ok");
+
+			screen = phone.Do ("tap statususerimage");
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"resetuserpic\"").Groups [1].Value);
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").S ("phonebookpic") == ""));
+		}
+	}
+}
