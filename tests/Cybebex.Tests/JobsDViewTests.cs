@@ -50,7 +50,7 @@ namespace Cybebex.Tests
 		/// <summary>Opens the chat with the colleague from the messages tab and the message in it.</summary>
 		static string OpenMessage (TestPhone phone, string colleague, string text)
 		{
-			string screen = phone.DoUntil ("tab chatbubbles", "\"" + colleague + "\"");
+			string screen = phone.DoUntil ("tab 2", "\"" + colleague + "\"");
 			phone.DoUntil ("row mlistview " + RowOf (screen, "#chatpeople \"" + colleague + "\""), text);
 			screen = phone.Do ("wait 1000");   // the chat's history has come (a tap while it loads finds no message)
 			return phone.DoUntil ("row listViewChat " + RowOf (screen, text), "[activity] PopupView");

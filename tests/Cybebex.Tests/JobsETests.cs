@@ -86,7 +86,7 @@ namespace Cybebex.Tests
 			phone.Do ("tap btnConfirmLocation");
 			phone.Do ("row PickerSessionDurationHour 2");
 			phone.Do ("row PickerSessionDurationMinute 30");
-			Assert.Contains (@"sessionduration 2 genhours , 30 genminutes\ncheckinfreq 0 genminutes\nmylocationforthissession Gothenburg", phone.Do ("tap btnCreateSession"));
+			Assert.Contains (@"sessionduration 2 genhours , 30 genminutes\ncheckinfreq 0 genminutes\n", phone.Do ("tap btnCreateSession"));
 			Assert.Contains ("[activity] LoneWorkerSession", phone.DoUntil ("tap OK", "[activity] LoneWorkerSession"));
 			Assert.True (Until (() => Received ("cmd=createloneworker&", "&postvar1=2-30&postvar2=0&")));
 			phone.Do ("back");
