@@ -5,12 +5,10 @@ namespace Cybebex.Tests
 {
 	/// <summary>Jobs A: start, registration and configuration.</summary>
 	[Collection ("app")]
-	public class JobsATests
+	public class JobsATests : JobTests
 	{
 		const string Link = "open cybebex://com.cybebex.nextg/";
-		readonly Backend backend;
-
-		public JobsATests (Backend backend) => this.backend = backend;
+		public JobsATests (Backend backend) : base (backend) { }
 
 		/// <summary>An empty phone asks for its configuration and, refused, shows the not-registered screen.</summary>
 		TestPhone Empty ()

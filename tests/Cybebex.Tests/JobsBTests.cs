@@ -10,20 +10,9 @@ namespace Cybebex.Tests
 {
 	/// <summary>Jobs B (issue 10): presence, colleagues and status, each started from the launcher behind the licence gate.</summary>
 	[Collection ("app")]
-	public class JobsBTests
+	public class JobsBTests : JobTests
 	{
-		readonly Backend backend;
-
-		public JobsBTests (Backend backend) => this.backend = backend;
-
-		TestPhone Open (string user, params string[] settings)
-		{
-			var phone = new TestPhone ();
-			phone.Install (backend.Host.ConfigZip (user, settings));
-			phone.Start ();
-			phone.DoUntil ("wait 500", "[tabs]");
-			return phone;
-		}
+		public JobsBTests (Backend backend) : base (backend) { }
 
 		/// <summary>Another client of the back-end: one CMD line on its port as that user.</summary>
 		string Cmd (string user, string query)
@@ -37,14 +26,6 @@ namespace Cybebex.Tests
 			stream.ReadExactly (reply);
 			return Encoding.UTF8.GetString (reply);
 		}
-
-		static bool Until (Func<bool> condition)
-		{
-			for (var end = DateTime.UtcNow.AddSeconds (10); !condition () && DateTime.UtcNow < end;)
-				System.Threading.Thread.Sleep (200);
-			return condition ();
-		}
-
 		/// <summary>The list row that shows the text.</summary>
 		static string RowOf (string screen, string text) =>
 			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
@@ -67,7 +48,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B1_ColleaguesShowTheBackEndsUsersWithLivePresenceAndFilter ()
 		{
-			using var phone = Open ("1005");
+			using var phone = Started ("1005");
 			string screen = phone.DoUntil ("tab 1", "\"Lunch 13:00\"");
 			Assert.Contains ("\"Bertil Ek\"", screen);
 
@@ -86,7 +67,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B2_ColleaguePopupDialsFromTheDeskPhoneAndMails ()
 		{
-			using var phone = Open ("1005");
+			using var phone = Started ("1005");
 			string screen = Popup (phone, "Bertil Ek");
 			Press (phone, screen, "dialfromdeskphone settingsdefaultextension 202");
 			Assert.True (Until (() => Received ("1005", "cmd=pbx.utilities.dialfromdeskphone&userid=1005&password=eva1005&postvar1=202")));
@@ -96,7 +77,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B3_FavouritesChangeInThePopupAndBySwipeAndTheBackEndKeepsThem ()
 		{
-			using var phone = Open ("1005");
+			using var phone = Started ("1005");
 			Press (phone, Popup (phone, "Cecilia Holm"), "genaddtofavourites");
 			string screen = phone.DoUntil ("menu Go", "\"Cecilia Holm\"");     // the favourites filter
 			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
@@ -111,7 +92,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B4_MyStatusAndAColleaguesDetailShowTheirRowsAndATapRunsTheRow ()
 		{
-			using var phone = Open ("1003");
+			using var phone = Started ("1003");
 			string screen = phone.DoUntil ("wait 500", "\"Lunch 13:00\"");
 			Assert.Contains ("#statusname \"Cecilia Holm\"", screen);
 			Assert.Contains ("#extensiontext \"settingsdefaultextension 203\"", screen);
@@ -125,7 +106,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B5_MyPresenceMoodInOfficeAndLocationChangeFromTheStatusTab ()
 		{
-			using var phone = Open ("1004", "CTMODULESERVERLICENSE=1.4");      // with the geofence module
+			using var phone = Started ("1004", "CTMODULESERVERLICENSE=1.4");      // with the geofence module
 			string screen = phone.DoUntil ("wait 500", "\"gennotshared\"");
 			phone.Do ("type sharetext Working from home");
 			phone.Do ("enter sharetext");
@@ -154,7 +135,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B5_QuickRulesFromTheBackEndAreEditedTurnedOnAndOpenTheirPage ()
 		{
-			using var phone = Open ("1002");
+			using var phone = Started ("1002");
 			string screen = phone.DoUntil ("wait 500", "\"gendefaultedit\"");   // the in-office row, with the quick rule the back-end described
 			phone.Do ("swipe statuslistView " + RowOf (screen, "\"inoffice\""));
 			phone.Do ("tap gendefaultedit");
@@ -181,7 +162,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B6_DiversionMenuLeavesSendAnIpCommandAndDialThePbx ()
 		{
-			using var phone = Open ("1003");
+			using var phone = Started ("1003");
 			phone.Do ("tab 3");
 			Assert.Contains ("\"Gone home\"", phone.Do ("row listhanv 0"));   // Presence, one level down
 			phone.Do ("row listhanv 2");
@@ -195,7 +176,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B7_AFormChecksItsFieldsAndSendsThem ()
 		{
-			using var phone = Open ("1004");
+			using var phone = Started ("1004");
 			phone.Do ("tab 3");
 			phone.Do ("row listhanv 1");
 			phone.Do ("row listhanv 0");                                       // All calls to: a number field
@@ -216,7 +197,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B8_HuntGroupsShowMyStateAndJoinAndLeave ()
 		{
-			using var phone = Open ("1002");
+			using var phone = Started ("1002");
 			string screen = phone.DoUntil ("wait 500", "genloggedin (1)");
 			screen = phone.Do ("row statuslistView " + RowOf (screen, "genloggedin (1)"));
 			Assert.Contains ("img:exit2_64_g\n          TextView #huntgrouptext \"Sales (301)\"", screen);
@@ -229,7 +210,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B9_HuntGroupInfoShowsTheMembersAndTheirNumbers ()
 		{
-			using var phone = Open ("1003");
+			using var phone = Started ("1003");
 			string screen = phone.DoUntil ("wait 500", "genloggedin (0)");
 			phone.Do ("row statuslistView " + RowOf (screen, "genloggedin (0)"));
 			screen = phone.DoUntil ("tap acdgroupinfo", "\"Cecilia Holm\"");   // the group's members
@@ -241,7 +222,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B10_MeetingShowsItsDetailsAndIsProlongedAndEnded ()
 		{
-			using var phone = Open ("1005");
+			using var phone = Started ("1005");
 			string screen = phone.DoUntil ("wait 500", "\"Project review\"");
 			string row = RowOf (screen, "\"Project review\"");
 			screen = phone.Do ("row statuslistView " + row);
@@ -262,7 +243,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B11_MapsShowTheColleaguesWhereTheyAre ()
 		{
-			using (var mapbox = Open ("1005", "MAPPROVIDER=1", "CTMODULESERVERLICENSE=1.4")) {
+			using (var mapbox = Started ("1005", "MAPPROVIDER=1", "CTMODULESERVERLICENSE=1.4")) {
 				mapbox.DoUntil ("tab 1", "\"Bertil Ek\"");
 				for (int i = 0; i < 4; i++)
 					mapbox.Do ("menu Collegues Sort");                         // name, department, availability, location row, location
@@ -270,7 +251,7 @@ namespace Cybebex.Tests
 				mapbox.Do ("marker Bertil Ek");
 				Assert.Contains ("#popupheader3 \"Gothenburg\"", mapbox.Do ("marker Bertil Ek"));
 			}
-			using var google = Open ("1003");
+			using var google = Started ("1003");
 			string screen = Press (google, Popup (google, "Bertil Ek"), "Show on Map");
 			Assert.Contains ("[activity] ColleguesAllMap\n", screen);
 			Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", screen);
@@ -279,7 +260,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void B12_ConnectionDialogShowsTheLinkClearsAnEmergencyAndReconnects ()
 		{
-			using var phone = Open ("1004");
+			using var phone = Started ("1004");
 			Cmd ("1004", "cmd=emergency&postvar1=1&postvar2=3");              // the alarm, raised on another device
 			string screen = "";                                                 // the logo, again until the alarm has reached the phone
 			Assert.True (Until (() => (screen = phone.Do ("home")).Contains ("gendisablealarm") || phone.Do ("back") == null));

@@ -5,20 +5,9 @@ namespace Cybebex.Tests
 {
 	/// <summary>Jobs C: calls, call log and voicemail.</summary>
 	[Collection ("app")]
-	public class JobsCTests
+	public class JobsCTests : JobTests
 	{
-		readonly Backend backend;
-
-		public JobsCTests (Backend backend) => this.backend = backend;
-
-		TestPhone Started (string user, params string[] settings)
-		{
-			var phone = new TestPhone ();
-			phone.Install (backend.Host.ConfigZip (user, settings));
-			phone.Start ();
-			phone.DoUntil ("wait 500", "[tabs]");
-			return phone;
-		}
+		public JobsCTests (Backend backend) : base (backend) { }
 
 		/// <summary>The number of the list row on the screen that shows the text.</summary>
 		static int Row (string screen, string text) =>

@@ -8,20 +8,9 @@ namespace Cybebex.Tests
 {
 	/// <summary>Jobs D1-D3 (issue 12): the conversations, the chat, creating a conversation.</summary>
 	[Collection ("app")]
-	public class JobsDTests
+	public class JobsDTests : JobTests
 	{
-		readonly Backend backend;
-
-		public JobsDTests (Backend backend) => this.backend = backend;
-
-		TestPhone Started (string user, params string[] settings)
-		{
-			var phone = new TestPhone ();
-			phone.Install (backend.Host.ConfigZip (user, settings));
-			phone.Start ();
-			phone.DoUntil ("wait 500", "[tabs]");
-			return phone;
-		}
+		public JobsDTests (Backend backend) : base (backend) { }
 
 		/// <summary>Another user's client sends a chat message through the back-end.</summary>
 		void Write (string from, string to, string text) =>
@@ -86,8 +75,8 @@ namespace Cybebex.Tests
 			phone.Do ("type editTextChat See you at the fair");
 			phone.Do ("tap buttonsend");
 			Assert.Contains ("img:greenarrow", phone.DoUntil ("wait 500", "img:greenarrow"));   // delivered to Cecilia's phone
-			Press (phone, phone.Do ("tap buttonattachment"), "gentakephoto");                 // a photo from the camera
-			Assert.Contains ("[dialog] \n  genturnonlocation", Press (phone, phone.Do ("tap buttonattachment"), "gensendposition"));   // location sharing is off
+			Press (phone, phone.DoUntil ("tap buttonattachment", "gentakephoto"), "gentakephoto");                 // a photo from the camera
+			Assert.Contains ("[dialog] \n  genturnonlocation", Press (phone, phone.DoUntil ("tap buttonattachment", "gensendposition"), "gensendposition"));   // location sharing is off
 			phone.Do ("tap Ok");
 
 			cecilia.Do ("tab 2");

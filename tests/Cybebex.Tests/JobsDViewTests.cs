@@ -8,33 +8,15 @@ namespace Cybebex.Tests
 {
 	/// <summary>Jobs D4-D7 (issue 12): the contact picker, a message's view, pinned messages, the own picture.</summary>
 	[Collection ("app")]
-	public class JobsDViewTests : IDisposable
+	public class JobsDViewTests : JobTests, IDisposable
 	{
-		readonly Backend backend;
-
-		public JobsDViewTests (Backend backend) => this.backend = backend;
+		public JobsDViewTests (Backend backend) : base (backend) { }
 
 		/// <summary>The back-end lets go of the closed phones' status connections, which nothing reads any more.</summary>
 		public void Dispose ()
 		{
 			backend.Host.Pbx.Drop ("1001");
 			backend.Host.Pbx.Drop ("1003");
-		}
-
-		TestPhone Started (string user, params string[] settings)
-		{
-			var phone = new TestPhone ();
-			phone.Install (backend.Host.ConfigZip (user, settings));
-			phone.Start ();
-			phone.DoUntil ("wait 500", "[tabs]");
-			return phone;
-		}
-
-		static bool Until (Func<bool> condition)
-		{
-			for (var end = DateTime.UtcNow.AddSeconds (10); !condition () && DateTime.UtcNow < end;)
-				System.Threading.Thread.Sleep (200);
-			return condition ();
 		}
 
 		/// <summary>The list row that shows the text.</summary>

@@ -8,20 +8,9 @@ namespace Cybebex.Tests
 {
 	/// <summary>Jobs E: sessions, push-to-talk, lone worker and alarms.</summary>
 	[Collection ("app")]
-	public class JobsETests
+	public class JobsETests : JobTests
 	{
-		readonly Backend backend;
-
-		public JobsETests (Backend backend) => this.backend = backend;
-
-		TestPhone Started (string user, params string[] settings)
-		{
-			var phone = new TestPhone ();
-			phone.Install (backend.Host.ConfigZip (user, settings));
-			phone.Start ();
-			phone.DoUntil ("wait 500", "[tabs]");
-			return phone;
-		}
+		public JobsETests (Backend backend) : base (backend) { }
 
 		/// <summary>Another member's phone on the audio port: starts talking and sends a frame of sound.</summary>
 		static void Talk (TcpClient member, string user, string password, int session)
@@ -135,14 +124,6 @@ namespace Cybebex.Tests
 			phone.Do ("tap Ok");
 			Assert.Matches (@"\[left app\] android.intent.action.CHOOSER android.intent.action.SENDTO mailto:eva.strand%40pbx.example file://\S+SensorData_[^\n]+\.csv",
 				phone.Do ("tap senddebugdata"));
-		}
-
-		static bool Until (Func<bool> condition)
-		{
-			for (var end = DateTime.UtcNow.AddSeconds (10); !condition (); System.Threading.Thread.Sleep (200))
-				if (DateTime.UtcNow > end)
-					return false;
-			return true;
 		}
 	}
 }

@@ -6,30 +6,19 @@ namespace Cybebex.Tests
 {
 	/// <summary>Jobs F and G: functions, web pages, settings, support, debug and admin.</summary>
 	[Collection ("app")]
-	public class JobsFGTests
+	public class JobsFGTests : JobTests
 	{
-		readonly Backend backend;
-
-		public JobsFGTests (Backend backend) => this.backend = backend;
-
-		TestPhone Started (params string[] settings)
-		{
-			var phone = new TestPhone ();
-			phone.Install (backend.Host.ConfigZip ("1001", settings));
-			phone.Start ();
-			phone.DoUntil ("wait 500", "[tabs]");
-			return phone;
-		}
+		public JobsFGTests (Backend backend) : base (backend) { }
 
 		/// <summary>An administrator's phone; the own status tab comes first (TABORDER=3).</summary>
-		TestPhone Admin () => Started ("ADMIN=1", "TABORDER=3");
+		TestPhone Admin () => Started ("1001", "ADMIN=1", "TABORDER=3");
 
 		bool Requested (string part1, string part2) => backend.Host.HttpRequests.ToList ().Any (r => r.Contains (part1) && r.Contains (part2));
 
 		[Fact]
 		public void F1_FunctionsTabShowsTheAddOnTilesAndEachOpensItsModule ()
 		{
-			using var phone = Started ("CTADDONS=1.2.3.9");
+			using var phone = Started ("1001", "CTADDONS=1.2.3.9");
 			string screen = phone.Do ("tab functions");
 			Assert.Contains ("\"Location Manager\"", screen);
 			Assert.Contains ("\"Status Manager\"", screen);
@@ -76,7 +65,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void G1_SavedSettingsAreCheckedAndStartTheLocationReporting ()
 		{
-			using var phone = Started ();
+			using var phone = Started ("1001");
 			phone.Do ("menu Settings");
 			phone.Do ("tap 200");
 			phone.Do ("type 202 ");
@@ -93,7 +82,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void G2_SupportShowsTheLicenceAndCopiesAndSendsTheClientInfo ()
 		{
-			using var phone = Started ();
+			using var phone = Started ("1001");
 			string screen = phone.Do ("menu Support");
 			Assert.Contains ("\"License id: 1001\"", screen);
 			Assert.Contains ("EditText #uniqueIdLabel \"358240051111110\"", screen);
@@ -109,7 +98,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void G3_AboutShowsTheTermsOfUse ()
 		{
-			using var phone = Started ();
+			using var phone = Started ("1001");
 			Assert.Contains ("\"Privacy Policy\"", phone.Do ("menu About"));
 			Assert.Contains ("url:http://www.cybebex.example/eula", phone.Do ("tap Terms of Use"));
 		}
@@ -117,7 +106,7 @@ namespace Cybebex.Tests
 		[Fact]
 		public void G4_TheDebugMenuNeedsTheConfiguredPasswordAndSendsTheLiveLog ()
 		{
-			using var phone = Started ();
+			using var phone = Started ("1001");
 			phone.Do ("menu Support");
 			phone.Do ("tap StartDebug");
 			phone.Do ("type password debug");

@@ -8,18 +8,9 @@ namespace Cybebex.Tests
 {
 	/// <summary>Issue 15, the background service: status connection and server commands, location, telemetry, push, log upload.</summary>
 	[Collection ("app")]
-	public class JobsHTests
+	public class JobsHTests : JobTests
 	{
-		readonly Backend backend;
-
-		public JobsHTests (Backend backend) => this.backend = backend;
-
-		static bool Until (Func<bool> done)
-		{
-			for (var end = DateTime.UtcNow.AddSeconds (20); !done () && DateTime.UtcNow < end;)
-				Thread.Sleep (250);
-			return done ();
-		}
+		public JobsHTests (Backend backend) : base (backend) { }
 
 		/// <summary>The operator repeats a server command until the phone shows the text (the phone has logged in); gives the screens.</summary>
 		string Pushing (TestPhone phone, string user, string expected, int code, params string[] para)
@@ -31,16 +22,6 @@ namespace Cybebex.Tests
 			}
 			return screens;
 		}
-
-		TestPhone Started (string user, params string[] settings)
-		{
-			var phone = new TestPhone ();
-			phone.Install (backend.Host.ConfigZip (user, settings));
-			phone.Start ();
-			phone.DoUntil ("wait 500", "[activity] MainActivity");
-			return phone;
-		}
-
 		[Fact]
 		public void TheServiceKeepsTheStatusConnectionInTheForegroundAndCarriesOutTheServerCommands ()
 		{

@@ -28,6 +28,33 @@ namespace Cybebex.Tests
 	[CollectionDefinition ("app")]
 	public class AppCollection : ICollectionFixture<Backend> { }
 
+	/// <summary>The jobs' tests: their phones are driven against the run's back-end.</summary>
+	[Collection ("app")]
+	public abstract class JobTests
+	{
+		protected readonly Backend backend;
+
+		protected JobTests (Backend backend) => this.backend = backend;
+
+		/// <summary>A phone begun behind the licence gate with the user's configuration (and settings KEY=value), started until its tabs show.</summary>
+		protected TestPhone Started (string user, params string[] settings)
+		{
+			var phone = new TestPhone ();
+			phone.Install (backend.Host.ConfigZip (user, settings));
+			phone.Start ();
+			phone.DoUntil ("wait 500", "[tabs]");
+			return phone;
+		}
+
+		/// <summary>Waits until the condition holds, or 20 s at the most.</summary>
+		protected static bool Until (Func<bool> condition)
+		{
+			for (var end = DateTime.UtcNow.AddSeconds (20); !condition () && DateTime.UtcNow < end;)
+				Thread.Sleep (200);
+			return condition ();
+		}
+	}
+
 	/// <summary>
 	/// A stand-in phone with a new storage folder, in a load context of its own: the app's statics start afresh, as
 	/// a new process would on a phone. It is driven only through the device's own commands.
