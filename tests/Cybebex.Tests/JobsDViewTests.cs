@@ -141,6 +141,16 @@ namespace Cybebex.Tests
 			screen = phone.Do ("tap statususerimage");
 			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"resetuserpic\"").Groups [1].Value);
 			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").S ("phonebookpic") == ""));
+
+			screen = phone.Do ("tap statususerimage");   // the camera's photo, chosen from the gallery
+			screen = phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"genchoosephoto\"").Groups [1].Value);
+			Assert.Contains ("[left app] android.intent.action.CHOOSER android.intent.action.GET_CONTENT", screen);
+			phone.DoUntil ("wait 500", "Picture Uploaded");
+			Assert.NotEqual ("", backend.Host.Pbx.Find ("1003").S ("phonebookpic"));
+			phone.Do ("tap Ok");
+			screen = phone.Do ("tap statususerimage");
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"resetuserpic\"").Groups [1].Value);
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").S ("phonebookpic") == ""));
 		}
 	}
 }
