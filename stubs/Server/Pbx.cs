@@ -773,9 +773,11 @@ namespace StandIn
             return list.Skip(Math.Max(0, list.Count - count));
         }
 
-        /// <summary>Stores a chat message to a user or "g&lt;groupid&gt;" and pushes it (sync + notice) to the recipients' status connections.</summary>
+        /// <summary>Stores a chat message to a user (its id or its main id, "@" and its extension) or "g&lt;groupid&gt;" and pushes it (sync + notice) to the recipients' status connections.</summary>
         JObject NewMessage(User u, string to, string hextext, JObject extra = null)
         {
+            if (to.StartsWith("@"))
+                to = users.FirstOrDefault(x => "@" + x.S("Extension") == to)?.Id ?? to;
             int gid = to.StartsWith("g") ? ToInt(to.Substring(1)) : 0;
             JObject m = new JObject { ["chdbid"] = ++nextid, ["chuseridfrom"] = u.Id, ["chuserid"] = gid > 0 ? "" : to, ["groupid"] = gid,
                 ["chText"] = hextext, ["chTimestamp"] = Now(), ["diststatus"] = 2 };

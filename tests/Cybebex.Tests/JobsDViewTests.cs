@@ -104,6 +104,28 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
+		public void D5_AMessageSentOfflineFailsAndIsSentAgainFromItsPopup ()
+		{
+			string id = Write ("1004", "1003", "Is the meeting still at 14?");
+			using var phone = Started ("1003");
+			string screen = phone.DoUntil ("tab 2", "\"David Lund\"");
+			phone.DoUntil ("row mlistview " + RowOf (screen, "#chatpeople \"David Lund\""), "Is the meeting still at 14?");
+			phone.Do ("set net.connected=false");   // the phone has no network: the app sends nothing
+			phone.Do ("type editTextChat Meeting moved to 15:00");
+			screen = phone.Do ("tap buttonsend");
+			screen = phone.Do ("row listViewChat " + RowOf (screen, "Meeting moved to 15:00"));
+			Assert.Contains ("[dialog] My Message", screen);
+			string hex = Pbx.ToHex ("Meeting moved to 15:00");
+			Assert.DoesNotContain (hex, Chat ("1003", "1004"));
+
+			phone.Do ("set net.connected=true");
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"Try to send again\"").Groups [1].Value);
+			Assert.True (Until (() => Chat ("1004", "1003").Contains (hex)));   // David has it
+			backend.Host.Pbx.Command ("1003", "cmd=removechat&postvar1=" + Regex.Match (Chat ("1003", "1004"), "<chdbid>(\\d+)</chdbid><chuseridfrom>1003</chuseridfrom><chuserid>1004</chuserid><groupid>0</groupid><chText>" + hex).Groups [1].Value);
+			backend.Host.Pbx.Command ("1003", "cmd=removechat&postvar1=" + id);
+		}
+
+		[Fact]
 		public void D6_APinnedMessageIsFoundInThePinnedListAndOpensFromIt ()
 		{
 			string id = Write ("1004", "1003", "Invoice 4711 is approved");

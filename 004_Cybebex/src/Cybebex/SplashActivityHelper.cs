@@ -403,6 +403,25 @@ namespace Cybebex
             ColleguePopup.deskphoneincomingcallsource = CybebexRes.getResId("deskphoneincomingcallsource", context, CybebexRes.ResourceTypes.drawable);
             ColleguePopup.call = CybebexRes.getResId("call", context, CybebexRes.ResourceTypes.drawable);
             ColleguePopup.pin = CybebexRes.getResId("pin", context, CybebexRes.ResourceTypes.drawable);
+            // the message popup's item slots (MessagePopup.AddItem), the grid of the colleguepopup layout
+            ColleguePopup.res_image1 = CybebexRes.getResId("but_0_0", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_text1 = CybebexRes.getResId("text_0_0", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_image2 = CybebexRes.getResId("but_0_1", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_text2 = CybebexRes.getResId("text_0_1", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_image3 = CybebexRes.getResId("but_0_2", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_text3 = CybebexRes.getResId("text_0_2", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_image4 = CybebexRes.getResId("but_1_0", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_text4 = CybebexRes.getResId("text_1_0", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_image5 = CybebexRes.getResId("but_1_1", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_text5 = CybebexRes.getResId("text_1_1", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_image6 = CybebexRes.getResId("but_1_2", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_text6 = CybebexRes.getResId("text_1_2", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_image7 = CybebexRes.getResId("but_2_0", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_text7 = CybebexRes.getResId("text_2_0", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_image8 = CybebexRes.getResId("but_2_1", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_text8 = CybebexRes.getResId("text_2_1", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_image9 = CybebexRes.getResId("but_2_2", context, CybebexRes.ResourceTypes.id);
+            ColleguePopup.res_text9 = CybebexRes.getResId("text_2_2", context, CybebexRes.ResourceTypes.id);
             //MessageBox
             MessageBox.res_layout_question = CybebexRes.getResId("question", context, CybebexRes.ResourceTypes.layout);
             MessageBox.res_id_qbutton1 = CybebexRes.getResId("qbutton1", context, CybebexRes.ResourceTypes.id);
