@@ -26,14 +26,6 @@ namespace Cybebex.Tests
 			stream.ReadExactly (reply);
 			return Encoding.UTF8.GetString (reply);
 		}
-		/// <summary>The list row that shows the text.</summary>
-		static string RowOf (string screen, string text) =>
-			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
-
-		/// <summary>Taps the popup item with the label (its button, beside the label).</summary>
-		static string Press (TestPhone phone, string screen, string label) =>
-			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"" + Regex.Escape (label) + "\"").Groups [1].Value);
-
 		/// <summary>Opens the popup of the colleague in the colleagues tab.</summary>
 		static string Popup (TestPhone phone, string name)
 		{

@@ -18,14 +18,6 @@ namespace Cybebex.Tests
 
 		bool Received (string user, string part) { lock (backend.Host.Pbx.Received) return backend.Host.Pbx.Received.Any (r => r.StartsWith (user + " ") && r.Contains (part)); }
 
-		/// <summary>The list row that shows the text.</summary>
-		static string RowOf (string screen, string text) =>
-			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
-
-		/// <summary>Taps the popup item with the label (its button, beside the label).</summary>
-		static string Press (TestPhone phone, string screen, string label) =>
-			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"" + Regex.Escape (label) + "\"").Groups [1].Value);
-
 		[Fact]
 		public void D1_ConversationsAreSearchedHiddenAndAnUnknownSenderIsLookedUpAndOpened ()
 		{

@@ -19,10 +19,6 @@ namespace Cybebex.Tests
 			backend.Host.Pbx.Drop ("1003");
 		}
 
-		/// <summary>The list row that shows the text.</summary>
-		static string RowOf (string screen, string text) =>
-			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
-
 		/// <summary>A message from a user's other client, through the back-end; gives its id.</summary>
 		string Write (string from, string to, string text) =>
 			Regex.Match (backend.Host.Pbx.Command (from, "cmd=chatmessage&postvar1=" + to + "&postvar2=" + Pbx.ToHex (text)), "<chdbid>(\\d+)<").Groups [1].Value;

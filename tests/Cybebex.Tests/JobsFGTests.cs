@@ -42,10 +42,7 @@ namespace Cybebex.Tests
 
 			// the incoming call on Cecilia's phone: the back-end pushes the caller popup to every phone of the user, and
 			// the phones earlier tests left behind are fewer for her than for Anna
-			using var cecilia = new TestPhone ();
-			cecilia.Install (backend.Host.ConfigZip ("1003", "TRANSFERSUPPORTED=1"));
-			cecilia.Start ();
-			cecilia.DoUntil ("wait 500", "[tabs]");
+			using var cecilia = Started ("1003", "TRANSFERSUPPORTED=1");
 			string screen = cecilia.DoUntil ("call ring +46705550123", "] +46705550123: +46705550123");   // a caller who is no colleague
 			cecilia.Do ("call answer");
 			for (int i = 0; i < 20 && backend.Host.Pbx.Find ("1003").S ("dialing") != "2"; i++)

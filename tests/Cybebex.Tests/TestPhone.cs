@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text.RegularExpressions;
 using System.Threading;
 using StandIn;
 using Xunit;
@@ -45,6 +47,14 @@ namespace Cybebex.Tests
 			phone.DoUntil ("wait 500", "[tabs]");
 			return phone;
 		}
+
+		/// <summary>The list row that shows the text.</summary>
+		protected static string RowOf (string screen, string text) =>
+			Regex.Matches (screen.Substring (0, screen.IndexOf (text)), @"\brow (\d+)").Last ().Groups [1].Value;
+
+		/// <summary>Taps the popup item with the label (its button, beside the label).</summary>
+		protected static string Press (TestPhone phone, string screen, string label) =>
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"" + Regex.Escape (label) + "\"").Groups [1].Value);
 
 		/// <summary>Waits until the condition holds, or 20 s at the most.</summary>
 		protected static bool Until (Func<bool> condition)
