@@ -52,8 +52,15 @@ namespace Cybebex.Tests
 				phone.Do ("tap 200");   // Report location
 				phone.Do ("tap fbuttonsave");
 				phone.Do ("wait 5500");   // the app sends one position in 5 s at most
-				phone.Do ("set position=59.8586,17.6389");
+				Assert.Contains ("\"Stora Torget 1, 753 20 Uppsala\"", phone.DoUntil ("set position=59.8586,17.6389", "Uppsala"));   // the own location row
 				Assert.True (Until (() => backend.Host.Pbx.Find ("1005").S ("gpslat").StartsWith ("59.8586")));
+				phone.Do ("menu Settings");
+				phone.Do ("tap 200");   // Report location off
+				phone.Do ("tap fbuttonsave");
+				phone.Do ("wait 5500");
+				phone.Do ("set position=59.3293,18.0686");
+				phone.Do ("wait 3000");
+				Assert.StartsWith ("59.8586", backend.Host.Pbx.Find ("1005").S ("gpslat"));   // no position is sent any more
 			}
 			using var colleague = Started ("1002");
 			string screen = colleague.DoUntil ("tab 1", "Eva Strand", 40);
@@ -77,7 +84,8 @@ namespace Cybebex.Tests
 		public void ThePushChannelIsRegisteredWithTheBackEnd ()
 		{
 			using var phone = Started ("1002");
-			Assert.True (Until (() => backend.Host.Pbx.Find ("1002").PushToken.Contains ("www.cybebex.example/helpers/faketile.asp")));
+			// the token the push service made for this device (its ANDROID_ID) and this app
+			Assert.True (Until (() => backend.Host.Pbx.Find ("1002").PushToken.StartsWith ("9774d56d682e549c-com.cybebex.nextg-")));
 		}
 
 		[Fact]

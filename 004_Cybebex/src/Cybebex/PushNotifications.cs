@@ -1,5 +1,7 @@
 using Android.App;
 using Android.Content;
+using Android.Gms.Gcm;
+using Android.Gms.Gcm.Iid;
 
 namespace Cybebex
 {
@@ -16,9 +18,9 @@ namespace Cybebex
     }
 
     /// <summary>
-    /// Sends the push channel to the server through ConfClass.SendTileUri. This device has no push
-    /// service and so no token: the emulator channel is sent, as SendTileUri does for emulators.
-    /// A refused channel is reported through pushregerror.
+    /// Registers the app with the push service (GCM) and sends its token to the server through
+    /// ConfClass.SendTileUri; an emulator sends the emulator channel. A refused registration or
+    /// channel is reported through pushregerror.
     /// </summary>
     [Service]
     public class MyIntentService : IntentService
@@ -26,10 +28,22 @@ namespace Cybebex
         public delegate void PushRegError(string message);
         public static event PushRegError pushregerror;
 
+        /// <summary>The push project's sender id, left out as the Insights key is.</summary>
+        const string SenderId = "YOUR_SENDER_ID";
+
         protected override void OnHandleIntent(Intent intent)
         {
-            string errmsg = "";
-            if (!ConfClass.SendTileUri(null, ref errmsg, true, 0, "MyIntentService") && !string.IsNullOrWhiteSpace(errmsg))
+            string errmsg = "", token;
+            try
+            {
+                token = InstanceID.GetInstance(this).GetToken(SenderId, GoogleCloudMessaging.InstanceIdScope);
+            }
+            catch (Java.IO.IOException e)
+            {
+                pushregerror?.Invoke(e.Message);
+                return;
+            }
+            if (!ConfClass.SendTileUri(token, ref errmsg, DeviceData.OnSimulator, 0, "MyIntentService") && !string.IsNullOrWhiteSpace(errmsg))
             {
                 pushregerror?.Invoke(errmsg);
             }

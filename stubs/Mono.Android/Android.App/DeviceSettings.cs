@@ -22,7 +22,7 @@ namespace Android.App
 			["battery.level"] = "80", ["battery.scale"] = "100", ["battery.plugged"] = "0",
 			["ringer.mode"] = "Normal", ["headset"] = "false", ["dtmf.tone"] = "1",
 			["location.mode"] = "3", ["position"] = "59.3293,18.0686", ["position.accuracy"] = "10", ["position.altitude"] = "20",
-			["address"] = "Drottninggatan 1, 111 51 Stockholm",
+			["places"] = "59.3293,18.0686 Drottninggatan 1, 111 51 Stockholm;59.8586,17.6389 Stora Torget 1, 753 20 Uppsala;57.7089,11.9746 Kungsportsavenyen 1, 411 36 Göteborg",
 			["account"] = "user@example.com", ["account.type"] = "com.google",
 			["bluetooth.device"] = "",
 			["contacts"] = "", // seed of the phone book: "Name|number[|email];Name|number..."

@@ -1,6 +1,9 @@
-// Stand-in for Android's android.location.Geocoder and Address: every position resolves to the address of the
-// device settings ("address").
+// Stand-in for Android's android.location.Geocoder and Address: a position resolves to the nearest of the places that
+// the device settings list ("places" = "lat,lon address;..."), and to none when no place lies within a kilometre.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -14,8 +17,17 @@ namespace Android.Locations
 		public Geocoder (Context context) { }
 
 		public Task<IList<Address>> GetFromLocationAsync (double latitude, double longitude, int maxResults) =>
-			Task.FromResult<IList<Address>> (string.IsNullOrEmpty (DeviceSettings.Get ("address")) || maxResults < 1 ? new List<Address> ()
-				: new List<Address> { new Address { lines = DeviceSettings.Get ("address").Split (';') } });
+			Task.FromResult<IList<Address>> ((DeviceSettings.Get ("places") ?? "").Split (';', StringSplitOptions.RemoveEmptyEntries)
+				.Select (place => place.Trim ().Split (' ', 2)).Select (p => (km: Km (p [0].Split (','), latitude, longitude), line: p [1]))
+				.Where (p => p.km < 1).OrderBy (p => p.km).Take (maxResults).Select (p => new Address { lines = new [] { p.line } }).ToList ());
+
+		/// <summary>The distance in km from "lat","lon" to the position (near enough flat over a few km).</summary>
+		static double Km (string[] at, double latitude, double longitude)
+		{
+			double dlat = double.Parse (at [0], CultureInfo.InvariantCulture) - latitude;
+			double dlon = (double.Parse (at [1], CultureInfo.InvariantCulture) - longitude) * Math.Cos (latitude * Math.PI / 180);
+			return 111.2 * Math.Sqrt (dlat * dlat + dlon * dlon);
+		}
 	}
 
 	[Register ("android/location/Address", DoNotGenerateAcw = true)]

@@ -1,5 +1,5 @@
 // Stand-in for Google Play services' GoogleApiClient: connects at once (on the UI loop) and tells its
-// connection callbacks.
+// connection callbacks; a disconnect ends the location requests made through it.
 using System.Collections.Generic;
 using Android.Content;
 using Android.OS;
@@ -39,7 +39,15 @@ namespace Android.Gms.Common.Apis
 			});
 		}
 
-		public void Disconnect () => IsConnected = IsConnecting = false;
+		/// <summary>Told on Disconnect: Play services stops delivering the client's location requests.</summary>
+		internal event System.Action Disconnected;
+
+		public void Disconnect ()
+		{
+			IsConnected = IsConnecting = false;
+			Disconnected?.Invoke ();
+			Disconnected = null;
+		}
 
 		[Register ("com/google/android/gms/common/api/GoogleApiClient$ConnectionCallbacks", DoNotGenerateAcw = true)]
 		public partial interface IConnectionCallbacks : IJavaObject

@@ -68,8 +68,10 @@ namespace Android.Gms.Location
 			{
 				Forward f;
 				lock (forwards)
-					if (!forwards.TryGetValue (listener, out f))
+					if (!forwards.TryGetValue (listener, out f)) {
 						forwards [listener] = f = new Forward { Target = listener };
+						client.Disconnected += () => RemoveLocationUpdates (client, listener);
+					}
 				Manager (client)?.RequestLocationUpdates ("fused", request.Interval, request.SmallestDisplacement, f);
 				return new PendingResult ();
 			}
