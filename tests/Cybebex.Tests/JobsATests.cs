@@ -49,7 +49,14 @@ namespace Cybebex.Tests
 		[Fact]
 		public void A1_AnInstalledPhoneStartsWithItsTabsAndItsAboutScreenShowsCopyrightAndLinks ()
 		{
-			using var phone = Installed ("1001");
+			string storage;
+			using (var first = Installed ("1001")) {
+				first.Do ("quit");
+				storage = first.Storage;
+			}
+			using var phone = new TestPhone (storage);   // started again, it keeps its configuration
+			phone.Start ();
+			Assert.Contains ("[tabs]", phone.DoUntil ("wait 500", "[tabs]"));
 			string screen = phone.Do ("menu About");
 			Assert.Contains ("#textViewCopyright \"Copyright © Cybebex\"", screen);
 			Assert.Contains ("#textViewTermsOfUse \"Terms of Use\"", screen);

@@ -87,8 +87,10 @@ namespace Cybebex.Tests
 		readonly object phone;
 		public readonly string Storage = Path.Combine (Path.GetTempPath (), "cybebex-phone-" + Guid.NewGuid ().ToString ("N"));
 
-		public TestPhone ()
+		/// <summary>A new phone process; with storage, on the storage folder of an earlier one (the app started again).</summary>
+		public TestPhone (string storage = null)
 		{
+			Storage = storage ?? Storage;
 			using (process.EnterContextualReflection ())
 				phone = Activator.CreateInstance (process.LoadFromAssemblyName (new AssemblyName ("Device")).GetType ("Device.Phone"), Storage);
 		}

@@ -149,7 +149,7 @@ namespace Cybebex
 		public static void StoreSetting<T>(string name, T value, ref string errmsg, bool save, bool force)
 		{
 			try {
-				if (Settings == null)
+				if (Settings == null && !LoadStoredSettings())
 					Settings = new Dictionary<string, string>();
 				lock (Settings)
 					Settings[name] = Convert.ToString(value);

@@ -91,7 +91,7 @@ namespace Cybebex
 		{
 			if (string.IsNullOrEmpty(name))
 				return;
-			if (AppSettings.Settings == null)
+			if (AppSettings.Settings == null && !AppSettings.LoadStoredSettings())
 				AppSettings.Settings = new Dictionary<string, string>();
 			lock (AppSettings.Settings)
 				AppSettings.Settings[name] = value ?? string.Empty;
