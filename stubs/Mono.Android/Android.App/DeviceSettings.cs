@@ -12,7 +12,7 @@ namespace Android.App
 	{
 		// An ordinary phone on a Swedish network, on Wi-Fi, in Stockholm.
 		static readonly Dictionary<string, string> defaults = new Dictionary<string, string> {
-			["device.id"] = "358240051111110", ["android.id"] = "9774d56d682e549c",
+			["device.id"] = "358240051111110", ["android.id"] = "9774d56d682e549c", ["build.fingerprint"] = "standin/device/device:6.0/MRA58K/1:user/release-keys",
 			["line.number"] = "+46701234567", ["voicemail.number"] = "+46701234500",
 			["sim.state"] = "Ready", ["sim.operator"] = "24001", ["sim.operator.name"] = "Telia", ["sim.country"] = "se",
 			["sim.serial"] = "8946010000000000001", ["subscriber.id"] = "240011234567890",

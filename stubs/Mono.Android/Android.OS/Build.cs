@@ -14,7 +14,8 @@ namespace Android.OS
 
 		public static string Serial { get; internal set; } = "0123456789ABCDEF";
 
-		public static string Fingerprint { get; internal set; } = "standin/device/device:6.0/MRA58K/1:user/release-keys";
+		/// <summary>The device setting "build.fingerprint" (an emulator's has "generic" or "vbox" in it).</summary>
+		public static string Fingerprint => Android.App.DeviceSettings.Get ("build.fingerprint");
 
 		public partial class VERSION
 		{
