@@ -38,6 +38,12 @@ namespace Cybebex.Tests
 			Assert.DoesNotContain ("\"Cecilia Holm\"", screen);
 			Assert.Contains ("#chatpeople \"Fredrik Nyberg\"", screen);
 			Assert.Contains ("#chatpeople \"Cecilia Holm\"", phone.Do ("menu showhiddenmessages"));
+			backend.Host.Pbx.Command ("1001", "cmd=getchatmessages&postvar1=0&postvar2=-1&postvar3=1003");   // Cecilia's message read on Anna's other client
+			Assert.True (Until (() => !phone.Do ("type gensearch cecil").Contains ("#totalmessages")));   // nothing unread: the swipe unhides
+			phone.Do ("swipe mlistview 0");
+			phone.Do ("tap swipebutton0");
+			phone.Do ("tap okbutton");
+			Assert.Contains ("#chatpeople \"Cecilia Holm\"", phone.Do ("menu hidehiddenmessages"));
 
 			phone.Do ("type gensearch fred");
 			screen = phone.DoUntil ("row mlistview 0", "[activity] Chat");
@@ -45,7 +51,6 @@ namespace Cybebex.Tests
 			bool lookedup = Received ("1001", "cmd=addfavourite&userid=1001&password=anna1001&postvar1=1006");   // the unknown sender, fetched from the back-end
 			backend.Host.Pbx.Command ("1001", "cmd=removefavourite&postvar1=1006");
 			Assert.True (lookedup);
-			backend.Host.Pbx.Command ("1001", "cmd=getchatmessages&postvar1=0&postvar2=-1&postvar3=1003");   // Cecilia's message read on Anna's other client
 		}
 
 		[Fact]
@@ -55,7 +60,7 @@ namespace Cybebex.Tests
 				Write ("1003", "1002", "History " + i);
 			for (int i = 1; i <= 45; i++)
 				Write ("1002", "1006", "Note " + i);   // Bertil's newer messages elsewhere: the phone starts with the latest 50
-			backend.Host.Pbx.Command ("1002", "cmd=createmessagegroup&postvar1=1003&postvar2=" + Pbx.ToHex ("Project X"));
+			backend.Host.Pbx.Command ("1002", "cmd=createmessagegroup&postvar1=1001/1003&postvar2=" + Pbx.ToHex ("Project X"));
 			using var cecilia = Started ("1003");
 			using var phone = Started ("1002");
 			phone.Do ("tab 2");
@@ -81,10 +86,14 @@ namespace Cybebex.Tests
 
 			screen = phone.Do ("screen");
 			phone.Do ("row currentchatname " + RowOf (screen.Substring (screen.IndexOf ("#currentchatname")), "\"Project X\""));
-			screen = phone.Do ("tap groups");                                                   // Bertil's favourites: Anna
+			phone.Do ("type editTextChat Stand at six");
+			phone.Do ("tap buttonsend");                                                        // to the group
+			Assert.Contains ("Bertil Ek: Stand at six", cecilia.DoUntil ("wait 500", "Stand at six"));
+			screen = phone.Do ("tap groups");                                                   // the group's members, all picked
+			Assert.Equal (2, Regex.Matches (screen, @"row \d+ \(checked\)").Count);
 			phone.Do ("row listcollegues " + RowOf (screen, "\"Anna Berg\""));
 			screen = phone.Do ("back");
-			Assert.Equal (new[] { "1001", "1002" }, backend.Host.Pbx.MembersOf ("Project X"));
+			Assert.Equal (new[] { "1003", "1002" }, backend.Host.Pbx.MembersOf ("Project X"));   // Anna dropped, Cecilia kept
 		}
 
 		[Fact]

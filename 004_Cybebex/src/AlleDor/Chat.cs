@@ -174,7 +174,9 @@ namespace AlleDor
 					// The text is copied before the box is cleared, because SendMessage needs it
 					// afterwards. The stored copy is trimmed; the sent copy is not.
 					string chtxt=editTextChat.Text;
-					Message sentmessage = ConfClass.AddSentMessage(editTextChat.Text.Trim(), us.userid, us.MainUserId, ref errmsg);
+					// A group chat (us null) has no user: the message goes to chatgroup.
+					string userid=(us!=null)?us.userid:"", mainuserid=(us!=null)?us.MainUserId:"";
+					Message sentmessage = ConfClass.AddSentMessage(editTextChat.Text.Trim(), userid, mainuserid, ref errmsg, (us!=null)?0:chatgroup);
 					if (sentmessage != null)
 					{
 						editTextChat.Text = string.Empty;
@@ -183,7 +185,7 @@ namespace AlleDor
 						// message appears.
 						RefreshChatAdapter(index);
 
-						if(!ConfClass.SendMessage(chtxt, us.userid, chatgroup, sentmessage, ref errmsg))
+						if(!ConfClass.SendMessage(chtxt, userid, chatgroup, sentmessage, ref errmsg))
 						{
 							RunOnUiThread(()=>
 							{

@@ -202,10 +202,10 @@ namespace AlleDor
             LayoutHelper.SetContextTheme(this, "AppThemeDay", "AppThemeNight");
             string adapter_index = null;
 
-            if (ContactFilterType == (int)FilterType.AllCollegues)
+            if (ContactFilterType == ContactPickerFilters.MESSAGEGROUPEDIT)
             {
-                // Only the all-colleagues filter uses a group id; it becomes the adapter's filter
-                // parameter before any search starts.
+                // Only the message group editor's filter uses a group id; it becomes the adapter's
+                // filter parameter before any search starts.
                 string grupid = Intent.GetStringExtra("groupid");
                 userAdapter.filterpara = grupid;
             }
@@ -252,6 +252,13 @@ namespace AlleDor
             {
                 usersselected = new TeltaLix.OrderedDictionary<string, UserStatus>();
                 listView.ChoiceMode = ChoiceMode.Multiple;
+                // The message group editor lists the group's members, all of them picked to begin with.
+                if (ContactFilterType == ContactPickerFilters.MESSAGEGROUPEDIT)
+                    foreach (UserStatus member in StatusDataHandler.colleguesstatus.Filter("", ContactFilterType, userAdapter.filterpara, 1))
+                    {
+                        listView.SetItemChecked(usersselected.Count, true);
+                        usersselected.Add(member.userid, member);
+                    }
             }
             if (!multipleselection)
             {

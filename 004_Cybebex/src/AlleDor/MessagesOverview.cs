@@ -379,6 +379,7 @@ namespace AlleDor
       {
         //Switch to group chat
         Chat.chatgroup = sr.groupid;
+        Chat.us = null;
       }
       else
       {

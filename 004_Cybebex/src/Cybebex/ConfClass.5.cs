@@ -1050,7 +1050,7 @@ namespace Cybebex
         /// Same as AddSentAttachment but for text. The text is hex encoded here before it is
         /// stored.
         /// </summary>
-        public static Message AddSentMessage(string hextext, string chatuserid, string mainchatuserid, ref string errmsg)
+        public static Message AddSentMessage(string hextext, string chatuserid, string mainchatuserid, ref string errmsg, int groupid = 0)
         {
             try
             {
@@ -1062,6 +1062,7 @@ namespace Cybebex
               
                 mess.chuseridfrom = StatusDataHandler.myuserstatus.MainUserId;
                 mess.chuserid = mainchatuserid;
+                mess.groupid = groupid;
                                 
                 mess.chTimestamp = DateTime.Now;
 

@@ -231,13 +231,15 @@ namespace GartaTec
         /// The users of mgroup matching search (name or a number). Favourites, message groups
         /// and extensions come from the colleague list, the phone book groups from the phone
         /// book; other groups start a server search once per search text and list its answer,
-        /// which is kept in this list.
+        /// which is kept in this list. The message group editor's filter (MESSAGEGROUPEDIT) lists
+        /// the members of the message group whose id is filterpara.
         /// </summary>
         public UserStatuses Filter(string search, int filtertype, string filterpara, int contactpicker)
         {
             search = (search ?? "").Trim();
             CybebexGroup group = mgroup;
-            int gt = group == null ? MobComm.CybebexGroupTypes.Favourites : group.groupType;
+            MobComm.MessageGroup edited = filtertype == ContactPickerFilters.MESSAGEGROUPEDIT ? ConfClass.GetMessageGroupById(filterpara.ToInt()) : null;
+            int gt = edited != null ? MobComm.CybebexGroupTypes.MessageGroup : group == null ? MobComm.CybebexGroupTypes.Favourites : group.groupType;
             UserStatuses source = this;
             if (gt == MobComm.CybebexGroupTypes.Favourites || gt == MobComm.CybebexGroupTypes.MessageGroup
                 || gt == MobComm.CybebexGroupTypes.OnlyExtensions || gt == MobComm.CybebexGroupTypes.DTMFExtensions)
@@ -252,7 +254,7 @@ namespace GartaTec
                 return ret;
             string s = search.ToLower();
             lock (source.SyncRoot)
-                ret.AddRange(source.Where(u => u != null && (gt != MobComm.CybebexGroupTypes.Favourites || u.favourite)
+                ret.AddRange(source.Where(u => u != null && (gt != MobComm.CybebexGroupTypes.Favourites || u.favourite) && (edited == null || edited.userides.Contains(u.userid))
                     && (s.Length == 0 || (u.Name != null && u.Name.ToLower().Contains(s))
                     || Numbers(u).Any(n => n.Contains(s)))));
             return ret;

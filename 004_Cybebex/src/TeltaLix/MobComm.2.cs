@@ -300,9 +300,12 @@ namespace TeltaLix
 				return ret;
 			}
 
+			/// <summary>
+			/// Hidden when the hide action (SetAllMessagesInConversationHidden) hid its messages.
+			/// </summary>
 			public void UpdateHidden()
 			{
-
+				_hidden = messageschdbid != null && CurrentMessages.cre != null && messageschdbid.TrueForAll (CurrentMessages.cre.isHidden);
 			}
 
 			/// <summary>
@@ -698,7 +701,8 @@ namespace TeltaLix
 			/// user id. If the sender is this user, the key comes from the recipient (chuserid);
 			/// otherwise it comes from the sender. For example, a message from "u7" to this user
 			/// goes under GetMainUserid("u7"), and this user's reply to "u7" goes under the same
-			/// key. Hidden messages are left out only when hidehiddenmessages is on. An exception
+			/// key. A conversation's unread count is what the back-end reports waiting from its other
+			/// party. Hidden messages are left out only when hidehiddenmessages is on. An exception
 			/// is logged and ends the loop, and the conversations built up to that point are still
 			/// returned.
 			/// </summary>
@@ -791,6 +795,7 @@ namespace TeltaLix
 									}
 									conv.messageschdbid.Add (mess.chdbid);
 								}
+								conv.messagecountunread = conv.NumberMessagesWaiting (colleguesstatus);
 								conv.UpdateHidden ();
 								convs.Add (userOrgroupid, conv);
 							}
