@@ -129,8 +129,10 @@ namespace Cybebex.Tests
 			phone.Do ("tap Ok");
 			phone.Do ("row spinner1 1");
 			Assert.Contains ("\"Nordic Telecom Partner AB\\nSupport desk\\nEva Strand (1005)\"", phone.Do ("row spinner3 1"));
+			Assert.Contains ("\"Stand-in PBX AB\\nStand-in PBX\\nAnna Berg (1001)\"", phone.Do ("row spinner1 0"));
+			phone.Do ("row spinner3 1");
 			Assert.Contains ("[activity] NotRegistered", phone.DoUntil ("tap button1", "[activity] NotRegistered"));
-			Assert.True (Requested ("make.example", "imei=358240055555550"));
+			Assert.True (Requested ("make.example", "imei=358240052222220"));
 		}
 
 		[Fact]

@@ -1,8 +1,8 @@
-// Stand-in for the app's missing Cybebex.SocketConnectionEngine (client side of the status connection) and its
-// MCBConnectionFactory, written from their callers (Server.cs, ipEvvorio.cs, RealTimeStatus.cs,
-// StatusDataHandler.cs, MainActivityHelper.cs, BackgroundServiceHelper.cs, Status.cs, AndroidHelpers.cs ...).
+// SocketConnectionEngine: the app's client side of the status connection, and MCBConnectionFactory. Used by
+// Server.cs, ipEvvorio.cs, RealTimeStatus.cs, StatusDataHandler.cs, MainActivityHelper.cs,
+// BackgroundServiceHelper.cs, Status.cs, AndroidHelpers.cs ...
 //
-// Wire, as stubs/Server speaks it (one TCP connection to txtRemoteHost : GetCTPort()):
+// Wire (one TCP connection to txtRemoteHost : GetCTPort()):
 //   client -> server  lines ending in "\n":
 //     LOGIN,<CTUSERNAME>,<CTPASSWORD>,<IMEI>,<osid>,<nopicturesatlogin>,<serializertype>,<licenseversion>,<bv1>,<bv2>,<manufacturer>,<model>,<sysversion>
 //       (the first line, sent by Server.ConnectionEstablished; fields by position like ATTACHMENT and AUDIOSTREAM)

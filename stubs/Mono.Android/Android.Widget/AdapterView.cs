@@ -214,7 +214,7 @@ namespace Android.Widget
 		public int DividerHeight { get; set; }
 	}
 
-	/// <summary>Spinners select one row; a selection change raises ItemSelected on the UI loop, as after a layout.</summary>
+	/// <summary>Spinners select one row; a new adapter or a selection change raises ItemSelected on the UI loop, as after a layout.</summary>
 	[Register ("android/widget/AbsSpinner", DoNotGenerateAcw = true)]
 	public abstract partial class AbsSpinner : AdapterView<ISpinnerAdapter>
 	{
@@ -223,6 +223,12 @@ namespace Android.Widget
 		protected AbsSpinner (Context context) : base (context) { }
 
 		protected AbsSpinner (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) { }
+
+		/// <summary>A new adapter selects its first row anew, reported even when the position is the same.</summary>
+		public override ISpinnerAdapter Adapter {
+			get => base.Adapter;
+			set { selected = reported = -1; base.Adapter = value; }
+		}
 
 		public void SetSelection (int position)
 		{
