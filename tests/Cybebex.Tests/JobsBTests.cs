@@ -53,7 +53,7 @@ namespace Cybebex.Tests
 			Assert.DoesNotContain ("\"Bertil Ek\"", phone.Do ("menu Go"));   // the search bar opens on Eva's favourites: none
 			screen = phone.DoUntil ("tap DEPARTMENTS", "\"David Lund\"");      // her department, Support
 			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
-			Assert.Contains ("\"Bertil Ek\"", phone.DoUntil ("tap GENALL", "\"Bertil Ek\""));
+			Assert.Contains ("\"Bertil Ek\"", phone.DoUntil ("tap ALL", "\"Bertil Ek\""));
 		}
 
 		[Fact]
@@ -61,7 +61,7 @@ namespace Cybebex.Tests
 		{
 			using var phone = Started ("1005");
 			string screen = Popup (phone, "Bertil Ek");
-			Press (phone, screen, "dialfromdeskphone settingsdefaultextension 202");
+			Press (phone, screen, "Call from the desk phone: Extension 202");
 			Assert.True (Until (() => Received ("1005", "cmd=pbx.utilities.dialfromdeskphone&userid=1005&password=eva1005&postvar1=202")));
 			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", Press (phone, Popup (phone, "Bertil Ek"), "Email"));
 		}
@@ -70,13 +70,13 @@ namespace Cybebex.Tests
 		public void B3_FavouritesChangeInThePopupAndBySwipeAndTheBackEndKeepsThem ()
 		{
 			using var phone = Started ("1005");
-			Press (phone, Popup (phone, "Cecilia Holm"), "genaddtofavourites");
+			Press (phone, Popup (phone, "Cecilia Holm"), "Add to favourites");
 			string screen = phone.DoUntil ("menu Go", "\"Cecilia Holm\"");     // the favourites filter
 			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
 			Assert.Contains ("1003", backend.Host.Pbx.Find ("1005").Favourites);
 
 			phone.Do ("swipe listcollegues 0");
-			phone.Do ("tap removefavourite");
+			phone.Do ("tap Remove favourite");
 			Assert.True (Until (() => backend.Host.Pbx.Find ("1005").Favourites.Count == 0));
 			Assert.DoesNotContain ("\"Cecilia Holm\"", phone.Do ("wait 500"));
 		}
@@ -87,7 +87,7 @@ namespace Cybebex.Tests
 			using var phone = Started ("1003");
 			string screen = phone.DoUntil ("wait 500", "\"Lunch 13:00\"");
 			Assert.Contains ("#statusname \"Cecilia Holm\"", screen);
-			Assert.Contains ("#extensiontext \"settingsdefaultextension 203\"", screen);
+			Assert.Contains ("#extensiontext \"Extension 203\"", screen);
 			Assert.Contains ("#department \"Sales\"", screen);
 
 			screen = Press (phone, Popup (phone, "Bertil Ek"), "Bertil Ek");       // info: Bertil's detail
@@ -99,12 +99,12 @@ namespace Cybebex.Tests
 		public void B5_MyPresenceMoodInOfficeAndLocationChangeFromTheStatusTab ()
 		{
 			using var phone = Started ("1004", "CTMODULESERVERLICENSE=1.4");      // with the geofence module
-			string screen = phone.DoUntil ("wait 500", "\"gennotshared\"");
+			string screen = phone.DoUntil ("wait 500", "\"Location not shared\"");
 			phone.Do ("type sharetext Working from home");
 			phone.Do ("enter sharetext");
 			Assert.True (Until (() => U ("1004").S ("Moodtext") == "Working from home"));
 
-			phone.Do ("swipe statuslistView " + RowOf (screen, "\"nopresenceset\""));
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"No presence set\""));
 			phone.Do ("tap Presence");                                         // the presence menu of the diversion tab
 			phone.Do ("row listhanv 0");                                       // Lunch
 			screen = phone.DoUntil ("tab 0", "\"Lunch\"");
@@ -112,13 +112,13 @@ namespace Cybebex.Tests
 			phone.Do ("tap Remove presence");
 			Assert.True (Until (() => U ("1004").S ("presence") == ""));
 
-			phone.Do ("row statuslistView " + RowOf (screen, "\"inofficeunknown\""));
+			phone.Do ("row statuslistView " + RowOf (screen, "\"In or out of the office not known\""));
 			Assert.True (Until (() => U ("1004").S ("InOffice") == "1"));
-			phone.Do ("swipe statuslistView " + RowOf (screen, "\"gennotshared\""));
-			phone.Do ("tap locsendlocationinfo");                              // share my location
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"Location not shared\""));
+			phone.Do ("tap Share my location");                              // share my location
 			Assert.True (Until (() => phone.Do ("set position=59.3300,18.0700") != null && U ("1004").S ("gpslat").StartsWith ("59.33")));
-			phone.Do ("swipe statuslistView " + RowOf (screen, "\"gennotshared\""));
-			phone.Do ("tap creategeofence");
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"Location not shared\""));
+			phone.Do ("tap Create a geofence");
 			Assert.True (Until (() => U ("1004").S ("CurrentGeoFenceIds") != ""));
 			phone.Do ("type sharetext ");
 			phone.Do ("enter sharetext");
@@ -128,26 +128,26 @@ namespace Cybebex.Tests
 		public void B5_QuickRulesFromTheBackEndAreEditedTurnedOnAndOpenTheirPage ()
 		{
 			using var phone = Started ("1002");
-			string screen = phone.DoUntil ("wait 500", "\"gendefaultedit\"");   // the in-office row, with the quick rule the back-end described
-			phone.Do ("swipe statuslistView " + RowOf (screen, "\"inoffice\""));
-			phone.Do ("tap gendefaultedit");
+			string screen = phone.DoUntil ("wait 500", "\"Edit\"");   // the in-office row, with the quick rule the back-end described
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"In the office\""));
+			phone.Do ("tap Edit");
 			phone.Do ("tap okbutton");
 			Assert.True (Until (() => Received ("1002", "cmd=mob.internal.editqikrule&postvar1=7&postvar2=1&postvar3=1")));
 
 			phone.Do ("tab 3");
 			screen = phone.DoUntil ("tap Quick rules", "\"Lunch on weekdays\"");
-			const string on = "#swipebutton0 \"genoff\"(?:(?!row \\d)[\\s\\S])*\"";   // the row of a rule that is on offers "off"
+			const string on = "#swipebutton0 \"Off\"(?:(?!row \\d)[\\s\\S])*\"";   // the row of a rule that is on offers "off"
 			Assert.Matches (on + "Gone home at five\"", screen);
 			Assert.DoesNotMatch (on + "Lunch on weekdays\"", screen);
 			string row = RowOf (screen, "\"Lunch on weekdays\"");
 			phone.Do ("swipe listhanv " + row);
-			phone.Do ("tap genon");
+			phone.Do ("tap On");
 			Assert.True (Until (() => Regex.IsMatch (phone.Do ("screen"), on + "Lunch on weekdays\"")));   // the back-end's list again
 
 			Assert.Contains ("url:http://www.cybebex.example/rules/mydiversionsedit?id=11 (POST licid=1002)", phone.Do ("row listhanv " + row));
 			Assert.Contains ("\"Lunch on weekdays\"", phone.Do ("link http://www.cybebex.example/rules/mydiversionsedit#/PresetRules"));
 			phone.Do ("swipe listhanv " + row);
-			phone.Do ("tap genoff");
+			phone.Do ("tap Off");
 			Assert.True (Until (() => Received ("1002", "cmd=mob.internal.setqikrule&postvar1=11&postvar2=0")));
 		}
 
@@ -190,8 +190,8 @@ namespace Cybebex.Tests
 		public void B8_HuntGroupsShowMyStateAndJoinAndLeave ()
 		{
 			using var phone = Started ("1002");
-			string screen = phone.DoUntil ("wait 500", "genloggedin (1)");
-			screen = phone.Do ("row statuslistView " + RowOf (screen, "genloggedin (1)"));
+			string screen = phone.DoUntil ("wait 500", "Logged in (1)");
+			screen = phone.Do ("row statuslistView " + RowOf (screen, "Logged in (1)"));
 			Assert.Contains ("img:exit2_64_g\n          TextView #huntgrouptext \"Sales (301)\"", screen);
 			Assert.Contains ("img:exit2_64_r", phone.DoUntil ("row listHuntGroups 0", "img:exit2_64_r"));   // leave Sales
 			Assert.Equal ("0", U ("1002").S ("groupsall"));
@@ -203,12 +203,12 @@ namespace Cybebex.Tests
 		public void B9_HuntGroupInfoShowsTheMembersAndTheirNumbers ()
 		{
 			using var phone = Started ("1003");
-			string screen = phone.DoUntil ("wait 500", "genloggedin (0)");
-			phone.Do ("row statuslistView " + RowOf (screen, "genloggedin (0)"));
+			string screen = phone.DoUntil ("wait 500", "Logged in (0)");
+			phone.Do ("row statuslistView " + RowOf (screen, "Logged in (0)"));
 			screen = phone.DoUntil ("tap acdgroupinfo", "\"Cecilia Holm\"");   // the group's members
 			Assert.Contains ("\"Bertil Ek\"\n          ImageView #acdgroupinfo img:exit2_64_g", screen);
 			Assert.Contains ("\"Cecilia Holm\"\n          ImageView #acdgroupinfo img:exit2_64_r", screen);
-			Assert.Contains ("\"settingsdefaultextension 203\"", phone.Do ("row listHuntGroups 1"));
+			Assert.Contains ("\"Extension 203\"", phone.Do ("row listHuntGroups 1"));
 		}
 
 		[Fact]
@@ -225,10 +225,10 @@ namespace Cybebex.Tests
 			phone.Do ("back");
 
 			phone.Do ("swipe statuslistView " + row);
-			phone.Do ("tap genprolongmeetingfor");
+			phone.Do ("tap Prolong the meeting");
 			Assert.True (Until (() => U ("1005").S ("Cal_End") == "15:15"));
 			phone.Do ("swipe statuslistView " + row);
-			phone.Do ("tap genendmeeting");
+			phone.Do ("tap End the meeting");
 			Assert.True (Until (() => U ("1005").S ("Cal_subject") == ""));
 		}
 
@@ -255,14 +255,14 @@ namespace Cybebex.Tests
 			using var phone = Started ("1004");
 			Cmd ("1004", "cmd=emergency&postvar1=1&postvar2=3");              // the alarm, raised on another device
 			string screen = "";                                                 // the logo, again until the alarm has reached the phone
-			Assert.True (Until (() => (screen = phone.Do ("home")).Contains ("gendisablealarm") || phone.Do ("back") == null));
+			Assert.True (Until (() => (screen = phone.Do ("home")).Contains ("Turn off the alarm") || phone.Do ("back") == null));
 			Assert.Contains ("#connectiontext \"Online 127.0.0.1:" + backend.Host.Port + "\"", screen);
 			phone.Do ("tap resetemergency");
 			Assert.True (Until (() => U ("1004").S ("Available") == "1"));
 
 			backend.Host.Pbx.ServerCommand ("1004", 11, "1", "");             // the back-end stops the phone's status connection (SERVERSERVERCOMMAND)
 			Assert.True (Until (() => backend.Host.Pbx.Links ("1004") == 0));
-			Assert.Contains ("Button #restartbutton \"genconnect\"", phone.DoUntil ("home", "#connectiontext \"Offline "));
+			Assert.Contains ("Button #restartbutton \"Connect\"", phone.DoUntil ("home", "#connectiontext \"Offline "));
 			phone.Do ("tap restartbutton");
 			Assert.True (Until (() => backend.Host.Pbx.Links ("1004") == 1));
 		}

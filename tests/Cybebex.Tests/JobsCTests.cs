@@ -22,7 +22,7 @@ namespace Cybebex.Tests
 			foreach (char digit in "46705550123")
 				phone.Do ("tap " + new[] { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" } [digit - '0']);
 			phone.Do ("wait 5000");   // the pad's own rate limit
-			string screen = phone.DoUntil ("tap call", "#four \"transfer\"");
+			string screen = phone.DoUntil ("tap call", "#four \"Transfer\"");
 			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000200", screen);   // the main number puts it through
 			Assert.Contains ("#dialdisplay \"0705550123\"", screen);
 			Assert.Equal ("0705550123", backend.Host.Pbx.Find ("1004").Call.Number);   // +46 became the area code
@@ -48,7 +48,7 @@ namespace Cybebex.Tests
 			screen = phone.DoUntil ("call ring +4686000202", "] Bertil Ek: 202");
 			phone.Do ("call answer");
 			phone.Do ("tap notification " + Regex.Match (screen, @"\[notification (\d+)\] Bertil Ek").Groups [1].Value);
-			Assert.Contains ("\"transferactivecall\"", phone.Do ("wait 500"));
+			Assert.Contains ("\"Transfer the call\"", phone.Do ("wait 500"));
 			phone.Do ("tap but_0_1");
 			phone.Do ("type 200 205");
 			phone.Do ("tap fbuttonsend");
@@ -62,23 +62,23 @@ namespace Cybebex.Tests
 		public void C3MissedCallsRowOpensTheCallLogFilteredAndResetsThem ()
 		{
 			using var phone = Started ("1001");
-			string screen = phone.DoUntil ("wait 500", "missedcalls +46705550123");
-			screen = phone.DoUntil ("row statuslistView " + Row (screen, "missedcalls +46705550123"), "#callogname");
+			string screen = phone.DoUntil ("wait 500", "missed calls from +46705550123");
+			screen = phone.DoUntil ("row statuslistView " + Row (screen, "missed calls from +46705550123"), "#callogname");
 			Assert.DoesNotContain ("row 1:", screen);   // only the missed one
-			Assert.Contains ("\"callback workphone +46705550123\"", phone.Do ("row listViewCallog 0"));
+			Assert.Contains ("\"Call back via the PBX: Work phone +46705550123\"", phone.Do ("row listViewCallog 0"));
 			phone.Do ("back");
 			Assert.Contains ("\"Eva Strand\"", phone.Do ("menu Calllog sort"));   // outgoing
-			Assert.DoesNotContain ("missedcalls", phone.Do ("back"));
+			Assert.DoesNotContain ("missed calls", phone.Do ("back"));
 		}
 
 		[Fact]
 		public void C4VoicemailSearchDownloadReadAndDelete ()
 		{
 			using var phone = Started ("1002");
-			phone.Do ("row statuslistView " + Row (phone.DoUntil ("wait 500", "avlyssnarost"), "avlyssnarost"));
+			phone.Do ("row statuslistView " + Row (phone.DoUntil ("wait 500", "Listen to voicemail"), "Listen to voicemail"));
 			phone.DoUntil ("wait 500", "\"Anna Berg\"");
-			Assert.DoesNotContain ("\"Anna Berg\"", phone.Do ("type gensearch nobody"));
-			phone.Do ("type gensearch anna");
+			Assert.DoesNotContain ("\"Anna Berg\"", phone.Do ("type Search nobody"));
+			phone.Do ("type Search anna");
 			phone.Do ("swipe listViewVoiceMail 0");
 			phone.Do ("tap swipebutton0");   // download
 			phone.Do ("wait 1000");
@@ -102,7 +102,7 @@ namespace Cybebex.Tests
 			string screen = phone.DoUntil ("call ring +4686000205", "Incoming call from\\nEva Strand");
 			Assert.Contains ("] Eva Strand: 205", screen);   // the notification
 			screen = phone.DoUntil ("tap Lookup", "#popupheader1 \"Eva Strand\"");
-			Assert.Contains ("\"settingsdefaultextension 205\"", screen);
+			Assert.Contains ("\"Extension 205\"", screen);
 			backend.Host.Pbx.Command ("1005", "cmd=enddialing&password=eva1005");
 			phone.Do ("call end");
 		}

@@ -28,18 +28,18 @@ namespace Cybebex.Tests
 			string screen = phone.DoUntil ("wait 500", "\"Fredrik Nyberg\"");
 			Assert.Contains ("#chatpeople \"Cecilia Holm\"", screen);
 
-			screen = phone.Do ("type gensearch cecil");
+			screen = phone.Do ("type Search cecil");
 			Assert.DoesNotContain ("\"Fredrik Nyberg\"", screen);
 			phone.Do ("swipe mlistview 0");
-			Assert.Contains ("\"clearconversation\"", phone.Do ("tap swipebutton0"));
+			Assert.Contains ("\"Hide this conversation?\"", phone.Do ("tap swipebutton0"));
 			phone.Do ("tap okbutton");
-			phone.Do ("type gensearch ");
-			screen = phone.Do ("menu hidehiddenmessages");
+			phone.Do ("type Search ");
+			screen = phone.Do ("menu Hide hidden messages");
 			Assert.DoesNotContain ("\"Cecilia Holm\"", screen);
 			Assert.Contains ("#chatpeople \"Fredrik Nyberg\"", screen);
-			Assert.Contains ("#chatpeople \"Cecilia Holm\"", phone.Do ("menu showhiddenmessages"));
+			Assert.Contains ("#chatpeople \"Cecilia Holm\"", phone.Do ("menu Show hidden messages"));
 
-			phone.Do ("type gensearch fred");
+			phone.Do ("type Search fred");
 			screen = phone.DoUntil ("row mlistview 0", "[activity] Chat");
 			Assert.Contains ("\"Hello Anna, Fredrik here\"", phone.DoUntil ("wait 500", "\"Hello Anna, Fredrik here\""));
 			bool lookedup = Received ("1001", "cmd=addfavourite&userid=1001&password=anna1001&postvar1=1006");   // the unknown sender, fetched from the back-end
@@ -59,7 +59,7 @@ namespace Cybebex.Tests
 			using var cecilia = Started ("1003");
 			using var phone = Started ("1002");
 			phone.Do ("tab 2");
-			phone.Do ("type gensearch cecil");
+			phone.Do ("type Search cecil");
 			string screen = phone.DoUntil ("row mlistview 0", "\"History 12\"");
 			Assert.DoesNotContain ("\"History 1\"", screen);                   // the latest ten
 			Assert.Contains ("\"History 1\"", phone.DoUntil ("pull listViewChat", "\"History 1\""));   // and the rest of the history
@@ -67,12 +67,12 @@ namespace Cybebex.Tests
 			phone.Do ("type editTextChat See you at the fair");
 			phone.Do ("tap buttonsend");
 			Assert.Contains ("img:greenarrow", phone.DoUntil ("wait 500", "img:greenarrow"));   // delivered to Cecilia's phone
-			Press (phone, phone.DoUntil ("tap buttonattachment", "gentakephoto"), "gentakephoto");                 // a photo from the camera
-			Assert.Contains ("[dialog] \n  genturnonlocation", Press (phone, phone.DoUntil ("tap buttonattachment", "gensendposition"), "gensendposition"));   // location sharing is off
+			Press (phone, phone.DoUntil ("tap buttonattachment", "Take a photo"), "Take a photo");                 // a photo from the camera
+			Assert.Contains ("[dialog] \n  Turn on location sharing first", Press (phone, phone.DoUntil ("tap buttonattachment", "Send my position"), "Send my position"));   // location sharing is off
 			phone.Do ("tap Ok");
 
 			cecilia.Do ("tab 2");
-			cecilia.Do ("type gensearch bertil");
+			cecilia.Do ("type Search bertil");
 			screen = cecilia.DoUntil ("row mlistview 0", ".jpg\"");
 			Assert.Contains ("\"See you at the fair\"", screen);
 			screen = cecilia.DoUntil ("row listViewChat " + RowOf (screen, ".jpg\""), "picture:1x1");   // fetched through the attachment protocol
@@ -93,9 +93,9 @@ namespace Cybebex.Tests
 			using var phone = Started ("1001");
 			phone.Do ("tab 2");
 			string screen = phone.Do ("menu Create conversation");
-			Assert.Contains ("[title] gencreateconversation", screen);
+			Assert.Contains ("[title] New conversation", screen);
 			screen = phone.DoUntil ("row listcollegues " + RowOf (screen, "\"David Lund\""), "[activity] Chat");
-			Assert.Contains ("[title] chat | David Lund", screen);
+			Assert.Contains ("[title] Chat | David Lund", screen);
 			Assert.Contains ("TextView #chatitemdesc \"David Lund\"", screen.Substring (screen.IndexOf ("(selected)")));
 		}
 	}

@@ -40,16 +40,16 @@ namespace Cybebex.Tests
 			using var phone = Started ("1001", "USEKEYPAD=1");
 			phone.Do ("tab call");
 			string screen = phone.DoUntil ("tap favourites", "\"David Lund\"");
-			Assert.Contains ("[title] gendefaultfavorites | genselectdial", screen);
+			Assert.Contains ("[title] Favourites | Pick one to call", screen);
 			Assert.Contains ("\"Bertil Ek\"", screen);   // Anna's favourites
 			Assert.DoesNotContain ("\"Eva Strand\"", screen);
 			phone.DoUntil ("tap DEPARTMENTS", "\"Anna Berg\"");
-			phone.Do ("tap GENDEFAULTFAVORITES");
+			phone.Do ("tap FAVOURITES");
 			screen = phone.DoUntil ("type mSearchView david", "#popupheader1", 1);
 			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
 			screen = phone.Do ("row listcollegues " + RowOf (screen, "\"David Lund\""));   // two numbers: pick one
 			Assert.Contains ("#popupheader1 \"David Lund\"", screen);
-			screen = phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"gendefaultselect mobilenr \\+46701000204\"").Groups [1].Value);
+			screen = phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"Select Mobile \\+46701000204\"").Groups [1].Value);
 			Assert.Contains ("[left app] android.intent.action.CALL tel:+4686000200,00701000204", screen);   // through the switchboard
 			Assert.Equal ("0701000204", backend.Host.Pbx.Find ("1001").Call?.Number);
 			phone.DoUntil ("call end", "#dialdisplay \"\"");
@@ -116,9 +116,9 @@ namespace Cybebex.Tests
 			phone.Do ("back");
 
 			screen = phone.DoUntil ("menu Pinned messages", "\"Invoice 4711 is approved\"");
-			Assert.Contains ("[title] mypinnedmessages", screen);
-			Assert.DoesNotContain ("\"Invoice 4711 is approved\"", phone.Do ("type gensearch tomorrow"));
-			screen = phone.Do ("type gensearch 4711");
+			Assert.Contains ("[title] Pinned messages", screen);
+			Assert.DoesNotContain ("\"Invoice 4711 is approved\"", phone.Do ("type Search tomorrow"));
+			screen = phone.Do ("type Search 4711");
 			screen = phone.Do ("row mlistview " + RowOf (screen, "\"Invoice 4711 is approved\""));
 			Assert.Contains ("[activity] PopupView", screen);
 			Assert.Contains ("Invoice 4711 is approved</span>", screen);
@@ -132,24 +132,24 @@ namespace Cybebex.Tests
 		{
 			using var phone = Started ("1003");
 			string screen = phone.Do ("tap statususerimage");
-			screen = phone.DoUntil ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"gentakephoto\"").Groups [1].Value, "Picture Uploaded");
+			screen = phone.DoUntil ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"Take a photo\"").Groups [1].Value, "Picture Uploaded");
 			Assert.Contains ("Picture Uploaded, Please wait for it to refresh", screen);
 			Assert.NotEqual ("", backend.Host.Pbx.Find ("1003").S ("phonebookpic"));
 			Assert.Contains ("<phonebookpic>", backend.Host.Pbx.Command ("1005", "cmd=getuserstatus&postvar1=1003"));   // a colleague sees it
 			phone.Do ("tap Ok");
 
 			screen = phone.Do ("tap statususerimage");
-			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"resetuserpic\"").Groups [1].Value);
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"Reset my picture\"").Groups [1].Value);
 			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").S ("phonebookpic") == ""));
 
 			screen = phone.Do ("tap statususerimage");   // the camera's photo, chosen from the gallery
-			screen = phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"genchoosephoto\"").Groups [1].Value);
+			screen = phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"Choose a photo\"").Groups [1].Value);
 			Assert.Contains ("[left app] android.intent.action.CHOOSER android.intent.action.GET_CONTENT", screen);
 			phone.DoUntil ("wait 500", "Picture Uploaded");
 			Assert.NotEqual ("", backend.Host.Pbx.Find ("1003").S ("phonebookpic"));
 			phone.Do ("tap Ok");
 			screen = phone.Do ("tap statususerimage");
-			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"resetuserpic\"").Groups [1].Value);
+			phone.Do ("tap but_" + Regex.Match (screen, "#text_(\\d+_\\d+) \"Reset my picture\"").Groups [1].Value);
 			Assert.True (Until (() => backend.Host.Pbx.Find ("1003").S ("phonebookpic") == ""));
 		}
 	}

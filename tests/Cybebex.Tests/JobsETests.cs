@@ -31,7 +31,7 @@ namespace Cybebex.Tests
 			string screen = phone.DoUntil ("tab 0", "Hunting session");
 			Assert.Contains ("0 2 |", screen);   // the tab's badge: two invitations
 			phone.Do ("swipe mlistview 1");
-			phone.Do ("tap acceptsession");
+			phone.Do ("tap Accept the session");
 			screen = phone.DoUntil ("tap OK", "0 1 |");
 			Assert.Matches ("\"Hunting session\"\\s+TextView #sessiontype \"Started\"\\s+TextView #sessionrole \"Accepted\"", screen);
 
@@ -50,7 +50,7 @@ namespace Cybebex.Tests
 			string screen = phone.DoUntil ("row mlistview 1", "polygon 59.38,18.05 59.42,18.05 59.42,18.15 59.38,18.15");
 			Assert.Contains ("marker \"Stand 4\" 59.4,18.1", screen);
 			phone.Do ("tap imagebuttonMenu");
-			screen = phone.DoUntil ("tap mark Game", "marker \"Game\"");
+			screen = phone.DoUntil ("tap Mark Game", "marker \"Game\"");
 			var me = backend.Host.Pbx.Find ("1001");   // the own position as the back-end has it (another test may have moved Anna)
 			Assert.Contains ($"marker \"Game\" {double.Parse (me.S ("gpslat"), CultureInfo.InvariantCulture):0.####},{double.Parse (me.S ("gpslong"), CultureInfo.InvariantCulture):0.####}", screen);
 
@@ -75,7 +75,7 @@ namespace Cybebex.Tests
 			phone.Do ("tap btnConfirmLocation");
 			phone.Do ("row PickerSessionDurationHour 2");
 			phone.Do ("row PickerSessionDurationMinute 30");
-			Assert.Contains (@"sessionduration 2 genhours , 30 genminutes\ncheckinfreq 0 genminutes\n", phone.Do ("tap btnCreateSession"));
+			Assert.Contains (@"Session length 2 hours , 30 minutes\nCheck in every 0 minutes\n", phone.Do ("tap btnCreateSession"));
 			Assert.Contains ("[activity] LoneWorkerSession", phone.DoUntil ("tap OK", "[activity] LoneWorkerSession"));
 			Assert.True (Until (() => Received ("cmd=createloneworker&", "&postvar1=2-30&postvar2=0&")));
 			phone.Do ("back");
@@ -86,7 +86,7 @@ namespace Cybebex.Tests
 			foreach (string answer in new[] { "OK", "No" }) {
 				phone.Do ("tap btnCreateSession");
 				phone.DoUntil ("tap OK", "[activity] LoneWorkerSession");
-				Assert.Contains ("\"loneworkercheckout\"", phone.DoUntil ("back", "\"loneworkercheckout\""));
+				Assert.Contains ("\"Check out of the lone worker session?\"", phone.DoUntil ("back", "\"Check out of the lone worker session?\""));
 				phone.Do ("tap " + answer);
 			}
 			Assert.True (Received ("cmd=loneworkercheckout&"));
@@ -112,7 +112,7 @@ namespace Cybebex.Tests
 		public void SensorTestRecordsTheReadingsSavesThemAsCsvAndMailsThem ()
 		{
 			using var phone = Started ("1005", "ADMIN=1");
-			phone.Do ("menu orientationmovementtest");
+			phone.Do ("menu Orientation and movement test");
 			phone.Do ("tap debugonoff");   // start
 			phone.Do ("sensor 0.5 0.25 9.8");
 			Assert.Contains (@"TextView #debugdata ""\n0.5,0.25,9.8,", phone.Do ("sensor 1 2 3"));

@@ -22,7 +22,7 @@ namespace Cybebex.Tests
 			string screen = phone.Do ("tab functions");
 			Assert.Contains ("\"Location Manager\"", screen);
 			Assert.Contains ("\"Status Manager\"", screen);
-			Assert.Contains ("Button #btnCreateSession \"createsession\"", phone.Do ("tap img:recording2"));   // the lone worker (add-on 3, "safet")
+			Assert.Contains ("Button #btnCreateSession \"Start the session\"", phone.Do ("tap img:recording2"));   // the lone worker (add-on 3, "safet")
 			phone.Do ("back");
 			Assert.Contains ("Task manager", phone.Do ("tap img:checkbox"));
 			phone.Do ("tap Ok");
@@ -49,7 +49,7 @@ namespace Cybebex.Tests
 				cecilia.Do ("wait 500");
 			cecilia.Do ("wait 3000");                                           // the call's state reaches the phone (the page offers the transfer only then)
 			Assert.Contains ("url:http://www.cybebex.example/caller.php?number=+46705550123", cecilia.Do ("tap notification " + Regex.Match (screen, @"\[notification (\d+)\] \+46705550123").Groups [1].Value));
-			cecilia.Do ("menu transferactivecall");
+			cecilia.Do ("menu Transfer the call");
 			cecilia.Do ("type 200 205");
 			cecilia.Do ("tap fbuttonsend");
 			for (int i = 0; i < 20 && backend.Host.Pbx.Find ("1005").Call?.Number != "+46705550123"; i++)
@@ -139,7 +139,7 @@ namespace Cybebex.Tests
 		public void G6_AnAdminTriggersAnotherConfigurationAndIsAskedToUpdate ()
 		{
 			using var phone = Admin ();
-			Assert.Contains ("url:http://www.cybebex.example/helpers/admintriggerdownload.php?action=0&imei=358240051111110", phone.Do ("menu triggerdownload"));
+			Assert.Contains ("url:http://www.cybebex.example/helpers/admintriggerdownload.php?action=0&imei=358240051111110", phone.Do ("menu Trigger a configuration"));
 			Assert.Contains ("TextView #qheader", phone.Do ("back"));
 			Assert.Contains ("[activity] NotRegistered", phone.DoUntil ("tap qbutton1", "[activity] NotRegistered"));
 		}
