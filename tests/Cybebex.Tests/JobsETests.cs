@@ -77,7 +77,7 @@ namespace Cybebex.Tests
 			phone.Do ("row PickerSessionDurationMinute 30");
 			Assert.Contains (@"sessionduration 2 genhours , 30 genminutes\ncheckinfreq 0 genminutes\n", phone.Do ("tap btnCreateSession"));
 			Assert.Contains ("[activity] LoneWorkerSession", phone.DoUntil ("tap OK", "[activity] LoneWorkerSession"));
-			Assert.True (Until (() => Received ("cmd=createloneworker&", "&postvar1=2-30&postvar2=0&")));
+			Assert.True (Until (() => Received ("1002", "cmd=createloneworker&", "&postvar1=2-30&postvar2=0&")));
 			phone.Do ("back");
 
 			// A session of 0 h 0 min is over at once: the back-end asks to check out, on the main screen behind the session's.
@@ -89,15 +89,31 @@ namespace Cybebex.Tests
 				Assert.Contains ("\"loneworkercheckout\"", phone.DoUntil ("back", "\"loneworkercheckout\""));
 				phone.Do ("tap " + answer);
 			}
-			Assert.True (Received ("cmd=loneworkercheckout&"));
+			Assert.True (Received ("1002", "cmd=loneworkercheckout&"));
 			Assert.True (Until (() => backend.Host.Pbx.Find ("1002").S ("AvailableReason") == "14"));
 			backend.Host.Pbx.Command ("1002", "cmd=emergency&postvar1=0");   // as the alarm centre clears it
+
+			// Fredrik has no location text; his second session takes his own status as the back-end sent it for the first.
+			using var fredrik = Started ("1006", "CTADDONS=2.3");
+			fredrik.Do ("tab functions");
+			fredrik.Do ("tap img:recording2");
+			for (int i = 0; i < 2; i++) {
+				fredrik.Do ("tap btnConfirmLocation");
+				fredrik.Do ("tap btnCreateSession");
+				Assert.Contains ("[activity] LoneWorkerSession", fredrik.DoUntil ("tap OK", "[activity] LoneWorkerSession"));
+				fredrik.DoUntil ("back", "\"loneworkercheckout\"");
+				fredrik.Do ("tap OK");
+			}
+			backend.Host.Pbx.ServerCommand ("1006", 34);                       // the back-end asks to check in
+			Assert.Contains ("\"loneworkercheckin\"", fredrik.DoUntil ("wait 500", "\"loneworkercheckin\""));
+			fredrik.Do ("tap OK");
+			Assert.True (Until (() => Received ("1006", "cmd=loneworkercheckin&")));
 		}
 
-		bool Received (params string[] parts)
+		bool Received (string user, params string[] parts)
 		{
 			lock (backend.Host.Pbx.Received)
-				return backend.Host.Pbx.Received.Exists (r => r.StartsWith ("1002 ") && Array.TrueForAll (parts, r.Contains));
+				return backend.Host.Pbx.Received.Exists (r => r.StartsWith (user + " ") && Array.TrueForAll (parts, r.Contains));
 		}
 
 		[Fact]

@@ -223,7 +223,7 @@ namespace AlleDor
 			SetupPickers();
 			// Confirm location takes the own position; create session asks with the summary, sends
 			// it and opens the session screen.
-			btnConfirmLocation.Click += (s, e) => { fgpslat = us.gpslat; fgpslon = us.gpslong; LocationText = us.locationtext; };
+			btnConfirmLocation.Click += (s, e) => { fgpslat = us.gpslat; fgpslon = us.gpslong; LocationText = us.locationtext ?? string.Empty; };
 			btnCreateSession.Click += (s, e) => Cybebex.MessageBox.YesNo(context, null,
 				(o, a) => Cybebex.ConfClass.CreateLoneWorkerSession(us, SessionHours, SessionMinutes, SessionCheckinMinutes, fgpslat, fgpslon, LocationText,
 					r => Cybebex.MRunOnUiThread.Run((Activity)context, () => Cybebex.MStartView.Show(TeltaLix.MViews.LoneWorkerSession,

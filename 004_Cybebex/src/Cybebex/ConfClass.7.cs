@@ -884,7 +884,7 @@ namespace Cybebex
         {
             MRunOnUiThread.Run((Activity)null, () =>
             {
-                MAsk.Ask(StringExtensions.translate("activeloneworkersession"), StringExtensions.translate("loneworkercheckout"),
+                MAsk.Ask(StringExtensions.translate("activeloneworkersession"), StringExtensions.translate("loneworkercheckin"),
                 (o, e) =>
 
                 {
