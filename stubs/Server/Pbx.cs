@@ -563,9 +563,11 @@ namespace StandIn
                 case "mob.internal.getqikrules":   // the quick-rule menu (menu.xml "menutest"): the user's rules as menus
                     ok.Add(new XElement("menucommands", qikrules.Where(r => (string)r["owner"] == u.Id).Select(QikRule)));
                     break;
-                case "mob.internal.editqikrule":   // postvar1 the static type of the rule (1: a listed rule), postvar2 its id
-                    if (!qikrules.Any(r => (string)r["owner"] == u.Id && (p1 == "1" ? (string)r["timeid"] == p2 : (string)r["Static"] == p1 && (string)r["StaticId"] == p2)))
+                case "mob.internal.editqikrule":   // postvar1 the static type of the rule (1: a listed rule), postvar2 its id; the reply carries the rule's page
+                    JObject edited = qikrules.FirstOrDefault(r => (string)r["owner"] == u.Id && (p1 == "1" ? (string)r["timeid"] == p2 : (string)r["Static"] == p1 && (string)r["StaticId"] == p2));
+                    if (edited == null)
                         return new[] { Reply(cmd, "*Quick rule not found") };
+                    ok.Add(new XElement("webpicurl", "www.cybebex.example/rules/mydiversionsedit?id=" + edited["timeid"]));
                     break;
                 case "mob.internal.setqikrule":
                 case "mob.internal.deleteqikrule":

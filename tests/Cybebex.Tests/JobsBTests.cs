@@ -128,14 +128,8 @@ namespace Cybebex.Tests
 		public void B5_QuickRulesFromTheBackEndAreEditedTurnedOnAndOpenTheirPage ()
 		{
 			using var phone = Started ("1002");
-			string screen = phone.DoUntil ("wait 500", "\"gendefaultedit\"");   // the in-office row, with the quick rule the back-end described
-			phone.Do ("swipe statuslistView " + RowOf (screen, "\"inoffice\""));
-			phone.Do ("tap gendefaultedit");
-			phone.Do ("tap okbutton");
-			Assert.True (Until (() => Received ("1002", "cmd=mob.internal.editqikrule&postvar1=7&postvar2=1&postvar3=1")));
-
 			phone.Do ("tab 3");
-			screen = phone.DoUntil ("tap Quick rules", "\"Lunch on weekdays\"");
+			string screen = phone.DoUntil ("tap Quick rules", "\"Lunch on weekdays\"");
 			const string on = "#swipebutton0 \"genoff\"(?:(?!row \\d)[\\s\\S])*\"";   // the row of a rule that is on offers "off"
 			Assert.Matches (on + "Gone home at five\"", screen);
 			Assert.DoesNotMatch (on + "Lunch on weekdays\"", screen);
@@ -149,6 +143,12 @@ namespace Cybebex.Tests
 			phone.Do ("swipe listhanv " + row);
 			phone.Do ("tap genoff");
 			Assert.True (Until (() => Received ("1002", "cmd=mob.internal.setqikrule&postvar1=11&postvar2=0")));
+
+			screen = phone.DoUntil ("tab 0", "\"gendefaultedit\"");          // the in-office row, with the quick rule the back-end described
+			phone.Do ("swipe statuslistView " + RowOf (screen, "\"inoffice\""));
+			phone.Do ("tap gendefaultedit");
+			Assert.Contains ("url:http://www.cybebex.example/rules/mydiversionsedit?id=13\n", phone.DoUntil ("tap okbutton", "[activity] ServerWebView"));   // the back-end's answer: the rule's page
+			Assert.True (Received ("1002", "cmd=mob.internal.editqikrule&postvar1=7&postvar2=1&postvar3=1"));
 		}
 
 		[Fact]

@@ -877,12 +877,18 @@ namespace Cybebex
 
 		/// <summary>
 		/// Asks the user (HandleOkToEditQikCallBack) and then opens the rule for editing on the
-		/// server; without a listener the request goes straight away.
+		/// server; without a listener the request goes straight away. The reply carries the rule's
+		/// page (webpicurl), opened through HandleWebViewCallBack2.
 		/// </summary>
 		public static bool EditQikRule(int ruletype, int id, int active, string text, ref string errmsg, StatusDataHandler.StatusCommandDone deledone)
 		{
 			Action edit = () => IpEvvorio.DoCommandOnStatusThread("*cmd:mob.internal.editqikrule*postvar1:" + ruletype + "#*postvar2:" + id + "#*postvar3:" + active + "#"
-				+ GetConfString(CTPARAMS), "EditQikRule", deledone);
+				+ GetConfString(CTPARAMS), "EditQikRule", us => {
+					if (us.response == "OK" && HandleWebViewCallBack2 != null)
+						HandleWebViewCallBack2(us.webpicurl, text, "qik_rule_admin");
+					if (deledone != null)
+						deledone(us);
+				});
 			if (HandleOkToEditQikCallBack != null)
 				HandleOkToEditQikCallBack("genedit".translate(), text, edit);
 			else
