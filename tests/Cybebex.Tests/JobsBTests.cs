@@ -54,6 +54,8 @@ namespace Cybebex.Tests
 			screen = phone.DoUntil ("tap DEPARTMENTS", "\"David Lund\"");      // her department, Support
 			Assert.DoesNotContain ("\"Bertil Ek\"", screen);
 			Assert.Contains ("\"Bertil Ek\"", phone.DoUntil ("tap GENALL", "\"Bertil Ek\""));
+			phone.Do ("menu Collegues Sort");                                  // by department, then by availability: Cecilia at lunch first
+			Assert.Equal ("0", RowOf (phone.Do ("menu Collegues Sort"), "\"Cecilia Holm\""));
 		}
 
 		[Fact]

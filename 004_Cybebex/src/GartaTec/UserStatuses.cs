@@ -231,7 +231,7 @@ namespace GartaTec
         /// The users of mgroup matching search (name or a number). Favourites, message groups
         /// and extensions come from the colleague list, the phone book groups from the phone
         /// book; other groups start a server search once per search text and list its answer,
-        /// which is kept in this list.
+        /// which is kept in this list. The users come sorted by the current sort.
         /// </summary>
         public UserStatuses Filter(string search, int filtertype, string filterpara, int contactpicker)
         {
@@ -255,6 +255,7 @@ namespace GartaTec
                 ret.AddRange(source.Where(u => u != null && (gt != MobComm.CybebexGroupTypes.Favourites || u.favourite)
                     && (s.Length == 0 || (u.Name != null && u.Name.ToLower().Contains(s))
                     || Numbers(u).Any(n => n.Contains(s)))));
+            ret.Sort();
             return ret;
         }
 
