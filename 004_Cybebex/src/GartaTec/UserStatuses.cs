@@ -232,7 +232,7 @@ namespace GartaTec
         /// and extensions come from the colleague list, the phone book groups from the phone
         /// book; other groups start a server search once per search text and list its answer,
         /// which is kept in this list. The message group editor's filter (MESSAGEGROUPEDIT) lists
-        /// the members of the message group whose id is filterpara.
+        /// the members of the message group whose id is filterpara. The users come sorted by the current sort.
         /// </summary>
         public UserStatuses Filter(string search, int filtertype, string filterpara, int contactpicker)
         {
@@ -257,6 +257,7 @@ namespace GartaTec
                 ret.AddRange(source.Where(u => u != null && (gt != MobComm.CybebexGroupTypes.Favourites || u.favourite) && (edited == null || edited.userides.Contains(u.userid))
                     && (s.Length == 0 || (u.Name != null && u.Name.ToLower().Contains(s))
                     || Numbers(u).Any(n => n.Contains(s)))));
+            ret.Sort();
             return ret;
         }
 
