@@ -240,6 +240,8 @@ namespace Cybebex.Tests
 				for (int i = 0; i < 4; i++)
 					mapbox.Do ("menu Collegues Sort");                         // name, department, availability, location row, location
 				Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", mapbox.Do ("screen"));
+				Cmd ("1001", "cmd=location&postvar1=2026-12-13T10:00:00&postvar2=59.34&postvar3=18.08");   // Anna moves: her one marker moves
+				Assert.Single (Regex.Matches (mapbox.DoUntil ("wait 500", "marker \"Anna Berg\" 59.34,18.08"), "marker \"Anna Berg\""));
 				mapbox.Do ("marker Bertil Ek");
 				Assert.Contains ("#popupheader3 \"Gothenburg\"", mapbox.Do ("marker Bertil Ek"));
 			}

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Cybebex.Tests
@@ -51,6 +52,7 @@ namespace Cybebex.Tests
 			Assert.Contains ("marker \"Stand 4\" 59.4,18.1", screen);
 			phone.Do ("tap imagebuttonMenu");
 			screen = phone.DoUntil ("tap mark Game", "marker \"Game\"");
+			Assert.Single (Regex.Matches (screen, "marker \"Stand 4\""));   // the session's geo items, shown again, once each
 			var me = backend.Host.Pbx.Find ("1001");   // the own position as the back-end has it (another test may have moved Anna)
 			Assert.Contains ($"marker \"Game\" {double.Parse (me.S ("gpslat"), CultureInfo.InvariantCulture):0.####},{double.Parse (me.S ("gpslong"), CultureInfo.InvariantCulture):0.####}", screen);
 

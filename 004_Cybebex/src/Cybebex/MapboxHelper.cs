@@ -986,7 +986,7 @@ namespace Cybebex
 
 		/// <summary>
 		/// Finds the map marker whose id belongs to this status and removes it from the map and
-		/// from mMap.Markers. Nothing happens if the status has no tracked marker.
+		/// from markers. Nothing happens if the status has no tracked marker.
 		/// </summary>
 		public  static void RemoveMarkerFromMap(MapboxMap mMap, UserStatus vstatus)
 		{
@@ -995,6 +995,7 @@ namespace Cybebex
 
 			if (idtodelete > -1)
 			{
+				markers.Remove(markers.GetMarkerByMarkerId(idtodelete));
 				int found = -1;
 
 				for (int c = 0; c < mMap.Markers.Count(); c++)
@@ -1013,7 +1014,6 @@ namespace Cybebex
 
 				if (found > -1)
 				{
-                    mMap.Markers.RemoveAt(found);
                     mMap.Invalidate();
                 }
 			}
@@ -1379,8 +1379,8 @@ namespace Cybebex
            
 
 			/// <summary>
-			/// Matches a marker only when its status is UserType 1, has a MainUserId, and its
-			/// userid equals the given status's MainUserId. Otherwise it returns -1.
+			/// Matches a marker only when its status is UserType 1, 7 or 8 (a geo item), has a MainUserId,
+			/// and that MainUserId equals the given status's. Otherwise it returns -1.
 			/// </summary>
 			public long GetIdFromUserStatus(UserStatus us)
 			{
@@ -1391,11 +1391,11 @@ namespace Cybebex
 				{
 					if (u.us != null)
 					{
-						if (u.us.UserType == 1 || (u.us != null && u.us.UserType == 1))
+						if (u.us.UserType == 1 || u.us.UserType == 7 || u.us.UserType == 8)
 						{
 							if (!string.IsNullOrWhiteSpace(u.us.MainUserId))
 							{
-								if (u.us.userid.Equals(us.MainUserId))
+								if (u.us.MainUserId.Equals(us.MainUserId))
 								{
 									return u.marker.Id;
 								}
@@ -1411,7 +1411,7 @@ namespace Cybebex
 
 
             /// <summary>
-            /// Removes entries whose MainUserId is not among mapitems. Indices are removed in
+            /// Removes entries, other than geo items, whose MainUserId is not among mapitems. Indices are removed in
             /// reverse order, so earlier removals do not shift the positions still to be removed.
             /// </summary>
             internal void RemoveOldMarkers( List<MapHelper.MapCollegueData> mapitems)
@@ -1436,7 +1436,7 @@ namespace Cybebex
 					}
 				}
 
-				if (!isold)
+				if (!isold && this[c].us.UserType != 8)
 					pos.Add(c);
                     }
                 // Reversing makes the indices descending. For example, positions [1, 3] are
