@@ -105,6 +105,10 @@ namespace Cybebex.Tests
 			Assert.Contains ("\"settingsdefaultextension 205\"", screen);
 			backend.Host.Pbx.Command ("1005", "cmd=enddialing&password=eva1005");
 			phone.Do ("call end");
+			phone.Do ("back");   // the popup
+			phone.DoUntil ("call ring 0705550177", "[overlay]");   // then an outside number: its lookup is the caller page, not Eva
+			Assert.Contains ("caller.php?number=0705550177", phone.DoUntil ("tap Lookup", "[activity] ServerWebView"));
+			phone.Do ("call end");
 		}
 
 		[Fact]

@@ -149,6 +149,7 @@ namespace Cybebex
             if (!(string.IsNullOrWhiteSpace(incomincallname) && string.IsNullOrWhiteSpace(incomincallnumber) && string.IsNullOrWhiteSpace(incomincalluserid)))
             {
                 lookupincomingcaller = true;
+                Incomincallname = Incomincallnumber = Incomincalluserid = null;
                 if (!string.IsNullOrWhiteSpace(incomincallname))
                 {
                     Incomincallname = incomincallname;
