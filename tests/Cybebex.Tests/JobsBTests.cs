@@ -61,7 +61,7 @@ namespace Cybebex.Tests
 		{
 			using var phone = Started ("1005");
 			string screen = Popup (phone, "Bertil Ek");
-			Press (phone, screen, "dialfromdeskphone settingsdefaultextension 202");
+			Assert.DoesNotContain ("#popupheader1", Press (phone, screen, "dialfromdeskphone settingsdefaultextension 202"));   // the popup closes
 			Assert.True (Until (() => Received ("1005", "cmd=pbx.utilities.dialfromdeskphone&userid=1005&password=eva1005&postvar1=202")));
 			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", Press (phone, Popup (phone, "Bertil Ek"), "Email"));
 		}

@@ -1123,11 +1123,11 @@ namespace Cybebex
                 AddItem(view, mycal, "Show on Map", ColleguePopup.position, context);
             }
 
-            // Number rows come last, so they fill whatever slots are left after the action items.
-            AddPhoneNumbers(us, view, alertdialog, context);
-
             builder.SetView(view);
             alertdialog = builder.Create();
+
+            // Number rows come last, so they fill whatever slots are left after the action items.
+            AddPhoneNumbers(us, view, alertdialog, context);
             alertdialog.Show();
         }
 
