@@ -155,7 +155,7 @@ namespace StandIn
                     u.Status["DeviceOSVersion"] = f[12];
                     u.Status["device"] = (f[10] + " " + f[11]).Trim();
                 }
-                link.Send(Doc(users.Where(x => x == u || x.S("unlisted") != "true").Select(x => StatusOf(x, u)), 1));
+                link.Send(Doc(users.Where(x => x == u || x.S("unlisted") != "true").SelectMany(x => StatusesOf(x, u)), 1));
                 link.Send(Groups(u).ToString(SaveOptions.DisableFormatting));
                 List<JObject> statics = qikrules.Where(r => (string)r["owner"] == u.Id && r["Static"] != null).ToList();
                 if (statics.Count > 0)   // the descriptions of the user's static quick rules (in office ...), for the status rows
@@ -219,6 +219,19 @@ namespace StandIn
             return e;
         }
 
+        /// <summary>A user's statuses in the list a recipient gets: the own user comes twice, as the own status (userid = the licence id)
+        /// and among the colleagues under the main id (@extension) marked MyStatus, which the app's status link and popup look for.</summary>
+        IEnumerable<XElement> StatusesOf(User x, User to)
+        {
+            yield return StatusOf(x, to);
+            if (x != to)
+                yield break;
+            XElement own = StatusOf(x, to);
+            own.Element("userid").Value = "@" + x.S("Extension");
+            own.Add(new XElement("MyStatus", "true"));
+            yield return own;
+        }
+
         /// <summary>The audio port's state of a user: listening (AudioOnline) or talking (Talking).</summary>
         public void Audio(User u, string key, bool on)
         {
@@ -230,7 +243,7 @@ namespace StandIn
         void PushPresence(User x)
         {
             foreach (StatusLink l in links.ToList())
-                Send(l, Doc(new[] { StatusOf(x, Find(l.Userid)) }, 0));
+                Send(l, Doc(StatusesOf(x, Find(l.Userid)), 0));
         }
 
         void Push(string userid, XElement servercommand)

@@ -122,6 +122,7 @@ namespace Cybebex.Tests
 			using var phone = Installed ("1004");
 			Assert.Contains ("[call] to +4686000200,202", phone.DoUntil (Link + "call:202", "[call]"));   // through the sample's switchboard (SWTBNR, DTMFP)
 			Assert.Contains ("#popupheader1 \"Cecilia Holm\"", phone.DoUntil (Link + "status:1003", "popupheader1"));
+			Assert.Contains ("[tabs] *0 ", phone.DoUntil (Link + "status:@204", "[tabs] *0 "));   // the own one (by the main id): the own status tab
 		}
 	}
 }
