@@ -63,7 +63,7 @@ namespace Cybebex.Tests
 		{
 			using var phone = Started ("1005");
 			string screen = Popup (phone, "Bertil Ek");
-			Press (phone, screen, "Call from the desk phone: Extension 202");
+			Assert.DoesNotContain ("#popupheader1", Press (phone, screen, "Call from the desk phone: Extension 202"));   // the popup closes
 			Assert.True (Until (() => Received ("1005", "cmd=pbx.utilities.dialfromdeskphone&userid=1005&password=eva1005&postvar1=202")));
 			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", Press (phone, Popup (phone, "Bertil Ek"), "Email"));
 		}
@@ -242,6 +242,8 @@ namespace Cybebex.Tests
 				for (int i = 0; i < 4; i++)
 					mapbox.Do ("menu Collegues Sort");                         // name, department, availability, location row, location
 				Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", mapbox.Do ("screen"));
+				Cmd ("1001", "cmd=location&postvar1=2026-12-13T10:00:00&postvar2=59.34&postvar3=18.08");   // Anna moves: her one marker moves
+				Assert.Single (Regex.Matches (mapbox.DoUntil ("wait 500", "marker \"Anna Berg\" 59.34,18.08"), "marker \"Anna Berg\""));
 				mapbox.Do ("marker Bertil Ek");
 				Assert.Contains ("#popupheader3 \"Gothenburg\"", mapbox.Do ("marker Bertil Ek"));
 			}
