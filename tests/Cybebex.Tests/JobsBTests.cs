@@ -210,7 +210,9 @@ namespace Cybebex.Tests
 			screen = phone.DoUntil ("tap acdgroupinfo", "\"Cecilia Holm\"");   // the group's members
 			Assert.Contains ("\"Bertil Ek\"\n          ImageView #acdgroupinfo img:exit2_64_g", screen);
 			Assert.Contains ("\"Cecilia Holm\"\n          ImageView #acdgroupinfo img:exit2_64_r", screen);
-			Assert.Contains ("\"Extension 203\"", phone.Do ("row listHuntGroups 1"));
+			screen = phone.Do ("row listHuntGroups 1");
+			Assert.Contains ("\"Extension 203\"", screen);
+			Assert.DoesNotContain ("#popupheader1", Press (phone, screen, "Extension 203"));   // dialled: the popup closes
 		}
 
 		[Fact]

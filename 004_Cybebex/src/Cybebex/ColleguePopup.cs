@@ -253,9 +253,7 @@ namespace Cybebex
             //Direct Phone PickDial
             if (StatusDataHandler.myuserstatus.pbxused == (int)StatusDataHandler.pbxuse.wo_prefix && us.floatingextnumber != null && !us.floatingextnumber.Trim().Equals(""))
             {
-                // alertdialog is captured by the lambda. It is still null when this method runs,
-                // so dismissing here only works when the caller's own handlers assign the dialog.
-                // Dial also checks for null.
+                // alertdialog is the created dialog; Dial also checks for null.
                 EventHandler mycal0 = delegate(object sender, EventArgs e)
                 {
                     if (alertdialog != null)
@@ -558,12 +556,10 @@ namespace Cybebex
             // item3 is computed but never read in this method.
             string item3 = us.AcdGroupName;
             
-            AddPhoneNumbers(us, view, alertdialog, context, _picked, true);
             builder.SetView(view);
-            // The dialog is assigned after all handlers are created. The lambdas capture the local
-            // variable itself, so on click they see this dialog, not the null value it had when
-            // they were built.
+            // The number rows get the dialog once it is created, so that a tap closes it.
             alertdialog = builder.Create();
+            AddPhoneNumbers(us, view, alertdialog, context, _picked, true);
             alertdialog.Show();
         }
 
@@ -588,9 +584,9 @@ namespace Cybebex
             {
                 item3 = us.Name;
             }
-            AddPhoneNumbers(us, view, alertdialog, context, _picked, true);
             builder.SetView(view);
             alertdialog = builder.Create();
+            AddPhoneNumbers(us, view, alertdialog, context, _picked, true);
             alertdialog.Show();
         }
 
@@ -614,6 +610,8 @@ namespace Cybebex
                 item3 = us.Name;
             }
 
+            builder.SetView(view);
+            alertdialog = builder.Create();
             AddPhoneNumbers(us, view, alertdialog, context);
 
             // The us null check comes after us.Name and AddPhoneNumbers have already used us, so
@@ -632,8 +630,6 @@ namespace Cybebex
                 AddItem(view, mycal, StringExtensions.translate("lookupnumber"), ColleguePopup.info, context);
             }
 
-            builder.SetView(view);
-            alertdialog = builder.Create();
             alertdialog.Show();
         }
 
