@@ -78,7 +78,8 @@ namespace Cybebex.Tests
 
 			cecilia.Do ("tab 2");
 			cecilia.Do ("type Search bertil");
-			screen = cecilia.DoUntil ("row mlistview 0", ".jpg\"");
+			cecilia.DoUntil ("row mlistview 0", ".jpg\"");
+			screen = cecilia.Do ("wait 1000");   // the chat's history has come (a tap while it loads finds no message)
 			Assert.Contains ("\"See you at the fair\"", screen);
 			screen = cecilia.DoUntil ("row listViewChat " + RowOf (screen, ".jpg\""), "picture:1x1");   // fetched through the attachment protocol
 			Assert.Contains ("[activity] PopupView", screen);
