@@ -223,10 +223,11 @@ namespace StandIn
         /// and among the colleagues under the main id (@extension) marked MyStatus, which the app's status link and popup look for.</summary>
         IEnumerable<XElement> StatusesOf(User x, User to)
         {
-            yield return StatusOf(x, to);
+            XElement status = StatusOf(x, to);
+            yield return status;
             if (x != to)
                 yield break;
-            XElement own = StatusOf(x, to);
+            XElement own = new XElement(status);
             own.Element("userid").Value = "@" + x.S("Extension");
             own.Add(new XElement("MyStatus", "true"));
             yield return own;

@@ -85,12 +85,12 @@ namespace Cybebex.Tests
 
 		readonly Process process = new Process ();
 		readonly object phone;
-		public readonly string Storage = Path.Combine (Path.GetTempPath (), "cybebex-phone-" + Guid.NewGuid ().ToString ("N"));
+		public readonly string Storage;
 
 		/// <summary>A new phone process; with storage, on the storage folder of an earlier one (the app started again).</summary>
 		public TestPhone (string storage = null)
 		{
-			Storage = storage ?? Storage;
+			Storage = storage ?? Path.Combine (Path.GetTempPath (), "cybebex-phone-" + Guid.NewGuid ().ToString ("N"));
 			using (process.EnterContextualReflection ())
 				phone = Activator.CreateInstance (process.LoadFromAssemblyName (new AssemblyName ("Device")).GetType ("Device.Phone"), Storage);
 		}
