@@ -246,6 +246,10 @@ namespace Cybebex.Tests
 				Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", mapbox.Do ("screen"));
 				Cmd ("1001", "cmd=location&postvar1=2026-12-13T10:00:00&postvar2=59.34&postvar3=18.08");   // Anna moves: her one marker moves
 				Assert.Single (Regex.Matches (mapbox.DoUntil ("wait 500", "marker \"Anna Berg\" 59.34,18.08"), "marker \"Anna Berg\""));
+				Cmd ("1001", "cmd=location&postvar1=2026-12-13T10:05:00&postvar2=0&postvar3=0");            // Anna leaves the map: her marker goes
+				Assert.True (Until (() => !mapbox.Do ("wait 500").Contains ("marker \"Anna Berg\"")));
+				Cmd ("1001", "cmd=location&postvar1=2026-12-13T10:10:00&postvar2=59.34&postvar3=18.08");   // and comes back with one marker
+				Assert.Single (Regex.Matches (mapbox.DoUntil ("wait 500", "marker \"Anna Berg\""), "marker \"Anna Berg\""));
 				mapbox.Do ("marker Bertil Ek");
 				Assert.Contains ("#popupheader3 \"Gothenburg\"", mapbox.Do ("marker Bertil Ek"));
 			}

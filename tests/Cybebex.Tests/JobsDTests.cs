@@ -90,6 +90,9 @@ namespace Cybebex.Tests
 			phone.Do ("type editTextChat Stand at six");
 			phone.Do ("tap buttonsend");                                                        // to the group
 			Assert.Contains ("Bertil Ek: Stand at six", cecilia.DoUntil ("wait 500", "Stand at six"));
+			screen = cecilia.DoUntil ("back", "[activity] Chat");                               // not in Bertil's own chat
+			Assert.Contains ("\"See you at the fair\"", screen);
+			Assert.DoesNotContain ("\"Stand at six\"", screen);
 			screen = phone.Do ("tap groups");                                                   // the group's members, all picked
 			Assert.Equal (2, Regex.Matches (screen, @"row \d+ \(checked\)").Count);
 			phone.Do ("row listcollegues " + RowOf (screen, "\"Anna Berg\""));

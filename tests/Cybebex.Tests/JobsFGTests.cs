@@ -66,7 +66,9 @@ namespace Cybebex.Tests
 			phone.Do ("menu Settings");
 			phone.Do ("tap 200");
 			phone.Do ("type 202 ");
-			Assert.Contains ("EditText #202 \"\" hint:\"The field may not be empty\"", phone.Do ("tap fbuttonsave"));
+			string screen = phone.Do ("tap fbuttonsave");
+			Assert.Contains ("EditText #202 \"\" hint:\"The field may not be empty\"", screen);
+			Assert.Contains ("Button #fbuttonsave \"Save\"", screen);
 			phone.Do ("type 202 Anna Berg");
 			Assert.Contains ("[activity] MainActivity", phone.Do ("tap fbuttonsave"));
 			for (int i = 0; i < 15 && !backend.Host.Pbx.Find ("1001").S ("gpslat").StartsWith ("59.3326"); i++) {

@@ -1411,7 +1411,8 @@ namespace Cybebex
 
 
             /// <summary>
-            /// Removes entries, other than geo items, whose MainUserId is not among mapitems. Indices are removed in
+            /// Removes entries, other than geo items, whose MainUserId is not among mapitems, and takes their markers
+            /// off the map. Indices are removed in
             /// reverse order, so earlier removals do not shift the positions still to be removed.
             /// </summary>
             internal void RemoveOldMarkers( List<MapHelper.MapCollegueData> mapitems)
@@ -1444,6 +1445,7 @@ namespace Cybebex
                 pos.Reverse();
                     foreach (var mbp in pos)
                     {
+                        this[mbp].marker.Remove();
                         this.RemoveAt(mbp);
                     }
                 }

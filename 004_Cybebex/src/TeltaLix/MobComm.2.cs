@@ -811,8 +811,8 @@ namespace TeltaLix
 			}
 
 			/// <summary>
-			/// Marks as visible only the messages exchanged with the given user, in either
-			/// direction and under either of its ids. CurrentMessages and the sorted views then
+			/// Marks as visible only the direct messages (groupid 0) exchanged with the given user, in
+			/// either direction and under either of its ids. CurrentMessages and the sorted views then
 			/// return just that chat. An empty or null userid leaves the flags unchanged.
 			/// </summary>
 			public void SetCurrentUserid(string myuserid, string mymainuserid, string userid, string mainuserid)
@@ -827,9 +827,9 @@ namespace TeltaLix
 
 					mre_MessageCollection.Reset ();
 					foreach (Message mess in this) {
-						if (mess.chuseridfrom.Equals (userid) || mess.chuseridfrom.Equals (mainuserid)
+						if (mess.groupid == 0 && (mess.chuseridfrom.Equals (userid) || mess.chuseridfrom.Equals (mainuserid)
 							|| ((mess.chuseridfrom.Equals (myuserid)||mess.chuseridfrom.Equals(mymainuserid))
-								&& (mess.chuserid.Equals (userid) || mess.chuserid.Equals (mainuserid)))) {
+								&& (mess.chuserid.Equals (userid) || mess.chuserid.Equals (mainuserid))))) {
 							mess.visible = true;
 						} else {
 							mess.visible = false;
