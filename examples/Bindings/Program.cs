@@ -1,10 +1,12 @@
-// The four binding parts as a caller uses them: a listener or adapter of the caller's own for each, which the
-// "Java" side calls once as the library would (here through the JNI stand-in, no JVM); each prints what arrived.
+// The four binding parts as a caller uses them: a listener or adapter of the caller's own for each (for Twilio also a
+// connection listener and a log), which the "Java" side calls once as the library would (here through the JNI
+// stand-in, no JVM); each prints what arrived.
 using System;
 using Android.Runtime;
 using Android.Views;
 using Mapbox.Annotations;
 using Mapbox.Maps;
+using Org.Apache.Commons.Logging;
 using TwilioClient.Android;
 using Audio = VALMEBEX.Audio;
 using Video = VALMEBEX.Video;
@@ -61,6 +63,37 @@ namespace Bindings
 			public bool ReceivePresenceEvents (Device device) => false;
 		}
 
+		class Call : Java.Lang.Object, IConnectionListener
+		{
+			public void OnConnected (IConnection connection) { }
+			public void OnConnecting (IConnection connection) { }
+			public void OnDisconnected (IConnection connection) { }
+			public void OnDisconnectedWithError (IConnection connection, int errorCode, string errorMessage) =>
+				Console.WriteLine ($"TwilioClient.Android  IConnectionListener.OnDisconnectedWithError ({Named (connection)}, {errorCode}, \"{errorMessage}\")");
+		}
+
+		class Logbook : Java.Lang.Object, ILog
+		{
+			public bool IsDebugEnabled => false;
+			public bool IsErrorEnabled => true;
+			public bool IsFatalEnabled => true;
+			public bool IsInfoEnabled => true;
+			public bool IsTraceEnabled => false;
+			public bool IsWarnEnabled => true;
+			public void Debug (Java.Lang.Object p0) { }
+			public void Debug (Java.Lang.Object p0, Java.Lang.Throwable p1) { }
+			public void Error (Java.Lang.Object p0) { }
+			public void Error (Java.Lang.Object p0, Java.Lang.Throwable p1) { }
+			public void Fatal (Java.Lang.Object p0) { }
+			public void Fatal (Java.Lang.Object p0, Java.Lang.Throwable p1) { }
+			public void Info (Java.Lang.Object p0) => Console.WriteLine ($"TwilioClient.Android  ILog.Info (\"{p0}\")");
+			public void Info (Java.Lang.Object p0, Java.Lang.Throwable p1) { }
+			public void Trace (Java.Lang.Object p0) { }
+			public void Trace (Java.Lang.Object p0, Java.Lang.Throwable p1) { }
+			public void Warn (Java.Lang.Object p0) { }
+			public void Warn (Java.Lang.Object p0, Java.Lang.Throwable p1) { }
+		}
+
 		static string Named (IJavaObject value) => value == null ? "null" : JNIEnv.GetClassNameFromInstance (value.Handle) + "@" + value.Handle;
 
 		/// <summary>An object that the Java side made.</summary>
@@ -83,6 +116,9 @@ namespace Bindings
 
 			JavaCalls (new Phone (), "com/twilio/client/DeviceListener", "onStopListening", "(Lcom/twilio/client/Device;ILjava/lang/String;)V",
 				new JValue (JavaNew ("com/twilio/client/Device")), new JValue (31003), new JValue (JNIEnv.NewString ("Connection timeout")));
+			JavaCalls (new Call (), "com/twilio/client/ConnectionListener", "onDisconnected", "(Lcom/twilio/client/Connection;ILjava/lang/String;)V",
+				new JValue (JavaNew ("com/twilio/client/Connection")), new JValue (31000), new JValue (JNIEnv.NewString ("Call dropped")));
+			JavaCalls (new Logbook (), "org/apache/commons/logging/Log", "info", "(Ljava/lang/Object;)V", new JValue (JNIEnv.NewString ("registered for incoming calls")));
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's JNIEnv, JNINativeWrapper and JavaList: no JVM. A handle names an entry in a
+// Stand-in for Mono.Android's JNIEnv, JNINativeWrapper, JavaList and JavaDictionary: no JVM. A handle names an entry in a
 // managed table ("the Java side"): its Java class, the managed peer bound to it, and a string, array or list
 // value. A call on a handle whose peer is a managed implementation (a class with a generated Java wrapper)
 // reaches that implementation through the connector of the member's [Register]; a call into a Java class
@@ -296,5 +296,10 @@ namespace Android.Runtime
 		public static IList<T> FromJniHandle (IntPtr handle, JniHandleOwnership transfer) => JNIEnv.ValueOf (handle) as IList<T>;
 
 		public static IntPtr ToLocalJniHandle (IList<T> items) => JNIEnv.NewList ("java/util/ArrayList", items);
+	}
+
+	public class JavaDictionary<K, V> : Dictionary<K, V>
+	{
+		public static IDictionary<K, V> FromJniHandle (IntPtr handle, JniHandleOwnership transfer) => JNIEnv.ValueOf (handle) as IDictionary<K, V>;
 	}
 }
