@@ -74,8 +74,8 @@ namespace AlleDor
     }
 
     /// <summary>
-    /// Raised after a status update. The adapter never calls NotifyDataSetChanged itself, so a
-    /// listener must refresh the list.
+    /// Raised after a status update, once the adapter has called NotifyDataSetChanged on the UI
+    /// thread.
     /// </summary>
     public delegate void RefreshAdapter();
     public event RefreshAdapter refreshadaptercallback;
@@ -163,6 +163,8 @@ namespace AlleDor
     /// <param name="userstatus">Userstatus.</param>
     public void OnStatusReceived(UserStatus userstatus)
     {
+      context.RunOnUiThread(() =>
+      {
       try
       {
         Logging.WriteLogEntry("Checking if user already exists " + userstatus.Name); 
@@ -178,6 +180,8 @@ namespace AlleDor
           }
         }
 
+        NotifyDataSetChanged();
+
         if (refreshadaptercallback != null)
         {
           refreshadaptercallback();   
@@ -187,6 +191,7 @@ namespace AlleDor
       {
         Logging.WriteLogEntry(ex);
       }
+      });
     }
   }
 }
