@@ -249,7 +249,7 @@ namespace AlleDor
     public override bool OnPrepareOptionsMenu(IMenu menu)
     {
       // Group 3, id 13 and order 13; the id must match the case in OnOptionsItemSelected.
-      callogsort = menu.Add(3, 13, 13, "Calllog sort");
+      callogsort = menu.FindItem(13) ?? menu.Add(3, 13, 13, "Calllog sort");
       callogsort.SetShowAsAction(ShowAsAction.IfRoom);
       callogsort.SetVisible(true);
       SetImage();

@@ -14,6 +14,8 @@ namespace Android.Views
 		IMenuItem GetItem (int index);
 		int Size ();
 		void RemoveItem (int id);
+		void RemoveGroup (int groupId);
+		IMenuItem FindItem (int id);
 	}
 
 	public partial interface IMenuItem : IJavaObject
@@ -56,6 +58,8 @@ namespace Android.Views
 		public IMenuItem GetItem (int index) => items [index];
 		public int Size () => items.Count;
 		public void RemoveItem (int id) => items.RemoveAll (i => i.ItemId == id);
+		public void RemoveGroup (int groupId) => items.RemoveAll (i => i.GroupId == groupId);
+		public IMenuItem FindItem (int id) => items.Find (i => i.ItemId == id);
 	}
 
 	internal sealed partial class MenuItemImpl : Java.Lang.Object, IMenuItem
