@@ -148,8 +148,8 @@ namespace AlleDor
       RemoveRemoteItems(); 
       if (citems != null && citems.Count > 0)
       {
-        items.AddRange(citems.Values.ToList());  
-        this.itemsorg  = items; 
+        itemsorg.AddRange(citems.Values.ToList());  
+        this.items  = itemsorg; 
         Sort(); 
       }
       else 
@@ -162,14 +162,14 @@ namespace AlleDor
     {
       lock (RemoveSync)
       {
-        if (items == null)
+        if (items == null || itemsorg == null)
           return; 
         List<int> removelist = new List<int>();
         // Indices are collected from highest to lowest, so each RemoveAt leaves the remaining
         // indices valid.
-        for (int i = items.Count - 1; items.Count > 0 && i > -1; i--)
+        for (int i = itemsorg.Count - 1; itemsorg.Count > 0 && i > -1; i--)
         {
-          if (items[i].Type == 2 || items[i].Type == 3)
+          if (itemsorg[i].Type == 2 || itemsorg[i].Type == 3)
           {
             removelist.Add(i);
           }
@@ -177,12 +177,13 @@ namespace AlleDor
         
         for (int i = 0; i < removelist.Count; i++)
         {
-          if (items.Count > removelist[i]) 
+          if (itemsorg.Count > removelist[i]) 
           {
-            items.RemoveAt(removelist[i]); 
+            itemsorg.RemoveAt(removelist[i]); 
           }
         }
-        this.itemsorg = items;
+        if (items != itemsorg)
+          items.RemoveAll(s => s.Type == 2 || s.Type == 3);
       }
     }
 
