@@ -663,6 +663,7 @@ namespace AlleDor
         {
             Logging.WriteLogEntry("Closed", 0);
             LayoutHelper.RemoveSwipeCallBack(SwipeActionClicked);
+            ConfClass.mre_UpdateStatusRow.Set();
         }
 
         private void SetupListView()
@@ -703,8 +704,11 @@ namespace AlleDor
             // height.
             collegueadapter.ListviewHeight = listView.Height;
 
-            // These subscriptions are paired one-to-one with the removals in OnPause, so each
-            // resume/pause cycle must go through both.
+            // Each is removed before it is added, so a repeated call leaves one subscription; OnPause
+            // removes them.
+            StatusDataHandler.userstatusUpdate -= OnStatusReceived;
+            StatusDataHandler.onUserStatusReceived -= OnStatusReceived;
+            StatusDataHandler.onUserStatusesReceived -= OnStatusesReceived;
             StatusDataHandler.userstatusUpdate += OnStatusReceived;
             StatusDataHandler.onUserStatusReceived += OnStatusReceived;
             StatusDataHandler.onUserStatusesReceived += OnStatusesReceived;
@@ -739,25 +743,8 @@ namespace AlleDor
                 // This handler is only attached while the collegue data is not yet initiated. It
                 // builds the list view on the UI thread once StatusDataHandler reports the data is
                 // ready.
-                StatusDataHandler.colleguesInitiated += () =>
-                {
-                    MRunOnUiThread.Run(context as Activity, () =>
-                    {
-                        try
-                        {
-                            InitiateListView();
-                            if (MainActivityHelper.actionbar != null)
-                            {
-                                MainActivityHelper.SetLogo();
-                            }
-                        }
-                        catch (Exception ex)
-                        {
-                            Logging.WriteLogEntry("Collegues OnResume " + ex.Message, 0);
-                        }
-
-                    }, "Collegues StatusDataHandler.colleguesInitiated", true);
-                };
+                StatusDataHandler.colleguesInitiated -= ColleguesInitiated;
+                StatusDataHandler.colleguesInitiated += ColleguesInitiated;
             }
 
             Dtmf.context = context; 
@@ -815,6 +802,26 @@ namespace AlleDor
             editInvisibleFocusHolder.RequestFocus();
         }
 
+        private void ColleguesInitiated()
+        {
+            MRunOnUiThread.Run(context as Activity, () =>
+            {
+                try
+                {
+                    InitiateListView();
+                    if (MainActivityHelper.actionbar != null)
+                    {
+                        MainActivityHelper.SetLogo();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Logging.WriteLogEntry("Collegues OnResume " + ex.Message, 0);
+                }
+
+            }, "Collegues StatusDataHandler.colleguesInitiated", true);
+        }
+
         public override void OnPause()
         {
             base.OnPause();
@@ -825,6 +832,7 @@ namespace AlleDor
             StatusDataHandler.onUserStatusesReceived -= OnStatusesReceived;
             StatusDataHandler.userstatusUpdate -= OnStatusReceived;
             UserStatuses.searchdatareceived -= SearchDataReceived;
+            StatusDataHandler.colleguesInitiated -= ColleguesInitiated;
 
             this.MapOnPause();
 
