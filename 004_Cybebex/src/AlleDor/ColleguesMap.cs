@@ -30,7 +30,7 @@ namespace AlleDor
         public static View view;
         public static Context context;
         /// <summary>
-        /// Set only in OnCreateView and cleared on pause, stop or view destruction; LoadMap and the
+        /// Set in OnCreateView and OnResume and cleared on pause, stop or view destruction; LoadMap and the
         /// status callback do nothing while it is false.
         /// </summary>
         public static bool isActive = false;
@@ -39,12 +39,19 @@ namespace AlleDor
         {
             base.OnDestroyView();
             isActive = false;
+            StatusDataHandler.onUserStatusesReceived -= UserStatusReceived;
         }
 
         public override void OnPause()
         {
             base.OnPause();
             isActive = false;
+        }
+
+        public override void OnResume()
+        {
+            base.OnResume();
+            isActive = true;
         }
 
         public override void OnStop()
@@ -76,8 +83,7 @@ namespace AlleDor
             Instance = this;
             context = view.Context;
             isActive = true;
-            // This handler is added on every view creation and never removed in the shown
-            // lifecycle methods.
+            // This handler is added on every view creation and removed in OnDestroyView.
             StatusDataHandler.onUserStatusesReceived += UserStatusReceived;
             LoadMap();
             return view;
