@@ -299,23 +299,16 @@ namespace AlleDor
             }
             userAdapter.ListviewHeight = listView.Height;
             userAdapter.ContactFilterType = ContactFilterType;
-            // This anonymous handler is added to a static event on every OnCreate and is never
-            // removed, so each time the picker is created again, one more handler is attached.
-            UserStatuses.searchdatasubmittedcontactpick += delegate(string filter, CybebexGroup mgroup, bool refresh)
-                {
-                    RunOnUiThread(() =>
-                       {
-                           Logging.WriteLogEntry("ContactPicker UserStatuses.searchdatasubmittedcontactpick");
-                           if (searchprogress != null)
-                               searchprogress.Visibility = ViewStates.Visible;
-                       });
-                };
+            // This handler is added to a static event on every OnCreate and removed in OnDestroy.
+            UserStatuses.searchdatasubmittedcontactpick -= SearchDataSubmittedCP;
+            UserStatuses.searchdatasubmittedcontactpick += SearchDataSubmittedCP;
             setupSearchView();
             // For the all-colleagues filter, this starts a search on a temporary message-group
             // edit group. setupSearchView has already switched to favourites, so that runs first.
             if (ContactFilterType == (int)FilterType.AllCollegues)
             {
-                userAdapter.StartSearch("", CretaeMessageGroupEditGroup());
+                currentsearchgroup = CretaeMessageGroupEditGroup();
+                userAdapter.StartSearch("", currentsearchgroup);
             }
         }
         void HandleFrontViewClicked(object sender, SwipeListViewClickedEventArgs e)
@@ -361,9 +354,8 @@ namespace AlleDor
         {
             bool completed = true;
             string errmsg = string.Empty;
-            // The contact is taken from Collegues.collegueadapter, not from this picker's own
-            // adapter, so the position has to be valid in that list as well.
-            UserStatus us = Collegues.collegueadapter[position];
+            // The contact is taken from this picker's own adapter at the swiped position.
+            UserStatus us = userAdapter.GetItemAtPosition(position);
             switch (type)
             {
                 case LayoutHelper.REMOVE_SWIPE:
@@ -436,6 +428,7 @@ namespace AlleDor
         {
             Logging.WriteLogEntry("Closed");
             LayoutHelper.RemoveSwipeCallBack(SwipeActionClicked);
+            ConfClass.mre_UpdateStatusRow.Set();
         }
 
         void SetupListView()
@@ -573,7 +566,7 @@ namespace AlleDor
         {
             insearchmode = true;
             mSearchBar.Visibility = ViewStates.Visible;
-            userAdapter.StartSearch("", ConfClass.search_favouritegroup);
+            userAdapter.StartSearch("", currentsearchgroup ?? ConfClass.search_favouritegroup);
             CheckListViewLayout();
         }
 
@@ -641,8 +634,9 @@ namespace AlleDor
                 tappedActivityResultIntent.PutExtra("collegueposition", selindex);
                 tappedActivityResultIntent.PutExtra("phonenumber", phonenumber);
                 // selindex must parse to a valid adapter position. Hunt-group picks pass an empty
-                // user id here, so they rely on ToInt turning that into a usable position.
-                userAdapter.GetItemAtPosition(selindex.ToInt()).selectedphonenumber = phonenumber;
+                // user id here, so no contact is updated for them.
+                if (!string.IsNullOrEmpty(selindex))
+                    userAdapter.GetItemAtPosition(selindex.ToInt()).selectedphonenumber = phonenumber;
             }
 
             // formitemid is echoed back unchanged so the calling form can tell which of its fields
@@ -685,6 +679,8 @@ namespace AlleDor
             // here or the next picker opened would inherit this one's filter. Hand-transfer
             // pickers keep theirs.
             ResetPicker(); // Reset Collegue Filter
+            UserStatuses.searchdatasubmittedcontactpick -= SearchDataSubmittedCP;
+            UserStatuses.searchdatareceivedcontactpick -= SearchDataReceivedCP;
             base.OnDestroy();
         }
 
@@ -718,8 +714,8 @@ namespace AlleDor
             // this screen is in the foreground; adding it anywhere else would stack duplicate
             // handlers across pause and resume cycles.
             userAdapter.refreshadaptercallback += RefreshContactAdapter;
-            // Every resume re-enters search mode and restarts the favourites search with an empty
-            // string, so a query typed before pausing is not kept.
+            // Every resume re-enters search mode and restarts the current group's search with an
+            // empty string, so a query typed before pausing is not kept.
             StartSearching();
         }
 
@@ -775,6 +771,16 @@ namespace AlleDor
         #endregion
 
         #region SearchReceiv
+
+        private void SearchDataSubmittedCP(string filter, CybebexGroup mgroup, bool refresh)
+        {
+            RunOnUiThread(() =>
+            {
+                Logging.WriteLogEntry("ContactPicker UserStatuses.searchdatasubmittedcontactpick");
+                if (searchprogress != null)
+                    searchprogress.Visibility = ViewStates.Visible;
+            });
+        }
 
         private void SearchDataReceivedCP(List<UserStatus> us, CybebexGroup mgroup, bool spartial)
         {

@@ -662,9 +662,9 @@ namespace AlleDor
           if (position != null)
           {
             // The position arrives as a string extra and indexes the picker adapter's current
-            // items.
+            // items. A hunt group comes back with an empty position and only its number.
             int colpos = data.GetStringExtra("collegueposition").ToInt();
-            UserStatus us = Collegues.contactpickeradapter.GetItemAtPosition(colpos);
+            UserStatus us = position == "" ? new UserStatus { selectedphonenumber = data.GetStringExtra("phonenumber") } : Collegues.contactpickeradapter.GetItemAtPosition(colpos);
             SetValueFromContactPicker(us, id, false);
           }
           else if (multiple != null && ContactPicker.usersselected != null && ContactPicker.usersselected.Count > 0)
