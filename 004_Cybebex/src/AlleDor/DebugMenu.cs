@@ -86,9 +86,8 @@ namespace AlleDor
             Cybebex.PostSubmitter.debuglogsendresponse -= ShowSendLogResponse;
             Cybebex.PostSubmitter.debuglogsendresponse += ShowSendLogResponse;
             
-            // OnPause detaches this handler and nothing in this class re-attaches it before
-            // OnCreate runs again, so after a pause log sends from here stop until the screen is
-            // recreated.
+            // OnPause detaches this handler and OnResume attaches it again, so log sends from
+            // here pause only while the screen is not in front.
             Cybebex.Logging.LoggingSendCallback -= SendLogdata;
             Cybebex.Logging.LoggingSendCallback += SendLogdata;
         }
@@ -139,6 +138,15 @@ namespace AlleDor
             base.OnPause();
         }
 
+        protected override void OnResume()
+        {
+            base.OnResume();
+            Cybebex.Logging.LoggingSendCallback -= SendLogdata;
+            Cybebex.Logging.LoggingSendCallback += SendLogdata;
+            Cybebex.PostSubmitter.debuglogsendresponse -= ShowSendLogResponse;
+            Cybebex.PostSubmitter.debuglogsendresponse += ShowSendLogResponse;
+        }
+
 
         protected override void OnStop()
         {
@@ -146,6 +154,13 @@ namespace AlleDor
             // an absent delegate does nothing.
             Cybebex.PostSubmitter.debuglogsendresponse -= ShowSendLogResponse;
             base.OnStop();
+        }
+
+        protected override void OnDestroy()
+        {
+            Cybebex.Logging.LoggingDebugCallback -= LoggingDebugCallback;
+            Cybebex.Logging.LoggingAlertCallback -= LoggingAlertCallback;
+            base.OnDestroy();
         }
 
 
