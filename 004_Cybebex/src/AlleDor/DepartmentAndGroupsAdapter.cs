@@ -48,11 +48,16 @@ namespace AlleDor
             filtertype = _filtertype;
             UpdateItems();
 
-            // The handler is never removed, so the server event keeps each adapter alive and
-            // refreshes them all.
+            // The handler is never removed; it holds the adapter only weakly, so a collected
+            // adapter is no longer kept alive or refreshed.
+            var self = new WeakReference<DepartmentAndGroupsAdapter>(this);
             Server.refreshdepgroupcallback += delegate
             {
-                UpdateItems();
+                DepartmentAndGroupsAdapter adapter;
+                if (self.TryGetTarget(out adapter))
+                {
+                    adapter.UpdateItems();
+                }
             };
         }
 
