@@ -722,11 +722,11 @@ namespace AlleDor
             Logging.WriteLogEntry("DialPad Clear", 0, true);
             if (dialdisplay.Text.Trim().Length > 0)
             {
-                // Clears the last character of the trimmed text but measures the cut from the
-                // untrimmed length. With no surrounding spaces, "12345" becomes "1234". Text that
+                // Clears the last character of the trimmed text and measures the cut from the
+                // trimmed length. With no surrounding spaces, "12345" becomes "1234". Text that
                 // is only whitespace never reaches here, because the trimmed length is zero and
                 // ClearAll runs instead.
-                dialdisplay.Text = dialdisplay.Text.Trim().Substring(0, dialdisplay.Text.Length - 1);
+                dialdisplay.Text = dialdisplay.Text.Trim().Substring(0, dialdisplay.Text.Trim().Length - 1);
             }
             else
             {
