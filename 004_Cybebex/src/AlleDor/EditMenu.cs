@@ -47,8 +47,7 @@ namespace AlleDor
             // The theme is applied before base.OnCreate, and again after it.
             LayoutHelper.SetContextTheme(this, "AppThemeDay", "AppThemeNight");
             RequestedOrientation = Android.Content.PM.ScreenOrientation.SensorPortrait;
-            // These handlers are added on every create, and the shown code never removes them. The
-            // static events therefore keep every instance that has been created.
+            // These handlers are added on every create and removed again in OnDestroy.
             ConfClass.onLocationConfigCallBack += LocationConfigCallBack;
             ConfClass.onServerRefreshCallBack += ServerRefreshCallBack;
             HandleRequest.HandleReqCallBack += HandleReqCallBack;
@@ -186,6 +185,15 @@ namespace AlleDor
             editInvisibleFocusHolder.InputType = Android.Text.InputTypes.Null;
             editInvisibleFocusHolder.RequestFocus();
             Dtmf.context = context;
+        }
+
+        protected override void OnDestroy()
+        {
+            ConfClass.onLocationConfigCallBack -= LocationConfigCallBack;
+            ConfClass.onServerRefreshCallBack -= ServerRefreshCallBack;
+            HandleRequest.HandleReqCallBack -= HandleReqCallBack;
+            HandleRequest.HandleWebViewCallBack -= HandleWebViewCallBack;
+            base.OnDestroy();
         }
 
 
