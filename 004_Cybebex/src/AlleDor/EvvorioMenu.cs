@@ -65,6 +65,7 @@ public class EvvorioMenu : Fragment
 
 		public static int menulevel =0;
 		public static int menuindex =0;
+		private static System.Collections.Generic.Stack<ObservableCollection<menu>> parentmenus = new System.Collections.Generic.Stack<ObservableCollection<menu>>();
 		public EvvorioMenu(int _parentfunc = 0):base()
 		{
 			this.parentfunc = _parentfunc;
@@ -122,6 +123,12 @@ public class EvvorioMenu : Fragment
 		{
 			lock(currentmenydatasync)
 			{
+			if(currentmenudata == null)
+			{
+				currentmenudata = LoadMenu.totmenu.menu;
+				menulevel = 0;
+				parentmenus.Clear();
+			}
 			if(currentmenudata!= null)
 			{
 				if (!ConfClass.MexUsed)
@@ -158,23 +165,25 @@ public class EvvorioMenu : Fragment
 			lock(currentmenydatasync)
 			{
 			// When the level drops to zero or below, the root menu is restored and quick-rule mode
-			// ends. Otherwise the level is used as an index into the root menu, which assumes that
-			// index exists.
+			// ends. Otherwise the menu that was shown before the last submenu was opened is
+			// restored.
 			menulevel--;
 			if (menulevel <= 0)
 			{
 				inqikrulemode = false;
 				currentmenudata = LoadMenu.totmenu.menu;
 				qikrulesubmenu=string.Empty;
+				parentmenus.Clear();
 			}
 			else
 			{
+				ObservableCollection<menu> parent = parentmenus.Count > 0 ? parentmenus.Pop() : null;
 				if(inqikrulemode)
 				{
 					currentmenudata = currentqikmenudata;
 				}
 				else
-					currentmenudata = LoadMenu.totmenu.menu[menulevel].menu1;
+					currentmenudata = parent ?? LoadMenu.totmenu.menu;
 			}
 			if( Instance != null)
 				Instance.SetMenuLevel();
@@ -277,6 +286,7 @@ public class EvvorioMenu : Fragment
 		
 				lock(currentmenydatasync)
 				{
+					parentmenus.Push(currentmenudata);
 					currentmenudata = mm.menu1;
 				}
 				menulevel++;
@@ -337,6 +347,8 @@ public class EvvorioMenu : Fragment
 							return;
 						},ynquestion,
 					                         mm.img_resource);
+				if(isqikrulemenu)
+					menulevel--;
 				return;
 			}
 			mm.Active = true;
