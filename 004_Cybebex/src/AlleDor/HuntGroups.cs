@@ -92,11 +92,16 @@ namespace AlleDor
 
         public void UpdateStatus(UserStatus us)
         {
-            // This can be raised off the UI thread; the adapter data is rebuilt here and only the
-            // list refresh is posted to the UI thread.
-            huntgroupsadapter.us = us;
-            huntgroupsadapter.UpdateHuntGroupItems();
-            MRunOnUiThread.Run(this, () => { huntgroupsadapter.NotifyDataSetChanged(); }, "HuntGroups UpdateStatus", true);
+            // This can be raised off the UI thread; the adapter data is rebuilt and the list
+            // refreshed on the UI thread.
+            if (!us.userid.Equals(huntgroupsadapter.us.userid))
+                return;
+            MRunOnUiThread.Run(this, () =>
+            {
+                huntgroupsadapter.us = us;
+                huntgroupsadapter.UpdateHuntGroupItems();
+                huntgroupsadapter.NotifyDataSetChanged();
+            }, "HuntGroups UpdateStatus", true);
         }
 
         private void LoginLogoutAll(bool login)
@@ -152,6 +157,8 @@ namespace AlleDor
             {
                 int imagesize = LayoutHelper.GetIconSize(1);
 
+                menu.RemoveGroup(3);
+
                 var loginall =  menu.Add(3, 11, 11, "Login all");
                 loginall.SetShowAsAction(ShowAsAction.IfRoom);
                 loginall.SetIcon(AndroidHelpers.resize(this, CybebexRes.GetImageView("login_all5", this), imagesize, imagesize));
@@ -173,6 +180,10 @@ namespace AlleDor
 
         protected override void OnDestroy()
         {
+            if (mystatus)
+                StatusDataHandler.onMyUserStatusReceived -= UpdateStatus;
+            else
+                StatusDataHandler.onUserStatusReceived -= UpdateStatus;
             base.OnDestroy();
         }
 
