@@ -559,9 +559,10 @@ namespace AlleDor
                     talkarea.SetBackgroundColor(Android.Graphics.Color.Red);
                     StartRecording2();
                     break;
-                // Only Up stops the recording. A Cancel lands in the default branch, so a gesture
-                // the system cancels leaves the microphone running until the next Up.
+                // Up and Cancel both stop the recording, so a gesture the system cancels also
+                // closes the microphone.
                 case MotionEventActions.Up:
+                case MotionEventActions.Cancel:
                     talkarea.SetBackgroundColor(Android.Graphics.Color.Green);
                     SendRecording();
                     break;
