@@ -171,6 +171,32 @@ namespace AlleDor
 			BackgroundServiceHelper.startstopconnection -= StartStopConnection;
 			BackgroundServiceHelper.startstopconnection += StartStopConnection;
 
+			PostSubmitter.debuglogsendresponse -= ShowSendLogResponse;
+			PostSubmitter.debuglogsendresponse += ShowSendLogResponse;
+			HandleRequest.HandleReqCallBack -= HandleReqCallBack;
+			HandleRequest.HandleReqCallBack += HandleReqCallBack;
+			Logging.LoggingSendCallback -= SendLogdata;
+			Logging.LoggingSendCallback += SendLogdata;
+			if (ConfClass.ctisip)
+			{
+				MyIntentService.pushregerror -= PushRegError;
+				MyIntentService.pushregerror += PushRegError;
+				ConfClass.HandleInACallButtonCallBack -= ConfClass_HandleInACallButtonCallBack;
+				ConfClass.HandleInACallButtonCallBack += ConfClass_HandleInACallButtonCallBack;
+				SocketConnectionEngine.IndicateConnectionDown -= ConnectionDown;
+				SocketConnectionEngine.IndicateConnectionDown += ConnectionDown;
+				SocketConnectionEngine.IndicateConnectionUp -= ConnectionUp;
+				SocketConnectionEngine.IndicateConnectionUp += ConnectionUp;
+				SocketConnectionEngine.IndicateConnectionLogin -= ConnectionLogin;
+				SocketConnectionEngine.IndicateConnectionLogin += ConnectionLogin;
+				StatusDataHandler.onErrorReceived -= StatusErrorReceived;
+				StatusDataHandler.onErrorReceived += StatusErrorReceived;
+				SocketConnectionEngine.StatusError -= StatusErrorReceived;
+				SocketConnectionEngine.StatusError += StatusErrorReceived;
+				UserStatuses.usernotfound -= UserStatusNotFound;
+				UserStatuses.usernotfound += UserStatusNotFound;
+			}
+
 
 			LayoutHelper.viewbackgrounddrawable = new Android.Graphics.Drawables.ColorDrawable(LayoutHelper.GetColor(TeltaLix.MobisColor.appback));
 
@@ -911,7 +937,7 @@ namespace AlleDor
 					{
 						scpara2 = scommandsplit[2];
 					}
-					HandleStartupCommand(scommand, scpara1, scpara2, StatusDataHandler.myuserstatus.userid);
+					HandleStartupCommand(scommand, scpara1, scpara2, StatusDataHandler.myuserstatus != null ? StatusDataHandler.myuserstatus.userid : string.Empty);
 				}
 
 
@@ -954,7 +980,7 @@ namespace AlleDor
 			{
 				sscpara3 = scommandsplit[4];
 			}
-			HandleStartupCommand(scommand, scpara1, scpara2, StatusDataHandler.myuserstatus.userid, context);
+			HandleStartupCommand(scommand, scpara1, scpara2, StatusDataHandler.myuserstatus != null ? StatusDataHandler.myuserstatus.userid : string.Empty, context);
 
 			return true;
 		}
@@ -1618,7 +1644,7 @@ namespace AlleDor
 						{
 							if (StringExtensions.GetConfBool("VOICEMAILFILESSUPPORTED"))
 							{
-								Intent i = new Intent(context, typeof(IVRVoicemail));
+								Intent i = new Intent(context ?? AndroidHelpers.mainactivity, typeof(IVRVoicemail));
 								IVRVoicemail.us = StatusDataHandler.myuserstatus;
 								AndroidHelpers.mainactivity.StartActivity(i);
 							}
@@ -1751,7 +1777,7 @@ namespace AlleDor
 				{
 					scpara2 = scommandsplit[2];
 				}
-				HandleStartupCommand(scommand, scpara1, scpara2, StatusDataHandler.myuserstatus.userid);
+				HandleStartupCommand(scommand, scpara1, scpara2, StatusDataHandler.myuserstatus != null ? StatusDataHandler.myuserstatus.userid : string.Empty);
 			}
 			Logging.WriteLogEntry(startup);
 		}
