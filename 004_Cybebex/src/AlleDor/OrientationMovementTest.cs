@@ -47,11 +47,11 @@ namespace AlleDor
 				string downloaddir = Logging.path;
 
 				if (String.IsNullOrWhiteSpace (downloaddir)) {
-					downloaddir = Android.OS.Environment.DirectoryDocuments;
+					downloaddir = Android.OS.Environment.GetExternalStoragePublicDirectory (Android.OS.Environment.DirectoryDocuments).AbsolutePath;
 
 				}
 				if (String.IsNullOrWhiteSpace (downloaddir)) {
-					downloaddir = Android.OS.Environment.DirectoryDownloads;
+					downloaddir = Android.OS.Environment.GetExternalStoragePublicDirectory (Android.OS.Environment.DirectoryDownloads).AbsolutePath;
 
 				}
 				if (String.IsNullOrWhiteSpace (downloaddir)) {
@@ -152,9 +152,8 @@ namespace AlleDor
 					string filepath = System.IO.Path.GetDirectoryName (FileName);
 					MAsk.Input ("Orientationdata","Save file?", (string filename) => {
 
-						// Nothing is written when the user keeps the suggested stem unchanged or
-						// there is no data.
-						if (!filename.Equals(filenamenamexext) && !String.IsNullOrWhiteSpace(ConfClass.SENSORDATA)) {
+						// Nothing is written when there is no data.
+						if (!String.IsNullOrWhiteSpace(ConfClass.SENSORDATA)) {
 							string fullfilename = System.IO.Path.Combine (filepath, filename);
 						fullfilename = fullfilename + fileext;
 						try{
@@ -202,7 +201,8 @@ namespace AlleDor
 				debugonoff.PerformClick();
 			}
 
-			if (String.IsNullOrWhiteSpace(FileName)) {
+			string sendfilename = FileName;
+			if (String.IsNullOrWhiteSpace(sendfilename)) {
 				Logging.WriteLogEntry ("Invalid Filename",0,true);
 				MessageBox.Show (this, "Invalid Filename");
 				return;
@@ -218,10 +218,10 @@ namespace AlleDor
 
                     try
                     {
-						MFile.Delete(FileName);
+						MFile.Delete(sendfilename);
 
 						Cybebex.Logging.WriteLogEntry("MFile.WriteAllText",0,true);
-						MFile.WriteAllText (FileName, ConfClass.SENSORDATA);
+						MFile.WriteAllText (sendfilename, ConfClass.SENSORDATA);
 
                     }
 					catch (IOException ex)
@@ -233,9 +233,8 @@ namespace AlleDor
 						Logging.WriteLogEntry (ex, "MFile.WriteAllText",0,true);
 					}
 						
-                    // FileName is read again here, so the attached path can carry a different
-                    // timestamp from the file just written.
-                    Android.Net.Uri uri = Android.Net.Uri.FromFile(new Java.IO.File(FileName));
+                    // The attached path is the same one the file was just written to.
+                    Android.Net.Uri uri = Android.Net.Uri.FromFile(new Java.IO.File(sendfilename));
                         
 
                     emailIntent.PutExtra(Android.Content.Intent.ExtraStream, uri);
