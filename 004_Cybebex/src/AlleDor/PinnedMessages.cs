@@ -174,7 +174,7 @@ namespace AlleDor
 			TeltaLix.MobComm.Message message = messoverviewadapter.items [e.Position];
 
 			PopupView.row = e.Position;
-			PopupView.userstatussender = StatusDataHandler.colleguesstatus.GetStatusByUserid (message.chuseridfrom);
+			PopupView.userstatussender = StatusDataHandler.colleguesstatus != null ? StatusDataHandler.colleguesstatus.GetStatusByUserid (message.chuseridfrom) : null;
 
 			PopupView.mess = message;
 

@@ -420,7 +420,7 @@ namespace AlleDor
                         messagetext.SetWebChromeClient(new MWebViewClient());
                         // The message text is kept hex-encoded; it is decoded, linkified against
                         // the colleague list and wrapped as HTML.
-                        string msg =ConfClass.FormatHtmlstring(mess.chText.FromHex().CybebexLinkify(5, StatusDataHandler.colleguesstatus.ToLista()),"sans-serif-light", fontsize);
+                        string msg =ConfClass.FormatHtmlstring(mess.chText.FromHex().CybebexLinkify(5, StatusDataHandler.colleguesstatus != null ? StatusDataHandler.colleguesstatus.ToLista() : null),"sans-serif-light", fontsize);
                         messagetext.LoadDataWithBaseURL(base_url, msg, "text/html", "UTF-8", "");
                         break;
                     case Attachmenttype.HTTP:
