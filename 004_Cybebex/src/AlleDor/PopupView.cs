@@ -388,9 +388,6 @@ namespace AlleDor
 
         public void DisplayAttachMent()
         {
-            // The remote URL is cleared before the switch, so the HTTP, audio and picture branches
-            // below always take the URL they build from it as just the host and port.
-            mess.RemoteUrl = string.Empty;
             // Buttons are wired before the views below are set up, so playstopbut is in place when
             // playback starts right away.
             AddMessageButtons();
