@@ -133,11 +133,13 @@ namespace AlleDor
         }
 
         /// <summary>
-        /// Items are added on every prepare without clearing earlier ones, so repeated prepares can
-        /// add duplicates.
+        /// Earlier items are removed and added again on every prepare, so repeated prepares keep
+        /// one of each.
         /// </summary>
         public override bool OnPrepareOptionsMenu(IMenu menu)
         {
+            menu.RemoveItem(16);
+            menu.RemoveItem(17);
             if (ConfClass.isadmin)
             {
                 adminurl = menu.Add(3, 16, 16, "Open Url in Browser");
