@@ -395,15 +395,15 @@ namespace AlleDor
 		}
 
 		/// <summary>
-		/// Called from status events, possibly off the UI thread; the data is swapped here and only
-		/// the notify is posted to the UI thread.
+		/// Called from status events, possibly off the UI thread; the data swap and the notify are
+		/// both posted to the UI thread.
 		/// </summary>
 		public void UpdateStatus(TeltaLix.MobComm.UserStatus us)
 		{
-			sessionadapter.us = us;
-			sessionadapter.UpdateSessionItems();
 			MRunOnUiThread.Run((Activity)context, () =>
 			{
+				sessionadapter.us = us;
+				sessionadapter.UpdateSessionItems();
 				sessionadapter.NotifyDataSetChanged();
 			}, "Sessions UpdateStatus", true);
 		}
@@ -411,6 +411,13 @@ namespace AlleDor
 		public override void OnPause()
 		{
 			base.OnPause();
+		}
+
+		public override void OnDestroyView()
+		{
+			StatusDataHandler.onMyUserStatusReceived -= UpdateStatus;
+			StatusDataHandler.onUserStatusReceived -= UpdateStatus;
+			base.OnDestroyView();
 		}
 
 		public override void OnResume()
