@@ -155,6 +155,8 @@ namespace AlleDor
     {
         base.OnDestroyView();
         isActive = false;
+        Cybebex.Server.mlocationcallback -= this.LocationChangedCallBack;
+        Cybebex.Server.mlocationinfocallback -= this.LocationInfoCallBack;
     }
 
     public void ConnectionDown(string message)
@@ -375,7 +377,7 @@ namespace AlleDor
         Instance = this;
         context = view.Context;
 
-            // These callbacks are added on every view creation and removed nowhere in this class.
+            // These callbacks are added on every view creation and removed in OnDestroyView.
             Cybebex.Server.mlocationcallback += this.LocationChangedCallBack;
             Cybebex.Server.mlocationinfocallback += this.LocationInfoCallBack;
 
@@ -1315,8 +1317,8 @@ namespace AlleDor
 
                     this.extensiontext.Text = ConfClass.GetExtensionText(vstatus);
 
-                        // Mood text is not overwritten while the field is in edit mode.
-                        if (vstatus.Moodtext != null && !sharetext.IsInEditMode)
+                        // Mood text is not overwritten while the field has focus.
+                        if (vstatus.Moodtext != null && !sharetext.HasFocus)
                     {
                         sharetext.Text = vstatus.Moodtext;
                         }

@@ -148,8 +148,10 @@ namespace Android.Views
 		public void ForceLayout () { }
 		public void RefreshDrawableState () { }
 		public void ScrollTo (int x, int y) { }
-		public bool RequestFocus () => true;
-		public void ClearFocus () { }
+		static View focused;   // the one view that has the focus
+		public bool HasFocus => focused == this;
+		public bool RequestFocus () { focused = this; return true; }
+		public void ClearFocus () { if (focused == this) focused = null; }
 		public int PaddingLeft { get; private set; }
 		public int PaddingRight { get; private set; }
 		public void SetPadding (int left, int top, int right, int bottom) { PaddingLeft = left; PaddingRight = right; }
