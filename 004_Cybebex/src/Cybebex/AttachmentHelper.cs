@@ -155,8 +155,8 @@ namespace Cybebex
                         {
                             attachmenttype = Message.attachmentType_MyPic;
                             filepath = DirectorySearch.GetPathToImage(context, data.Data, MediaStore.MediaColumns.Data);                            
-                            // Only the my-picture branch guards a null path; the other pick
-                            // branches pass the result straight into Java.IO.File.
+                            // Only the my-picture branch shows its own error for a null path;
+                            // the other pick branches leave _file null for the check below.
                             if(filepath == null)
                             {
                                 MessageBox.Show(context, "Could get attachment file error");
@@ -171,26 +171,27 @@ namespace Cybebex
                         {
                             attachmenttype = Message.attachmentType_Pic;
                             filepath = DirectorySearch.GetPathToImage(context, data.Data, MediaStore.MediaColumns.Data);
-                            _file = new Java.IO.File(filepath);
+                            _file = filepath == null ? null : new Java.IO.File(filepath);
                         }
                         else if (requestCode == IntentRequests.REQUEST_AUDIO_CHOOSE)
                         {
                             attachmenttype = Message.attachmentType_Sound;
                             filepath = DirectorySearch.GetPathToImage(context, data.Data, MediaStore.MediaColumns.Data);
-                            _file = new Java.IO.File(filepath);
+                            _file = filepath == null ? null : new Java.IO.File(filepath);
                         }
                         else if (requestCode == IntentRequests.REQUEST_VIDEO_CHOOSE)
                         {
                             attachmenttype = Message.attachmentType_Video;
                             filepath = DirectorySearch.GetPathToImage(context, data.Data, MediaStore.MediaColumns.Data);
-                            _file = new Java.IO.File(filepath);
+                            _file = filepath == null ? null : new Java.IO.File(filepath);
                         }
                         else
                         {
-                            // Documents use the raw URI path rather than a media store lookup,
-                            // since a picked document need not be in the media store.
+                            // Documents use the URI itself rather than a media store lookup,
+                            // since a picked document need not be in the media store; content
+                            // URIs are copied to a local file first.
                             attachmenttype = 4; //Document
-                            _file = new Java.IO.File(data.Data.Path);
+                            _file = ContentResolver.SchemeContent.Equals(data.Data.Scheme) ? CopyContentToFile(context, data.Data) : new Java.IO.File(data.Data.Path);
                         }
 
                         if (_file != null)
@@ -305,6 +306,23 @@ namespace Cybebex
 
             return result;
         }    
+
+        private static Java.IO.File CopyContentToFile(Context context, Uri uri)
+        {
+            var target = new Java.IO.File(context.CacheDir, Path.GetFileName(uri.Path));
+            using (var input = context.ContentResolver.OpenInputStream(uri))
+            {
+                if (input == null)
+                {
+                    return null;
+                }
+                using (var output = System.IO.File.Create(target.AbsolutePath))
+                {
+                    input.CopyTo(output);
+                }
+            }
+            return target;
+        }
 
         /// <summary>
         /// Sends the stored position as text "lat,long" with any decimal comma turned into a point,

@@ -17,7 +17,16 @@ namespace Android.Content
 	{
 		internal static readonly ContentResolver Instance = new ContentResolver ();
 
+		public const string SchemeContent = "content";
+
 		ContentResolver () { }
+
+		/// <summary>The file of a file uri or of a media uri's row; null when there is no such row.</summary>
+		public System.IO.Stream OpenInputStream (Uri uri)
+		{
+			string path = uri.Scheme == "file" ? uri.Path : MediaStore.Query (uri) is ICursor row && row.MoveToFirst () ? row.GetString (0) : null;
+			return path == null ? null : System.IO.File.OpenRead (path);
+		}
 
 		public ICursor Query (Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) =>
 			uri?.Authority == "media" ? MediaStore.Query (uri) : Providers.For (uri)?.Query (uri, projection, selection, selectionArgs, sortOrder);

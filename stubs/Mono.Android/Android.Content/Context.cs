@@ -61,6 +61,8 @@ namespace Android.Content
 
 		public virtual ContentResolver ContentResolver => ContentResolver.Instance;
 
+		public virtual Java.IO.File CacheDir => Dir (Path.Combine (Application.StorageDir, "cache"));
+
 		public virtual Java.IO.File GetExternalFilesDir (string type) =>
 			Dir (Path.Combine (Application.StorageDir, "sdcard", "Android", "data", PackageName, "files", type ?? ""));
 
