@@ -289,7 +289,7 @@ namespace Cybebex
                 if (intent == null && !string.IsNullOrWhiteSpace(startupcommand))
                 {
                     Intent pendingIntent = Instance.PackageManager.GetLaunchIntentForPackage(CybebexAppInfo.PackageName);
-                    pendingIntent.SetComponent(new ComponentName(Instance, CybebexAppInfo.PackageName));
+                    pendingIntent.SetComponent(new ComponentName(Instance, Java.Lang.Class.FromType(mainactivitytype)));
                     pendingIntent.SetFlags(ActivityFlags.SingleTop | ActivityFlags.ClearTop);
                     pendingIntent.SetAction(notifyid.ToString());
                     Bundle bundle = new Bundle();
@@ -621,8 +621,8 @@ namespace Cybebex
                 {
                     AndroidHelpers.playBeep(Android.App.Application.Context);
                 }
-                // GetStatusByUserid may return null, and us.Name would then throw.
-                SendServiceNotification(us.Name, sc.scpara2, null, AndroidHelpers.GetUserStatusPic(Android.App.Application.Context, us), "chat", sc.scpara1, sc.scpara2, sc.scuserid);
+                // GetStatusByUserid may return null, and the sender id is then used as the title.
+                SendServiceNotification(us != null ? us.Name : chatuserid, sc.scpara2, null, us != null ? AndroidHelpers.GetUserStatusPic(Android.App.Application.Context, us) : null, "chat", sc.scpara1, sc.scpara2, sc.scuserid);
                 us = null;
             }
         }
@@ -662,8 +662,8 @@ namespace Cybebex
 
         /// <summary>
         /// Returns true only while the flag is set and a worker exists. If the flag is false, a
-        /// leftover worker is cancelled but kept, so StartSocketServer (which needs serverbw to be
-        /// null) will not create a new one.
+        /// leftover worker is cancelled and cleared, so StartSocketServer (which needs serverbw to
+        /// be null) can create a new one.
         /// </summary>
         public static bool SocketServerRunning()
         {
@@ -677,6 +677,7 @@ namespace Cybebex
                 if (serverbw != null)
                 {
                     serverbw.CancelAsync();
+                    serverbw = null;
                     return false;
                 }
                 else

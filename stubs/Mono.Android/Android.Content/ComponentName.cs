@@ -19,6 +19,8 @@ namespace Android.Content
 			Type = DeviceHost.AppTypes ().FirstOrDefault (t => JavaName (t) == cls || t.FullName == cls);
 		}
 
+		public ComponentName (Context pkg, Java.Lang.Class cls) : this (pkg, cls.Type) { }
+
 		internal ComponentName (Context pkg, Type type)
 		{
 			PackageName = AppManifest.PackageName;

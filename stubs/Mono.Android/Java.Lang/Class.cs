@@ -15,6 +15,8 @@ namespace Java.Lang
 
 		internal Class (Type type) { Type = type; }
 
+		public static Class FromType (Type type) => new Class (type);
+
 		public Reflect.Field GetDeclaredField (string name) => new Reflect.Field (Type.GetField (name, All));
 
 		public Reflect.Method GetDeclaredMethod (string name, params Class[] parameterTypes) => new Reflect.Method (Type.GetMethod (name, All));
