@@ -279,7 +279,7 @@ namespace Cybebex
 						}
 						else if (!SET_MP)
 						{
-							us.phonenumb_Mobile = p.Number.FixPhoneNumber();
+							us.MobileNumber = p.Number.FixPhoneNumber();
 							SET_MP = true;
 						}
 						else if (!SET_WP)
@@ -399,9 +399,8 @@ namespace Cybebex
 				foreach (TeltaLix.MobComm.UserStatus c in DirectorySearch.phonebooklist)
 				{
 					// A contact whose organization matches is added even if its name does not
-					// match the search. When organization is "", Contains("") is true for any
-					// non-blank Mobgroup or Company, so those contacts are always added.
-					if ((!string.IsNullOrWhiteSpace(c.Name) && c.Name.ToLower().Contains(search)) || IsInOrganization(c, organization))
+					// match the search. When organization is "", only the name match applies.
+					if ((!string.IsNullOrWhiteSpace(c.Name) && c.Name.ToLower().Contains(search)) || (!string.IsNullOrWhiteSpace(organization) && IsInOrganization(c, organization)))
 						users.Add(c, false);
 				}
 			}
@@ -410,12 +409,14 @@ namespace Cybebex
 			TeltaLix.MobComm.CybebexGroup mgroup, int filtertype, PartialUpdate partialupdate = null)
 		{
 			// The gate is taken here and released only by the Set call further down, so concurrent
-			// directory searches run one at a time. An exception thrown between WaitOne and Set
-			// leaves the gate closed.
+			// directory searches run one at a time. The gate is released even if an exception is
+			// thrown between WaitOne and Set.
 			DirectorySearch.mre_dir.WaitOne();
 			DirectorySearch.mre_dir.Reset();
 			
 			GartaTec.UserStatuses o = new GartaTec.UserStatuses(false);
+			try
+			{
 			if (mgroup == null || mgroup.groupType == (int)TeltaLix.MobComm.UserStatus.GType.UNDEFINED) { //People groups
 				SetMCBPeople(ref o, search, null, filtertype);
 				if (partialupdate != null && o.Count > 0)
@@ -451,7 +452,11 @@ namespace Cybebex
 						break;
 				}
 			}
-			DirectorySearch.mre_dir.Set();
+			}
+			finally
+			{
+				DirectorySearch.mre_dir.Set();
+			}
 			List<TeltaLix.MobComm.UserStatus> r = new List<TeltaLix.MobComm.UserStatus>();
 			if (o != null && o.Count > 0)
 				r = o.ToList();
