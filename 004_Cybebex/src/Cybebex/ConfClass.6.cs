@@ -87,10 +87,13 @@ namespace Cybebex
                             {
                                 attachmenterrorcallback(errmsg);
                             }
-                            // On a failed upload mess can be null (resend or type 9 or 10); the
-                            // next line assumes UpdateSentAttachment returns a message for it.
+                            // On a failed upload mess can be null (resend or type 9 or 10), and
+                            // UpdateSentAttachment may then return null.
                             currmess = UpdateSentAttachment(mess, 5, errmsg, ref errmsg);
-                            currmess.disterr = errmsg;                            
+                            if (currmess != null)
+                            {
+                                currmess.disterr = errmsg;
+                            }
                         }
                     }
                     else
@@ -164,8 +167,8 @@ namespace Cybebex
                     if (refreshadaptercallback != null)
                     {
                         // Passes the index of the last message, where the just sent attachment is
-                        // shown; with an empty list this is -1.
-                        int index = CurrentMessages.cre.CurrentMessages.Count - 1;
+                        // shown; with an empty list or no collection this is -1.
+                        int index = CurrentMessages.cre != null ? CurrentMessages.cre.CurrentMessages.Count - 1 : -1;
                         refreshadaptercallback(index);
                     }  
 
@@ -198,6 +201,8 @@ namespace Cybebex
             }
             return imgerigtm;
         }
+
+        private static bool attachmentdownloadprogresshooked = false;
 
         public static void DownloadAttachment(MobComm.Message mess, int messagedbid, int attachmentid, int row, int size, bool resend = false, bool reusesocket = true)
         {
@@ -247,16 +252,19 @@ namespace Cybebex
                     IpEvvorio.mre_Attachment.Reset();
                     try
                     {
-                        // A new handler is added on every call and never removed, so each finished
-                        // download leaves its handler on attachmentdownloadprogress and later
-                        // progress fires progresscallback once per earlier download.
-                        IpEvvorio.attachmentdownloadprogress += (int progressbytes) =>
+                        // One handler is added on the first download and kept; it reads
+                        // progresscallback at each progress report.
+                        if (!attachmentdownloadprogresshooked)
                         {
-                            if (progresscallback != null)
+                            attachmentdownloadprogresshooked = true;
+                            IpEvvorio.attachmentdownloadprogress += (int progressbytes) =>
                             {
-                                progresscallback(progressbytes);
-                            }
-                        };
+                                if (progresscallback != null)
+                                {
+                                    progresscallback(progressbytes);
+                                }
+                            };
+                        }
                         Logging.WriteLogEntry("ChatAdapater Calling GetAttachment: " + messagedbid + "," + attachmentid, 0);
                         if (messagedbid > -1)
                         {
