@@ -353,19 +353,19 @@ namespace Cybebex
                     rd = new DateTime(rd.Year, rd.Month, rd.Day, StringExtensions.GetConfInt(OfficeStarthour), StringExtensions.GetConfInt(OfficeStartminute), 0);
                     break;
                 case DateDiversionPresets.BackNextWeek:
-                    // Next Monday at the configured office start time; if today is Monday this
-                    // gives today, not next week.
-                    rd = ConfClass.GetNextWeekday(DateTime.Now, DayOfWeek.Monday, 1);
+                    // Next Monday at the configured office start time; the search starts from
+                    // tomorrow, so on a Monday this gives the Monday a week later.
+                    rd = ConfClass.GetNextWeekday(DateTime.Now.AddDays(1), DayOfWeek.Monday, 1);
                     rd = new DateTime(rd.Year, rd.Month, rd.Day, StringExtensions.GetConfInt(OfficeStarthour), StringExtensions.GetConfInt(OfficeStartminute), 0);
                     break;
                 case DateDiversionPresets.BackInTwoWeeks:
-                    // With weeks 2 the offset comes from (1 - today + 14) % 14, so on a Wednesday
-                    // this is 12 days on, the Monday after next; on a Monday it is still today.
-                    rd = ConfClass.GetNextWeekday(DateTime.Now, DayOfWeek.Monday, 2);
+                    // With weeks 2 the offset comes from (1 - tomorrow + 14) % 14, so on a Wednesday
+                    // this is 12 days on, the Monday after next; on a Monday it is two weeks on.
+                    rd = ConfClass.GetNextWeekday(DateTime.Now.AddDays(1), DayOfWeek.Monday, 2);
                     rd = new DateTime(rd.Year, rd.Month, rd.Day, StringExtensions.GetConfInt(OfficeStarthour), StringExtensions.GetConfInt(OfficeStartminute), 0);
                     break;
                 case DateDiversionPresets.BackInThreeWeeks:
-                    rd = ConfClass.GetNextWeekday(DateTime.Now, DayOfWeek.Monday, 3);
+                    rd = ConfClass.GetNextWeekday(DateTime.Now.AddDays(1), DayOfWeek.Monday, 3);
                     rd = new DateTime(rd.Year, rd.Month, rd.Day, StringExtensions.GetConfInt(OfficeStarthour), StringExtensions.GetConfInt(OfficeStartminute), 0);
                     break;
             }
