@@ -9,7 +9,7 @@ namespace Cybebex
     public static class CybebexUnzip
     {
         /// <summary>
-        /// Always returns true; failures are only logged. Both storage locks are held for the whole
+        /// Returns false if extraction fails; failures are logged. Both storage locks are held for the whole
         /// extraction.
         /// </summary>
         public static bool UnZip(string outputDirectory, string file)
@@ -22,6 +22,7 @@ namespace Cybebex
             AppSettings.isostorage_mre.Reset();
             AppSettings.settingssave_mre.WaitOne();
             AppSettings.settingssave_mre.Reset();
+            bool succeeded = true;
             try
             {
                 using (MIsolatedStorageFile isoStore = MIsolatedStorageFile.GetUserStoreForApplication())
@@ -65,11 +66,12 @@ namespace Cybebex
             catch (Exception error)
             {
                 Logging.WriteLogEntry(error, "CybebexUnzip.Unzip", 0, true);
+                succeeded = false;
             }
             AppSettings.isostorage_mre.Set();
             AppSettings.settingssave_mre.Set();
             Logging.WriteLogEntry("CybebexUnzip UnZip done", 0, true);
-            return true;
+            return succeeded;
         }
 
         /// <summary>
