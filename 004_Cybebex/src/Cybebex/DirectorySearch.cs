@@ -803,7 +803,7 @@ namespace Cybebex
 
                         // Calls to numbers starting with the switchboard number are left out.
                         // Those are the calls routed through the switchboard contact.
-                        if (itm.Number != null && !itm.Number.StartsWith(ConfClass.GetConfString("SWTBNR")))
+                        if (itm.Number != null && (string.IsNullOrEmpty(ConfClass.GetConfString("SWTBNR")) || !itm.Number.StartsWith(ConfClass.GetConfString("SWTBNR"))))
                         {
                             // Add with the call time as key. Two rows with the same millisecond
                             // time collide on this key, and what that does depends on
@@ -1415,9 +1415,9 @@ namespace Cybebex
              mre_Contacts.WaitOne();
              mre_Contacts.Reset();
              string[] projection = { ContactsContract.RawContacts.InterfaceConsts.Id };
-             cursor = contentResolver.Query(ContactsContract.RawContacts.ContentUri, projection, ContactsContract.RawContacts.InterfaceConsts.ContactId + "=?", new string[] { id }, null);
              try
              {
+                 cursor = contentResolver.Query(ContactsContract.RawContacts.ContentUri, projection, ContactsContract.RawContacts.InterfaceConsts.ContactId + "=?", new string[] { id }, null);
                  if (cursor.MoveToFirst())
                  {
                      retval = cursor.GetLong(0).ToString(); 
@@ -1430,7 +1430,8 @@ namespace Cybebex
              }
              finally
              {
-                 cursor.Close();
+                 if (cursor != null)
+                     cursor.Close();
                  mre_Contacts.Set();
              }
             
@@ -2044,9 +2045,9 @@ namespace Cybebex
                 {
                     if (orgnumber == null)
                         orgnumber = "";
-                    // For an unknown number the family name becomes the display name, which is
-                    // blank on this path, and the given name is empty.
-                    return UpdateSwitchBoardContact(context, displayname ,"", displaypic, disatotnumber, restore, ref errmsg);
+                    // For an unknown number the family name becomes the dialled number, and the
+                    // given name is empty.
+                    return UpdateSwitchBoardContact(context, orgnumber ,"", displaypic, disatotnumber, restore, ref errmsg);
                 }
                 else
                 {
