@@ -150,7 +150,7 @@ namespace Cybebex
 				if (dialcall) {
 					if ((ConfClass.barafinmex)
 						|| ((StringExtensions.GetConfInt("CTDIALAPP") != TeltaLix.DialingApplications.PBX.id))) {
-						DoHanvisning (number, dispname, false);
+						DoHanvisning (dispname, number, false);
 						return;
 					}
 				}
