@@ -285,12 +285,14 @@ namespace Cybebex
                     ListView2 = new Spinner(context);
                     ListView2.SetBackgroundColor(GetFormItemBackColor());
                     ListView2.Id = id;
+                    ListView2.Tag = new FormItemTag(fm, currentvalue);
                     var myfuncadapter = new FormPickerAdapter((Activity)context, getFormPickerData(fm.name), LayoutHelper.rowheight);
                     ListView2.Adapter = myfuncadapter;
                     ListView2.Clickable = true;
                     ListView2.ItemSelected += (sender, e) =>
                     {
                         vi1.Text = myfuncadapter.items[e.Position].value;
+                        ((FormItemTag)ListView2.Tag).value = myfuncadapter.items[e.Position].value;
                     };
                     views.Add(ListView2);
                     break;
