@@ -49,7 +49,7 @@ namespace Cybebex
 			this.location = location;
 
 			if (LocationUpdated != null && location != null) {
-				LocationUpdated (new TeltaLix.Coordinate (location.Latitude, location.Longitude, location.Accuracy, location.Accuracy, location.Altitude, new DateTime (location.Time)));
+				LocationUpdated (new TeltaLix.Coordinate (location.Latitude, location.Longitude, location.Accuracy, location.Accuracy, location.Altitude, MConvert.FromUnixTime (location.Time)));
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace Cybebex
 			}
 
 			if (location != null) {
-				return new TeltaLix.Coordinate (location.Latitude, location.Longitude, location.Accuracy, location.Accuracy, location.Altitude, new DateTime (location.Time));
+				return new TeltaLix.Coordinate (location.Latitude, location.Longitude, location.Accuracy, location.Accuracy, location.Altitude, MConvert.FromUnixTime (location.Time));
 			}
 			return null;
 		}
