@@ -176,14 +176,15 @@ namespace Cybebex
                 // several times.
                 mMap.MapClick -= MapClick;
                 mMap.MarkerClick -= MarkerClick;
+                mMap.InfoWindowClick -= InfoWindowClick;
                 if (!allusers)
                 {
                     mMap.MapClick += MapClick;
                 }
 
                 mMap.MarkerClick += MarkerClick;
-                // InfoWindowClick is never removed first, so each call to SetupMap on the same map
-                // adds another subscription.
+                // InfoWindowClick is removed above too, so each call to SetupMap on the same map
+                // keeps a single subscription.
                 mMap.InfoWindowClick += InfoWindowClick;
             }
             catch (Exception ex)
