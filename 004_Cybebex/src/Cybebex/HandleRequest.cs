@@ -58,7 +58,7 @@ namespace Cybebex
 
         public static bool isWebViewAction(GartaTec.ClientMenu.menu menu)
         {
-            if (menu.action.data != null)
+            if (!string.IsNullOrEmpty(menu.action.data))
             {
                 // The data string must be non-empty, because Substring(0, 1) throws on an empty
                 // string.
@@ -312,7 +312,7 @@ namespace Cybebex
             case '5':
 			case '6':
                 if (((!backup) && (StringExtensions.ToInt(m.action.dobackupalways) == 1) && (!m.action.databackup.Equals(""))) ||
-                    ((!ConfClass.online) && (!m.action.databackup.Equals(""))))
+                    ((!backup) && (!ConfClass.online) && (!m.action.databackup.Equals(""))))
                 {
                     HandleReq(ref m, true, inthreadifpossible, fromserver, notonstatusthread);
                     // When the backup ran only because the client is offline (dobackupalways is
