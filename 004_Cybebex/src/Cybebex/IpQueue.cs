@@ -50,7 +50,7 @@ namespace Cybebex
             try
             {
                 // Blocks until a message arrives; the lock is released while waiting.
-                if (ipqueue.Count == 0)
+                while (ipqueue.Count == 0)
                     Monitor.Wait(ipqueue);
                 mess = ipqueue.Dequeue();
             }
