@@ -1219,14 +1219,13 @@ namespace Cybebex
 
 		public static void RemoveActionBarItems(ref IMenu menu)
 		{
-			// Removing an item shifts the later items down while i still advances, so an
-			// ACTIONGROUP item directly after a removed one is skipped. RemoveItem is also given
-			// the loop index where Android's IMenu.RemoveItem takes an item id.
-			for (int i = 0; i < menu.Size(); i++)
+			// The loop runs from the end, so removing an item does not shift the items still to
+			// be checked. Android's IMenu.RemoveItem takes an item id.
+			for (int i = menu.Size() - 1; i >= 0; i--)
 			{
 				if (menu.GetItem(i).GroupId == MenuItemGroups.ACTIONGROUP)
 				{
-					menu.RemoveItem(i);
+					menu.RemoveItem(menu.GetItem(i).ItemId);
 				}
 			}
 		}
@@ -1254,18 +1253,21 @@ namespace Cybebex
 
 			switch (orientation)
 			{
-				// EXIF orientation "6" turns 90 degrees and "1" turns 180. Every other value,
-				// including a missing tag, turns 270.
+				// EXIF orientation "6" turns 90 degrees, "3" turns 180 and "8" turns 270. Every
+				// other value, including a missing tag, is not rotated.
 				case "6":
 					matrix.PreRotate(90);
 					break;
 
-				case "1":
+				case "3":
 					matrix.PreRotate(180);
 					break;
 
-				default:
+				case "8":
 					matrix.PreRotate(270);
+					break;
+
+				default:
 					break;
 			}
 
@@ -1314,11 +1316,10 @@ namespace Cybebex
 				var width = Math.Round((double)(image.IntrinsicWidth * scaleFactor));
 				var height = Math.Round((double)(image.IntrinsicHeight * scaleFactor));
 
-				// The bitmap is always scaled to 50x50, so scaleFactor and the width and height
-				// worked out above have no effect on the result. A drawable that is not a
-				// BitmapDrawable throws at the cast before the try, so that exception is not
-				// caught here.
-				var bitmapResized = Bitmap.CreateScaledBitmap(bitmap, 50, 50, false);
+				// The bitmap is scaled to the width and height worked out above. A drawable that
+				// is not a BitmapDrawable throws at the cast before the try, so that exception is
+				// not caught here.
+				var bitmapResized = Bitmap.CreateScaledBitmap(bitmap, (int)width, (int)height, false);
 				image = new BitmapDrawable(context.Resources, bitmapResized);
 			}
 			catch (Exception ex)
