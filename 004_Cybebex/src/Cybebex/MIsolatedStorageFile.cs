@@ -18,7 +18,7 @@ namespace Cybebex
 
         public string[] GetFileNames(string searchpattern = "")
         {
-            return f.GetFileNames(searchpattern);
+            return f.GetFileNames(string.IsNullOrEmpty(searchpattern) ? "*" : searchpattern);
         }
 
 		public bool FileExists(string path)
