@@ -25,8 +25,8 @@ namespace Cybebex
 		bool permgranted;
 
 		/// <summary>
-		/// Completes only once per instance. After the first answer, later awaits return at once
-		/// with the stored permgranted.
+		/// Replaced for each camera request and completed when its answer arrives; the answer
+		/// is stored in permgranted.
 		/// </summary>
 		TaskCompletionSource<bool> IsSomethingLoading = new TaskCompletionSource<bool>();
 
@@ -44,6 +44,7 @@ namespace Cybebex
 				return true;
 			} else {
 				// Request code 101 must match the code checked in MActivityHelper_PermDelegate.
+				IsSomethingLoading = new TaskCompletionSource<bool>();
 				ActivityCompat.RequestPermissions (activity, new String[]{ Android.Manifest.Permission.Camera }, 101);
 			}
 
@@ -58,7 +59,7 @@ namespace Cybebex
 				// A null or empty result, as when the request dialog is dismissed, counts as
 				// denied.
 				permgranted = grantResults != null && grantResults.Length > 0 && grantResults[0] == Permission.Granted;
-				IsSomethingLoading.SetResult (true);
+				IsSomethingLoading.TrySetResult (true);
 			}
 		}
 
