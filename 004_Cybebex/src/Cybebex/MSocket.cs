@@ -125,8 +125,7 @@ namespace Cybebex
 		}
 
 		/// <summary>
-		/// The whole buffer is decoded, not only bytesread bytes, so stale bytes past the received
-		/// count appear in the string.
+		/// Only the first bytesread bytes of the buffer are decoded.
 		/// </summary>
 		public string MReceive(byte[] buffer, ref int bytesread, ref bool ok)
 		{
@@ -136,7 +135,7 @@ namespace Cybebex
 
 			if (buffer != null) 
 			{
-				result = System.Text.Encoding.UTF8.GetString (buffer);
+				result = System.Text.Encoding.UTF8.GetString (buffer, 0, bytesread);
 				ok = true;
 			}
 			else 
@@ -172,17 +171,24 @@ namespace Cybebex
 		}
 
 		/// <summary>
-		/// Converts the first four bytes regardless of how many were received; bytestoread below 4
-		/// makes ToInt32 throw.
+		/// Receives until four bytes have arrived, then converts them; if the peer closes first or
+		/// bytestoread is below 4, ok is set false.
 		/// </summary>
 		public int MReceiveInt(int bytestoread, ref bool ok)
 		{
 			int result = 0;
 			byte[] buffer = new byte[bytestoread];
 
-			this.Receive(buffer);
+			int received = this.Receive(buffer);
+			while (received > 0 && received < 4 && received < buffer.Length)
+			{
+				int more = this.Receive(buffer, received, Math.Min(4, buffer.Length) - received, SocketFlags.None);
+				if (more <= 0)
+					break;
+				received += more;
+			}
 
-			if (buffer != null)
+			if (buffer != null && received >= 4)
 			{
 				result = System.BitConverter.ToInt32(buffer, 0);
 				ok = true;

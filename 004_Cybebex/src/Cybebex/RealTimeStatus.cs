@@ -657,8 +657,16 @@ namespace Cybebex
 			byte[] buffer = new byte[bytestoread];
 			string returnstring = string.Empty;
 
-			clientStream.MRead(buffer, 0, buffer.Length);
-			return  BitConverter.ToInt32(buffer, 0);
+			int received = clientStream.MRead(buffer, 0, buffer.Length);
+			while (received > 0 && received < 4 && received < buffer.Length)
+			{
+				int more = clientStream.MRead(buffer, received, Math.Min(4, buffer.Length) - received);
+				if (more <= 0)
+					break;
+				received += more;
+			}
+			ok = received >= 4;
+			return ok ? BitConverter.ToInt32(buffer, 0) : 0;
 		}
 		public byte[] ReceiveBytesSSL(string sockname, int bytestoread, ref int offsetin, ref int bytestranssferredin, ref bool ok, int TIMEOUT, ref string resp)
 		{
