@@ -280,7 +280,7 @@ namespace Cybebex
         /// Like QueueUserWorkItem, but the work is scheduled on the caller's synchronization
         /// context and the Task is returned. FromCurrentSynchronizationContext throws if the
         /// calling thread has no context. When called from the UI thread, deleg runs on that
-        /// thread, and a timeout would then abort that same thread.
+        /// thread, so no thread is registered and a timeout only cleans up the entries.
         /// </summary>
         public static Task QueueUserWorkItem2(Action deleg, string fromwho, int Timeout = 50000)
         {
@@ -296,7 +296,7 @@ namespace Cybebex
                 string threadname = Thread.CurrentThread.Name + "(" + threadid.ToString() + ")";
                 string uid = Guid.NewGuid().ToString();
 
-                MThreadPool.Start(Thread.CurrentThread, threadname, uid, fromwho, Timeout);
+                MThreadPool.Start(null, threadname, uid, fromwho, Timeout);
 
                 Logging.WriteLogEntry("MThreadPool QueueUserWorkItem2.Task " + fromwho + " CurrentThread IsAlive: " + Thread.CurrentThread.IsAlive.ToString());
                 Logging.WriteLogEntry("MThreadPool QueueUserWorkItem2.Task " + fromwho + " CurrentThread IsBackground: " + Thread.CurrentThread.IsBackground.ToString());
