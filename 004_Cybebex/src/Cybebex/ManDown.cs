@@ -303,7 +303,7 @@ namespace Cybebex
 				if (i < 0) {																		// if we go back outside the list we stop (<0)
 					break;
 				}
-				if (loglevelD [i] <= FallTreshold) {					// if we see a value for the first time which is equal too or higher than the treshold we indicate this for fall level
+				if (loglevelD [i] <= FallTreshold && !logreportedD [i]) {					// if we see a value for the first time which is equal too or higher than the treshold we indicate this for fall level
 					fallindex = i;
 					falllevel = loglevelD [i];
 					break;
@@ -317,6 +317,9 @@ namespace Cybebex
 
 			// at this poin we have found the ideal fallindex (the moment the fall started)
 
+			for (int i = 0; i <= hitindex; i++) {											// all entries up to the hit are reported, so a later hit does not find this fall again
+				logreportedD [i] = true;
+			}
 			WriteLog (0, "fallindex: " + fallindex.ToString ());
 			WriteLog (0, "hitindex: " + hitindex.ToString ());
 
