@@ -49,6 +49,7 @@ namespace Cybebex
 
 		public static Stopwatch stopwatch = new Stopwatch();
 		public static bool Clicked;
+		static int PressCount;
 		public static string ActiveAnnoation = "";
 		public static InfoWindow currentInfoWindow;
 		public static UpdateMapMarkers updmarkers = null;
@@ -123,9 +124,9 @@ namespace Cybebex
                 param.Width = ViewGroup.LayoutParams.MatchParent;
                 param.Height = ViewGroup.LayoutParams.MatchParent;
 
-                if(!fragment)
+                if(!fragment && !addtoview)
                      view.AddView(mMapView.mView, param);
-                else if (context is Android.App.Activity)
+                else if (fragment && context is Android.App.Activity)
                 {
                     // A fragment is added only when the context is an Activity. Otherwise, no view
                     // is attached.
@@ -238,13 +239,14 @@ namespace Cybebex
 					if (!Clicked)
 					{
                         stopwatch.Start();
+						int press = ++PressCount;
 						Clicked = true;
 						MThreadPool.QueueUserWorkItem(() =>
 						{
 						    // After one second the worker checks whether the finger is still down.
 						    // A release before then clears Clicked, and the press counts as a tap.
 						    System.Threading.Thread.Sleep(1000);
-							if (Clicked)
+							if (Clicked && press == PressCount)
 							{
 							    // The background change has to be marshalled to the UI thread,
 							    // because this code runs on a pool thread.
@@ -285,6 +287,15 @@ namespace Cybebex
 					// Clearing this lets AddMarker update this user's marker again.
 					ActiveAnnoation = "";
 
+					break;
+				case MotionEventActions.Cancel:
+					v.SetBackgroundColor(Color.Transparent);
+					Clicked = false;
+					stopwatch.Stop();
+					stopwatch.Reset();
+					if (PTTHelper.recording)
+						PTTHelper.SendRecording();
+					ActiveAnnoation = "";
 					break;
 				default:
 					var tag = string.Empty;
@@ -338,6 +349,7 @@ namespace Cybebex
                                 {
                                     currentInfoWindow = um.marker.ShowInfoWindow(xmMap, xmMapview.mView);
                                     currentInfoWindow.View.Tag = um.us.userid;
+                                    currentInfoWindow.View.Touch -= View_Touch;
                                     currentInfoWindow.View.Touch += View_Touch;
                                 }
                             }
@@ -571,7 +583,7 @@ namespace Cybebex
 
 		/// <summary>
 		/// Walks a few fixed levels below v, setting children visible and colouring the views found
-		/// under TextView-typed children at the deepest level.
+		/// under ViewGroup children at the deepest level.
 		/// </summary>
 		public static void SetBackground(View v, Color color)
 		{
@@ -594,7 +606,7 @@ namespace Cybebex
 
 						if (nextsubChild != null)
 						{
-							nextChild.Visibility = ViewStates.Visible;
+							nextsubChild.Visibility = ViewStates.Visible;
 						}
 
 						if (nextsubChild != null && nextsubChild is ViewGroup)
@@ -605,11 +617,11 @@ namespace Cybebex
 
 							for (int f = 0; f < ((ViewGroup)nextsubChild).ChildCount; f++)
 							{
-								var nextsubChild2 = ((ViewGroup)nextChild).GetChildAt(f);
+								var nextsubChild2 = ((ViewGroup)nextsubChild).GetChildAt(f);
 
 								if (nextsubChild2 != null)
 								{
-									nextChild.Visibility = ViewStates.Visible;
+									nextsubChild2.Visibility = ViewStates.Visible;
 								}
 								if (nextsubChild2 != null && nextsubChild2 is ViewGroup)
 								{
@@ -621,10 +633,10 @@ namespace Cybebex
 
 										if (nextsubChild3 != null)
 										{
-											nextChild.Visibility = ViewStates.Visible;
+											nextsubChild3.Visibility = ViewStates.Visible;
 										}
 
-										if (nextsubChild3 != null && nextsubChild3 is TextView)
+										if (nextsubChild3 != null && nextsubChild3 is ViewGroup)
 										{
 											for (int g = 0; g < ((ViewGroup)nextsubChild3).ChildCount; g++)
 											{
@@ -632,7 +644,7 @@ namespace Cybebex
 
 												if (nextsubChild4 != null)
 												{
-													nextChild.Visibility = ViewStates.Visible;
+													nextsubChild4.Visibility = ViewStates.Visible;
 													nextsubChild4.SetBackgroundColor(color);
 													Logging.WriteLogEntry(nextsubChild4.Activated.ToString(), 0, true);
 												}
@@ -683,7 +695,7 @@ namespace Cybebex
 
 							for (int f = 0; f < ((ViewGroup)nextsubChild).ChildCount; f++)
 							{
-								var nextsubChild2 = ((ViewGroup)nextChild).GetChildAt(f);
+								var nextsubChild2 = ((ViewGroup)nextsubChild).GetChildAt(f);
 
 
 								if (nextsubChild2 != null && nextsubChild2 is ViewGroup)
