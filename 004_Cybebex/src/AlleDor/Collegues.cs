@@ -422,7 +422,9 @@ namespace AlleDor
             { 
 
                 dialog = ProgressDialog.Show(LayoutHelper.ContextWrap(context, "Popup"), null, "", true);
-                dialog.SetContentView(CybebexRes.getResId("loader", context, CybebexRes.ResourceTypes.drawable));
+                ImageView loader = new ImageView(dialog.Context);
+                loader.SetImageResource(CybebexRes.getResId("loader", context, CybebexRes.ResourceTypes.drawable));
+                dialog.SetContentView(loader);
                 dialog.SetInverseBackgroundForced(true);
             }
             else

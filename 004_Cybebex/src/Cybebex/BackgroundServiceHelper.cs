@@ -475,7 +475,7 @@ namespace Cybebex
         {
             Logging.WriteLogEntry("IncomingCallPopup " + name + " " + number);
             int stylealert = CybebexRes.getResId("InfoPopup", Instance, "style");
-            AlertDialog.Builder builder = new AlertDialog.Builder(new Android.Views.ContextThemeWrapper(Instance, stylealert));
+            AlertDialog.Builder builder = new AlertDialog.Builder(new Android.Views.ContextThemeWrapper(AndroidHelpers.mainactivity != null ? (Context)AndroidHelpers.mainactivity : Instance, stylealert));
             builder.SetTitle("Incoming call " + name);
 
             builder.Create().Show();

@@ -77,7 +77,9 @@ namespace Cybebex
                 // drawable is resolved against AndroidHelpers.mainactivity rather than against the
                 // passed context.
                 dialog = Android.App.ProgressDialog.Show(LayoutHelper.ContextWrap(context, "Popup"), (string)null, "", true);
-                dialog.SetContentView(CybebexRes.getResId("loader", AndroidHelpers.mainactivity, CybebexRes.ResourceTypes.drawable));
+                ImageView loader = new ImageView(dialog.Context);
+                loader.SetImageResource(CybebexRes.getResId("loader", AndroidHelpers.mainactivity, CybebexRes.ResourceTypes.drawable));
+                dialog.SetContentView(loader);
                 dialog.SetInverseBackgroundForced(true);
             }
             else
@@ -212,7 +214,7 @@ namespace Cybebex
             }
             Logging.WriteLogEntry("IncomingCallPopup " + name + " " + number);
             int style = CybebexRes.getResId("InfoPopup", Android.App.Application.Context, "style");
-            var alert = new AlertDialog.Builder(new Android.Views.ContextThemeWrapper(Android.App.Application.Context, style));
+            var alert = new AlertDialog.Builder(new Android.Views.ContextThemeWrapper(AndroidHelpers.mainactivity != null ? (Context)AndroidHelpers.mainactivity : Android.App.Application.Context, style));
 
             alert.SetTitle("Incoming call " + name);
             alert.Create().Show();
@@ -358,9 +360,9 @@ namespace Cybebex
 
         internal static void Show(string resp)
         {
-            // Goes through the application context, so on the failure path described for Show this
-            // may display nothing.
-            MessageBox.Show(Android.App.Application.Context, resp);
+            // Passes no context, so Show falls back to the main activity before the application
+            // context.
+            MessageBox.Show((Context)null, resp);
         }
 
         /// <summary>
@@ -508,6 +510,7 @@ namespace Cybebex
                     CheckBox check = popupview.FindViewById<CheckBox>(res_id_qcheckbox);
                     TextView text = popupview.FindViewById<TextView>(res_id_qtext);
                     TextView header = popupview.FindViewById<TextView>(res_id_qheader);
+                    alert.SetView(popupview);
                     AlertDialog alertdialog = alert.Create();
                     text.Text = textin;
                     header.Text = headertext;
@@ -531,9 +534,6 @@ namespace Cybebex
                         okyescallback(check.Checked);
                         alertdialog.Dismiss();
                     };
-                    // SetView is applied after Create, so the dialog created above is not built
-                    // from it.
-                    alert.SetView(popupview);
                     alertdialog.Show();
 
                 }, "MessageBox CustomDialog");
