@@ -22,9 +22,9 @@ namespace Cybebex
                 {
                     T t = observable[ptr];
                     observable.RemoveAt(ptr);
-                    // IndexOf finds the first equal item, so with duplicates an item may land on a
-                    // slot another equal item already fills.
-                    observable.Insert(sortedList.IndexOf(t), t);
+                    // LastIndexOf finds the end of the run of equal items, so with duplicates each
+                    // move still brings one more slot into sorted order.
+                    observable.Insert(sortedList.LastIndexOf(t), t);
                 }
                 else
                 {
