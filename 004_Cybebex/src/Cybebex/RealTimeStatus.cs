@@ -294,7 +294,7 @@ namespace Cybebex
 			ConfClass.SentBytes += payload.Length;
 			if (isssl)
 			{
-				SendByteSSL(payload);
+				return SendByteSSL(payload) == "OK Payload sent";
 			}
 			
 			return _socket.MSendBytes(payload);
@@ -615,7 +615,7 @@ namespace Cybebex
 			{
 				byte[] buffer = new byte[bytestoread];
 
-				// Reads repeat until at least bytestoread bytes have arrived. Each chunk is
+				// Reads repeat until at least bytestoread bytes have arrived or the stream ends. Each chunk is
 				// decoded on its own, and NUL padding and white space are trimmed from the growing
 				// text.
 				while (receivedDataLength < bytestoread)
@@ -625,6 +625,8 @@ namespace Cybebex
 					Console.WriteLine("**ExecuteCmd RECEIVE DATA ****");
 					int received = 0;
 				    received = clientStream.MRead(buffer, 0, buffer.Length);
+					if (received <= 0)
+						break;
 
 					receivedDataLength += received;
 
@@ -634,7 +636,7 @@ namespace Cybebex
 					ConfClass.GetBytes += receivedDataLength;
 				}
 
-				ok = true;
+				ok = receivedDataLength >= bytestoread;
 
 
 
