@@ -193,6 +193,7 @@ namespace Cybebex
             // Closing the writer also closes the MemoryStream.
             writer.Close();
             writer.Dispose();
+            stream = new MemoryStream(stream.ToArray());
             // Rewinds so the caller reads from the beginning.
             stream.Position = 0;
             return stream;
@@ -297,8 +298,9 @@ namespace Cybebex
 
         public static double GetConfDouble(this string instring)
         {
-            // Reads the setting as an int, so any fractional part is never seen.
-            return Convert.ToDouble(ConfClass.GetConfInt(instring));
+            // Reads the setting as text, so any fractional part is kept.
+            string val = ConfClass.GetConfString(instring);
+            return string.IsNullOrWhiteSpace(val) ? 0 : val.ToDouble();
 
 
         }
