@@ -143,6 +143,7 @@ namespace Cybebex
         }
 
         static MBackgroundWorker Sos_Worker;
+        static bool SosRestart;
         /// <summary>
         /// Starts the SOS flashing when activated is true and a camera is set. In every other case,
         /// including a missing camera, it asks the running worker to stop.
@@ -160,14 +161,27 @@ namespace Cybebex
 
 
                 Sos_Worker.DoWork += new System.ComponentModel.DoWorkEventHandler(Sos_Worker_DoWork);
+                // An activation that came while the worker was still stopping starts it again.
+                Sos_Worker.RunWorkerCompleted += (sender, e) =>
+                {
+                    if (SosRestart)
+                    {
+                        SosRestart = false;
+                        Sos_Worker.RunWorkerAsync();
+                    }
+                };
                
             }
             if (activated && camera != null)
             {
-                Sos_Worker.RunWorkerAsync();
+                if (!Sos_Worker.IsBusy)
+                    Sos_Worker.RunWorkerAsync();
+                else if (Sos_Worker.CancellationPending)
+                    SosRestart = true;
             }
             else
             {
+                SosRestart = false;
                 Sos_Worker.CancelAsync();
 
             }
