@@ -852,7 +852,7 @@ namespace Cybebex
                 MThreadPool.QueueUserWorkItem(() =>
                 {
                     string resp = DoIpEvvorio(indata, url, popup, hanvtyp, desc, fromserver, notonstatusthread, fromthread);
-                    if (resp.Equals("OK"))
+                    if (!resp.Equals("OK"))
                     {
                         if (IpEvvorio.commanderror != null)
                         {
@@ -964,7 +964,7 @@ namespace Cybebex
 
                         // CheckResult returns a non-XML reply unchanged in chkres[0]. A plain
                         // error string is therefore reported through commanderror here.
-                        if (!chkres[0].Equals("OK") && !chkres[0].StartsWith("*"))
+                        if (!chkres[0].Equals("OK") && !chkres[0].Equals("SHOWMENU") && !chkres[0].StartsWith("*"))
                         {
                             string errorinfo = (chkres[0] + " " + chkres[1]).Trim();
                             Logging.WriteLogEntry("IpCmdMessageDispatcher error " + errorinfo + " " + validresp, 0, true);
@@ -1647,9 +1647,10 @@ namespace Cybebex
                 catch (Exception ex)
                 {
                     errmsg = ex.Message;
+                    response = null;
                 }
                 // A reply that is not parseable leaves response null. That sets isfinished to
-                // false, but the method still returns true below.
+                // false, and the method returns false below.
                 if (response == null)
                 {
                     isfinished = false;
@@ -1665,9 +1666,12 @@ namespace Cybebex
                     progress = progress + 5;
                     uploadprogress(attachmenttype, filename, chatuserid, progress, false);
                 }
-                // errmsg is overwritten with the raw reply text even on success, so callers see
+                // errmsg is overwritten with the raw reply text on success, so callers see
                 // what the server sent.
-                errmsg = tempres;
+                if (response != null)
+                {
+                    errmsg = tempres;
+                }
                 ConfClass.attachmentclient.Send("exit", true);
             }
             catch (Exception ex)
@@ -1689,7 +1693,7 @@ namespace Cybebex
                 ConfClass.attachmentclient.Close(true);
             }
             mre_Attachment.Set();
-            return true;
+            return response != null;
         }
 
 
