@@ -67,7 +67,7 @@ namespace GartaTec
                 _Progress.Invoke("Configuration downloaded", 100);      //record progress
 
                 //check for errors
-                if (!InitialCheck(e.Result, e.Error)) return;
+                if (!InitialCheck(e.Error == null && !e.Cancelled ? e.Result : null, e.Error)) return;
 
                 //copy from the stream to a memstream 
                 System.IO.MemoryStream resbytes = new System.IO.MemoryStream();
@@ -230,7 +230,7 @@ namespace GartaTec
             try
             {
                 if(!downloaded)
-                   HandleDownloadDataCompleted(e.Result, e.Error);
+                   HandleDownloadDataCompleted(e.Error == null && !e.Cancelled ? e.Result : null, e.Error);
             }
             catch (Exception ex)
             {
