@@ -26,10 +26,14 @@ namespace GartaTec
                     if (!string.IsNullOrWhiteSpace(userid))
                     {
                         if (this[i].userId.Equals(userid))
+                        {
+                            this[i].TimeStamp = DateTime.Now;
                             return;
+                        }
                     }
                     else if (sessionid > -1 && this[i].sessId == sessionid)
                     {
+                        this[i].TimeStamp = DateTime.Now;
                         return;
                     }
                 }
