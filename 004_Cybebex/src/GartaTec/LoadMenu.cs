@@ -25,7 +25,7 @@ namespace GartaTec
         public static ObservableCollection<ClientMenu.menu> RemoveMex(ObservableCollection<ClientMenu.menu> arrayin)
         {
             ObservableCollection<ClientMenu.menu> temparray = new ObservableCollection<ClientMenu.menu>(arrayin);
-            int delindex = 0;
+            int delindex = -1;
             for(int i = 0; i < temparray.Count; i++)
             {
                 if (temparray[i].name.ToLower().Contains("mex"))
@@ -35,7 +35,7 @@ namespace GartaTec
                 }
             }
 
-            if (delindex != 0)
+            if (delindex != -1)
             {
                 temparray.RemoveAt(delindex);
             }
@@ -961,7 +961,7 @@ namespace GartaTec
                 {                    
                     return m;
                 }
-                if (m.menu1.Count > 0)
+                if (m.menu1 != null && m.menu1.Count > 0)
                 {
                     foreach (ClientMenu.menu m1 in m.menu1)
                     {
@@ -969,7 +969,7 @@ namespace GartaTec
                         {                          
                             return m1;
                         }
-                        if (m1.menu1.Count > 0)
+                        if (m1.menu1 != null && m1.menu1.Count > 0)
                         {
                             foreach (ClientMenu.menu m2 in m1.menu1)
                             {
@@ -991,11 +991,11 @@ namespace GartaTec
             System.Xml.Serialization.XmlSerializer xmls;
             ClientMenu.application app = new ClientMenu.application();
             app.menu = new ObservableCollection<ClientMenu.menu>();
-            app.menu[0] = new ClientMenu.menu();
+            app.menu.Add(new ClientMenu.menu());
             app.menu[0].action = new ClientMenu.menuAction();
             app.menu[0].action.data = "testdata";
 
-            app.options.menu[0] = new ClientMenu.menu();
+            app.options.menu.Add(new ClientMenu.menu());
             app.options.menu[0].action = new ClientMenu.menuAction();
             app.options.menu[0].action.data = "testoption";
 
