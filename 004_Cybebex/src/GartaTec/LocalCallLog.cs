@@ -57,7 +57,7 @@ namespace GartaTec
         {
             if (cli.Count > MAXCALLOG)
             {
-                cli.RemoveAt(cli.Count - 1);
+                cli.RemoveAt(0);
             }
         }
 
