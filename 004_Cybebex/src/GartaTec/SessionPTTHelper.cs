@@ -79,10 +79,14 @@ namespace GartaTec
                 playing = false;
                 try
                 {
-                    if (mas != null)
+                    lock (masLock)
                     {
-                        mas.Dispose();
-                        mas = null;
+                        startGeneration++;
+                        if (mas != null)
+                        {
+                            mas.Dispose();
+                            mas = null;
+                        }
                     }
 
                     if (mp3received != null && (mp3received.Count > 0))
@@ -137,6 +141,10 @@ namespace GartaTec
 
         static int sessionid = 0;
 
+        static readonly object masLock = new object();
+
+        static int startGeneration = 0;
+
 
         static List<byte> mp3received;
         static List<byte> wavreceived;
@@ -153,6 +161,11 @@ namespace GartaTec
             if (!playing)
             {
                 playing = true;
+                int generation;
+                lock (masLock)
+                {
+                    generation = ++startGeneration;
+                }
                 if (startstop != null)
                     startstop(true);
                 if (savedatalocally)
@@ -170,7 +183,7 @@ namespace GartaTec
                 MThreadPool.QueueUserWorkItem(new Action(() =>
                     {
                         Logging.WriteLogEntry("Audio streaming started", 0, true);
-                        mas = new MAudioStream(sessionid, new AudioStreamCallback((byte[] data) =>
+                        var stream = new MAudioStream(sessionid, new AudioStreamCallback((byte[] data) =>
                             {
                                 bool dataplayed = false;
                                 if (data != null)
@@ -183,18 +196,28 @@ namespace GartaTec
                                 {
                                     wavreceived.AddRange(data);
                                 }
-                                if(data ==null || data.Length ==0)
+                                if((data ==null || data.Length ==0) && generation == startGeneration)
                                 {
                                     StopSessionPTT(sessionid);
                                 }
 
                             }), bufferSize, sendtomyself, mAudioEncoding, encodingType,totalSampleCount, isFloatingPoint, channelCount, 
-                            MAudioStream.SampleRate, MAudioStream.BitsPerSample,NoHeader,Meters );
+                            SampleRate, BitsPerSample,NoHeader,Meters );
+
+                        lock (masLock)
+                        {
+                            if (generation != startGeneration)
+                            {
+                                stream.Dispose();
+                                return;
+                            }
+                            mas = stream;
+                        }
 
 
 
 
-                        mas.audioonline += new AudioStreamOnlineCallBack((bool online) =>
+                        stream.audioonline += new AudioStreamOnlineCallBack((bool online) =>
                         {
                             Online = online;
                             if (SessionPTTHelper.audioonline != null)
