@@ -69,12 +69,12 @@ namespace TeltaLix
 		}
 
 		/// <summary>
-		/// Per-edge tables filled by Init for the crossing test, sized for at most 50 vertices.
+		/// Per-edge tables filled by Init for the crossing test, sized for 50 vertices and enlarged by Init when needed.
 		/// </summary>
 		double[] constant = new double[50]; 
 		double[] multiple = new double[50]; 
-		double[] polyX = new double[50]; //npol max 50 items
-		double[] polyY = new double[50]; //npol max 50 items
+		double[] polyX = new double[50]; //npol default 50 items
+		double[] polyY = new double[50]; //npol default 50 items
 
 		/// <summary>
 		/// Runs once per instance and needs pol to be set. Edge i runs from vertex j (the previous
@@ -83,9 +83,16 @@ namespace TeltaLix
 		/// </summary>
 		public void Init()
 		{
-			if (Initiated)
+			if (Initiated || pol == null)
 				return;
 			type = 1; //support any form of polygons
+			if (pol.Count > polyX.Length)
+			{
+				constant = new double[pol.Count];
+				multiple = new double[pol.Count];
+				polyX = new double[pol.Count];
+				polyY = new double[pol.Count];
+			}
 			int j = pol.Count - 1;
 			for (int i = 0; i < pol.Count; i++)
 			{
