@@ -1011,18 +1011,22 @@ namespace TeltaLix
                 catch (NullReferenceException er)
                 {
                     var test = er.Message;
+                    return false;
                 }
                 catch (ArgumentOutOfRangeException er)
                 {
                     var test = er.Message;
+                    return false;
                 }
                 catch (ArgumentException er)
                 {
                     var test = er.Message;
+                    return false;
                 }
                 catch (Exception ex)
                 {
                     var test = ex.Message;
+                    return false;
                 }
 
                 return true;
