@@ -701,8 +701,8 @@ namespace TeltaLix
             }
 
             /// <summary>
-            /// Returns 1 or 0 rather than a bool. SessionTypes.LoneWorker is passed as the first
-            /// argument of MSessions.InSession, which compares it to SessionId.
+            /// Returns 1 or 0 rather than a bool. It is 1 when any session of type
+            /// SessionTypes.LoneWorker has user state 1.
             /// </summary>
             public int inLoneWorkerSession
             {
@@ -710,8 +710,11 @@ namespace TeltaLix
                 {
                     if (Sessions != null)
                     {
-                        if (Sessions.InSession(SessionTypes.LoneWorker))
-                            return 1;
+                        foreach (var s in Sessions.ToArray())
+                        {
+                            if (s != null && s.SessionType == SessionTypes.LoneWorker && s.SessionUserState == 1)
+                                return 1;
+                        }
                     }
                     return 0;
                 }
