@@ -28,7 +28,7 @@ namespace TeltaLix
                     case formitemtypes.TEXT_INPUT:
                         this.name = "Textitem";
                         this.desc = "Enter text";
-                        // The check reads the field, not the parameter of the same name.
+                        this.varinplength = varinplength;
                         if (this.varinplength.Equals(""))
                         {
                             this.varinplength = "30";
