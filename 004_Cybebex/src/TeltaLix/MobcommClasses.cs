@@ -678,13 +678,12 @@ namespace TeltaLix
                             if (validlocation || (mystatus && us != null))
                             {
 
-                                // The async lambda is wrapped in a plain Task, so Wait returns
-                                // once the lambda reaches its first await, not when
-                                // SetLocationtext has finished. The locationtext read below may be
-                                // the value from before this call.
-                                Task t = new System.Threading.Tasks.Task(async () =>
+                                // The lambda blocks on SetLocationtext inside the Task, so Wait
+                                // returns only when SetLocationtext has finished and the
+                                // locationtext read below is current.
+                                Task t = new System.Threading.Tasks.Task(() =>
                                     {
-                                        await us.SetLocationtext();
+                                        us.SetLocationtext().Wait();
                                     });
                                 t.Start();
                                 t.Wait();
@@ -816,9 +815,8 @@ namespace TeltaLix
                     var fixednr = MobComm.FixNumber(nr, "LA".GetConfString(), "CCODE".GetConfString(), "AREACODEREMOVE".GetConfString(), "IDDCODE".GetConfString(), "IS".GetConfInt(), false);
                     // The match runs in both directions, on the raw number and on the FixNumber
                     // form, so national and international spellings of the same mobile both count.
-                    // When the mobile number is null, nr is empty and para.Contains(nr) is always
-                    // true. Any non-blank para then becomes the mobile label.
-                    if (para.Contains(nr) || nr.Contains(para) || para.Contains(fixednr) || fixednr.Contains(para)) return "mobilenr".translate();
+                    // When the mobile number is null or empty, no match is attempted.
+                    if (!string.IsNullOrEmpty(nr) && (para.Contains(nr) || nr.Contains(para) || (!string.IsNullOrEmpty(fixednr) && (para.Contains(fixednr) || fixednr.Contains(para))))) return "mobilenr".translate();
                 }
                 return para;
             }
