@@ -226,6 +226,9 @@ namespace Cybebex.Tests
 			Assert.Contains ("#caldesc \"Quarterly figures\"", screen);
 			Assert.Contains ("#callend \"15:00\"", screen);
 			Assert.Contains ("\"David Lund\"", screen);
+			Cmd ("1004", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=12:45");   // an attendee's presence shows while the meeting is open
+			Assert.Contains ("#Text2 \"Lunch\"", phone.DoUntil ("wait 500", "#Text2 \"Lunch\""));
+			Cmd ("1004", "cmd=mob.internal.removepresence");
 			phone.Do ("back");
 
 			phone.Do ("swipe statuslistView " + row);

@@ -43,6 +43,9 @@ namespace Cybebex.Tests
 			Assert.Contains ("[title] Favourites | Pick one to call", screen);
 			Assert.Contains ("\"Bertil Ek\"", screen);   // Anna's favourites
 			Assert.DoesNotContain ("\"Eva Strand\"", screen);
+			phone.Do ("swipe listcollegues " + RowOf (screen, "\"Bertil Ek\""));   // a swiped row's chat is with that row's colleague
+			Assert.Contains ("[title] Chat | Bertil Ek", phone.Do ("tap Chat"));
+			phone.Do ("back");
 			phone.DoUntil ("tap DEPARTMENTS", "\"Anna Berg\"");
 			phone.Do ("tap FAVOURITES");
 			screen = phone.DoUntil ("type mSearchView david", "#popupheader1", 1);
