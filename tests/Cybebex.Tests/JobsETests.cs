@@ -140,6 +140,11 @@ namespace Cybebex.Tests
 			Assert.Matches (@"^0\.5;0\.25;9\.8;[-0-9 :.]+\n1;2;3;", System.IO.File.ReadAllText (saved));
 
 			phone.Do ("tap Ok");
+			phone.Do ("tap debugonoff");   // again, and saved under the suggested name
+			phone.Do ("sensor 1 2 3");
+			phone.Do ("tap debugonoff");
+			Assert.Matches (@"Saved in \S+/SensorData_[^\n]+\.csv", phone.Do ("tap OK"));
+			phone.Do ("tap Ok");
 			Assert.Matches (@"\[left app\] android.intent.action.CHOOSER android.intent.action.SENDTO mailto:eva.strand%40pbx.example file://\S+SensorData_[^\n]+\.csv",
 				phone.Do ("tap senddebugdata"));
 		}
