@@ -122,6 +122,10 @@ namespace Cybebex.Tests
 			phone.Do ("swipe statuslistView " + RowOf (screen, "\"Location not shared\""));
 			phone.Do ("tap Create a geofence");
 			Assert.True (Until (() => U ("1004").S ("CurrentGeoFenceIds") != ""));
+			phone.Do ("type sharetext At the customer");                       // still typing when the presence changes
+			Cmd ("1004", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=13:00");
+			Assert.Contains ("#sharetext \"At the customer\"", phone.DoUntil ("wait 500", "\"Lunch"));
+			Cmd ("1004", "cmd=mob.internal.removepresence");
 			phone.Do ("type sharetext ");
 			phone.Do ("enter sharetext");
 		}
