@@ -203,6 +203,13 @@ namespace Cybebex.Tests
 			Assert.Equal ("0", U ("1002").S ("groupsall"));
 			phone.Do ("menu Login all");
 			Assert.True (Until (() => U ("1002").S ("groupsall") == "1"));
+
+			phone.Do ("back");
+			screen = Press (phone, Popup (phone, "Cecilia Holm"), "Cecilia Holm");   // a colleague's groups
+			phone.Do ("row statuslistViewc " + RowOf (screen, "Logged in"));
+			Cmd ("1004", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=13:00");   // while another colleague's status changes
+			Assert.Contains ("\"Sales (301)\"", phone.Do ("wait 3000"));
+			Cmd ("1004", "cmd=mob.internal.removepresence");
 		}
 
 		[Fact]
