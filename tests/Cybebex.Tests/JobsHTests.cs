@@ -36,11 +36,13 @@ namespace Cybebex.Tests
 			pbx.ServerCommand ("1004", 23, "", "Version 2.1 is available");   // a code without a handler
 			pbx.ServerCommand ("1004", 8, "HIDNRSTAT", "1");                   // set a configuration value, then
 			pbx.ServerCommand ("1004", 13);                                    // report the status now
+			pbx.ServerCommand ("1004", 4, "1099", "The gate code is 4711");   // a chat from someone not among the colleagues
 			pbx.ServerCommand ("1004", 37, "0812345678", "Carl Customer", "false");   // remote dial
 			screen = phone.DoUntil ("wait 500", "[call] to");
 			phone.Do ("call end");
 			Assert.Contains ("[call] to +4686000200,00812345678", screen);   // through the switchboard, with the line access (LA)
 			Assert.Contains ("nextG: Version 2.1 is available", screen);
+			Assert.Contains ("1099: The gate code is 4711", screen);   // the sender's id stands for the name
 			Assert.True (Until (() => pbx.Find ("1004").S ("hiddennumber") == "1"));
 		}
 
