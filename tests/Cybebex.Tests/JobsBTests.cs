@@ -271,6 +271,9 @@ namespace Cybebex.Tests
 			string screen = Press (google, Popup (google, "Bertil Ek"), "Show on Map");
 			Assert.Contains ("[activity] ColleguesAllMap\n", screen);
 			Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", screen);
+			Cmd ("1001", "cmd=location&postvar1=2026-12-13T10:20:00&postvar2=59.35&postvar3=18.09");   // a status redraws the map
+			google.DoUntil ("wait 500", "marker \"Anna Berg\" 59.35,18.09");
+			Assert.Single (Regex.Matches (google.Do ("marker Bertil Ek"), @"\[dialog\]"));   // a tap on his info window opens one popup
 		}
 
 		[Fact]
