@@ -92,7 +92,17 @@ namespace Cybebex.Tests
 			Assert.Contains ("#extensiontext \"Extension 203\"", screen);
 			Assert.Contains ("#department \"Sales\"", screen);
 
-			screen = Press (phone, Popup (phone, "Bertil Ek"), "Bertil Ek");       // info: Bertil's detail
+			string mobile = U ("1002").S ("MobileNumber");
+			U ("1002").Status ["MobileNumber"] = "";                            // without a mobile number his diversion still shows its target
+			try {
+				Cmd ("1002", "cmd=mob.internal.callforward.allcalls&postvar1=0705550123");
+				Press (phone, Popup (phone, "Bertil Ek"), "Bertil Ek");           // info: Bertil's detail
+				screen = phone.DoUntil ("wait 500", "\"All calls diverted");
+				Assert.Contains ("\"All calls diverted allcalls 0705550123\"", screen);
+			} finally {
+				U ("1002").Status ["MobileNumber"] = mobile;
+				Cmd ("1002", "cmd=mob.internal.callforward.allcalls.remove");
+			}
 			Assert.Contains ("#sharetext \"On the road\"", screen);
 			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", phone.Do ("row statuslistViewc " + RowOf (screen, "\"bertil.ek@pbx.example\"")));
 		}
