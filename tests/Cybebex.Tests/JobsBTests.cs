@@ -92,7 +92,17 @@ namespace Cybebex.Tests
 			Assert.Contains ("#extensiontext \"Extension 203\"", screen);
 			Assert.Contains ("#department \"Sales\"", screen);
 
-			screen = Press (phone, Popup (phone, "Bertil Ek"), "Bertil Ek");       // info: Bertil's detail
+			string mobile = U ("1002").S ("MobileNumber");
+			U ("1002").Status ["MobileNumber"] = "";                            // without a mobile number his diversion still shows its target
+			try {
+				Cmd ("1002", "cmd=mob.internal.callforward.allcalls&postvar1=0705550123");
+				Press (phone, Popup (phone, "Bertil Ek"), "Bertil Ek");           // info: Bertil's detail
+				screen = phone.DoUntil ("wait 500", "\"All calls diverted");
+				Assert.Contains ("\"All calls diverted allcalls 0705550123\"", screen);
+			} finally {
+				U ("1002").Status ["MobileNumber"] = mobile;
+				Cmd ("1002", "cmd=mob.internal.callforward.allcalls.remove");
+			}
 			Assert.Contains ("#sharetext \"On the road\"", screen);
 			Assert.Contains ("SENDTO mailto:bertil.ek%40pbx.example", phone.Do ("row statuslistViewc " + RowOf (screen, "\"bertil.ek@pbx.example\"")));
 		}
@@ -122,6 +132,10 @@ namespace Cybebex.Tests
 			phone.Do ("swipe statuslistView " + RowOf (screen, "\"Location not shared\""));
 			phone.Do ("tap Create a geofence");
 			Assert.True (Until (() => U ("1004").S ("CurrentGeoFenceIds") != ""));
+			phone.Do ("type sharetext At the customer");                       // still typing when the presence changes
+			Cmd ("1004", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=13:00");
+			Assert.Contains ("#sharetext \"At the customer\"", phone.DoUntil ("wait 500", "\"Lunch"));
+			Cmd ("1004", "cmd=mob.internal.removepresence");
 			phone.Do ("type sharetext ");
 			phone.Do ("enter sharetext");
 		}
@@ -199,6 +213,13 @@ namespace Cybebex.Tests
 			Assert.Equal ("0", U ("1002").S ("groupsall"));
 			phone.Do ("menu Login all");
 			Assert.True (Until (() => U ("1002").S ("groupsall") == "1"));
+
+			phone.Do ("back");
+			screen = Press (phone, Popup (phone, "Cecilia Holm"), "Cecilia Holm");   // a colleague's groups
+			phone.Do ("row statuslistViewc " + RowOf (screen, "Logged in"));
+			Cmd ("1004", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=13:00");   // while another colleague's status changes
+			Assert.Contains ("\"Sales (301)\"", phone.Do ("wait 3000"));
+			Cmd ("1004", "cmd=mob.internal.removepresence");
 		}
 
 		[Fact]
@@ -226,6 +247,9 @@ namespace Cybebex.Tests
 			Assert.Contains ("#caldesc \"Quarterly figures\"", screen);
 			Assert.Contains ("#callend \"15:00\"", screen);
 			Assert.Contains ("\"David Lund\"", screen);
+			Cmd ("1004", "cmd=mob.internal.presence&postvar1=Lunch&postvar2=12:45");   // an attendee's presence shows while the meeting is open
+			Assert.Contains ("#Text2 \"Lunch\"", phone.DoUntil ("wait 500", "#Text2 \"Lunch\""));
+			Cmd ("1004", "cmd=mob.internal.removepresence");
 			phone.Do ("back");
 
 			phone.Do ("swipe statuslistView " + row);
@@ -257,6 +281,9 @@ namespace Cybebex.Tests
 			string screen = Press (google, Popup (google, "Bertil Ek"), "Show on Map");
 			Assert.Contains ("[activity] ColleguesAllMap\n", screen);
 			Assert.Contains ("marker \"Bertil Ek\" 57.7089,11.9746", screen);
+			Cmd ("1001", "cmd=location&postvar1=2026-12-13T10:20:00&postvar2=59.35&postvar3=18.09");   // a status redraws the map
+			google.DoUntil ("wait 500", "marker \"Anna Berg\" 59.35,18.09");
+			Assert.Single (Regex.Matches (google.Do ("marker Bertil Ek"), @"\[dialog\]"));   // a tap on his info window opens one popup
 		}
 
 		[Fact]

@@ -388,9 +388,6 @@ namespace AlleDor
 
         public void DisplayAttachMent()
         {
-            // The remote URL is cleared before the switch, so the HTTP, audio and picture branches
-            // below always take the URL they build from it as just the host and port.
-            mess.RemoteUrl = string.Empty;
             // Buttons are wired before the views below are set up, so playstopbut is in place when
             // playback starts right away.
             AddMessageButtons();
@@ -420,7 +417,7 @@ namespace AlleDor
                         messagetext.SetWebChromeClient(new MWebViewClient());
                         // The message text is kept hex-encoded; it is decoded, linkified against
                         // the colleague list and wrapped as HTML.
-                        string msg =ConfClass.FormatHtmlstring(mess.chText.FromHex().CybebexLinkify(5, StatusDataHandler.colleguesstatus.ToLista()),"sans-serif-light", fontsize);
+                        string msg =ConfClass.FormatHtmlstring(mess.chText.FromHex().CybebexLinkify(5, StatusDataHandler.colleguesstatus != null ? StatusDataHandler.colleguesstatus.ToLista() : null),"sans-serif-light", fontsize);
                         messagetext.LoadDataWithBaseURL(base_url, msg, "text/html", "UTF-8", "");
                         break;
                     case Attachmenttype.HTTP:
