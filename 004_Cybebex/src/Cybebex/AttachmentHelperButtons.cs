@@ -89,8 +89,8 @@ namespace Cybebex
                     }
                     else
                     {
-                        // An unpinned message gets a dimmed pin button (alpha 0.25) that is also
-                        // disabled.
+                        // An unpinned message gets a dimmed pin button (alpha 0.25); its enabled
+                        // value false tells PopupView that the message is not pinned yet.
                         list.Add(new AttachmentHelperButton(pin, "pin", "genpin", alphanotfull, false, true));
                     }
 
