@@ -40,7 +40,7 @@ namespace GartaTec
                 cli = new TeltaLix.MobComm.ArrayOfCallogItems();
             if(ConfClass.ValidCallogItem(ci))
                 cli.Add(ci);
-            RemoveLast();
+            RemoveOldest();
             ConfClass.SaveLocalCallLog();
         }
 
@@ -53,7 +53,7 @@ namespace GartaTec
         }
 
 
-        public static void RemoveLast()
+        public static void RemoveOldest()
         {
             if (cli.Count > MAXCALLOG)
             {
