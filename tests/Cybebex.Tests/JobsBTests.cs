@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Cybebex.Tests
 {
-	/// <summary>Jobs B (issue 10): presence, colleagues and status, each started from the launcher behind the licence gate.</summary>
+	/// <summary>Jobs B: presence, colleagues and status, each started from the launcher behind the licence gate.</summary>
 	[Collection ("app")]
 	public class JobsBTests : JobTests
 	{

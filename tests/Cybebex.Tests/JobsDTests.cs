@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Cybebex.Tests
 {
-	/// <summary>Jobs D1-D3 (issue 12): the conversations, the chat, creating a conversation.</summary>
+	/// <summary>Jobs D1-D3: the conversations, the chat, creating a conversation.</summary>
 	[Collection ("app")]
 	public class JobsDTests : JobTests
 	{

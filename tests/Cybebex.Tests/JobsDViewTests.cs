@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Cybebex.Tests
 {
-	/// <summary>Jobs D4-D7 (issue 12): the contact picker, a message's view, pinned messages, the own picture.</summary>
+	/// <summary>Jobs D4-D7: the contact picker, a message's view, pinned messages, the own picture.</summary>
 	[Collection ("app")]
 	public class JobsDViewTests : JobTests, IDisposable
 	{

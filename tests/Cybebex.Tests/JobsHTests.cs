@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Cybebex.Tests
 {
-	/// <summary>Issue 15, the background service: status connection and server commands, location, telemetry, push, log upload.</summary>
+	/// <summary>The background service: status connection and server commands, location, telemetry, push, log upload.</summary>
 	[Collection ("app")]
 	public class JobsHTests : JobTests
 	{
