@@ -51,6 +51,8 @@ namespace AlleDor
         private ImageButton playstopbut,sendbymail, deletemess, pinbut;
         public ImageButton localimage, sharebutton;
         public ProgressBar progview;
+        private ConfClass.ProgressBarCallBack progresshandler;
+        private ConfClass.AttachmentDownloaded downloadedhandler;
         public byte[] bytedata;
         float buttonsheight = 60f;
 
@@ -541,16 +543,16 @@ namespace AlleDor
 
             progview = FindViewById<ProgressBar>(CybebexRes.getResId("progview", this, CybebexRes.ResourceTypes.id));
             progview.Visibility = ViewStates.Visible;
-            // These handlers go onto shared callbacks and are never removed here, so each download
-            // adds one more pair.
-            ConfClass.progresscallback += delegate (float prog)
+            // These handlers go onto shared callbacks and are removed in OnDestroy.
+            progresshandler = delegate (float prog)
             {
                 RunOnUiThread(() =>
                 {
                     progview.Progress = (int)prog;
                 });
             };
-            ConfClass.atachmentdownloadedcallback += delegate (Message _mess)
+            ConfClass.progresscallback += progresshandler;
+            downloadedhandler = delegate (Message _mess)
             {
                 // The downloaded message replaces only the parameter, not the static mess that
                 // DisplayAttachMent reads.
@@ -562,6 +564,7 @@ namespace AlleDor
                     DisplayAttachMent();
                 });
             };
+            ConfClass.atachmentdownloadedcallback += downloadedhandler;
             // The download starts after both callbacks are attached so no progress or finish event
             // is missed.
             ConfClass.DownloadAttachment(mess, mess.chdbid, mess.attachmentid, 0, mess.attachmentsize, false, true);
@@ -574,6 +577,8 @@ namespace AlleDor
         protected override void OnDestroy()
         {
             base.OnDestroy();
+            ConfClass.progresscallback -= progresshandler;
+            ConfClass.atachmentdownloadedcallback -= downloadedhandler;
             // Players and the image view are released after the base call; any failure is only
             // logged so teardown goes on.
             try
