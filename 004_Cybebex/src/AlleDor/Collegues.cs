@@ -273,7 +273,7 @@ namespace AlleDor
         private void HuntGroupsClicked(object sender, AdapterView.ItemClickEventArgs e)
         {
             // The position indexes acdgroupsfixed, so the list must be bound to the same adapter.
-            AcdGroup g = huntgroupadapter.acdgroupsfixed[(int)e.Position];
+            AcdGroup g = huntgroupadapter.acdgroupsfixed[e.Position];
             ColleguePopup.ShowPhoneNumbers(context, g);
             
         }
@@ -1146,7 +1146,7 @@ namespace AlleDor
 
         protected void OnUserStatusClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var us = collegueadapter.GetItemAtPosition((int)e.Position);
+            var us = collegueadapter.GetItemAtPosition(e.Position);
 
             if (us != null)
             {

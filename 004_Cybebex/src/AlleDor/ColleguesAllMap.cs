@@ -84,12 +84,12 @@ namespace AlleDor
 				ActionBar.SetLogo(CybebexRes.getResId("position", this, CybebexRes.ResourceTypes.drawable));
 
 				if (vstatus == null) {
-					ActionBar.Title = ((string)"mycolleagueslocation").translate();
+					ActionBar.Title = "mycolleagueslocation".translate();
 				} 
 				else if (vstatus.MyStatus) {
-					ActionBar.Title = ((string)"mylocation").translate();
+					ActionBar.Title = "mylocation".translate();
 				} else {
-					ActionBar.Title = ((string)"colleaguelocation").translate();
+					ActionBar.Title = "colleaguelocation".translate();
 				}
 
 				ActionBar.Subtitle = "";

@@ -202,7 +202,7 @@ namespace AlleDor
 			// The Mapbox access token is set before the layout holding the map view is inflated.
 			Cybebex.MapboxHelper.SetAccessToken(this.Activity);
 
-			context = (Activity)this.Activity;	
+			context = this.Activity;	
 
 			us=GartaTec.StatusDataHandler.myuserstatus;
 

@@ -2314,7 +2314,7 @@ namespace AlleDor
 			}
 			else
 			{
-				Dtmf.SetDisableDtmfTones(activity, (int)ConfClass.DTMFTONESENABLEDORG);
+				Dtmf.SetDisableDtmfTones(activity, ConfClass.DTMFTONESENABLEDORG);
 			}
 
 			isActive = false;

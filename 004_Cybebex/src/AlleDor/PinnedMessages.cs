@@ -82,7 +82,7 @@ namespace AlleDor
 			listView.ItemClick += OnListItemDownloadDemoClick;
 
 			if (ActionBar != null) {
-				ActionBar.Title = ((string)"mypinnedmessages").translate();
+				ActionBar.Title = "mypinnedmessages".translate();
 				ActionBar.Subtitle = string.Empty;
 				ActionBar.SetIcon (CybebexRes.getResId ("pin", context, CybebexRes.ResourceTypes.drawable));
 
@@ -94,7 +94,7 @@ namespace AlleDor
 
 			mSearchView = new SearchView (context);
 				searchBar.AddView (mSearchView, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, LayoutHelper.FromDp(context,40)));
-				mSearchView.SetQueryHint (((string)"gensearch").translate ());
+				mSearchView.SetQueryHint ("gensearch".translate ());
 				mSearchView.SetBackgroundDrawable (null);
 				mSearchView.SetIconifiedByDefault (false);
 				mSearchView.SetOnQueryTextListener (this);

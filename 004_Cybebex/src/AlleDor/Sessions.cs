@@ -113,9 +113,9 @@ namespace AlleDor
 	            myView.FindViewById<LinearLayout>(CybebexRes.getResId("mainlayout", context, CybebexRes.ResourceTypes.id));
 	        mainLayout.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround));
 
-			((SwipeListView)listView).Adapter = (sessionadapter);
+			listView.Adapter = (sessionadapter);
 
-			((SwipeListView)listView).ItemClick += OnListItemDownloadDemoClick;
+			listView.ItemClick += OnListItemDownloadDemoClick;
 
 			listView.FrontViewClicked += HandleFrontViewClicked;
 

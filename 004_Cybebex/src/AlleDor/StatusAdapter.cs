@@ -90,7 +90,7 @@ public UserStatus us;
 	{
 
 		// get the item for the position
-		StatusRow item = items[(int)position];
+		StatusRow item = items[position];
 		View view = convertView;
 		LinearLayout ll;
 
@@ -113,7 +113,7 @@ public UserStatus us;
 
 		ImageView presimage =  view.FindViewById<ImageView>(CybebexRes.getResId("presimage", context, CybebexRes.ResourceTypes.id));
 
-		LinearLayout ava = (LinearLayout)view.FindViewById<LinearLayout>(CybebexRes.getResId("avline", context, CybebexRes.ResourceTypes.id));
+		LinearLayout ava = view.FindViewById<LinearLayout>(CybebexRes.getResId("avline", context, CybebexRes.ResourceTypes.id));
 
 		// The availability colour comes from the row's status type combined with the user's
 		// overall availability and reason, so every row shows the same user-level state.

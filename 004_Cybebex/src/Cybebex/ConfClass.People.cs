@@ -896,32 +896,32 @@ namespace Cybebex
 			// returned number and header always describe the same field.
 			if (us.pbxused == (int)TeltaLix.MobComm.PBXValues.PBXAVAILABLE && !string.IsNullOrWhiteSpace(us.Extension))
 			{
-				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel((int)TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.EXT_DEFAULT, 0, prefix, us.Extension, false);
+				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel(TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.EXT_DEFAULT, 0, prefix, us.Extension, false);
 				return us.Extension;
 			}
 			if (us.pbxused == (int)TeltaLix.MobComm.PBXValues.PBXAVAILABLE && !string.IsNullOrWhiteSpace(us.Extension2))
 			{
-				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel((int)TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.EXT2, 0, prefix, us.Extension2, false);
+				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel(TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.EXT2, 0, prefix, us.Extension2, false);
 				return us.Extension2;
 			}
 			if (!string.IsNullOrWhiteSpace(us.MobileNumber))
 			{
-				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel((int)TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.MOBILENUMBER, 0, prefix, us.MobileNumber, false);
+				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel(TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.MOBILENUMBER, 0, prefix, us.MobileNumber, false);
 				return us.MobileNumber;
 			}
 			if (!string.IsNullOrWhiteSpace(us.phonenumb_Mobile))
 			{
-				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel((int)TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.MOBILEPHONE, 0, prefix, us.phonenumb_Mobile, false);
+				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel(TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.MOBILEPHONE, 0, prefix, us.phonenumb_Mobile, false);
 				return us.phonenumb_Mobile;
 			}
 			if (!string.IsNullOrWhiteSpace(us.phonenumb_Work))
 			{
-				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel((int)TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.WORKPHONE, 0, prefix, us.phonenumb_Work, false);
+				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel(TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.WORKPHONE, 0, prefix, us.phonenumb_Work, false);
 				return us.phonenumb_Work;
 			}
 			if (!string.IsNullOrWhiteSpace(us.phonenumb_Home))
 			{
-				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel((int)TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.HOMEPHONE, 0, prefix, us.phonenumb_Home, false);
+				header = TeltaLix.MobComm.CybebexPhoneNumberTypes.ExtensionLabel(TeltaLix.MobComm.CybebexPhoneNumberTypes.PhoneNumberTypes.HOMEPHONE, 0, prefix, us.phonenumb_Home, false);
 				return us.phonenumb_Home;
 			}
 			return String.Empty;

@@ -822,7 +822,7 @@ namespace Cybebex
 		/// These backups start in the online state with the text "offline", until the first real
 		/// status overwrites them.
 		/// </summary>
-		public static int onlinebackup = (int)MobComm.MOBCOnline;
+		public static int onlinebackup = MobComm.MOBCOnline;
 		public static String infotextbackup = "offline";
 		public static int messwaiting = 0;
 		public static int wifi = 0;

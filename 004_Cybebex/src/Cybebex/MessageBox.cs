@@ -234,7 +234,7 @@ namespace Cybebex
 
             // Draws an overlay straight into the window manager with no Activity. PriorityPhone
             // windows need system-alert permission on the device.
-            IWindowManager wm = (IWindowManager)Application.Context.GetSystemService("window").JavaCast<IWindowManager>();
+            IWindowManager wm = Application.Context.GetSystemService("window").JavaCast<IWindowManager>();
             var lp = new WindowManagerLayoutParams(
     ViewGroup.LayoutParams.FillParent,
     ViewGroup.LayoutParams.FillParent,

@@ -39,7 +39,7 @@ namespace TeltaLix
             public int GetFirstIdForGroup(string myuserid, int group)
             {
                 int retid = 0;
-                if (group == (int)0)
+                if (group == 0)
                 {
                     return retid;
                 }
