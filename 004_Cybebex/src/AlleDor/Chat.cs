@@ -729,7 +729,7 @@ namespace AlleDor
 			if (ConfClass.MessageSendingOrReceiving(m))
                 return;
 
-            if (m.attachmenttype == 6)
+            if (m.attachmenttype == AttachmentTypes.LOCATION)
             {
                 Intent map = new Intent(this.context, typeof(ColleguesAllMap));
                 ColleguesAllMap.vstatus = us;

@@ -190,7 +190,7 @@ namespace Cybebex
                             // Documents use the URI itself rather than a media store lookup,
                             // since a picked document need not be in the media store; content
                             // URIs are copied to a local file first.
-                            attachmenttype = 4; //Document
+                            attachmenttype = MobComm.AttachmentTypes.FILE; //Document
                             _file = ContentResolver.SchemeContent.Equals(data.Data.Scheme) ? CopyContentToFile(context, data.Data) : new Java.IO.File(data.Data.Path);
                         }
 

@@ -69,10 +69,10 @@ namespace Cybebex
                     list.Add(new AttachmentHelperButton(openexternal, "minimera24", "genopenexternal", alphafull, attachment, attachment));
                     // A play/stop button is added only for attachment types 2, 3 and 8. It is
                     // always visible but is enabled only when an attachment exists.
-                    if (mess.attachmenttype == 3 || mess.attachmenttype == 2 || mess.attachmenttype == 8)
+                    if (mess.attachmenttype == AttachmentTypes.AUDIO || mess.attachmenttype == AttachmentTypes.VIDEO || mess.attachmenttype == AttachmentTypes.VOICEMAIL)
                     {
                         string imageresourcename = "play";
-                        if (mess.attachmenttype == 3 || mess.attachmenttype == 8)
+                        if (mess.attachmenttype == AttachmentTypes.AUDIO || mess.attachmenttype == AttachmentTypes.VOICEMAIL)
                         {
                             imageresourcename = "play";
                         }

@@ -27,7 +27,7 @@ namespace Cybebex
             MobComm.Message mess = null;
             // Type 5 is the user's own picture: it is resized, stored in the local status under
             // its lock, and gets no chat message entry.
-            if (attachmenttype == 5)
+            if (attachmenttype == MobComm.AttachmentTypes.MYPICTURE)
             {
                 attachment = mypictureresizecallback(attachment, filename);
                 if(StatusDataHandler.myuserstatus != null)
@@ -48,7 +48,7 @@ namespace Cybebex
                 }
                 // No new local message is added on a resend or for types 9 and 10; mess then stays
                 // null, and the error callback below fires with an empty errmsg.
-                if (!resend && attachmenttype != 9 && attachmenttype != 10)
+                if (!resend && attachmenttype != MobComm.AttachmentTypes.COMRADIO && attachmenttype != MobComm.AttachmentTypes.COMRADIOSPLIT)
                 {
                     mess = AddSentAttachment(attachment,
                         messtext, chatuserid, mainchatuserid, filename, attachmenttype, orientation, ref errmsg);
@@ -81,7 +81,7 @@ namespace Cybebex
                     MobComm.Message currmess = mess;
                     if (!IpEvvorio.SendAttachment(attachment, actualfilename, attachmenttype, attachment.Length, messtext, chatgroup, chatuserid, uploadprogress, ref errmsg, ref ussend, orientation, 1, reusesocket))
                     {
-                        if (attachmenttype != 5)
+                        if (attachmenttype != MobComm.AttachmentTypes.MYPICTURE)
                         {
                             if (attachmenterrorcallback != null)
                             {
@@ -98,7 +98,7 @@ namespace Cybebex
                     }
                     else
                     {
-                        if (attachmenttype == 5)
+                        if (attachmenttype == MobComm.AttachmentTypes.MYPICTURE)
                         {
                             if (sendmyphotocallback != null)
                             {

@@ -974,7 +974,7 @@ namespace Cybebex
 
                 mess.chSide = MessageSide.Me.ToString();
 
-                if (mess.attachmenttype != 6)
+                if (mess.attachmenttype != AttachmentTypes.LOCATION)
                 {
                     mess.chText = hextext;
 
@@ -1066,7 +1066,7 @@ namespace Cybebex
                                 
                 mess.chTimestamp = DateTime.Now;
 
-                mess.attachmenttype = 0;
+                mess.attachmenttype = AttachmentTypes.NONE;
                 mess.attachmentsize = 0;
 
                 mess.diststatus = 4;

@@ -261,16 +261,16 @@ namespace Cybebex
                     // Types other than 1 to 4 leave res at 0, so the button gets no icon.
                     switch (message.attachmenttype)
                     {
-                        case 4:
+                        case AttachmentTypes.FILE:
                             res = CybebexRes.getResId("folderattachment", context, CybebexRes.ResourceTypes.drawable);
                             break;
-                        case 1:
+                        case AttachmentTypes.PICTURE:
                             res = CybebexRes.getResId("takeaphoto", context, CybebexRes.ResourceTypes.drawable);
                             break;
-                        case 3:
+                        case AttachmentTypes.AUDIO:
                             res = CybebexRes.getResId("recordaudio", context, CybebexRes.ResourceTypes.drawable);
                             break;
-                        case 2:
+                        case AttachmentTypes.VIDEO:
                             res = CybebexRes.getResId("recordvideo", context, CybebexRes.ResourceTypes.drawable);
                             break;
                     }

@@ -1541,7 +1541,7 @@ namespace Cybebex
                 int latestmessageid = 0;
                 // Type 5 sends 0 as the latest message id. Other types send the newest local
                 // message id, when messages are loaded.
-                if (attachmenttype != 5)
+                if (attachmenttype != AttachmentTypes.MYPICTURE)
                 {
                     if (CurrentMessages.cre != null)
                     {
