@@ -136,7 +136,7 @@ namespace AlleDor
 				// Filter 2 lists contacts not yet in this chat; the result comes back in
 				// OnActivityResult under request code 1001.
 				ContactPicker.ContactFilterType = 2; // Not connected contacts
-				StartActivityForResult(intent, 1001);
+				StartActivityForResult(intent, LayoutHelper.GUIRequestCodes.ContactPicker);
 			};
 			
 			groups.Click += delegate
@@ -148,7 +148,7 @@ namespace AlleDor
 				// comes back under request code 1002.
 				ContactPicker.ContactFilterType = 3; //part of chatgroup
 				intent.PutExtra("groupid", chatgroup.ToString());
-				StartActivityForResult(intent, 1002);
+				StartActivityForResult(intent, LayoutHelper.GUIRequestCodes.EditMessageGroup);
 			};
 
 
@@ -667,7 +667,7 @@ namespace AlleDor
 				// Request codes 1001 and 1002 return here. Any other OK result is passed on to the
 				// attachment handler.
 				switch (requestCode) {
-				case 1001:
+				case LayoutHelper.GUIRequestCodes.ContactPicker:
 					{
 						// A single pick comes back as a position in the picker adapter; a multiple
 						// pick comes back in ContactPicker.usersselected.
@@ -690,7 +690,7 @@ namespace AlleDor
 						}
 					}
 					return;	
-					case 1002:
+					case LayoutHelper.GUIRequestCodes.EditMessageGroup:
 					{
 						if ((ContactPicker.usersselected!=null)&&(ContactPicker.usersselected.Count>0))
 						{

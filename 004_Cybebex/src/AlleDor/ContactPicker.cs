@@ -542,7 +542,7 @@ namespace AlleDor
             base.OnActivityResult(requestCode, resultCode, data);
             // 1003 is the request code for a number-pick result. Multiple-mode results only update
             // the chosen number of a user who is already selected.
-            if (resultCode == Android.App.Result.Ok && requestCode == 1003)
+            if (resultCode == Android.App.Result.Ok && requestCode == LayoutHelper.GUIRequestCodes.PhoneNumberPicker)
             {
                 string phonenumber = data.GetStringExtra("phonenumber");
                 string userid = data.GetStringExtra("userid");

@@ -444,7 +444,7 @@ namespace AlleDor
                 ContactPicker.subtitle = StringExtensions.translate("genselectdial");
                 ContactPicker.iconresid = CybebexRes.getResId("starwhite", context, CybebexRes.ResourceTypes.drawable);
 				ContactPicker.ContactFilterType = 1;
-                this.StartActivityForResult(intent, 1001);
+                this.StartActivityForResult(intent, LayoutHelper.GUIRequestCodes.ContactPicker);
 			};
 
             callog = curview.FindViewById<ImageButton>(CybebexRes.getResId("callog", context, CybebexRes.ResourceTypes.id));
@@ -653,13 +653,13 @@ namespace AlleDor
 
                             UserStatus userstatus = null;
                             // A result from 1004 is read but never dialled.
-                            if (requestCode == 1004)
+                            if (requestCode == LayoutHelper.GUIRequestCodes.DialPadContactPicker)
                             {
                                 return;
                             }
                             else
                             {
-                                if (requestCode == 1001)
+                                if (requestCode == LayoutHelper.GUIRequestCodes.ContactPicker)
                                 {
                                     userstatus = Collegues.contactpickeradapter.GetItemAtPosition(position);
                                 }

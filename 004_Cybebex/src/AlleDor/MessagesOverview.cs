@@ -453,7 +453,7 @@ namespace AlleDor
       ContactPicker.iconresid = FormInput.iconresource;
       ContactPicker.ContactFilterType = contactpickerfilter;
       // Request code 1001 is the only one OnActivityResult handles.
-      StartActivityForResult(formInput, 1001);
+      StartActivityForResult(formInput, LayoutHelper.GUIRequestCodes.ContactPicker);
     }
 
     protected override void OnCreate(Bundle savedInstanceState)
@@ -652,7 +652,7 @@ namespace AlleDor
 
         // The picker returns either a single position or a multiple flag. A single position takes
         // precedence.
-        if (resultCode == Result.Ok && requestCode == 1001)
+        if (resultCode == Result.Ok && requestCode == LayoutHelper.GUIRequestCodes.ContactPicker)
         {
           // Extract name value from result extras.
           string id = data.GetStringExtra("formitemid");

@@ -463,7 +463,7 @@ namespace Cybebex
 	                    
 						int attachsizelimit = (int)ConfClass.GetAttachmentLimit(attachmenttype);
                         intent.PutExtra(Intent.ExtraSizeLimit, attachsizelimit.ToString());
-                        ((Activity)context).StartActivityForResult(intent, 1);
+                        ((Activity)context).StartActivityForResult(intent, IntentRequests.REQUEST_VIDEO_CAPTURE);
                     }
                     break;
                 case 3: // take sound
@@ -481,7 +481,7 @@ namespace Cybebex
 
 						int attachsizelimit = (int)ConfClass.GetAttachmentLimit(attachmenttype);
                         intent.PutExtra(Intent.ExtraSizeLimit, attachsizelimit.ToString());
-						((Activity)context).StartActivityForResult(intent, 3);
+						((Activity)context).StartActivityForResult(intent, IntentRequests.REQUEST_AUDIO_CAPTURE);
                     }
                     break;
                 case 4: // choose document/file
@@ -694,7 +694,7 @@ namespace Cybebex
 								
 								int attachsizelimit = (int)ConfClass.GetAttachmentLimit(attachmenttype);
                                 intent.PutExtra(Intent.ExtraSizeLimit, attachsizelimit.ToString());
-								((Activity)activity).StartActivityForResult(intent, 1);
+								((Activity)activity).StartActivityForResult(intent, IntentRequests.REQUEST_VIDEO_CAPTURE);
                             }
                         };
                         break;
@@ -713,7 +713,7 @@ namespace Cybebex
 
 								int attachsizelimit = (int)ConfClass.GetAttachmentLimit(attachmenttype);
                                 intent.PutExtra(Intent.ExtraSizeLimit, attachsizelimit.ToString());
-                                ((Activity)activity).StartActivityForResult(intent, 3);                               
+                                ((Activity)activity).StartActivityForResult(intent, IntentRequests.REQUEST_AUDIO_CAPTURE);                               
                             }
                         };
                         break;

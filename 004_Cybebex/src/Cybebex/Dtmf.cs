@@ -330,7 +330,7 @@ namespace Cybebex
 
 					try
 					{
-						((Activity)context).StartActivityForResult(i, 1005);
+						((Activity)context).StartActivityForResult(i, LayoutHelper.GUIRequestCodes.DialAndroid);
 					}
 					catch (Exception e)
 					{
@@ -359,7 +359,7 @@ namespace Cybebex
 
 					try
 					{
-						((Activity)context).StartActivityForResult(i, 1005);
+						((Activity)context).StartActivityForResult(i, LayoutHelper.GUIRequestCodes.DialAndroid);
 					}
 					catch (ActivityNotFoundException)
 					{
