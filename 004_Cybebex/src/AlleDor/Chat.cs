@@ -146,7 +146,7 @@ namespace AlleDor
 				ContactPicker.multipleselection = true;
 				// Filter 3 lists members of the current group, given by "groupid"; the result
 				// comes back under request code 1002.
-				ContactPicker.ContactFilterType = 3; //part of chatgroup
+				ContactPicker.ContactFilterType = ContactPickerFilters.MESSAGEGROUPEDIT; //part of chatgroup
 				intent.PutExtra("groupid", chatgroup.ToString());
 				StartActivityForResult(intent, LayoutHelper.GUIRequestCodes.EditMessageGroup);
 			};

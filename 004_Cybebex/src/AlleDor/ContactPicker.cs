@@ -272,7 +272,7 @@ namespace AlleDor
                     UserStatus us = userAdapter.GetItemAtPosition(e.Position);
                     // Types 1, 4 and 5 return a phone number along with the position; every other
                     // type returns only the position.
-                    if (ContactFilterType == 1 || ContactFilterType == 4 || ContactFilterType == 5) //Pick the phonenumber if needed
+                    if (ContactFilterType == ContactPickerFilters.USERSWITHPHONENUMBER || ContactFilterType == ContactPickerFilters.SEARCHBYPHONENUMBER || ContactFilterType == ContactPickerFilters.ONLYEXTENSIONS) //Pick the phonenumber if needed
                     {
                         // The picker dialog opens only when more than one number matches the
                         // current search. With exactly one match, clicked_userid already holds
@@ -285,7 +285,7 @@ namespace AlleDor
                             return; //Dont close activity now, dine when returning; we got multiple phone numbers
                         }
                     }
-                    if (ContactFilterType == 1 || ContactFilterType == 4 || ContactFilterType == 5)
+                    if (ContactFilterType == ContactPickerFilters.USERSWITHPHONENUMBER || ContactFilterType == ContactPickerFilters.SEARCHBYPHONENUMBER || ContactFilterType == ContactPickerFilters.ONLYEXTENSIONS)
                     {
                         SelectionFinished(false, e.Position.ToString(), clicked_userid);
                         Finish();
@@ -329,7 +329,7 @@ namespace AlleDor
                 listView.SetItemChecked(position, usersselected.ContainsKey(us.userid));
                 return;
             }
-            if (ContactFilterType == 1 || ContactFilterType == 4 || ContactFilterType == 5) //Pick the phonenumber if needed
+            if (ContactFilterType == ContactPickerFilters.USERSWITHPHONENUMBER || ContactFilterType == ContactPickerFilters.SEARCHBYPHONENUMBER || ContactFilterType == ContactPickerFilters.ONLYEXTENSIONS) //Pick the phonenumber if needed
             {
                 if (FindMatchingPhoneNumber(userAdapter.SearchString, us, ref clicked_userid) > 1 && HasMultiplePhoneNumbers(us))  // More than one number and more than one number to select from
                 {
@@ -337,7 +337,7 @@ namespace AlleDor
                     return; //Dont close activity now, dine when returning; we got multiple phone numbers
                 }
             }
-            if (ContactFilterType == 1 || ContactFilterType == 4 || ContactFilterType == 5)
+            if (ContactFilterType == ContactPickerFilters.USERSWITHPHONENUMBER || ContactFilterType == ContactPickerFilters.SEARCHBYPHONENUMBER || ContactFilterType == ContactPickerFilters.ONLYEXTENSIONS)
             {
                 SelectionFinished(false, position.ToString(), clicked_userid);
                 Finish();

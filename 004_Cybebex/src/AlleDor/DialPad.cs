@@ -443,7 +443,7 @@ namespace AlleDor
                 ContactPicker.title = StringExtensions.translate("gendefaultfavorites");
                 ContactPicker.subtitle = StringExtensions.translate("genselectdial");
                 ContactPicker.iconresid = CybebexRes.getResId("starwhite", context, CybebexRes.ResourceTypes.drawable);
-				ContactPicker.ContactFilterType = 1;
+				ContactPicker.ContactFilterType = ContactPickerFilters.USERSWITHPHONENUMBER;
                 this.StartActivityForResult(intent, LayoutHelper.GUIRequestCodes.ContactPicker);
 			};
 
