@@ -89,7 +89,7 @@ namespace Cybebex
                             }
                             // On a failed upload mess can be null (resend or type 9 or 10), and
                             // UpdateSentAttachment may then return null.
-                            currmess = UpdateSentAttachment(mess, 5, errmsg, ref errmsg);
+                            currmess = UpdateSentAttachment(mess, MobComm.MessageDistStatus.FailedSend, errmsg, ref errmsg);
                             if (currmess != null)
                             {
                                 currmess.disterr = errmsg;
@@ -123,7 +123,7 @@ namespace Cybebex
                                 // local copy as sent with status 2.
                                 foreach (MobComm.Message mescli in ussend.messages)
                                 {
-                                    currmess = UpdateSentAttachment(mescli, 2, string.Empty, ref errmsg);
+                                    currmess = UpdateSentAttachment(mescli, MobComm.MessageDistStatus.Sent, string.Empty, ref errmsg);
 
                                     if (currmess == null)
                                     {
@@ -152,7 +152,7 @@ namespace Cybebex
                                 {
                                     attachmenterrorcallback(errmessend);
                                 }
-                                currmess = UpdateSentAttachment(mess, 5, errmessend, ref errmsg);
+                                currmess = UpdateSentAttachment(mess, MobComm.MessageDistStatus.FailedSend, errmessend, ref errmsg);
                                 if (currmess != null)
                                 {
                                     currmess.disterr = errmessend;
@@ -241,8 +241,8 @@ namespace Cybebex
                         if (messagedbid > -1)
                         {
                             Logging.WriteLogEntry("Could not get attachment id " + attachmentid + " timed out waiting " + 70000 + " ms");
-                            CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, 6);
-                            mess.diststatus = 6;
+                            CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, MobComm.MessageDistStatus.FailedRetrieve);
+                            mess.diststatus = MobComm.MessageDistStatus.FailedRetrieve;
                             mess.disterr = "Could not get attachment id " + attachmentid + " timed out waiting " + 70000 + " ms";
                         }
                         return;
@@ -268,7 +268,7 @@ namespace Cybebex
                         Logging.WriteLogEntry("ChatAdapater Calling GetAttachment: " + messagedbid + "," + attachmentid, 0);
                         if (messagedbid > -1)
                         {
-                            CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, 3);
+                            CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, MobComm.MessageDistStatus.Receiving);
                         }
                         Logging.WriteLogEntry("*** GetAttachment " + mess.localfilepath, 0);
                         if (IpEvvorio.GetAttachment(ref data, ref fils, ref fSize, attachmentid, ref errmsg, reusesocket))
@@ -296,12 +296,12 @@ namespace Cybebex
                                         CurrentMessages.cre.CurrentMessages.SetByteDataForDbid(messagedbid, tmpfilepath);
                                     }
                                     mess.disterr = null;
-                                    mess.diststatus = 1;
+                                    mess.diststatus = MobComm.MessageDistStatus.Received;
                                 }
                                 else
                                 {
                                     mess.disterr = errmsg;
-                                    mess.diststatus = 6;
+                                    mess.diststatus = MobComm.MessageDistStatus.FailedRetrieve;
                                 }
                             }
                             catch (Exception exc)
@@ -309,9 +309,9 @@ namespace Cybebex
                                 Logging.WriteLogEntry("Could not get attachment id " + attachmentid + " " + exc.Message);
                                 if (messagedbid > -1)
                                 {
-                                    CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, 6);
+                                    CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, MobComm.MessageDistStatus.FailedRetrieve);
                                 }
-                                mess.diststatus = 6;
+                                mess.diststatus = MobComm.MessageDistStatus.FailedRetrieve;
                                 mess.disterr = "Could not get attachment id " + attachmentid + " " + exc.Message;
                             }
                         }
@@ -320,9 +320,9 @@ namespace Cybebex
                             Logging.WriteLogEntry("Could not get attachment id " + attachmentid + " " + errmsg);
                             if (messagedbid > -1)
                             {
-                                CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, 6);
+                                CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, MobComm.MessageDistStatus.FailedRetrieve);
                             }
-                            mess.diststatus = 6;
+                            mess.diststatus = MobComm.MessageDistStatus.FailedRetrieve;
                             mess.disterr = "Could not get attachment id " + attachmentid + " " + errmsg;
                             if (attachmenterrorcallback != null)
                             {
@@ -351,9 +351,9 @@ namespace Cybebex
                         Logging.WriteLogEntry(exc, "*** GetAttachment");
                         if (messagedbid > -1)
                         {
-                            CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, 6);
+                            CurrentMessages.cre.CurrentMessages.SetDistStatus(messagedbid, MobComm.MessageDistStatus.FailedRetrieve);
                         }
-                        mess.diststatus = 6;
+                        mess.diststatus = MobComm.MessageDistStatus.FailedRetrieve;
                         mess.disterr = "Could not get attachment id " + attachmentid + " " + exc.Message;
                         if (attachmenterrorcallback != null)
                         {

@@ -876,24 +876,24 @@ namespace Cybebex
         /// </summary>
         public static bool MessageStateError(Message chat, ref string message)
         {
-            if (chat.diststatus == 6 ||
-                chat.diststatus == 5)
+            if (chat.diststatus == MessageDistStatus.FailedRetrieve ||
+                chat.diststatus == MessageDistStatus.FailedSend)
             {
                 message = chat.disterr;
                 return true;
             }
 
-            if ((chat.diststatus == 4 && attachmentclientsendstatus == 0) ||
-                (chat.diststatus == 3 && attachmentclientreceivestatus == 0))
+            if ((chat.diststatus == MessageDistStatus.Sending && attachmentclientsendstatus == 0) ||
+                (chat.diststatus == MessageDistStatus.Receiving && attachmentclientreceivestatus == 0))
             {
                 int cssucc = 0;
-                if( chat.diststatus == 4 )
+                if( chat.diststatus == MessageDistStatus.Sending )
                 {
-                    cssucc = 5;
+                    cssucc = MessageDistStatus.FailedSend;
                 }
                 else
                 {
-                    cssucc = 6;
+                    cssucc = MessageDistStatus.FailedRetrieve;
                 }
 
                 message = "Cancelled";
@@ -911,18 +911,18 @@ namespace Cybebex
         /// </summary>
         public static bool MessageReadyToDownload(Message chat)
         {
-            if (chat.diststatus != 6
-                && chat.diststatus != 5
-            && chat.diststatus != 1
-                && chat.diststatus != 2)
+            if (chat.diststatus != MessageDistStatus.FailedRetrieve
+                && chat.diststatus != MessageDistStatus.FailedSend
+            && chat.diststatus != MessageDistStatus.Received
+                && chat.diststatus != MessageDistStatus.Sent)
                 return true;
             return false;
         }
 
         public static bool MessageSendingOrReceiving(Message chat)
         {
-            if (chat.diststatus == 4
-                || chat.diststatus == 3)
+            if (chat.diststatus == MessageDistStatus.Sending
+                || chat.diststatus == MessageDistStatus.Receiving)
                 return true;
             return false;
         }
@@ -936,16 +936,16 @@ namespace Cybebex
             {
             bool ret = true;
 
-                if( chat.diststatus == 4
+                if( chat.diststatus == MessageDistStatus.Sending
                     && attachmentclientsendstatus != 2 )
                 {
-                    chat.diststatus = 5;
+                    chat.diststatus = MessageDistStatus.FailedSend;
                     ret = false;
                 }
-                else if ( chat.diststatus == 3
+                else if ( chat.diststatus == MessageDistStatus.Receiving
                     && attachmentclientreceivestatus != 1 )
                 {
-                    chat.diststatus = 6;
+                    chat.diststatus = MessageDistStatus.FailedRetrieve;
                     ret = false;
                 }
 
@@ -992,7 +992,7 @@ namespace Cybebex
                 mess.attachmenttype = attachmenttype;
                 mess.attachmentsize = attachment.Length;
 
-                mess.diststatus = 4;
+                mess.diststatus = MessageDistStatus.Sending;
 
 
                 if (StatusDataHandler.colleguesstatus != null)
@@ -1010,7 +1010,7 @@ namespace Cybebex
 
                 mess.localid = CurrentMessages.cre.GetLatestLocalid() + 1;
                 mess.chdbid = CurrentMessages.cre.GetLatestDbid() + 1;
-                mess.diststatus = 4;
+                mess.diststatus = MessageDistStatus.Sending;
 
                 if (attachment != null)
                 {
@@ -1069,7 +1069,7 @@ namespace Cybebex
                 mess.attachmenttype = AttachmentTypes.NONE;
                 mess.attachmentsize = 0;
 
-                mess.diststatus = 4;
+                mess.diststatus = MessageDistStatus.Sending;
 
                 if (StatusDataHandler.colleguesstatus != null)
                 {
@@ -1081,7 +1081,7 @@ namespace Cybebex
 
                 mess.localid = CurrentMessages.cre.GetLatestLocalid() + 1;
                 mess.chdbid = CurrentMessages.cre.GetLatestDbid() + 1;
-                mess.diststatus = 4;
+                mess.diststatus = MessageDistStatus.Sending;
 
                 Logging.WriteLogEntry("** AddSentMessage " + mess.chdbid, 0, true);
                 CurrentMessages.cre.AddSorted(mess, true);
@@ -1244,7 +1244,7 @@ namespace Cybebex
                     mess.chdbid = chdbid;
 
                     string errmesstmp = string.Empty;
-                    mess = UpdateSentAttachment(mess, 2, string.Empty, ref errmesstmp);
+                    mess = UpdateSentAttachment(mess, MessageDistStatus.Sent, string.Empty, ref errmesstmp);
 
                     AppSettings.SaveMessages(CurrentMessages.cre);
                     mess.disterr = null;

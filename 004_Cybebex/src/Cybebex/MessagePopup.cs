@@ -211,7 +211,7 @@ namespace Cybebex
 
             // Status 5 is the only case that offers resending; every other status gets pin,
             // attachment and copy items.
-            if (message.diststatus != 5) 
+            if (message.diststatus != MessageDistStatus.FailedSend) 
             {
                 if (!ConfClass.isPinnedMessage(message.chdbid))
                 {
@@ -303,7 +303,7 @@ namespace Cybebex
                 // Resend is offered only when MessageStateError reports true for this message.
                 if (ConfClass.MessageStateError(message,ref err))
                 {
-                    if (message.diststatus == 5)
+                    if (message.diststatus == MessageDistStatus.FailedSend)
                     {
                         EventHandler click = (sender, e) =>
                         {
