@@ -867,8 +867,7 @@ namespace AlleDor
         public CybebexGroup CretaeMessageGroupEditGroup()
         {
             Logging.WriteLogEntry("ContactPicker CretaeMessageGroupEditGroup");
-            CybebexGroup mgroup = new CybebexGroup("MessageGroupEdit", (int)UserStatusGroupType.MessageGroup);
-            return mgroup;
+            return new CybebexGroup("MessageGroupEdit", (int)UserStatusGroupType.MessageGroup);
 
         }
 

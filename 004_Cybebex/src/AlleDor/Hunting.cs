@@ -274,8 +274,7 @@ namespace AlleDor
 
         public bool CheckMap()
         {
-            bool res = MapboxHelper.CheckMapbox(context, mapview, ref mMapViewMB, mBundle);
-            return res;
+            return MapboxHelper.CheckMapbox(context, mapview, ref mMapViewMB, mBundle);
         }
 
         public void UpdateMap(bool dozoom=true)

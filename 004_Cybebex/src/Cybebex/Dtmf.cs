@@ -45,14 +45,12 @@ namespace Cybebex
 
 		public static int GetDisableDtmfTones(Context context)
 		{
-			int retval = Android.Provider.Settings.System.GetInt(context.ContentResolver, Android.Provider.Settings.System.DtmfToneWhenDialing, 1);
-			return retval;
+			return Android.Provider.Settings.System.GetInt(context.ContentResolver, Android.Provider.Settings.System.DtmfToneWhenDialing, 1);
 		}
 
 		public static bool SetDisableDtmfTones(Context context, int enable)
 		{
-			bool retval = Android.Provider.Settings.System.PutInt(context.ContentResolver, Android.Provider.Settings.System.DtmfToneWhenDialing, enable);
-			return retval;
+			return Android.Provider.Settings.System.PutInt(context.ContentResolver, Android.Provider.Settings.System.DtmfToneWhenDialing, enable);
 
 		}
 
@@ -65,16 +63,13 @@ namespace Cybebex
 			bool dtmfavsl = ConfClass.GetConfInt2 ("DTMFAVSL") == 1;
 			int is1 = ConfClass.GetConfInt2 ("IS");
 
-            Array returnarg;
-            returnarg = new String[] { outputnumber, uniquedialingnumber };
-            return (string[]) returnarg;
+            return new String[] { outputnumber, uniquedialingnumber };
         }
 
 
 		public static bool CancelCall()
 		{
-			bool retval = false;
-			return retval;
+			return false;
 		}
 
 		public static bool doPhoneCall(string adjustedNumber, string urlType, bool useprompt, string dispnamefix, string numberorg, TeltaLix.MobComm.UserStatus us = null)

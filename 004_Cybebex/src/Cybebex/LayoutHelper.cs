@@ -167,8 +167,7 @@ namespace Cybebex
 		public static ContextThemeWrapper ContextWrap(Context context, string stylename = "Popup")
 		{
 			int themeid = CybebexRes.getResId(stylename, context, "style");
-			ContextThemeWrapper ctw = new ContextThemeWrapper(context, themeid);
-			return ctw;
+			return new ContextThemeWrapper(context, themeid);
 		}
 
 		public static void SetDefaultBackground(View view)
@@ -1451,8 +1450,7 @@ namespace Cybebex
 
 		public static string GetDrawable(int ct)
 		{
-			var color = ConfClass.GetHexColor(ConfClass.GetConfBool(ConfClass.LIGHTTHEME), ct);
-			return color;
+			return ConfClass.GetHexColor(ConfClass.GetConfBool(ConfClass.LIGHTTHEME), ct);
 		}
 
 		public static string GoogleColorNameFromAvailability(int availability)

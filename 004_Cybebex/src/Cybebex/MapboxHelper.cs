@@ -1628,8 +1628,7 @@ namespace Cybebex
         //conversion methods
 		public static LatLng GetRealCoordinates(WGS84Position wgsPos)
 		{
-			var coordinates = new LatLng(wgsPos.Latitude, wgsPos.Longitude);
-			return coordinates;
+			return new LatLng(wgsPos.Latitude, wgsPos.Longitude);
 		}
 
 		public static LatLng[] GetRealCoordinates(List<WGS84Position> Coordinates)
