@@ -385,11 +385,11 @@ public class EvvorioMenu : Fragment
 
 		public void doHandleRequest(ref menu menu,bool iswebview)
 		{
-				bool test=false;
+				bool notonstatusthread=false;
 
 
 
-				string resp = Cybebex.HandleRequest.HandleReq(ref menu,false,false,false,test);
+				string resp = Cybebex.HandleRequest.HandleReq(ref menu,false,false,false,notonstatusthread);
 
 				// Any response other than "OK" is shown to the user as an error message.
 				if(!resp.Equals("OK"))

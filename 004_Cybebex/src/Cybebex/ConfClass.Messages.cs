@@ -886,19 +886,19 @@ namespace Cybebex
             if ((chat.diststatus == MessageDistStatus.Sending && attachmentclientsendstatus == 0) ||
                 (chat.diststatus == MessageDistStatus.Receiving && attachmentclientreceivestatus == 0))
             {
-                int cssucc = 0;
+                int failedstatus = 0;
                 if( chat.diststatus == MessageDistStatus.Sending )
                 {
-                    cssucc = MessageDistStatus.FailedSend;
+                    failedstatus = MessageDistStatus.FailedSend;
                 }
                 else
                 {
-                    cssucc = MessageDistStatus.FailedRetrieve;
+                    failedstatus = MessageDistStatus.FailedRetrieve;
                 }
 
                 message = "Cancelled";
 
-                CurrentMessages.cre.UpdateDistStatus( chat.localid,cssucc);
+                CurrentMessages.cre.UpdateDistStatus( chat.localid,failedstatus);
 
                 return true;
             }

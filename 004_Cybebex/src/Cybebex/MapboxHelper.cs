@@ -499,11 +499,11 @@ namespace Cybebex
 							{
 								// Geofence coordinates store latitude in y and longitude in x, so
 								// the two are swapped to build LatLng(lat, lon).
-								double x = c.y;
-								double y = c.x;
-								p.polys.Add(new Mapbox.Geometry.LatLng(x, y));
+								double lat = c.y;
+								double lon = c.x;
+								p.polys.Add(new Mapbox.Geometry.LatLng(lat, lon));
 
-                                b.Include(new Mapbox.Geometry.LatLng(x, y));
+                                b.Include(new Mapbox.Geometry.LatLng(lat, lon));
                             }
                             // The bounds of each fence are kept, so the map can later zoom to it
                             // with setMapRegion.
