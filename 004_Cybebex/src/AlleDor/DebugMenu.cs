@@ -42,7 +42,7 @@ namespace AlleDor
             debugonoff = FindViewById<ToggleButton>(Cybebex.CybebexRes.getResId("debugonoff", this, Cybebex.CybebexRes.ResourceTypes.id));
             debugdata = FindViewById<TextView>(Cybebex.CybebexRes.getResId("debugdata", this, Cybebex.CybebexRes.ResourceTypes.id));
             debugdata.Text = Cybebex.ConfClass.DEBUGDATA;
-            debugdata.SetTextColor(Cybebex.LayoutHelper.GetColor(7));
+            debugdata.SetTextColor(Cybebex.LayoutHelper.GetColor(Cybebex.ColorTypes.TextColor));
 
             debugonoff.Checked = Cybebex.ConfClass.debugmode;
 

@@ -256,8 +256,8 @@ namespace AlleDor
         /// </summary>
         public void SetButtonText(ref Button but, string s1, string s2)
         {
-            var textcolor = LayoutHelper.GetColor(13);
-            var buttoncolor = LayoutHelper.GetColor(3);
+            var textcolor = LayoutHelper.GetColor(ColorTypes.TextColor3);
+            var buttoncolor = LayoutHelper.GetColor(ColorTypes.ViewBackGround2);
             but.SetTextColor(textcolor);
             but.SetBackgroundColor(buttoncolor);
             but.SetBackgroundResource(bgresource);
@@ -295,7 +295,7 @@ namespace AlleDor
 
             Android.Views.View curview = inflater.Inflate(dialpadresid, container, false);
 
-            curview.SetBackgroundColor(LayoutHelper.GetColor(2));
+            curview.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround));
 
             // The static context is replaced by each new view, so handlers always use the most
             // recently created one.
@@ -387,8 +387,8 @@ namespace AlleDor
             callimage = curview.FindViewById<ImageView>(CybebexRes.getResId("callimage", context, CybebexRes.ResourceTypes.id));
             call = curview.FindViewById<Button>(CybebexRes.getResId("call", context, CybebexRes.ResourceTypes.id));
             call.Tag = "call";
-            call.SetTextColor(LayoutHelper.GetColor(7));
-            call.SetBackgroundColor(LayoutHelper.GetColor(3));
+            call.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
+            call.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround2));
 
             // Removing before adding guarantees the Call handler is attached only once.
             call.Click -= Call;

@@ -45,17 +45,17 @@ namespace AlleDor
             base.OnCreateView(inflater, container, savedInstanceState);
 
             view = inflater.Inflate(CybebexRes.getResId("Functions", inflater.Context, CybebexRes.ResourceTypes.layout), container, false);
-            view.SetBackgroundColor(LayoutHelper.GetColor(2));
+            view.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround));
             Instance = this;
             context = view.Context;
             funcmainscrolllayout = view.FindViewById<ScrollView>(CybebexRes.getResId("funcmainscrolllayout", context, CybebexRes.ResourceTypes.id));
 
             funcmainlayout= view.FindViewById<LinearLayout>(CybebexRes.getResId("funcmainlayout", context, CybebexRes.ResourceTypes.id));
-            funcmainlayout.SetBackgroundColor(LayoutHelper.GetColor(2));
-            funcmainscrolllayout.SetBackgroundColor(LayoutHelper.GetColor(2));
+            funcmainlayout.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround));
+            funcmainscrolllayout.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround));
 
             LinearLayout mainlayout = view.FindViewById<LinearLayout>(CybebexRes.getResId("mainlayout", context, CybebexRes.ResourceTypes.id));
-            mainlayout.SetBackgroundColor(LayoutHelper.GetColor(2));
+            mainlayout.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround));
 
             // -1 is MatchParent for both width and height.
             lp = new LinearLayout.LayoutParams(-1,-1);

@@ -307,7 +307,7 @@ namespace AlleDor
             context = this.Activity;
             us = StatusDataHandler.myuserstatus;
             view = inflater1.Inflate(CybebexRes.getResId("Hunting", inflater1.Context, CybebexRes.ResourceTypes.layout), container, false);
-            view.SetBackgroundColor(LayoutHelper.GetColor(2));
+            view.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround));
             talkarea = view.FindViewById<LinearLayout>(CybebexRes.getResId("talkarea", context, CybebexRes.ResourceTypes.id));
             whoistalking = view.FindViewById<TextView>(CybebexRes.getResId("whoistalking", context, CybebexRes.ResourceTypes.id));
             imagebuttonMenu = view.FindViewById<ImageButton>(CybebexRes.getResId("imagebuttonMenu", context, CybebexRes.ResourceTypes.id));
@@ -325,7 +325,7 @@ namespace AlleDor
             talkarea.Touch += Talkarea_Touch;
             imagebuttonMenu.Click += ImagebuttonMenu_Click;
 
-            view.SetBackgroundColor(LayoutHelper.GetColor(2));
+            view.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround));
             // mapview
             if (!maploaded && MapboxHelper.CheckMapbox(view, ref mMapViewMB,mBundle))
             {

@@ -115,7 +115,7 @@ namespace AlleDor
             debugdata = FindViewById<TextView>(CybebexRes.getResId("debugdata", this, CybebexRes.ResourceTypes.id));
             
             debugdata.Text = ConfClass.SENSORDATA;
-            debugdata.SetTextColor(LayoutHelper.GetColor(7));
+            debugdata.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
 
 			debugonoff.Checked = ConfClass.orientationmovementactive;
 		

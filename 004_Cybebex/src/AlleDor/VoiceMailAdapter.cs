@@ -218,18 +218,18 @@ namespace AlleDor
             datetext.Text = curvoicemail.Date.ToShortDateString() + " " + curvoicemail.Date.ToShortTimeString();
 
             // This color is always overwritten by the downloaded branch below.
-            peopletext.SetTextColor(LayoutHelper.GetColor(7));
+            peopletext.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
 
             // Downloaded voicemails use color 0 for both texts and the others use color 7.
             if (curvoicemail.downloaded)
             {
-                datetext.SetTextColor(LayoutHelper.GetColor(0));
-                peopletext.SetTextColor(LayoutHelper.GetColor(0));
+                datetext.SetTextColor(LayoutHelper.GetColor(ColorTypes.TintColor));
+                peopletext.SetTextColor(LayoutHelper.GetColor(ColorTypes.TintColor));
             }
             else
             {
-                datetext.SetTextColor(LayoutHelper.GetColor(7));
-                peopletext.SetTextColor(LayoutHelper.GetColor(7));
+                datetext.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
+                peopletext.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
             }
 
 			return view;

@@ -174,7 +174,7 @@ namespace Cybebex
 		{
 			if (view != null)
 			{
-				view.SetBackgroundColor(LayoutHelper.GetColor(3));
+				view.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround2));
 			}
 		}
 
@@ -312,7 +312,7 @@ namespace Cybebex
 				// Name and number are placed into HTML without escaping, so any markup characters
 				// in them are rendered as markup.
 				text.TextFormatted = (Html.FromHtml("Incoming call from<br><b>" + name + "</b><br><b>" + number + "</b>"));
-				text.SetTextColor(GetColor(7));
+				text.SetTextColor(GetColor(ColorTypes.TextColor));
 				info.AddView(text);
 				mainpop.AddView(info);
 
@@ -353,7 +353,7 @@ namespace Cybebex
 				buttons.SetGravity(GravityFlags.CenterHorizontal);
 				mainpop.AddView(buttons);
 
-				mainpop.SetBackgroundColor(GetColor(2));
+				mainpop.SetBackgroundColor(GetColor(ColorTypes.ViewBackGround));
 				mainpop.Orientation = Orientation.Vertical;
 
 				// Tapping anywhere on the card dismisses the overlay. This uses the captured wm
@@ -383,7 +383,7 @@ namespace Cybebex
 		{
 			LinearLayout swipelayer = view.FindViewById<LinearLayout>(CybebexRes.getResId("back", context, CybebexRes.ResourceTypes.id));
 			LinearLayout frontlayer = view.FindViewById<LinearLayout>(CybebexRes.getResId("front", context, CybebexRes.ResourceTypes.id));
-			frontlayer.SetBackgroundColor(LayoutHelper.GetColor(3));
+			frontlayer.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.ViewBackGround2));
 
 			List<CybebexSwipeAction> swipeActions = null;
 
@@ -620,8 +620,8 @@ namespace Cybebex
 			{
 				LinearLayout.LayoutParams parms;
 
-				Color backcolor = LayoutHelper.GetColor(0);
-				Color frontcolor = LayoutHelper.GetColor(13);
+				Color backcolor = LayoutHelper.GetColor(ColorTypes.TintColor);
+				Color frontcolor = LayoutHelper.GetColor(ColorTypes.TextColor3);
 
 
 				int dppadding = LayoutHelper.FromDp(context, 1);
@@ -732,19 +732,19 @@ namespace Cybebex
 					if (favouriteserchbut != null)
 					{
 						favouriteserchbut.Enabled = true;
-						favouriteserchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						favouriteserchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					if (dirsearchbut != null)
 					{
 						dirsearchbut.Enabled = true;
-						dirsearchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						dirsearchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					if (icdgrpsearchbut != null)
 					{
 						icdgrpsearchbut.Enabled = true;
-						icdgrpsearchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						icdgrpsearchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					// The selected filter is drawn black and disabled so it cannot be chosen
@@ -767,19 +767,19 @@ namespace Cybebex
 					if (dirsearchbut != null)
 					{
 						dirsearchbut.Enabled = true;
-						dirsearchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						dirsearchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					if (icdgrpsearchbut != null)
 					{
 						icdgrpsearchbut.Enabled = true;
-						icdgrpsearchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						icdgrpsearchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					if (allsearchbut != null)
 					{
 						allsearchbut.Enabled = true;
-						allsearchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						allsearchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					currentfiltergroup = ConfClass.search_favouritegroup;
@@ -788,7 +788,7 @@ namespace Cybebex
 					if (favouriteserchbut != null)
 					{
 						favouriteserchbut.Enabled = true;
-						favouriteserchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						favouriteserchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					if (dirsearchbut != null)
@@ -800,13 +800,13 @@ namespace Cybebex
 					if (icdgrpsearchbut != null)
 					{
 						icdgrpsearchbut.Enabled = true;
-						icdgrpsearchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						icdgrpsearchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					if (allsearchbut != null)
 					{
 						allsearchbut.Enabled = true;
-						allsearchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						allsearchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 					currentfiltergroup = ConfClass.search_departments;
 					break;
@@ -814,13 +814,13 @@ namespace Cybebex
 					if (dirsearchbut != null)
 					{
 						dirsearchbut.Enabled = true;
-						dirsearchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						dirsearchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					if (favouriteserchbut != null)
 					{
 						favouriteserchbut.Enabled = true;
-						favouriteserchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						favouriteserchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					if (icdgrpsearchbut != null)
@@ -832,7 +832,7 @@ namespace Cybebex
 					if (allsearchbut != null)
 					{
 						allsearchbut.Enabled = true;
-						allsearchbut.SetBackgroundColor(LayoutHelper.GetColor(0));
+						allsearchbut.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.TintColor));
 					}
 
 					currentfiltergroup = ConfClass.search_icd;
@@ -958,8 +958,8 @@ namespace Cybebex
 			infovalueimage.SetImageResource(infoid);
 
 			LinearLayout infolayer = view.FindViewById<LinearLayout>(CybebexRes.getResId("infolayer", context, CybebexRes.ResourceTypes.id));
-			infolayer.SetBackgroundColor(LayoutHelper.GetColor(25));
-			infovalue.SetTextColor(LayoutHelper.GetColor(26));
+			infolayer.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.InfoPopupBackgroundColor));
+			infovalue.SetTextColor(LayoutHelper.GetColor(ColorTypes.InfoPopupTextColor));
 			view.Tag = "InfoError_" + name;
 			v.AddView(view);
 		}

@@ -165,8 +165,8 @@ namespace Cybebex
             iv.SetImageResource(resid);
 
             LinearLayout layout = infoView.FindViewById<LinearLayout>(CybebexRes.getResId("infolayer", context, CybebexRes.ResourceTypes.id));
-            layout.SetBackgroundColor(LayoutHelper.GetColor(25));
-            ltext.SetTextColor(LayoutHelper.GetColor(26));
+            layout.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.InfoPopupBackgroundColor));
+            ltext.SetTextColor(LayoutHelper.GetColor(ColorTypes.InfoPopupTextColor));
 
             infoView.Tag = "InfoError_" + name;
             v.AddView(infoView);
@@ -286,8 +286,8 @@ namespace Cybebex
             iv.SetImageResource(resid);
 
             LinearLayout layout = infoView.FindViewById<LinearLayout>(CybebexRes.getResId("infolayer", context, CybebexRes.ResourceTypes.id));
-            layout.SetBackgroundColor(LayoutHelper.GetColor(25));
-            ltext.SetTextColor(LayoutHelper.GetColor(26));
+            layout.SetBackgroundColor(LayoutHelper.GetColor(ColorTypes.InfoPopupBackgroundColor));
+            ltext.SetTextColor(LayoutHelper.GetColor(ColorTypes.InfoPopupTextColor));
 
             int style = CybebexRes.getResId("InfoPopup", context, "style");
 

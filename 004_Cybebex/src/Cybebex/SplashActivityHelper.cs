@@ -125,14 +125,14 @@ namespace Cybebex
             {
                 mlogo.SetImageResource(CybebexRes.getResId("mlogo_inv", activity, CybebexRes.ResourceTypes.drawable));
             }
-            textViewCopyright.SetTextColor(LayoutHelper.GetColor(7));
-            textViewCopyright2.SetTextColor(LayoutHelper.GetColor(7));
-            textViewCybebexLink.SetTextColor(LayoutHelper.GetColor(7));
-            textViewPrivacyPolicy.SetTextColor(LayoutHelper.GetColor(7));
-            textViewSeparator.SetTextColor(LayoutHelper.GetColor(7));
-            textViewTermsOfUse.SetTextColor(LayoutHelper.GetColor(7));
-            textView1.SetTextColor(LayoutHelper.GetColor(7));
-            textView2.SetTextColor(LayoutHelper.GetColor(7));
+            textViewCopyright.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
+            textViewCopyright2.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
+            textViewCybebexLink.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
+            textViewPrivacyPolicy.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
+            textViewSeparator.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
+            textViewTermsOfUse.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
+            textView1.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
+            textView2.SetTextColor(LayoutHelper.GetColor(ColorTypes.TextColor));
 
 
 
