@@ -212,7 +212,7 @@ namespace AlleDor
                 {
                 foreach (UserStatus us in StatusDataHandler.colleguesstatus.ToList())
                 {
-                    if (us.UserType == 1)
+                    if (us.UserType == CybebexUserTypes.CYBEBEX)
                     {
                         chatgroupsarray.Add(new ChatItem(us.Name, 0, us));
                     }

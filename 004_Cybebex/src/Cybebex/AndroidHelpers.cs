@@ -94,7 +94,7 @@ namespace Cybebex
                 {
                     // These user types always return after this block. Without a phonebook picture
                     // they get the default image, not the generic fallback at the end.
-                    if (vstatus.UserType == CybebexUserTypes.Ecommuser || vstatus.UserType == CybebexUserTypes.IVR || vstatus.UserType == CybebexUserTypes.UMServerAutoattendant || vstatus.UserType == 2)
+                    if (vstatus.UserType == CybebexUserTypes.Ecommuser || vstatus.UserType == CybebexUserTypes.IVR || vstatus.UserType == CybebexUserTypes.UMServerAutoattendant || vstatus.UserType == CybebexUserTypes.DEVICE)
                     {
                         if (vstatus.phonebookpic != null)
                         {

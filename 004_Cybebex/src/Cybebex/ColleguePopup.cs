@@ -1047,7 +1047,7 @@ namespace Cybebex
             // Chat is offered only for other users (not MyStatus), only with ctisip, and only for
             // UserType 1 or 7.
             if (!us.MyStatus && ConfClass.ctisip)
-                if (us.UserType == 1 || us.UserType == 7)
+                if (us.UserType == CybebexUserTypes.CYBEBEX || us.UserType == CybebexUserTypes.CYBEBEXMULTIPLE)
                 {
                     EventHandler mycalchat = delegate(object sender, EventArgs e)
                         {

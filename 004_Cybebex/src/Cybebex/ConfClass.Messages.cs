@@ -419,8 +419,8 @@ namespace Cybebex
         /// </summary>
         public static string GetSubtitle(UserStatus us, bool validlocation)
         {
-            if (us != null && (us.UserType == 6
-                || us.UserType == 8))
+            if (us != null && (us.UserType == CybebexUserTypes.GEOFENCE
+                || us.UserType == CybebexUserTypes.GEOITEM))
             {
                 return string.Empty;
             }
@@ -513,9 +513,9 @@ namespace Cybebex
         public static bool ShowDialingStatus(UserStatus us)
         {
             //Only phones and IP phones can give us the following info
-            if (us.UserType == 2
-                || us.UserType == 1
-                || us.UserType == 1)
+            if (us.UserType == CybebexUserTypes.DEVICE
+                || us.UserType == CybebexUserTypes.CYBEBEX
+                || us.UserType == CybebexUserTypes.CYBEBEX)
             {
                 return true;
             }

@@ -25,7 +25,7 @@ namespace Cybebex
 			{
 				// UserType 1 and 7 get the device-level boxes. UserType 2 also gets the PBX boxes
 				// 10 and 13.
-				bool devacess = us != null && (us.UserType == 1 || us.UserType == 7);
+				bool devacess = us != null && (us.UserType == MobComm.CybebexUserTypes.CYBEBEX || us.UserType == MobComm.CybebexUserTypes.CYBEBEXMULTIPLE);
 				bool mystatus = us != null? us.MyStatus : false;
 				List<StatusBox> tlist = new List<StatusBox>();
 
@@ -45,7 +45,7 @@ namespace Cybebex
 
 					if(StringExtensions.GetConfBool(PBXUSED) || StringExtensions.GetConfBool(CTDIAL)){
 
-						if(us.UserType == 2 || us.UserType == 1 || us.UserType == 7)
+						if(us.UserType == MobComm.CybebexUserTypes.DEVICE || us.UserType == MobComm.CybebexUserTypes.CYBEBEX || us.UserType == MobComm.CybebexUserTypes.CYBEBEXMULTIPLE)
 						{
 							if (!(us).MyStatus) {
 

@@ -889,12 +889,12 @@ namespace Cybebex
 
             }
 
-			if (vstatus.UserType != 6 && !standardmarker)
+			if (vstatus.UserType != CybebexUserTypes.GEOFENCE && !standardmarker)
 			{
 				// UserType 8 items take their icon from the session's geoitem types, looked up by
 				// the session id held in clientversion. Any failure to load the icon leaves the
 				// default icon.
-				if (vstatus.UserType == 8) //geoitem
+				if (vstatus.UserType == CybebexUserTypes.GEOITEM) //geoitem
 				{
 					if (StatusDataHandler.myuserstatus.Sessions != null)
                     {
@@ -921,7 +921,7 @@ namespace Cybebex
 						{ }
                     }
 				}
-				else if (vstatus.UserType != 9)
+				else if (vstatus.UserType != CybebexUserTypes.JSONGEOITEM)
 				{ 
 
 					if (addpic)
@@ -1403,7 +1403,7 @@ namespace Cybebex
 				{
 					if (u.us != null)
 					{
-						if (u.us.UserType == 1 || u.us.UserType == 7 || u.us.UserType == 8)
+						if (u.us.UserType == CybebexUserTypes.CYBEBEX || u.us.UserType == CybebexUserTypes.CYBEBEXMULTIPLE || u.us.UserType == CybebexUserTypes.GEOITEM)
 						{
 							if (!string.IsNullOrWhiteSpace(u.us.MainUserId))
 							{
@@ -1449,7 +1449,7 @@ namespace Cybebex
 					}
 				}
 
-				if (!isold && this[c].us.UserType != 8)
+				if (!isold && this[c].us.UserType != CybebexUserTypes.GEOITEM)
 					pos.Add(c);
                     }
                 // Reversing makes the indices descending. For example, positions [1, 3] are

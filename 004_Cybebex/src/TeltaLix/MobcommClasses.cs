@@ -532,7 +532,7 @@ namespace TeltaLix
                     {
                         // Office status applies only to user types 1 and 7. The text depends on
                         // us.MyStatus, not on the local mystatus.
-                        if (us.UserType == 1 || us.UserType == 7) ret.Add(new StatusRow(us, "statusCellPres", mystatus, StatusRowTypes.InOffice, 22, InOfficeText(us.InOffice, us.MyStatus)));
+                        if (us.UserType == CybebexUserTypes.CYBEBEX || us.UserType == CybebexUserTypes.CYBEBEXMULTIPLE) ret.Add(new StatusRow(us, "statusCellPres", mystatus, StatusRowTypes.InOffice, 22, InOfficeText(us.InOffice, us.MyStatus)));
                     }
 
                     //Presence
@@ -552,7 +552,7 @@ namespace TeltaLix
                     //CHAT                    
                     if (ConfClass.MotherStatussEnabledForHomeTab(18) && ConfClass.ctisip && !mystatus)
                     {
-                        if (us.UserType == 1 || us.UserType == 7)
+                        if (us.UserType == CybebexUserTypes.CYBEBEX || us.UserType == CybebexUserTypes.CYBEBEXMULTIPLE)
                         {
                             string title = ("chat").translate();
                             StatusRow sr = new StatusRow(us, "statusCell", mystatus, StatusRowTypes.Messaging, 18, title);
@@ -746,7 +746,7 @@ namespace TeltaLix
                         {
                             ret.Add(new StatusRow(us, "statusCell", mystatus, StatusRowTypes.PhoneNumbers, 0, numbers + " " + "genphonenumbers".translate()));
                         }
-                        else if (numbers > 0 && us.UserType != 1 && us.UserType != 7)
+                        else if (numbers > 0 && us.UserType != CybebexUserTypes.CYBEBEX && us.UserType != CybebexUserTypes.CYBEBEXMULTIPLE)
                         {
                             string firstnumber = string.Empty;
                             ConfClass.GetFirstPhoneNumber(us, ref firstnumber, true);
