@@ -596,7 +596,7 @@ namespace AlleDor
                     position_mapview.Visibility = ViewStates.Gone;
                     imageview.Visibility = ViewStates.Gone;
                 }
-                Cybebex.LayoutHelper.SetupSwipeCell(this.context, view, 6, item);
+                Cybebex.LayoutHelper.SetupSwipeCell(this.context, view, CybebexSwipeItemTypes.CollegueRow, item);
                 
             }
             catch (Exception e)

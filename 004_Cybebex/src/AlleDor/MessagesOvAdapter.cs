@@ -212,7 +212,7 @@ namespace AlleDor
                     // keeps the setup made with the conversation it was first created for.
                     view = (context as Android.App.Activity).LayoutInflater.Inflate(Cybebex.CybebexRes.getResId("MessagesOvRow", context, Cybebex.CybebexRes.ResourceTypes.layout), null);
 
-                    Cybebex.LayoutHelper.SetupSwipeCell(context, view, 1, m);
+                    Cybebex.LayoutHelper.SetupSwipeCell(context, view, CybebexSwipeItemTypes.Conversation, m);
 
                     view.LayoutParameters = new AbsListView.LayoutParams(ViewGroup.LayoutParams.MatchParent, Cybebex.LayoutHelper.rowheight);
                 }

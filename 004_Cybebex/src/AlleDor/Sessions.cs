@@ -540,7 +540,7 @@ namespace AlleDor
 			if (view == null)
 			{
 				view = context.LayoutInflater.Inflate(CybebexRes.getResId("SessionsRow", context, CybebexRes.ResourceTypes.layout), null);
-			    LayoutHelper.SetupSwipeCell(context, view, 9, session);
+			    LayoutHelper.SetupSwipeCell(context, view, CybebexSwipeItemTypes.Sessions, session);
 				view.LayoutParameters = new AbsListView.LayoutParams(
 					ViewGroup.LayoutParams.MatchParent,
 					LayoutHelper.rowheight);

@@ -171,7 +171,7 @@ namespace AlleDor
 
                 view = context.LayoutInflater.Inflate(CybebexRes.getResId("VoiceMailRow", context, CybebexRes.ResourceTypes.layout), null);
 
-                LayoutHelper.SetupSwipeCell(context, view, 8, curvoicemail);
+                LayoutHelper.SetupSwipeCell(context, view, CybebexSwipeItemTypes.VoiceMailMessage, curvoicemail);
 
                 view.LayoutParameters = new FortySevenDeg.SwipeListView.SwipeListView.LayoutParams(
               ViewGroup.LayoutParams.MatchParent, LayoutHelper.rowheight);

@@ -392,24 +392,24 @@ namespace Cybebex
 			// InvalidCastException.
 			switch (type)
 			{
-				case 1:
+				case CybebexSwipeItemTypes.Conversation:
 					swipeActions = MobComm.GetConversationSwipeActions((Conversation)sr);
 					break;
-				case 9:
+				case CybebexSwipeItemTypes.Sessions:
 					swipeActions = MobComm.GetSessionsSwipeActions((MSession)sr);
 					break;
-				case 2:
+				case CybebexSwipeItemTypes.StatusRow:
 					swipeActions = StatusRowTypes.GetSwipeActions((StatusRow)sr);
 					break;
-				case 6:
+				case CybebexSwipeItemTypes.CollegueRow:
 					swipeActions = MobComm.GetCollegueSwipeActions((UserStatus)sr);
 					break;
-				case 8:
+				case CybebexSwipeItemTypes.VoiceMailMessage:
 					swipeActions = MobComm.GetVoiceMailMessageSwipeActions((ActiveVoiceMail)sr);
 					break;
-				case 3:
-				case 4:
-				case 5:
+				case CybebexSwipeItemTypes.PresenceBasedQikRule:
+				case CybebexSwipeItemTypes.TriggerBasedQikRule:
+				case CybebexSwipeItemTypes.ScheduleBasedQikRule:
 					swipeActions = MobComm.GetQikRuleSwipeActions((GartaTec.ClientMenu.menu)sr);
 					break;
 			}
