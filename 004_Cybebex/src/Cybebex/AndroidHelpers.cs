@@ -839,7 +839,7 @@ namespace Cybebex
         }
         public static void StartCommandMenuFromMotherstat(Context context, int motherstatus)
         {
-            MainActivityHelper.ChangeTab(8, "motherstatustostart", motherstatus.ToString());
+            MainActivityHelper.ChangeTab(ConfClass.mainfunctionid_hanvisning, "motherstatustostart", motherstatus.ToString());
         }
         /// <summary>
         /// Rebuilds the device-status icon row from the configured status boxes. Returns false when
