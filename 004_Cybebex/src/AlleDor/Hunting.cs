@@ -566,7 +566,6 @@ namespace AlleDor
                     SendRecording();
                     break;
                 default:
-                    string test = string.Empty;
                     break;
             }
         }
