@@ -273,6 +273,7 @@ namespace Cybebex
                 if (roundImage != null)
                 {
                     roundImage.Dispose();
+                    roundImage = null;
                 }
             }
             finally
