@@ -249,14 +249,13 @@ namespace Cybebex
                         paint.SetStyle(Paint.Style.Stroke);
                         paint.StrokeWidth = radiusdec;
                         canvas.DrawCircle(radius, radius, cradius, paint);
-                        if (addtext)
+                        if (addtext && us != null)
                         {
                             paint.SetTypeface(Typeface.Default);
                             paint.TextSize = 20;
                             paint.Color = Color.Black;
                             // Text is only reachable when addcircle is set. It reads us.Name, so
-                            // it needs a non-null us even though the ring may have been enabled by
-                            // availability alone.
+                            // a ring enabled by availability alone, with no us, gets no text.
                             string UserName = us.Name;
                             // The text is placed from the requested width, not from the actual
                             // bitmap size. With width 0, the x and y positions become 0 and 30.
