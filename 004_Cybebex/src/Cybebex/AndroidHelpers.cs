@@ -459,9 +459,7 @@ namespace Cybebex
 			var vstatus = StatusDataHandler.colleguesstatus.GetStatusByMainUserid(userid);
 			if (vstatus != null)
 			{
-				// The arguments are positional, so addcircle lands in the addtext parameter of the
-				// UserStatus overload.
-				SetUserStatusPic(context, vstatus, imgbut, statusline,width,height,addcustom,addcircle);
+				SetUserStatusPic(context, vstatus, imgbut, statusline,width,height,addcustom,addcircle: addcircle);
                 return;
 			}
             imgbut.SetImageDrawable(new CircleDrawable(CybebexRes.GetImageBitmap("user", context)));
