@@ -421,17 +421,14 @@ namespace Cybebex
 		}
 
         /// <summary>
-        /// Casts the view's drawable to CircleDrawable. SetUserStatusPic sets a plain bitmap, so
-        /// this cast depends on how the ImageView wraps it.
+        /// Wraps the bitmap that SetUserStatusPic sets on a throwaway view in a CircleDrawable.
         /// </summary>
         public static CircleDrawable GetUserStatusPicD(Context context, UserStatus vstatus, bool addcircle = false)
         {
             ImageView imgbut = new ImageView(context);
             LinearLayout statusline = new LinearLayout(context);
-            // There is one fewer argument than the string overload, so addcircle is bound to the
-            // addtext parameter here.
-            SetUserStatusPic(context, vstatus, imgbut, statusline,0,0,false,addcircle);
-            return (CircleDrawable)imgbut.Drawable;
+            SetUserStatusPic(context, vstatus, imgbut, statusline,0,0,false,addcircle: addcircle);
+            return new CircleDrawable(((BitmapDrawable)imgbut.Drawable).Bitmap);
         }
 
         public static CircleDrawable GetUserStatusPicD(Context context, string userid)
