@@ -416,12 +416,12 @@ namespace Cybebex
         }
 
         /// <summary>
-        /// Runs an attachment action by button id without the popup. Uses the application context,
-        /// which is cast to Activity to start results.
+        /// Runs an attachment action by button id without the popup. Uses the main activity, which
+        /// starts the actions for a result and receives it.
         /// </summary>
         public static void ExecuteAttachmentButton(int id, UserStatus us, bool onlypic = false)
         {            
-            Context context = Android.App.Application.Context;
+            Context context = AndroidHelpers.mainactivity;
             int attachmenttype = Message.attachmentType_Mystatus;
             int request = 0;
             switch (id)
