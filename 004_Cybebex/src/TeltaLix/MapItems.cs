@@ -79,7 +79,8 @@ namespace TeltaLix
 		}
 
 		/// <summary>
-		/// Only sessionType 2 yields entries. Any other value returns an empty list.
+		/// Session type 2 (hunt) and 1 (lone worker) yield entries. Any other value returns an
+		/// empty list.
 		/// </summary>
 		internal static TeltaLix.GeoItemTypes DefaultForSessionType(int sessionType)
 		{
@@ -91,7 +92,7 @@ namespace TeltaLix
 				r.Add(new GeoItemType(4, "Huntingitem4", "dnd"));
 				r.Add(new GeoItemType(5, "Huntingitem5", "filter"));
 				r.Add(new GeoItemType(6, "Huntingitem6", "recording"));
-			} else if (sessionType == 2) {
+			} else if (sessionType == 1) {
 				r.Add(new GeoItemType(1, "Loneworkeritem1", "attachmentclip"));
 				r.Add(new GeoItemType(2, "Loneworkeritem2", "position"));
 			}
