@@ -541,14 +541,15 @@ namespace Cybebex
 			string h="";
 			int tvstat = 0;
 			bool cont = true;
-			// Gathers every non-space character before pos back to the start of the text, not only
-			// the adjacent digits. "1d 2h" at the 'h' yields "1d2", which Convert.ToInt32 rejects
-			// with an exception.
+			// Gathers the digits just before pos, skipping spaces between them and the marker.
+			// "1d 2h" at the 'h' yields "2".
 			pos--;
 			while (cont) {
 				if (pos > -1) {
-					if (text [pos] != ' ')
+					if (char.IsDigit (text [pos]))
 						h = text [pos].ToString () + h;
+					else if (text [pos] != ' ' || h.Length > 0)
+						cont = false;
 				} else
 					cont = false;
 				pos--;
