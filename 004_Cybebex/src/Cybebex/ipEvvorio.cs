@@ -906,7 +906,7 @@ namespace Cybebex
         {
             try
             {
-
+                ipqueue = new IpQueue();
                 ipDispatcherThread = new Thread(new ThreadStart(IpCmdMessageDispatcher));
                 ipDispatcherThread.Start();
                 while (ipDispatcherThread.IsAlive == false) { }
