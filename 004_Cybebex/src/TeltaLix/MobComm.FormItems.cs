@@ -786,12 +786,12 @@ namespace TeltaLix
                                default:
                                    return "Busy";
                            }
-                       // AvailableDTMFUser uses the "Unavailable" wording in most languages.
+                       // AvailableDTMFUser uses the "Unavailable" wording.
                        case AvailableTypes.AvailableDTMFUser:
                            switch (langvar)
                            {
                                case LanguageIso.Danish:
-                                   return "Tilgængelig";
+                                   return "Utilgængelig";
                                case LanguageIso.Dutch:
                                    return "Niet beschikbaar";
                                case LanguageIso.English:
