@@ -37,11 +37,10 @@ namespace AlleDor
         public event RefreshAdapter refreshadaptercallback;
         
         /// <summary>
-        /// The base gets the static items list, so every instance and the base adapter share and
-        /// read one list.
+        /// Each instance reads its own items list, filled for its filtertype.
         /// </summary>
         public DepartmentAndGroupsAdapter(Activity context, int _filtertype = 0)
-            : base(context, CybebexRes.getResId("SimpleSpinnerDropDownItem", context, CybebexRes.ResourceTypes.layout), items)
+            : base(context, CybebexRes.getResId("SimpleSpinnerDropDownItem", context, CybebexRes.ResourceTypes.layout))
         {
 
             this.context = context;
@@ -79,13 +78,11 @@ namespace AlleDor
             }
         }
         
-        public static List<CybebexGroup> items = new List<CybebexGroup>();
+        public List<CybebexGroup> items = new List<CybebexGroup>();
 
 
         public void UpdateItems()
         {
-            // Fills the shared static list in place, so a refresh from one filtertype changes what
-            // every other instance shows.
             ConfClass.AddCybebexGroupItems(ref items, filtertype);
             // Listeners are expected to redraw the view; the adapter does not notify itself.
             if (refreshadaptercallback != null)
