@@ -121,8 +121,12 @@ namespace TeltaLix
                 case AvailabilityReasons.EMERGENCYORIENTATION:
                     ret = Cybebex.StringExtensions.translate("avreasonemergencyorientation");
                     break;
-                // The check-in and check-out failures, 13 and 14, have no case of their own and
-                // also land here.
+                case AvailabilityReasons.EMERGENCYFAILEDCHECKIN:
+                    ret = Cybebex.StringExtensions.translate("avreasonemergencyfailedcheckin");
+                    break;
+                case AvailabilityReasons.EMERGENCYFAILEDCHECKOUT:
+                    ret = Cybebex.StringExtensions.translate("avreasonemergencyfailedcheckout");
+                    break;
                 case AvailabilityReasons.UNKNOWN:
                 default:
                     ret = Cybebex.StringExtensions.translate("absentdefaultremovepresence");
