@@ -59,6 +59,20 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
+		public void B1_AColleaguesFailedLoneWorkerCheckInShowsAsHisEmergency ()
+		{
+			using var phone = Started ("1005");
+			phone.DoUntil ("tab 1", "\"Bertil Ek\"");
+			Cmd ("1002", "cmd=emergency&postvar1=1&postvar2=13");             // Bertil's lone worker check-in failed: not available, reason 13
+			try {
+				Assert.Contains ("\"Bertil Ek\"\n                TextView #Text2 \"Sales\"\n                TextView #Text3 \"Emergency: failed check-in\"",
+					phone.DoUntil ("wait 500", "\"Emergency: failed check-in\""));
+			} finally {
+				Cmd ("1002", "cmd=emergency&postvar1=0");
+			}
+		}
+
+		[Fact]
 		public void B2_ColleaguePopupDialsFromTheDeskPhoneAndMails ()
 		{
 			using var phone = Started ("1005");
