@@ -22,10 +22,10 @@ namespace AlleDor
     [Activity(Label = "LoneWorkerSession")]
     public class LoneWorkerSession : Activity
     {
-        internal UserStatus us = null;
-        internal int SessionHours = 0;
-        internal int SessionMinutes = 0;
-        internal int SessionCheckinMinutes = 0;
+        internal static UserStatus us = null;
+        internal static int SessionHours = 0;
+        internal static int SessionMinutes = 0;
+        internal static int SessionCheckinMinutes = 0;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

@@ -67,18 +67,18 @@ namespace Cybebex
             Type t = Type.GetType(classname);
             if (t != null)
             {
-                // The session fields are set on a separate instance, not on the activity Android
-                // creates from the intent.
+                // The instance gives the intent its type; the session fields are static, set here
+                // before the activity starts.
                 o = Activator.CreateInstance(t);
                 Intent myIntent = new Intent(currentActivity, o.GetType());
                 // parameters must hold, in order, a UserStatus and three ints: hours, minutes and
                 // check-in minutes.
                 if (o is LoneWorkerSession)
                 {                
-                        ((LoneWorkerSession)o).us = (UserStatus)parameters[0];
-                        ((LoneWorkerSession)o).SessionHours = (int)parameters[1];
-                        ((LoneWorkerSession)o).SessionMinutes = (int)parameters[2];
-                        ((LoneWorkerSession)o).SessionCheckinMinutes = (int)parameters[3];
+                        LoneWorkerSession.us = (UserStatus)parameters[0];
+                        LoneWorkerSession.SessionHours = (int)parameters[1];
+                        LoneWorkerSession.SessionMinutes = (int)parameters[2];
+                        LoneWorkerSession.SessionCheckinMinutes = (int)parameters[3];
                 }
                 currentActivity.StartActivity(myIntent);
             }
