@@ -406,7 +406,7 @@ namespace AlleDor
 				string chatname="Unknown";
 				if (us != null)
 					chatname=us.Name;
-				ChatItem ci = new ChatItem(chatname,0,us);
+				ChatItem ci = new ChatItem(chatname,(us!=null)?0:chatgroup,us);
 				chatgroupsarray.Add(ci);
 				chatGroupAdapter.Add(ci);
 				chatGroupAdapter.NotifyDataSetChanged();
