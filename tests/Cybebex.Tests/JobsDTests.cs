@@ -101,6 +101,22 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
+		public void D2_AChatWhoseGroupIsGoneIsPickedAgainFromTheChatsList ()
+		{
+			string group = Regex.Match (backend.Host.Pbx.Command ("1002", "cmd=createmessagegroup&postvar1=1001&postvar2=" + Pbx.ToHex ("Fair crew")), "<chdbid>(\\d+)<").Groups [1].Value;
+			Write ("1002", "g" + group, "Crew meets at eight");
+			using var phone = Started ("1001");
+			backend.Host.Pbx.Command ("1002", "cmd=deletemessagegroup&postvar1=" + group);   // Anna keeps the conversation of a group that is gone
+			phone.Do ("tab 2");
+			Assert.True (Until (() => phone.Do ("type Search unknown").Contains ("\"Unknown Group\"")));
+			phone.DoUntil ("row mlistview 0", "[activity] Chat");
+			string screen = phone.Do ("tap Ok");                                                // its members are not known
+			screen = phone.DoUntil ("row currentchatname " + RowOf (screen.Substring (screen.IndexOf ("#currentchatname")), "\"Sales team\""), "Sales meeting moved to Friday");
+			screen = phone.DoUntil ("row currentchatname " + RowOf (screen.Substring (screen.IndexOf ("#currentchatname")), "\"Unknown\""), "Crew meets at eight");
+			Assert.Contains ("\"Crew meets at eight\"", screen);                              // the gone group again, not the chats of group 0
+		}
+
+		[Fact]
 		public void D3_CreateAConversationWithAPickedContactOpensTheChat ()
 		{
 			using var phone = Started ("1001");
