@@ -1266,6 +1266,11 @@ namespace Cybebex
                 StatusDataHandler.chatmessagesent += onsuccessdone;
 
                 string errorstoperrorcode = IpEvvorio.DoIpEvvorio(ctpara, txtRemoteHost, false, 0, "Send mess", ref o, notonstatusthread: false);
+                // A failed request brings no confirmation for this message.
+                if (!errorstoperrorcode.Equals("OK"))
+                {
+                    StatusDataHandler.chatmessagesent -= onsuccessdone;
+                }
 
                 return true;
             }
