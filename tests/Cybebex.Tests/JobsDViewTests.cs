@@ -107,6 +107,26 @@ namespace Cybebex.Tests
 		}
 
 		[Fact]
+		public void D5_AMessageThatFailedOfflineStaysFailedWhenTheNextIsSent ()
+		{
+			string id = Write ("1004", "1003", "Lunch at twelve?");
+			using var phone = Started ("1003");
+			string screen = phone.DoUntil ("tab 2", "\"David Lund\"");
+			phone.DoUntil ("row mlistview " + RowOf (screen, "#chatpeople \"David Lund\""), "Lunch at twelve?");
+			phone.Do ("set net.connected=false");
+			phone.Do ("type editTextChat Running late");
+			phone.Do ("tap buttonsend");
+			phone.Do ("set net.connected=true");
+			phone.Do ("type editTextChat Table for two");
+			phone.Do ("tap buttonsend");
+			Assert.True (Until (() => Regex.IsMatch (screen = phone.Do ("screen"), "img:send_right\\s+TextView #chatfrom \"Cecilia Holm [^\"]*\"\\s+TextView #chattext \"Table for two\"")));   // the second is sent
+			Assert.Contains ("#chattext \"Running late\"", screen);
+			Assert.DoesNotMatch ("img:send_right\\s+TextView #chatfrom \"Cecilia Holm [^\"]*\"\\s+TextView #chattext \"Running late\"", screen);   // the first is still not
+			backend.Host.Pbx.Command ("1003", "cmd=removechat&postvar1=" + Regex.Match (Chat ("1003", "1004"), "<chdbid>(\\d+)</chdbid><chuseridfrom>1003</chuseridfrom><chuserid>1004</chuserid><groupid>0</groupid><chText>" + Pbx.ToHex ("Table for two")).Groups [1].Value);
+			backend.Host.Pbx.Command ("1003", "cmd=removechat&postvar1=" + id);
+		}
+
+		[Fact]
 		public void D6_APinnedMessageIsFoundInThePinnedListAndOpensFromIt ()
 		{
 			string id = Write ("1004", "1003", "Invoice 4711 is approved");
