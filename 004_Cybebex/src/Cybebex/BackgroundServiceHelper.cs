@@ -1129,9 +1129,9 @@ namespace Cybebex
         {
             int level = intent.GetIntExtra(BatteryManager.ExtraLevel, -1);
             int scale = intent.GetIntExtra(BatteryManager.ExtraScale, -1);
-            // Converts to a percentage, for example level 45 of scale 50 gives 90. A missing scale
-            // of -1 or 0 gives a negative or non-finite value.
-            StoreBatteryLevel((int)Math.Floor(level * 100.0 / scale));
+            // Converts to the ten-point scale, for example level 45 of scale 50 gives 9. A missing
+            // scale of -1 or 0 gives a negative or non-finite value.
+            StoreBatteryLevel((int)Math.Floor(level * 10.0 / scale));
             if (ConfClass.ctisip && ConfClass.GetConfBool("SENDBATSTAT"))
             {
                 ConfClass.reportStatusData(true, false);
