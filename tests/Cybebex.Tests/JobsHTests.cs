@@ -80,6 +80,8 @@ namespace Cybebex.Tests
 			User u = backend.Host.Pbx.Find ("1003");
 			Assert.True (Until (() => u.S ("BatteryStatus") == "1" && u.S ("PhoneSoundProfile") == "2" && u.Bluetooth == "Car kit"
 				&& u.S ("Wifi") == "0" && u.S ("currentnetworkname") == "Telia"));
+			phone.Do ("set battery.level=5");   // five percent is a nearly empty battery, not five tenths of a full one
+			Assert.True (Until (() => u.S ("BatteryStatus") == "0"));
 		}
 
 		[Fact]
