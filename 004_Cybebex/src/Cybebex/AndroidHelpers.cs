@@ -451,9 +451,7 @@ namespace Cybebex
 
 		public static void SetUserStatusPic(Context context, string userid, ImageView imgbut, LinearLayout statusline, int width = 0, int height = 0,bool addcustom = false, bool addcircle = false)
 		{
-			// Unlike the other lookups, colleguesstatus is not null-checked here, so this throws
-			// if the status list has not been loaded.
-			var vstatus = StatusDataHandler.colleguesstatus.GetStatusByMainUserid(userid);
+			var vstatus = StatusDataHandler.colleguesstatus?.GetStatusByMainUserid(userid);
 			if (vstatus != null)
 			{
 				SetUserStatusPic(context, vstatus, imgbut, statusline,width,height,addcustom,addcircle: addcircle);
