@@ -361,7 +361,7 @@ namespace Cybebex
             canvas.DrawCircle(bitmap.Width / 2, bitmap.Height / 2,bitmap.Width / 2, paint);
             paint.SetXfermode(new PorterDuffXfermode(PorterDuff.Mode.SrcIn));
             Matrix matrix = new Matrix();
-            matrix.SetScale(rect.ExactCenterX(), rect.ExactCenterY());
+            matrix.SetScale(1, 1, rect.ExactCenterX(), rect.ExactCenterY());
             canvas.DrawBitmap(bitmap, matrix, paint);
             return output;
         }

@@ -10,5 +10,6 @@ namespace Android.Graphics
 
 		public bool PreRotate (float degrees) => true;
 		public void SetScale (float sx, float sy) { }
+		public void SetScale (float sx, float sy, float px, float py) { }
 	}
 }
