@@ -58,7 +58,7 @@ namespace Cybebex
 
 		public static int swipeposition = 0;
 
-		private static LinearLayout lmain;
+		internal static LinearLayout lmain;
 
 		public static int rowheight;
 

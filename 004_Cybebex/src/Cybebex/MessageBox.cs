@@ -254,9 +254,9 @@ namespace Cybebex
             mainLayout.SetBackgroundColor(Android.Graphics.Color.Yellow);
             mainLayout.Orientation = Android.Widget.Orientation.Vertical;
 
-            // The view is added but nothing here keeps a reference to it, so nothing can later
-            // remove the overlay.
+            // Held as the caller overlay, so RemoveIncomingCallPopup removes it when the call ends.
             wm.AddView(mainLayout, lp);
+            LayoutHelper.lmain = mainLayout;
         }
 
         /// <summary>
